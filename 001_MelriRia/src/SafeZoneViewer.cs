@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SafeZoneViewer : MonoBehaviour
+{
+	/// <summary>
+	/// Empty; draws no gizmos.
+	/// </summary>
+	void OnDrawGizmos()
+	{
+	}
+}

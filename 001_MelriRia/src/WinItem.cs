@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Component with no behaviour.
+/// </summary>
+public class WinItem : MonoBehaviour
+{
+
+
+
+    private void Start()
+    {
+    }
+
+    void Update()
+    {
+
+    }
+
+}

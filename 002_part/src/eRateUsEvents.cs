@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Rate-us triggers; implicit values start at zero, so reordering renumbers members.
+/// </summary>
+public enum eRateUsEvents
+{
+    BIG_WIN,
+    BONUS_WIN,
+    JACKPOT_WIN,
+    PURCHASE,
+    GENERAL
+}
