@@ -506,7 +506,7 @@ public class CascadingSpinService : AbstractSpinService, ISpinService
             jackpot = new Jackpot(machineData.Jackpot, coreBet, machineSettings.MINIMUM_BET_JACKPOT_ELIGIBILITY);
         }
         // This first pass decides only whether the grid will collapse again.
-        ISpinResult result = spinResultsCalculator.calculate(resultFromServer, coreBet, lines, machineSettings.FEATURE_TAX_PERCENTAGE, machineSettings.data.winThresholdConfiguration, jackpot, resultFromServer.SackWin, randomTest: false);
+        ISpinResult result = spinResultsCalculator.calculate(resultFromServer, coreBet, lines, machineSettings.FEATURE_TAX_PERCENTAGE, machineSettings.data.winThresholdConfiguration, jackpot, resultFromServer.SackWin, useSpecialWins: false);
 
         CascadingSpinResult calculatedResult = new CascadingSpinResult(result);
         calculatedResult.bet = coreBet;

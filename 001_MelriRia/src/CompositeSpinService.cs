@@ -367,7 +367,7 @@ public class CompositeSpinService : AbstractSpinService, ISpinService
                 if( spinServicesList[i].hasFollowUpSpin() != FOLLOW_UP_SPIN_TYPE.NONE )
                 {
                     anyFreeSpinCalculated = true;
-                    spinServiceToResultDict.Add( i, spinServicesList[i].spin( bet, machineSettings.MACHINE_SETTINGS_LIST[i].data.numberOfLines, null ) );
+                    spinServiceToResultDict.Add( i, spinServicesList[i].spin( bet, (int)machineSettings.MACHINE_SETTINGS_LIST[i].data.numberOfLines, null ) );
                 }
             }
 
@@ -381,7 +381,7 @@ public class CompositeSpinService : AbstractSpinService, ISpinService
         {
             foreach( int i in activeMachinesIDs )
             {
-                spinServiceToResultDict.Add( i, spinServicesList[i].spin( bet, machineSettings.MACHINE_SETTINGS_LIST[i].data.numberOfLines, null ) );
+                spinServiceToResultDict.Add( i, spinServicesList[i].spin( bet, (int)machineSettings.MACHINE_SETTINGS_LIST[i].data.numberOfLines, null ) );
             }
         }
 

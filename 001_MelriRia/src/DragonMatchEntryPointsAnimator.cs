@@ -1,3 +1,4 @@
+using MelriRia;
 using UnityEngine;
 
 #pragma warning disable 0618

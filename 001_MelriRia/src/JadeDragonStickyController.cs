@@ -1,3 +1,4 @@
+using MelriRia;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;

@@ -2,7 +2,6 @@ using System;
 using MelriRia;
 using UnityEngine;
 using TMPro;
-using Responses;
 using Object = UnityEngine.Object;
 
 

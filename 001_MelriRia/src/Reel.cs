@@ -344,7 +344,7 @@ public class Reel : MonoBehaviour {
 		{
 			switch (stageData.getStageDataType())
 			{
-			case MelriRia.StageDataType.TIMED_CHALLENGE_DATA:
+			case MelriRia.eStageDataType.TIMED_CHALLENGE_DATA:
 				onReelSideExperiences.Add (new MelriRia.ReelChallengeExperience ());
 				break;
 			}

@@ -760,7 +760,7 @@ public class SpinService : AbstractSpinService, ISpinService {
         }
 
         if(didCatchSack) {
-            lastSpinResult = spinResultsCalculator.AddFlyingSackToSpinResult(win, lastSpinResult, machineSettings.data.winThresholdConfiguration);
+            lastSpinResult = (SpinResult)spinResultsCalculator.AddFlyingSackToSpinResult(win, lastSpinResult, machineSettings.data.winThresholdConfiguration);
             player.addBalance(win);
             _lastWinAmount += win;
             foreach (ISideExperience iSideExperience in sideExperiences) {
@@ -786,7 +786,7 @@ public class SpinService : AbstractSpinService, ISpinService {
             return lastSpinResult;
         }
 
-        lastSpinResult = spinResultsCalculator.AddBonusScoreToWinResult(bonusScore, lastSpinResult, machineSettings.data.winThresholdConfiguration);
+        lastSpinResult = (SpinResult)spinResultsCalculator.AddBonusScoreToWinResult(bonusScore, lastSpinResult, machineSettings.data.winThresholdConfiguration);
 
         hasBonus = false;
         

@@ -9,5 +9,10 @@ public enum eRateUsEvents
     BONUS_WIN,
     JACKPOT_WIN,
     PURCHASE,
-    GENERAL
+    GENERAL,
+    WIN,
+    BONUS,
+    JACKPOT,
+    PURCHASES,
+    FIRST_TIME_FREE_COLLECT_OR_FIRST_PURCHASE
 }

@@ -158,7 +158,7 @@ namespace MelriRia
         {
             AppEnvironment._instance = this;
             Application.targetFrameRate = 60;
-            Screen.sleepTimeout = SleepTimeout.NeverSleep;
+            UnityEngine.Screen.sleepTimeout = SleepTimeout.NeverSleep;
             ScreenManager.sharedManager();
             new AndroidJniPluginHelper().ForceAspectRatioForWiderScreens();
 

@@ -1,4 +1,3 @@
-using Common.QA;
 using UnityEngine;
 using System.Collections.Generic;
 using System;

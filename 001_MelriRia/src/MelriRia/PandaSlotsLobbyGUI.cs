@@ -1327,7 +1327,7 @@ namespace MelriRia
 
 			// The notification fires only when the action really changes membership, so repeated
 			// presses are ignored.
-			bool shouldAdd = (action == Lobby.eFavoriteMachineAction.AddedMachinetoFavorites) && !favoriteMachines.Contains (machineButton.machineName);
+			bool shouldAdd = (action == Lobby.eFavoriteMachineAction.AddedMachineToFavorites) && !favoriteMachines.Contains (machineButton.machineName);
 			bool shouldRemove = (action == Lobby.eFavoriteMachineAction.RemovedMachineFromFavorites) && favoriteMachines.Contains (machineButton.machineName);
 
 			if (shouldAdd || shouldRemove) {

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using SlotsCore;
-using SlotsOnline;
 
 namespace MelriRia
 {

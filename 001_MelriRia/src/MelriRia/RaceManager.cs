@@ -1,6 +1,5 @@
 namespace MelriRia
 {
-    using Com.Ralnevo.Common.sharedmedia;
     using Facebook.Unity;
     using System;
     using System.Collections;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GameResultObjects;
 using OddsData;
 
 namespace MelriRia

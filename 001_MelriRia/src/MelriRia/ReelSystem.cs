@@ -71,7 +71,7 @@ namespace MelriRia
         public virtual void Construct(MachineSettings machineSettings, int machineID, SideExperienceDisplayGraph graph = null)
         {
             heightConfiguration = machineSettings.HEIGHT_CONFIGURATION;
-            MachineDataSerializer data = machineSettings.data;
+            MachineSettingsData data = machineSettings.data;
             machineType = machineSettings.MACHINE_TYPE;
             resourceRequestTag = machineSettings.MACHINE_TAG;
             machineDimensions = machineSettings.GetMachineTableDimensions();

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections;
 using Spine.Unity;
 using Spine;
-using Stage27;
 
 
 namespace MelriRia

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameKitLocalization;
 
 namespace MelriRia
 {

@@ -1,4 +1,3 @@
-using GameResultObjects;
 using OddsData;
 
 namespace MelriRia

@@ -214,7 +214,7 @@ namespace MelriRia
 						.onComplete(delegate(AbstractGoTween t) {	
 							var landParticle = GameObject.Instantiate(m_ParticleLandPrefab).GetComponent<ParticleSystem>();
 							landParticle.transform.parent = transform;
-							landParticle.transform.position = ((GoTween)t).target.position;
+							landParticle.transform.position = ((Transform)((GoTween)t).target).position;
 							
 							SoundManager.sharedManager().playEffect ( m_ParticleSound );
 							

@@ -32,7 +32,7 @@ namespace MelriRia
 					// Only stacks with a height from 2 to 7 are changed.
 					bool isHeightValid = (symbolDimensions[i].height >= 2) && 
 										 (symbolDimensions[i].height <= 7);
-					bool isChosenSymbol = (symbolDimensions[i].symbolIdentifier == (SymbolIdentifier)chosenSymbol);
+					bool isChosenSymbol = (symbolDimensions[i].symbolIdentifier == (OddsData.SYMBOLS)chosenSymbol);
 					
 					if (isChosenSymbol && symbolDimensions[i].isStack)
 					{

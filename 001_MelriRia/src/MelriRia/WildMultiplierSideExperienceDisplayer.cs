@@ -1,7 +1,6 @@
 using SmartLocalization;
 using System;
 using UnityEngine;
-using Shared;
 
 namespace MelriRia{
 	/// <summary>

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using SmartLocalization;
 using System;
 using UnityEngine;
-using Shared;
 
 
 namespace MelriRia{

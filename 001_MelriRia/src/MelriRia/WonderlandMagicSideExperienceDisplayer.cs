@@ -1,6 +1,4 @@
 using UnityEngine;
-using SlotsResourceManager;
-using Stores;
 
 namespace MelriRia
 {

@@ -5,6 +5,7 @@ namespace MelriRia.Bonuses
 	using UnityEngine;
 	using System.Collections.Generic;
 	using System.Collections;
+	using Screen = MelriRia.Screen;
 
 	/// <summary>
 	/// Screen here is the project's own component read with GetComponent in Start, not

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Events;
 using Vectrosity;
-using TableHelper;
 using FlowCanvas.Nodes;
 using ParadoxNotion.Internal;
 

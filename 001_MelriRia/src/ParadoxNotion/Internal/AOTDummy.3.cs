@@ -1,8 +1,6 @@
-using FlowCanvas.Events;
 using FlowCanvas.Nodes;
 using ParadoxNotion;
 using ParadoxNotion.Design;
-using ParadoxNotion.Events;
 using UnityEngine;
 
 namespace ParadoxNotion.Internal

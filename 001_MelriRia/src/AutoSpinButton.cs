@@ -1,0 +1,5 @@
+using UnityEngine;
+// SHELL
+public class AutoSpinButton : MonoBehaviour
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Something a bonus game lets the player click.
+/// </summary>
+public interface IClickableButton
+{
+	void Clicked();
+}

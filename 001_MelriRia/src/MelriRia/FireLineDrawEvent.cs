@@ -1,0 +1,10 @@
+namespace MelriRia
+{
+	/// <summary>
+	/// What a fire line drawing is drawn for.
+	/// </summary>
+	public enum FireLineDrawEvent
+	{
+		FIRE_LINE_DRAW_SCATTER_BUILDUP,
+	}
+}

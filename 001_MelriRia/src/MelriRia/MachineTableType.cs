@@ -1,0 +1,35 @@
+namespace MelriRia
+{
+	/// <summary>
+	/// Reel grid layout of a machine; MachineSettings maps each to its MachineTableDimensions.
+	/// </summary>
+	public enum MachineTableType
+	{
+		FIVE_BY_FIVE,
+		FIVE_BY_FOUR,
+		FIVE_BY_FOUR_FRUIT,
+		FIVE_BY_FOUR_RAGGED,
+		FIVE_BY_FOUR_RAGGED2,
+		FIVE_BY_SIX,
+		FIVE_BY_THREE,
+		MYSTERY_BOX_TABLE,
+		SIX_BY_FIVE,
+		SIX_BY_FOUR,
+		SIX_BY_SIX,
+		TABLE_1X3,
+		TABLE_2X4X4X4X2,
+		TABLE_3X3,
+		TABLE_3X3X3X7X7X7,
+		TABLE_3X3_CLASSIC_RETRO,
+		TABLE_3X4X4X4X3,
+		TABLE_3X5,
+		TABLE_4X4X4X3X2,
+		TABLE_4X5,
+		TABLE_5X5,
+		TABLE_6X4,
+		TABLE_6X5,
+		THREE_BY_FOUR,
+		THREE_BY_ONE,
+		THREE_BY_THREE,
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+// SHELL
+namespace MelriRia
+{
+	public class MachineView : MonoBehaviour
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// SHELL
+namespace MelriRia
+{
+	public class ParticleDistanceTrailLineAnimator
+	{
+	}
+}

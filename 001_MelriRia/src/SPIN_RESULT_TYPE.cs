@@ -1,0 +1,9 @@
+/// <summary>
+/// Kind of spin result.
+/// </summary>
+public enum SPIN_RESULT_TYPE
+{
+	REGULAR,
+	CASCADE,
+	COMPOSITE,
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Settings of the spins an odds service serves (none are set yet).
+/// </summary>
+public class SpinSettings
+{
+}

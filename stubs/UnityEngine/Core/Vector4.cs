@@ -1,0 +1,18 @@
+// Stand-in for Unity's UnityEngine.Vector4 (engine not rebuilt): a 4D float vector (shader parameters).
+using System;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public partial struct Vector4
+	{
+		public float x;
+		public float y;
+		public float z;
+		public float w;
+
+		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+
+		public override string ToString() { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
+	}
+}

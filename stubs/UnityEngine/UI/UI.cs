@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.UI: the scripts import the namespace but use none of its components, so it holds no public type.
+using System;
+
+namespace UnityEngine.UI
+{
+	internal static partial class UINamespace { }
+}
