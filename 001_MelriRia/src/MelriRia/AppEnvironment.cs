@@ -361,7 +361,7 @@ namespace MelriRia
                     // requested one.
                     AssetBundleManager.instance.DownloadAssetBundlesForStage(stageRequirements, (name, info) =>
                         {
-                            if (info.result == AssetBundleManager.DownloadingResult.Success)
+                            if (info.result == AssetBundleManager.DownloadCompletionResult.DownloadSucceeded)
                             {
                                 // The pending data is taken before the load starts. The prefab
                                 // branch then passes it through the closure, while the scene

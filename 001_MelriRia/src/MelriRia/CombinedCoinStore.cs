@@ -42,7 +42,7 @@ namespace MelriRia
             // ChangeState from UNSET does not call them.
             CoinStoreScript.Construct(displayOptions);
 
-            if (currencyType == StoreCurrencyType.COIN)
+            if (currencyType == StoreCurrencyType.COINS)
                 CoinStoreScript.ChangeState(TABState.HORIZONTAL);
             else
                 CoinStoreScript.ChangeState(TABState.ONECLICK);

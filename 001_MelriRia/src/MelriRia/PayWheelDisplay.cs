@@ -81,7 +81,7 @@ namespace MelriRia
 		{
 			SoundManager.sharedManager().playEffect(m_StopSoundEffect, null);
 			//play Win animation in money
-			if (rewardType == RewardFromSymbolSideExperience.RewardType.Credits)
+			if (rewardType == RewardFromSymbolSideExperience.RewardType.BET_MULTIPLIER)
 			{
 				GameObject coinsParticle = (GameObject)Instantiate(m_CoinsParticle);
 				coinsParticle.transform.position = new Vector3(coinsParticle.transform.position.x, coinsParticle.transform.position.y, transform.position.z - 5);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace MelriRia
 {
@@ -31,6 +32,10 @@ namespace MelriRia
 					}
 					typedData.symbol = symbol;
 					typedData.reelObject = m_Reel;
+					if (typedData.shouldChangeSymbol && typedData.swappingMethod != e_swappingMethod.SINGULAR)
+					{
+						typedData.swappingSymbol = createSwappingSymbol(symbol);
+					}
 				}
 			}
 		}
@@ -63,6 +68,33 @@ namespace MelriRia
 		public bool shouldRecalculateReelDefinitions(int reelIndex)
 		{
 			return false;
+		}
+
+		/// <summary>
+		/// Puts a copy of the shown symbol (the machine's "SwappingSymbol" prefab) over it, moving
+		/// with the reel, so the animation can fade the old symbol away over the new one. The
+		/// animation controller destroys it when done.
+		/// </summary>
+		private GameObject createSwappingSymbol(Symbol symbol)
+		{
+			GameObject prefab = ResourceManager.sharedManager.LoadPrefab("SwappingSymbol", m_ResourceRequestTag);
+			if (prefab == null)
+			{
+				return null;
+			}
+			GameObject swappingSymbol = (GameObject)Object.Instantiate(prefab);
+			swappingSymbol.transform.position = symbol.transform.position;
+			tk2dSprite swappingSprite = swappingSymbol.GetComponent<tk2dSprite>();
+			if (swappingSprite != null && symbol.graphicsNode != null && swappingSprite.Collection != null
+				&& swappingSprite.Collection.spriteExists(symbol.spriteName))
+			{
+				swappingSprite.SetSprite(symbol.spriteName);
+			}
+			if (m_Reel != null)
+			{
+				swappingSymbol.transform.parent = m_Reel.transform;
+			}
+			return swappingSymbol;
 		}
 	}
 }

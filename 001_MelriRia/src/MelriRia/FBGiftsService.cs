@@ -1,0 +1,8 @@
+using UnityEngine;
+namespace MelriRia
+{
+	public class FBGiftsService
+	{
+		public static FBGiftsService instance;
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+namespace MelriRia
+{
+	public class InboxService : MonoBehaviour
+	{
+		public static InboxService instance;
+	}
+}
