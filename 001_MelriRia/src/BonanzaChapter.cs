@@ -1,3 +1,4 @@
+using MelriRia;
 using UnityEngine;
 using System;
 using System.Collections.Generic;

@@ -19,6 +19,6 @@ public class DelayButtonPop : MonoBehaviour {
 
 	void OnDestroy()
 	{
-		Go.killAllTweensWithTarget(target);
+		Go.killAllTweensWithTarget(target.transform);
 	}
 }

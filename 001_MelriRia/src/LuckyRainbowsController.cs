@@ -104,7 +104,7 @@ public class LuckyRainbowsController : AbstractBonus
 		_bonusResults = bonusResultsGenerator.GenerateBonusResults(_bonusWin, _maxCoinsToCollect, LOWEST_BONUS_DENOMINATOR);
 		string bonusResultString = string.Empty;
 		foreach(BonusResultEntry bonusResultEntry in _bonusResults) {
-			if(bonusResultEntry.EntryType == BonusResultEntry.ResultEntryType.Win) {
+			if(bonusResultEntry.EntryType == BonusEntryType.DecimalValue) {
 				bonusResultString += ((int)bonusResultEntry.EntryValue).ToString() + ", ";
 			}
 		}

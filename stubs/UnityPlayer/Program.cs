@@ -17,6 +17,9 @@ namespace UnityPlayer
             new[] { "GameConfig", "MelriRia.GameConfig" },
             new[] { "ResourceManager", "ResourceManager" },
             new[] { "SoundManager", "UnityEngine.AudioSource", "SoundManager" },
+            // The scene's first stage: AppEnvironment adopts the object named "stage", which logs in
+            // to the game's server and then asks for the next stage.
+            new[] { "stage", "MelriRia.ConnectionStage" },
             new[] { "AppEnvironment", "MelriRia.AppEnvironment" },
         };
 

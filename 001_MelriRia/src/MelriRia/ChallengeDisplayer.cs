@@ -1,7 +1,176 @@
-// SHELL
+using System;
+using UnityEngine;
+
 namespace MelriRia
 {
-	public class ChallengeDisplayer
+	/// <summary>
+	/// Runs a trail challenge on the machine it was opened with. Each spin is handed to the
+	/// challenge (ChallengeManager) when it starts; when the spin ends and the challenge is complete,
+	/// the challenge win screen is queued, and closing it with exit leaves the machine through the
+	/// given callback. Leaving the machine hands the challenge's response to the trail.
+	/// </summary>
+	public class ChallengeDisplayer : MonoBehaviour, ISideExperienceDisplayer
 	{
+		public const string WIN_SCREEN_PREFAB_NAME = "ChallengeWinScreen";
+
+		/// <summary>Set by the machine: what the win screen's Facebook connect button does.</summary>
+		public Action OnFBConnect { get; set; }
+
+		public Action<GameObject, Action<Screen>> addScreenToScreenLaunchingQueue { get; set; }
+
+		public bool shouldDisableQuickSpin { get { return false; } }
+		public bool shouldDisableStopSpin { get { return false; } }
+
+		private Player m_Player;
+		private MachineSettings m_MachineSettings;
+		private ChallengeConstructorData m_ChallengeData;
+		private string m_ResourceRequestTag;
+		private Action m_OnExitStage;
+		private ChallengeManager m_ChallengeManager;
+		private ChallengeWin m_LastWin;
+		private bool m_WinScreenShown;
+		private Action m_OnFreeSpinsUpdate;
+		private Action<long> m_OnDisplayWinGain;
+
+		public static ChallengeDisplayer Create(Player player, MachineSettings machineSettings, ChallengeConstructorData challengeData, string resourceRequestTag, GameObject parent, Action onExitStage)
+		{
+			ChallengeDisplayer displayer = parent.AddComponent<ChallengeDisplayer>();
+			displayer.Construct(player, machineSettings, challengeData, resourceRequestTag, onExitStage);
+			return displayer;
+		}
+
+		private void Construct(Player player, MachineSettings machineSettings, ChallengeConstructorData challengeData, string resourceRequestTag, Action onExitStage)
+		{
+			m_Player = player;
+			m_MachineSettings = machineSettings;
+			m_ChallengeData = challengeData;
+			m_ResourceRequestTag = resourceRequestTag;
+			m_OnExitStage = onExitStage;
+			m_ChallengeManager = new ChallengeManager(challengeData, resourceRequestTag, player);
+			m_ChallengeManager.onChallengeProgress += onChallengeProgress;
+		}
+
+		public ChallengeManager challengeManager
+		{
+			get { return m_ChallengeManager; }
+		}
+
+		private void onChallengeProgress(ChallengeWin win)
+		{
+			m_LastWin = win;
+		}
+
+		public void DisplaySideExperienceOnSpinStart(ISpinResult spinResult)
+		{
+			m_ChallengeManager.handleResultSet(spinResult.resultSet);
+			m_ChallengeManager.handleSpinAfterCalculation(spinResult.resultSet, spinResult.getReportTotalBetAmount(), false, spinResult.lineWinAmount, spinResult.getTotalBet());
+			m_ChallengeManager.handleSpinResult(spinResult);
+		}
+
+		public void DisplaySideExperienceOnFollowUpSpin(ISpinResult spinResult)
+		{
+			m_ChallengeManager.handleResultSet(spinResult.resultSet);
+		}
+
+		/// <summary>
+		/// Once the challenge is complete its win screen is queued (once); the machine opens it
+		/// when it can.
+		/// </summary>
+		public void DisplaySideExperienceOnSpinEnd()
+		{
+			if (!m_ChallengeManager.IsChallengeComplete || m_WinScreenShown || addScreenToScreenLaunchingQueue == null)
+			{
+				return;
+			}
+			GameObject prefab = ResourceManager.sharedManager.LoadPrefab(WIN_SCREEN_PREFAB_NAME, m_ResourceRequestTag);
+			if (prefab == null)
+			{
+				return;
+			}
+			m_WinScreenShown = true;
+			ChallengeWin win = m_LastWin;
+			addScreenToScreenLaunchingQueue(prefab, (Screen screen) =>
+			{
+				IChallengeWinScreen winScreen = screen != null ? (IChallengeWinScreen)screen.GetComponent(typeof(IChallengeWinScreen)) : null;
+				if (winScreen == null)
+				{
+					return;
+				}
+				winScreen.Create(win, m_ChallengeData, null, () =>
+				{
+					if (m_OnExitStage != null)
+					{
+						m_OnExitStage();
+					}
+				});
+				winScreen.setupLeaderboardForWinScreen(m_ChallengeData, m_Player, OnFBConnect);
+			});
+		}
+
+		public IStageData getStageDataByContext(MachineStageDataContext context)
+		{
+			if (context == MachineStageDataContext.EXIT_MACHINE)
+			{
+				return m_ChallengeManager.getStageResponse();
+			}
+			return null;
+		}
+
+		public void SetOnFreeSpinsUpdate(Action onFreeSpinsUpdate)
+		{
+			m_OnFreeSpinsUpdate = onFreeSpinsUpdate;
+		}
+
+		public void SetOnDisplayWinGain(Action<long> onWinGain)
+		{
+			m_OnDisplayWinGain = onWinGain;
+		}
+
+		/// <summary>The challenge has no spin win of its own to show.</summary>
+		public bool hasSideExperienceToDisplay(IWin win)
+		{
+			return false;
+		}
+
+		public void DisplaySideExperience(IWin win, bool isStopSpinPressed, Action<long> onWinEnd)
+		{
+			if (onWinEnd != null)
+			{
+				onWinEnd(0);
+			}
+		}
+
+		public void onBetUpPressed()
+		{
+		}
+
+		public void onBetDownPressed()
+		{
+		}
+
+		public void onMaxBetPressed()
+		{
+		}
+
+		public void OnAutoSpinStatusChanged(bool isAutoSpinOn)
+		{
+		}
+
+		public void DisplayInitialState(CompositeResultSet compResultSet)
+		{
+		}
+
+		public void DisplayInitialState(ResultSet spinResult)
+		{
+		}
+
+		public bool shouldPromptProgressLossOnExit()
+		{
+			return false;
+		}
+
+		public void OnMachineExit()
+		{
+		}
 	}
 }

@@ -1,6 +1,10 @@
-// SHELL
 namespace MelriRia
 {
+	/// <summary>
+	/// The machine's line system. The machine creates it when it sets up its stage; the win lines
+	/// themselves come from LineDefinitions and are drawn by the view, so the first-commit code
+	/// calls nothing on it.
+	/// </summary>
 	public class LineSystem
 	{
 	}

@@ -226,14 +226,14 @@ namespace MelriRia
 			GameObject sliderObject = Instantiate (sliderPrefab);
 			AdSlider sliderScript = sliderObject.GetComponent<AdSlider> ();
 			sliderScript.loadAd (texture, ad, this.onSlidingAdClicked);
-			sliderScript.ShowSlider (slideInTime:2);
+			sliderScript.ShowSlider (duration:2);
 			
 			InterstitialManager.sharedManager().reportSlidingAdShown(player, ad.Duration_Sec);
 			
 			// The slider stays at least 2.5 s, e.g. Duration_Sec 1 stays 2.5 s and 10 stays 10 s,
 			// counting from the start of the 2 s slide-in.
 			yield return new WaitForSeconds(Mathf.Max(2.5f, ad.Duration_Sec));
-			sliderScript.hideSlider(slideOutTime:2);
+			sliderScript.hideSlider(duration:2);
 		}
 		
 		

@@ -1,7 +1,30 @@
-// SHELL
+using System.Collections.Generic;
+
 namespace MelriRia
 {
-	public class OnReelsWildReelSystem
+	/// <summary>
+	/// The reel system part of the on-reels wild experience. Its wilds are drawn over the stopped
+	/// reels by its own prefab, so the symbol sizes and the reel population stay as generated.
+	/// </summary>
+	public class OnReelsWildReelSystem : ISideExperienceReelSystem
 	{
+		private string m_MachineTag;
+		private MachineSettings m_MachineSettings;
+		private ReelSystem m_ReelSystem;
+
+		public OnReelsWildReelSystem(string machineTag, MachineSettings machineSettings, ReelSystem reelSystem)
+		{
+			m_MachineTag = machineTag;
+			m_MachineSettings = machineSettings;
+			m_ReelSystem = reelSystem;
+		}
+
+		public void ModifySymbolDimensionsBeforeGeneration(List<SymbolDimensions> symbolDimensions, ResultSymbolData[] results)
+		{
+		}
+
+		public void ModifyPopulationBeforeResultPopulation(int reelIndex, List<Symbol> reelSymbolList, MachineSettings machineSettings)
+		{
+		}
 	}
 }

@@ -171,7 +171,7 @@ namespace MelriRia
 
             BalanceTierSystemPopup balanceTierSystemPopup = tierPopoupScreen.GetComponent<BalanceTierSystemPopup>();
             balanceTierSystemPopup.onClaimAction += ()=>{
-                long amountToAdd = player.getTierPremiumCurrencyAccumulated();
+                long amountToAdd = (long)player.getTierPremiumCurrencyAccumulated();
                 player.addPremiumBalance(amountToAdd);
                 lobbyGUI.setPremiumBalance(player.getPremiumBalance());
                 player.setTierPremiumCurrencyAccumulated(player.getTierPremiumCurrencyAccumulated() - amountToAdd);
@@ -475,7 +475,7 @@ namespace MelriRia
                 if (texture != null && onComplete != null) {
                     onComplete.Invoke(texture);
                 }
-            });
+            }, null);
         }
 
         void positionFriendInTrail(TrailFriend friend)

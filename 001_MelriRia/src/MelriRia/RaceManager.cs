@@ -617,7 +617,7 @@ namespace MelriRia
                         playerImageDetails.currentSprite = sprite;
                         IDToSpriteDict[id] = playerImageDetails;
                     }
-                });
+                }, null);
         }
 
         private void ResetRaceData()

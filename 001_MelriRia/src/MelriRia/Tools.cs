@@ -33,7 +33,7 @@ namespace MelriRia
 		};
 
 	
-		public static String getNumericFormatString(long value)
+		public static String getNumericFormatString(this long value)
 		{
 			return value.ToString("N0");
 		}
@@ -524,7 +524,7 @@ namespace MelriRia
 			}
 		}
 
-		public static void fadeOutRecursively(Transform transformToFade, float fadeTime, float targetAlpha, Action onComplete = null )
+		public static void fadeOutRecursively(this Transform transformToFade, float fadeTime, float targetAlpha, Action onComplete = null )
 		{
 			var listOfChildren = getChildrenOfTransRecursive(transformToFade);
 			

@@ -107,6 +107,7 @@ namespace UnityEngine
 			s_PendingOperations.Clear();
 			Time.ResetClock();
 			PlayerPrefs.ClearCache();
+			Resources.Registered.Clear();
 			Application.OpenedURLs.Clear();
 			s_QuitRequested = false;
 			s_QuitSent = false;

@@ -47,8 +47,14 @@ namespace UnityEngine
 
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
+		// No prefab or clip is shipped: a test or the program puts one built in code here, under the
+		// path the scripts load it by, where Unity would find it in a Resources folder.
+		public static readonly Dictionary<string, Object> Registered = new Dictionary<string, Object>();
+
 		public static Object Load(string path, Type systemTypeInstance)
 		{
+			Object registered;
+			if (path != null && Registered.TryGetValue(path, out registered) && registered && systemTypeInstance.IsInstanceOfType(registered)) return registered;
 			if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
 			return LoadTextAsset(path);
 		}

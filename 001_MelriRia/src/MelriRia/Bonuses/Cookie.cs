@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using MelriRia;
-using MelriRia.GameData;
 using UnityEngine;
 
 namespace MelriRia.Bonuses

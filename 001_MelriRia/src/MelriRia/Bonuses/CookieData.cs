@@ -1,5 +1,4 @@
 using MelriRia;
-using MelriRia.GameData;
 using UnityEngine;
 
 namespace MelriRia.Bonuses

@@ -207,14 +207,14 @@ namespace MelriRia.Bonuses
 			LimitedLengthWithLevelsBonusResultsGenerator generator = (LimitedLengthWithLevelsBonusResultsGenerator)(BonusResultsGeneratorFactory.GetResultsGenerator(BonusResultsGeneratorFactory.BonusResultsGeneratorType.LimitedLengthWithLevels));
 			generator.m_MaxLevels = 1;
 			generator.m_LevelItemsAmount = 6;
-			// Entries that are not Amount become VIP cookies with a zero win, so a VIP tap adds
-			// nothing to the score.
+			// Entries that are not values (DecimalValue) become VIP cookies with a zero win, so a
+			// VIP tap adds nothing to the score.
 			List<BonusResultEntry> bonusResultEntryList = generator.GenerateBonusResults(scoreAmount, 11, 25);
 			Queue<CookieData> cookiesQueue = new Queue<CookieData>();
 			
 			for(int i=0; i<bonusResultEntryList.Count; i++)
 			{
-				if(bonusResultEntryList[i].EntryType == BonusResultEntry.BonusEntryType.Amount)
+				if(bonusResultEntryList[i].EntryType == BonusEntryType.DecimalValue)
 				{
 					CookieData lvlCookie = new CookieData((int)bonusResultEntryList[i].EntryValue, CookieType.SCORE);
 					cookiesQueue.Enqueue(lvlCookie);

@@ -322,7 +322,7 @@ namespace MelriRia.Bonuses
                 {
                     queue.Enqueue(new TreasureData((int)entry.EntryValue, TreasureType.SCORE));
                 }
-                else if (entry.EntryType == BonusEntryType.EnumValue && (UnlimitedLengthEnum)entry.EntryValue == UnlimitedLengthEnum.Again)
+                else if (entry.EntryType == BonusEntryType.EnumValue && (UnlimitedLengthEnum)entry.EntryValue == UnlimitedLengthEnum.AGAIN)
                 {
                     queue.Enqueue(new TreasureData(0, TreasureType.AGAIN));
                 }
