@@ -499,7 +499,7 @@ public class CompositeSpinService : AbstractSpinService, ISpinService
 
             // Per machine, the bet times its lines plus the tax share. For example, bet 10, 20
             // lines and tax 0.1 give 200 + 20 = 220.
-            retTotal += (long)( bet * settings.data.numberOfLines + ( bet * settings.data.numberOfLines ) * settings.FEATURE_TAX_PERCENTAGE );
+            retTotal += (long)( bet * (int)settings.data.numberOfLines + ( bet * (int)settings.data.numberOfLines ) * settings.FEATURE_TAX_PERCENTAGE );
         }
 
         return retTotal;

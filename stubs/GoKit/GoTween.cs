@@ -17,6 +17,13 @@ public class GoTween : AbstractGoTween
 	/// <summary>True when the properties' values are where the target starts (Go.from, setIsFrom).</summary>
 	internal bool isFrom;
 
+	/// <summary>The handler setter that callers chain on a tween.</summary>
+	public new GoTween setOnCompleteHandler(Action<AbstractGoTween> onComplete)
+	{
+		base.setOnCompleteHandler(onComplete);
+		return this;
+	}
+
 	public GoEaseType easeType
 	{
 		get { return _easeType; }

@@ -157,6 +157,12 @@ public class JSONObject
 		get { return list != null && index >= 0 && index < list.Count ? list[index] : null; }
 	}
 
+	/// <summary>The value of the field with this name, or null when there is none.</summary>
+	public JSONObject this[string name]
+	{
+		get { return GetField(name); }
+	}
+
 	public bool HasField(string name)
 	{
 		return type == Type.OBJECT && keys != null && keys.IndexOf(name) >= 0;

@@ -1,5 +1,6 @@
 // Stand-in for the Unity player (engine not rebuilt): builds the boot scene's GameObjects with
-// the components the first scene holds, then runs the frame loop for a number of frames and ends.
+// the components the first scene holds, with their serialized values from BootScene.json (see
+// BootSceneValues), then runs the frame loop for a number of frames and ends.
 // Usage: dotnet run --project stubs/UnityPlayer [frames]   (default 600 frames, 10 s of game time)
 using System;
 using System.Collections.Generic;
@@ -20,6 +21,7 @@ namespace UnityPlayer
             // The scene's first stage: AppEnvironment adopts the object named "stage", which logs in
             // to the game's server and then asks for the next stage.
             new[] { "stage", "MelriRia.ConnectionStage" },
+            new[] { "connecting text", "tk2dTextMesh" },
             new[] { "AppEnvironment", "MelriRia.AppEnvironment" },
         };
 
@@ -54,6 +56,14 @@ namespace UnityPlayer
                     go.AddComponent(type);
                 }
                 scene.Add(go);
+            }
+            // The serialized values are set once every object exists, so a value may name another of the scene's objects.
+            foreach (GameObject go in scene)
+            {
+                foreach (Component component in go.GetComponents<Component>())
+                {
+                    BootSceneValues.Apply(go.name, component, scene);
+                }
             }
             // Unity awakes the scene's objects once they are all loaded.
             foreach (GameObject go in scene)

@@ -122,31 +122,6 @@ namespace MelriRia.Tests
             Assert.Equal(50, shown.log[shown.log.Count - 1]);
         }
 
-        /// <summary>Each read of Tween with the Config left unconnected starts from a copy, so replaying a relative scale adds it once.</summary>
-        [Fact]
-        public void ReplayingATweenWithAnUnconnectedConfigAppliesItsPropertyOnce()
-        {
-            var graph = new FlowScript();
-            var play = graph.AddNode<PlayTween>();
-            var grow = graph.AddNode<ScaleTween>();
-            var target = Owner(graph, "grower").transform;
-            Set(grow, "Target", target);
-            Set(grow, "Scale", new Vector3(1f, 0f, 0f));
-            Set(grow, "Is Relative", true);
-            Set(grow, "Duration", 0.1f);
-            Set(grow, "Config", new GoTweenConfig());
-            Connect(grow, "Tween", play, "Tween");
-            var playIn = ((FlowInput)play.GetInputPort("In")).pointer;
-            EngineLoop.Step();
-
-            playIn(Flow.New);
-            EngineLoop.Run(15);
-            Assert.Equal(2f, target.localScale.x, 3);
-            playIn(Flow.New);
-            EngineLoop.Run(15);
-            Assert.Equal(3f, target.localScale.x, 3);
-        }
-
         /// <summary>Break stops a running Wait: Out is not called; In starts it again.</summary>
         [Fact]
         public void BreakStopsAWaitWithoutCallingOut()

@@ -33,7 +33,7 @@ namespace MelriRia
 		public string firstTimeExperienceScreenName;
 
 		public bool hasMinimumBet;
-		public long minimumBet;
+		public int minimumBet;
 
 		public ChallengeConstructorData(string id, eChallengeType type, string title, string info)
 		{

@@ -144,7 +144,7 @@ namespace MelriRia
 				{
 					OnLogIn();
 				}
-				getFacebookDetails(facebookData);
+				getFacebookDetails(facebookData as IPlayer);
 				if (onSuccess != null)
 				{
 					onSuccess();
@@ -175,8 +175,9 @@ namespace MelriRia
 		/// cachedFaceBookDetails and stores the id in the data. Nothing is asked while nobody is
 		/// logged in; onFailure is then called with no result.
 		/// </summary>
-		public void getFacebookDetails(IFacebookData facebookData, Action<FacebookUserDetails> onSuccess = null, Action<IResult> onFailure = null, Action onComplete = null)
+		public void getFacebookDetails(IPlayer player, Action<FacebookUserDetails> onSuccess = null, Action<IResult> onFailure = null, Action onComplete = null)
 		{
+			IFacebookData facebookData = player as IFacebookData;
 			if (facebookData == null)
 			{
 				facebookData = m_FacebookData;
@@ -276,7 +277,7 @@ namespace MelriRia
 		}
 
 		/// <summary>Reports a successful login and where in the game it was made.</summary>
-		public void reportFBLogin(Player player, string placement)
+		public void reportFBLogin(IPlayer player, string placement)
 		{
 			Dictionary<string, string> parameters = new Dictionary<string, string>() { { "placement", placement } };
 			AnalyticsManager.sharedManager().reportEventWithStandardParameters("FACEBOOK_LOGIN", parameters);

@@ -3,7 +3,7 @@ namespace MelriRia
 	/// <summary>
 	/// Contract for a side experience over a composite of several machines.
 	/// </summary>
-	public interface ICompositeSideExperience
+	public interface ICompositeSideExperience : ISideExperience
 	{
 		/// <summary>
 		/// The two calculation hooks bracket a single result calculation, one called before it and

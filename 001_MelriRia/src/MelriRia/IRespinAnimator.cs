@@ -13,7 +13,7 @@ namespace MelriRia
 		/// Ends the experience using sticky animations and win symbols; winAmount is the amount
 		/// shown.
 		/// </summary>
-		IEnumerator runEndOfExperienceFromStickyExperience(List<GameObject> stickyAnimationsForRespin, GameObject[][] symbolsToUseAsWinAnimations, System.Action onCompletion, long winAmount, List<GameObject> additionalStickyPrefabs);
+		IEnumerator runEndOfExperienceFromStickyExperience(List<GameObject> stickyAnimationsForRespin = null, GameObject[][] symbolsToUseAsWinAnimations = null, System.Action onCompletion = null, long winAmount = 0, List<GameObject> additionalStickyPrefabs = null);
 		/// <summary>
 		/// Waits before handing control back through onCompletion.
 		/// </summary>

@@ -1147,7 +1147,7 @@ namespace MelriRia
 				// Experience gained is shown as a fraction of the current level. Example: a spin
 				// score of 50 with 1000 needed gives 0.05. The score is read now, so the label
 				// shows this value when the animation ends.
-				float gainValue = (float)spinResult.score / LevelComponent.getLevelUpNeededScore(player.getLevel());
+				float gainValue = (float)(spinResult.score / LevelComponent.getLevelUpNeededScore(player.getLevel()));
 				long currentScore = player.getScore();
 				
 				

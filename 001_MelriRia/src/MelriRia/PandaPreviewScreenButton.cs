@@ -3,33 +3,19 @@ using UnityEngine;
 namespace MelriRia
 {
 	/// <summary>
-	/// One of the choices on the machine preview screen; a click is passed on to whoever listens
-	/// (the preview screen that holds the button).
+	/// Marks a button of the machine preview screen (play, close) with the tk2dUIItem that takes
+	/// its clicks; the preview screen itself listens to the item.
 	/// </summary>
 	public class PandaPreviewScreenButton : MonoBehaviour
 	{
 		public tk2dUIItem m_UiItem;
 
-		public event System.Action<PandaPreviewScreenButton> onClick;
-
-		void Start()
+		void Awake()
 		{
-			m_UiItem.OnClick += onUiItemClick;
-		}
-
-		void OnDestroy()
-		{
-			if (m_UiItem != null)
+			// The item normally sits on the same object as this marker.
+			if (m_UiItem == null)
 			{
-				m_UiItem.OnClick -= onUiItemClick;
-			}
-		}
-
-		private void onUiItemClick()
-		{
-			if (onClick != null)
-			{
-				onClick(this);
+				m_UiItem = GetComponent<tk2dUIItem>();
 			}
 		}
 	}

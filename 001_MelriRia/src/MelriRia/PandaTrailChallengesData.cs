@@ -25,7 +25,7 @@ namespace MelriRia
 		public OddsData.SYMBOLS symbolToCollect;
 		public TargetReward[] rewardPerTarget = new TargetReward[0];
 		public bool hasMinBetOverride;
-		public long minimumBetForChallenge;
+		public int minimumBetForChallenge;
 		public PandaChallengeDataPack dataPack = new PandaChallengeDataPack();
 
 		[NonSerialized]

@@ -1,4 +1,3 @@
-using OddsData;
 
 namespace MelriRia
 {

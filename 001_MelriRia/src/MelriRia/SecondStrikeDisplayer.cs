@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using OddsData;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;

@@ -156,11 +156,10 @@ namespace MelriRia {
 				
 				int picked_symbol_type = m_PendingWinningSymbolTypes [UnityEngine.Random.Range (0, m_PendingWinningSymbolTypes.Length)];
 				// Cells that may be overwritten: any symbol except the chosen type, scatters and
-				// the two mystery symbols.
+				// the mystery symbol.
 				List<ResultSymbolData> all_symbols = resultSet.actualSymbolsArray.getResultSymbolsListWithinDimensions ().FindAll (delegate (ResultSymbolData match) {
 					return match.symbolIdentifier != picked_symbol_type && match.symbolIdentifier != (int) OddsData.SYMBOLS.SCATTER &&
-						match.symbolIdentifier != (int) OddsData.SYMBOLS.MYSTERY_1 && 
-							match.symbolIdentifier != (int) OddsData.SYMBOLS.MYSTERY_2;
+						match.symbolIdentifier != (int) OddsData.SYMBOLS.MYSTERY_BOX;
 				});
 					
 				// When no cell qualifies, no result data is added and m_LastResultSet keeps its

@@ -31,7 +31,7 @@ namespace MelriRia
         {   
             // Converts the per-line bet into a premium bet; for example, a bet of 20 on 25 lines
             // with a coin value of 100 gives 5.
-            int premiumBet = (int) (bet * settings.NUMBER_OF_LINES /
+            int premiumBet = (int) (bet * (int)settings.NUMBER_OF_LINES /
                                     settings.data.premiumCoinConfigurations.PremiumCoinValueInCoins);
 
             // If no entry matches, currentBar keeps its previous value, so charges go to the bet

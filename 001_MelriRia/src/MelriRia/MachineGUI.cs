@@ -1,8 +1,0 @@
-using UnityEngine;
-// SHELL
-namespace MelriRia
-{
-	public class MachineGUI : MonoBehaviour
-	{
-	}
-}

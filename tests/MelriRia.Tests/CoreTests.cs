@@ -1,0 +1,242 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace MelriRia.Tests
+{
+    /// <summary>
+    /// The machine's own logic on the shipped romancingthenileslots settings: spins through the spin
+    /// service as the machine builds it, free spins, and the quick-hit jackpot.
+    /// </summary>
+    public class CoreTests : EngineTest
+    {
+        const string Tag = "romancingthenileslots";
+        const long Bet = 10;
+
+        /// <summary>The machine's spin service; a queued grid replaces the drawn one (the draw still runs).</summary>
+        class QueuedGridSpinService : SpinService
+        {
+            public readonly Queue<string[][]> Grids = new Queue<string[][]>();
+
+            public QueuedGridSpinService(MachineSettings settings, IMachineData machineData) : base(settings, machineData) { }
+
+            public override ResultSet getResultSet(int columns, int rows, List<OddsData> odds)
+            {
+                ResultSet result = base.getResultSet(columns, rows, odds);
+                if (Grids.Count > 0)
+                {
+                    result.setActualAndVisibleSymbols(Grids.Dequeue());
+                }
+                return result;
+            }
+        }
+
+        readonly Player player;
+
+        public CoreTests()
+        {
+            new GameObject("GameConfig").AddComponent<GameConfig>();
+            new GameObject("ResourceManager").AddComponent<ResourceManager>();
+            player = new Player();
+            player.addBalance(1000000 - player.getBalance());
+        }
+
+        /// <summary>The machine's settings prefab: its MachineSettings.xml, and the pay table the prefab carries.</summary>
+        static MachineSettings LoadSettings(System.Action<MachineSettings> change = null)
+        {
+            var prefab = new GameObject(MachineSettings.PREFAB_NAME);
+            prefab.SetActive(false);
+            var settings = prefab.AddComponent<MachineSettings>();
+            settings.MACHINE_TAG = Tag;
+            settings.Deserialize();
+            // Three, four and five NORMAL_1 on a line pay 5, 20 and 100 times the bet.
+            settings.payTableData.data[0] = new SymbolPayData(OddsData.SYMBOLS.NORMAL_1, new[] { 0, 0, 5, 20, 100, 0 }, PayTableValue.PayTableValueType.BET_MULTIPLIER);
+            if (change != null)
+            {
+                change(settings);
+            }
+            prefab.SetActive(true);
+            return settings;
+        }
+
+        QueuedGridSpinService CreateSpinService(MachineSettings settings)
+        {
+            var service = new QueuedGridSpinService(settings, new MachineData(Tag));
+            service.setPlayer(player);
+            return service;
+        }
+
+        static string[][] Grid(params string[] rows)
+        {
+            var grid = new string[5][];
+            for (int reel = 0; reel < 5; reel++)
+            {
+                grid[reel] = new string[rows.Length];
+                for (int row = 0; row < rows.Length; row++)
+                {
+                    grid[reel][row] = rows[row].Split(' ')[reel];
+                }
+            }
+            return grid;
+        }
+
+        static string[][] AllOf(string symbol)
+        {
+            return Grid(string.Join(" ", symbol, symbol, symbol, symbol, symbol), string.Join(" ", symbol, symbol, symbol, symbol, symbol), string.Join(" ", symbol, symbol, symbol, symbol, symbol));
+        }
+
+        [Fact]
+        public void ASpinDrawsFromTheMachinesReelStripsAndItsWinReachesTheBalance()
+        {
+            MachineSettings settings = LoadSettings();
+            var service = CreateSpinService(settings);
+            string[][] strips = new RomancingTheNileSlots().getConstantReelsDefinitions(null);
+
+            for (int spin = 0; spin < 30; spin++)
+            {
+                long before = player.getBalance();
+                ISpinResult result = service.spin(Bet, 25, new SpinOptions());
+
+                ResultSymbolData[][] grid = result.resultSet.actualSymbols;
+                Assert.Equal(5, grid.Length);
+                for (int reel = 0; reel < 5; reel++)
+                {
+                    // Each reel shows consecutive stops of its strip.
+                    string[] strip = strips[reel];
+                    int start = -1;
+                    for (int stop = 0; stop < strip.Length && start < 0; stop++)
+                    {
+                        bool matches = true;
+                        for (int row = 0; row < 3; row++)
+                        {
+                            matches &= strip[(stop + row) % strip.Length] == grid[reel][row].itemIdentifier;
+                        }
+                        if (matches) start = stop;
+                    }
+                    Assert.True(start >= 0, "reel " + reel + " is not a window of its strip");
+                }
+
+                long lineWins = 0;
+                foreach (WinningSymbolsCombination line in result.lineWinsList)
+                {
+                    Assert.InRange(line.winningLine, 0, 24);
+                    lineWins += line.winAmount;
+                }
+                Assert.Equal(lineWins, result.lineWinAmount);
+                Assert.Equal(before - Bet * 25 + result.winAmount, player.getBalance());
+            }
+        }
+
+        [Fact]
+        public void WithoutConstantReelsTheGridIsDrawnFromTheMachinesOdds()
+        {
+            MachineSettings settings = LoadSettings(s => s.data.useConstantReel = false);
+            var service = CreateSpinService(settings);
+
+            ISpinResult result = service.spin(Bet, 25, new SpinOptions());
+
+            foreach (ResultSymbolData[] reel in result.resultSet.actualSymbols)
+            {
+                foreach (ResultSymbolData symbol in reel)
+                {
+                    Assert.True(settings.HEIGHT_CONFIGURATION.hasItemID(symbol.itemIdentifier), symbol.itemIdentifier);
+                }
+            }
+        }
+
+        [Fact]
+        public void OnlyTheLinesOfTheBetPay()
+        {
+            var service = CreateSpinService(LoadSettings());
+
+            service.Grids.Enqueue(AllOf("NORMAL_1"));
+            Assert.Equal(25 * 100 * Bet, service.spin(Bet, 25, new SpinOptions()).lineWinAmount);
+
+            service.Grids.Enqueue(AllOf("NORMAL_1"));
+            ISpinResult tenLines = service.spin(Bet, 10, new SpinOptions());
+            Assert.Equal(10 * 100 * Bet, tenLines.lineWinAmount);
+            Assert.All(tenLines.lineWinsList, line => Assert.InRange(line.winningLine, 0, 9));
+
+            // A winning run must start on the first reel.
+            service.Grids.Enqueue(Grid("NORMAL_2 NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1", "NORMAL_2 NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1", "NORMAL_2 NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1"));
+            Assert.Equal(0, service.spin(Bet, 25, new SpinOptions()).lineWinAmount);
+        }
+
+        [Fact]
+        public void AScatterGivesFreeSpinsThatCountDownOnTheFreeSpinPayTable()
+        {
+            MachineSettings settings = LoadSettings(s =>
+            {
+                // Three scatters give 10 free spins; in free spins NORMAL_1 pays double.
+                s.payTableData.data[10] = new SymbolPayData(OddsData.SYMBOLS.SCATTER, new[] { 0, 0, 10, 15, 20, 0 }, PayTableValue.PayTableValueType.NUMOFMATCHES);
+                s.payTableData.useScatterTableData = true;
+                s.payTableData.scatterData = new[] { new SymbolPayData(OddsData.SYMBOLS.NORMAL_1, new[] { 0, 0, 10, 40, 200, 0 }, PayTableValue.PayTableValueType.BET_MULTIPLIER) };
+            });
+            var service = CreateSpinService(settings);
+
+            service.Grids.Enqueue(Grid("SCATTER NORMAL_2 SCATTER NORMAL_3 SCATTER", "NORMAL_4 NORMAL_5 NORMAL_6 NORMAL_7 NORMAL_8", "NORMAL_5 NORMAL_4 NORMAL_3 NORMAL_2 NORMAL_6"));
+            long before = player.getBalance();
+            ISpinResult trigger = service.spin(Bet, 25, new SpinOptions());
+            Assert.True(trigger.hasScatter);
+            Assert.Equal(10, trigger.freeSpins);
+            Assert.Equal(10, service.getCurrentFreeSpins());
+            Assert.Equal(before - Bet * 25 + trigger.winAmount, player.getBalance());
+
+            service.Grids.Enqueue(AllOf("NORMAL_1"));
+            for (int left = 9; left >= 0; left--)
+            {
+                before = player.getBalance();
+                ISpinResult free = service.spin(Bet, 25, new SpinOptions());
+                Assert.True(free.isFreeSpin);
+                Assert.Equal(left, service.getCurrentFreeSpins());
+                Assert.Equal(before + free.winAmount, player.getBalance());
+                if (left == 9)
+                {
+                    Assert.Equal(25 * 200 * Bet, free.lineWinAmount);
+                }
+            }
+
+            before = player.getBalance();
+            ISpinResult paid = service.spin(Bet, 25, new SpinOptions());
+            Assert.False(paid.isFreeSpin);
+            Assert.Equal(before - Bet * 25 + paid.winAmount, player.getBalance());
+        }
+
+        [Fact]
+        public void AQuickHitPoolGrowsWithTheBetsPaysWhenWonAndIsKept()
+        {
+            MachineSettings settings = LoadSettings(s =>
+            {
+                s.data.jackpotConfiguration.hasQuickHitJackpot = true;
+                s.data.jackpotConfiguration.quickHitJackpotConfig = new QuickHitJackpotConfiguration();
+                s.data.jackpotConfiguration.quickHitJackpotConfig.quickHitJackpots = new[]
+                {
+                    new QuickHitJackpotParams { jackpotType = eJackpotType.QUICK_HIT_JACKPOT_3, initialJackpot = 1000, minimumBet = 720, numOfMatches = 3 },
+                };
+                // Three or more quick-hit symbols pay the pool as it is.
+                s.payTableData.data[11] = new SymbolPayData(OddsData.SYMBOLS.JACKPOT, new[] { 0, 0, 2, 2, 2, 0 }, PayTableValue.PayTableValueType.NUMOFMATCHES);
+            });
+            player.setInitialQuickHitJackpots(settings);
+            var service = CreateSpinService(settings);
+
+            // A stake of 25 lines x 720 adds 1% (180) to the pools, an eighteenth of it (10) to the three-symbol pool.
+            service.Grids.Enqueue(AllOf("NORMAL_2"));
+            service.spin(720, 25, new SpinOptions());
+            Assert.Equal(1010, player.quickHitJackpotThree);
+
+            service.Grids.Enqueue(Grid("JACKPOT NORMAL_2 JACKPOT NORMAL_3 JACKPOT", "NORMAL_4 NORMAL_5 NORMAL_6 NORMAL_7 NORMAL_8", "NORMAL_5 NORMAL_4 NORMAL_3 NORMAL_2 NORMAL_6"));
+            long before = player.getBalance();
+            ISpinResult won = service.spin(720, 25, new SpinOptions());
+            Assert.True(won.hasJackpot);
+            Assert.Equal(eJackpotType.QUICK_HIT_JACKPOT_3, won.jackpotType);
+            Assert.Equal(1020, won.jackpotWin);
+            Assert.Equal(before - 720 * 25 + won.winAmount, player.getBalance());
+            Assert.Equal(1000, player.quickHitJackpotThree);
+
+            // The pool is saved for the machine: a new session finds it.
+            var nextSession = new Player();
+            nextSession.loadQuickHitData(Tag);
+            Assert.Equal(1000, nextSession.quickHitJackpotThree);
+        }
+    }
+}
