@@ -52,6 +52,8 @@ public class SpinResult : ISpinResult
 		bigWinType = BIG_WIN_TYPE.NONE;
 		sackWinType = SackWinType.NONE;
 		odds_id = string.Empty;
+		// One scatter build-up count per reel of the grid, filled by the win calculation.
+		buildUpSymbolPerReel = new int[resultSet != null && resultSet.actualSymbolsArray != null ? resultSet.actualSymbols.Length : 0];
 	}
 
 	/// <summary>Bet per line times lines, e.g. 20 lines at 50 is 1000.</summary>

@@ -126,23 +126,32 @@ namespace GameServer
 			{
 				case "login.php":
 					// ConnectionStage: a known device may go on to the first stage.
-					answer["isvalid"] = !string.IsNullOrEmpty(Field(fields, "device_id"));
+					answer["isvalid"] = !string.IsNullOrEmpty(Field(fields, "deviceId"));
 					break;
 				case "loadplayerprefs.php":
 					// Nothing is kept here, so the device's own preferences stay as they are.
 					answer["success"] = true;
-					answer["device_id"] = Field(fields, "device_id");
+					answer["device_id"] = Field(fields, "deviceId");
 					answer["prefs"] = new Dictionary<string, object>();
 					answer["extra_data"] = new object[0];
 					break;
 				case "saveplayerprefs.php":
 					answer["success"] = true;
-					answer["device_id"] = Field(fields, "device_id");
+					answer["device_id"] = Field(fields, "deviceId");
 					answer["saved"] = CountPrefs(Field(fields, "prefs"));
 					break;
 				case "saveextraplayerprefs.php":
 					answer["success"] = true;
 					answer["data_type"] = Field(fields, "data_type");
+					break;
+				case "getinterstitial.php":
+					// MelriRiaAdNetwork: no in-house interstitial to show.
+					answer["interstitials"] = new object[0];
+					break;
+				case "getcoinstore.php":
+					// CoinStoreManager: no pack on sale from here, so the store keeps the game's own.
+					answer["success"] = true;
+					answer["packs"] = new object[0];
 					break;
 				case "specialgift.php":
 					answer["isgift"] = false;

@@ -1,10 +1,14 @@
 // Stand-in for the Unity player (engine not rebuilt): builds the boot scene's GameObjects with
 // the components the first scene holds, with their serialized values from BootScene.json (see
 // BootSceneValues), then runs the frame loop for a number of frames and ends.
-// Usage: dotnet run --project stubs/UnityPlayer [frames]   (default 600 frames, 10 s of game time)
+// Usage: dotnet run --project stubs/UnityPlayer [frames]   (default 600 frames: 10 s, at a device's pace)
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 namespace UnityPlayer
 {
@@ -17,9 +21,9 @@ namespace UnityPlayer
         {
             new[] { "GameConfig", "MelriRia.GameConfig" },
             new[] { "ResourceManager", "ResourceManager" },
-            new[] { "SoundManager", "UnityEngine.AudioSource", "SoundManager" },
+            new[] { "SoundManager", "UnityEngine.AudioSource", "MelriRia.SoundManager" },
             // The scene's first stage: AppEnvironment adopts the object named "stage", which logs in
-            // to the game's server and then asks for the next stage.
+            // to the game's server and then asks for the next stage; it shows its progress on the text.
             new[] { "stage", "MelriRia.ConnectionStage" },
             new[] { "connecting text", "tk2dTextMesh" },
             new[] { "AppEnvironment", "MelriRia.AppEnvironment" },
@@ -28,13 +32,29 @@ namespace UnityPlayer
         public static int Main(string[] args)
         {
             int frames = args.Length > 0 && int.TryParse(args[0], out int n) ? n : 600;
+            string prefs = Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
+            Debug.Log("UnityPlayer: " + (File.Exists(prefs) ? "player preferences saved by an earlier start: " : "no player preferences saved yet: ") + prefs);
             Boot();
             Debug.Log("UnityPlayer: running " + frames + " frames");
-            EngineLoop.Run(frames);
+            RunFrames(frames);
             EngineLoop.Quit();
             PlayerPrefs.Save();
             Debug.Log("UnityPlayer: ended at game time " + Time.time + " s");
             return 0;
+        }
+
+        // A device shows 60 frames a second: each frame waits for its moment, so the answers of the game's
+        // server and other work off the main thread arrive within the frames, as they do on a device.
+        static void RunFrames(int frames)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            for (int i = 0; i < frames && !EngineLoop.QuitRequested; i++)
+            {
+                EngineLoop.Step();
+                long wait = (i + 1) * 1000L / 60 - clock.ElapsedMilliseconds;
+                if (wait > 0)
+                    Thread.Sleep((int)wait);
+            }
         }
 
         public static List<GameObject> Boot()

@@ -1,6 +1,9 @@
+using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Linq;
 using MelriRia.Bonuses;
+using UnityEngine;
 using Xunit;
 
 namespace MelriRia.Tests
@@ -132,6 +135,276 @@ namespace MelriRia.Tests
             Assert.Equal(data.sliceIndex.ToString(), generator.getBonusReportParameters()["roulette_slice"]);
             generator.Reset();
             Assert.Null(generator.getBonusResultData());
+        }
+    }
+
+    /// <summary>
+    /// Each bonus game played through its own scripts: the game is built as its prefab would be
+    /// (serialized fields filled with child objects), started as the machine starts it, and the
+    /// player's input is given as the game's handlers receive it.
+    /// </summary>
+    public class BonusGameTests : EngineTest, IDisposable
+    {
+        readonly List<string> exceptions = new List<string>();
+        int? award;
+
+        public BonusGameTests()
+        {
+            Application.logMessageReceived += OnLog;
+            new GameObject("GameConfig").AddComponent<GameConfig>();
+            new GameObject("ResourceManager").AddComponent<ResourceManager>();
+            GameObject sound = new GameObject("SoundManager");
+            sound.AddComponent<AudioSource>();
+            Wire(sound.AddComponent<SoundManager>());
+            GameObject camera = new GameObject("Main Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+        }
+
+        void OnLog(string text, string stackTrace, LogType type)
+        {
+            if (type == LogType.Exception) exceptions.Add(text + "\n" + stackTrace);
+        }
+
+        public new void Dispose()
+        {
+            Application.logMessageReceived -= OnLog;
+            base.Dispose();
+        }
+
+        // ---- building as a prefab would be ----
+
+        static readonly Type[] Drawn = { typeof(tk2dBaseSprite), typeof(tk2dTextMesh), typeof(TMPro.TextMeshPro) };
+
+        static GameObject Obj(Component parent, string name)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.SetParent(parent.transform, false);
+            return go;
+        }
+
+        /// <summary>A child object carrying T (and the renderer a drawn thing has).</summary>
+        static T Child<T>(Component parent, string name) where T : Component
+        {
+            return (T)Child(parent.transform, name, typeof(T));
+        }
+
+        static Component Child(Transform parent, string name, Type type)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.SetParent(parent, false);
+            if (Array.Exists(Drawn, d => d.IsAssignableFrom(type)) && go.GetComponent<Renderer>() == null) go.AddComponent<MeshRenderer>();
+            Component made = type == typeof(Transform) ? go.transform : go.GetComponent(type) ?? go.AddComponent(type);
+            Renderer renderer = made as Renderer;
+            if (renderer != null) renderer.sharedMaterial = new Material((Material)null);
+            return made;
+        }
+
+        /// <summary>
+        /// Fills the script's empty object fields as the prefab's author did: a GameObject field gets
+        /// a child of that name, a component field a child carrying that component.
+        /// </summary>
+        static T Wire<T>(T script) where T : Component
+        {
+            for (Type t = script.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
+            {
+                foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    bool serialized = field.IsPublic || field.IsDefined(typeof(SerializeField), false);
+                    if (!serialized || field.GetValue(script) as UnityEngine.Object) continue;
+                    Type type = field.FieldType;
+                    if (type == typeof(GameObject)) field.SetValue(script, Obj(script, field.Name));
+                    else if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(Component)) field.SetValue(script, Child(script.transform, field.Name, type));
+                    else if (type == typeof(Renderer)) field.SetValue(script, Child(script.transform, field.Name, typeof(MeshRenderer)));
+                }
+            }
+            return script;
+        }
+
+        /// <summary>The bonus's scene part, wired but not yet woken (Open wakes it).</summary>
+        static T Scene<T>(string name) where T : Component
+        {
+            GameObject go = new GameObject(name);
+            go.SetActive(false);
+            return Wire(go.AddComponent<T>());
+        }
+
+        GameObject assets;
+
+        /// <summary>A prefab carrying T, wired: kept under an inactive holder so it never runs, while its clones wake.</summary>
+        T Prefab<T>(string name) where T : Component
+        {
+            if (assets == null)
+            {
+                assets = new GameObject("assets");
+                assets.SetActive(false);
+            }
+            GameObject go = new GameObject(name);
+            go.transform.SetParent(assets.transform, false);
+            if (Array.Exists(Drawn, d => d.IsAssignableFrom(typeof(T)))) go.AddComponent<MeshRenderer>();
+            return Wire(go.AddComponent<T>());
+        }
+
+        /// <summary>Starts the bonus as the machine does once its prefab is in the scene.</summary>
+        T Open<T>(T bonus, int score, int denominator = 25) where T : AbstractBonus
+        {
+            bonus.gameObject.SetActive(true);
+            bonus.SetResourceRequestTag("testslots");
+            bonus.SetBonusDenominator(denominator);
+            bonus.SetupBonus(null);
+            bonus.StartBonus(score, win => award = win);
+            return bonus;
+        }
+
+        /// <summary>Runs frames (a tenth of a second each, the player acting after each) until the bonus pays or the limit is reached.</summary>
+        void RunToAward(int seconds = 60, Action eachFrame = null)
+        {
+            for (int i = 0; i < seconds * 10 && award == null; i++)
+            {
+                EngineLoop.Step(0.1f);
+                if (eachFrame != null && award == null) eachFrame();
+            }
+        }
+
+        void AssertAward(int expected)
+        {
+            Assert.True(exceptions.Count == 0, string.Join("\n", exceptions.Distinct().Take(2)));
+            Assert.Equal(expected, award);
+        }
+
+        // Cat (limited length, up to 5 prizes): each tapped cat reveals the next prize until the
+        // prizes run out; the shown score adds up to the win the machine is paid.
+        [Fact]
+        public void CatBonusPaysThePrizesOfTheTappedCats()
+        {
+            CatBonus bonus = Scene<CatBonus>("bonus");
+            var cats = new List<Cat>();
+            for (int i = 0; i < 5; i++) cats.Add(Wire(Child<Cat>(bonus, "cat" + i)));
+            Open(bonus, 500);
+            EngineLoop.Step();
+            foreach (Cat cat in cats)
+            {
+                if (award == null) cat.catItem.SimulateClick();
+                EngineLoop.Run(3, 0.1f);
+            }
+            RunToAward(10);
+            AssertAward(500);
+            Assert.Equal(Tools.getNumericFormatString(500), bonus.scoreText.text);
+        }
+
+        // Balloons (limited length, at least 15 parts): every tapped balloon pays a part until the
+        // parts run out; the next tap is the bomb that ends the round with the win.
+        [Fact]
+        public void BalloonBonusPaysThePartsUntilTheBomb()
+        {
+            BalloonBonus bonus = Scene<BalloonBonus>("bonus");
+            Balloon balloon = Prefab<Balloon>("balloon");
+            balloon.gameObject.AddComponent<MeshRenderer>();
+            balloon.gameObject.AddComponent<Rigidbody2D>();
+            balloon.gameObject.AddComponent<tk2dSpriteAnimator>();
+            bonus.BalloonPrefab = balloon.gameObject;
+            bonus.PrizePrefab = Prefab<Prize>("prize").gameObject;
+            bonus.PrizePrefab.AddComponent<tk2dSpriteAnimator>();
+            GiantBalloon giant = Prefab<GiantBalloon>("giant");
+            giant.gameObject.AddComponent<MeshRenderer>();
+            giant.gameObject.AddComponent<Rigidbody2D>();
+            giant.gameObject.AddComponent<tk2dSpriteAnimator>();
+            bonus.GiantBalloonPrefab = giant.gameObject;
+            Open(bonus, 400, 5);
+            // A balloon is tapped once it has risen (a frame after it is made).
+            Balloon[] risen = new Balloon[0];
+            RunToAward(120, () =>
+            {
+                foreach (Balloon b in risen) if (b) b.PressBalloon();
+                risen = bonus.Balloons.ToArray();
+            });
+            AssertAward(400);
+            Assert.Equal(Tools.getNumericFormatString(400), bonus.scoreText.text);
+        }
+
+        // Cauldron filling (limited length, at least 14 parts): after GO the ingredients fall and
+        // each one the cauldron catches (its trigger message) pays the next part; the last part
+        // ends the round with the win.
+        [Fact]
+        public void CauldronBonusPaysTheCaughtIngredients()
+        {
+            CauldronFillingBonus bonus = Scene<CauldronFillingBonus>("bonus");
+            bonus.gameObject.AddComponent<Screen>();
+            bonus.maxIngredientsToCollect = 20;
+            bonus.ingredientPrefab = Prefab<tk2dSprite>("ingredient").gameObject;
+            bonus.ingredientPrefab.AddComponent<CircleCollider2D>();
+            bonus.pointsPrefab = Prefab<CauldronFillingPointsScript>("points").gameObject;
+            bonus.cauldraonSwitchingLayer.AddComponent<tk2dSprite>();
+            bonus.cauldronGlow.AddComponent<ParticleSystem>();
+            bonus.cauldron.AddComponent<Dragging>();
+            DragLimit limit = bonus.cauldron.AddComponent<DragLimit>();
+            limit.leftBound = bonus.leftMostPos;
+            limit.rightBound = bonus.rightMostPos;
+            CauldronCollisionScript mouth = bonus.cauldron.AddComponent<CauldronCollisionScript>();
+            mouth.bonusObject = bonus.gameObject;
+            Open(bonus, 500);
+            EngineLoop.Step();
+            bonus.goButton.SimulateClick();
+            RunToAward(60, () =>
+            {
+                foreach (CircleCollider2D ingredient in UnityEngine.Object.FindObjectsOfType<CircleCollider2D>())
+                    mouth.gameObject.SendMessage("OnTriggerEnter2D", ingredient, SendMessageOptions.RequireReceiver);
+            });
+            AssertAward(500);
+            Assert.Equal("500", bonus.scoreTextObject.text);
+        }
+
+        // Discus (limited length, at least 14 parts): GO opens the head's mouth, the discs fly out
+        // and each one the player hits pays the next part; the last part ends the round.
+        [Fact]
+        public void DiscusBonusPaysTheHitDiscs()
+        {
+            DiscusBonus bonus = Scene<DiscusBonus>("bonus");
+            bonus.gameObject.AddComponent<Screen>();
+            bonus.maxDiscsToExplode = 20;
+            Wire(bonus.headObject.AddComponent<HeadController>());
+            Wire(bonus.discSpawnerprefab.AddComponent<DiscSpawner>());
+            Discus disc = Prefab<Discus>("disc");
+            disc.gameObject.AddComponent<Rigidbody>();
+            Obj(disc, "mesh");
+            bonus.discPrefabs.Add(disc.gameObject);
+            bonus.powerBar.powerBarFill = Child<tk2dClippedSprite>(bonus.powerBar, "fill");
+            Open(bonus, 500);
+            EngineLoop.Step();
+            bonus.goButton.Clicked();
+            RunToAward(60, () =>
+            {
+                foreach (Discus flying in UnityEngine.Object.FindObjectsOfType<Discus>()) flying.Clicked();
+            });
+            AssertAward(500);
+            Assert.Equal("500", bonus.scoreTextObject.text);
+        }
+
+        // Fortune cookies (limited length with levels): each cracked cookie pays its part, the VIP
+        // cookie deals a new row, the END cookie closes the round with the win.
+        [Fact]
+        public void FortuneCookiesPayTheCrackedCookiesUntilTheEnd()
+        {
+            FortuneCookies bonus = Scene<FortuneCookies>("bonus");
+            bonus.cookieCrunchSound = new AudioClip[1];
+            bonus.background.AddComponent<SpriteRenderer>();
+            var cookies = new List<Cookie>();
+            for (int i = 0; i < 6; i++)
+            {
+                Cookie cookie = Wire(Child<Cookie>(bonus, "cookie" + i));
+                cookie.ribbonSprite.AddComponent<MeshRenderer>();
+                cookie.ribbonSprite.AddComponent<tk2dSprite>();
+                cookie.cookieButtonImage.AddComponent<tk2dSprite>();
+                cookies.Add(cookie);
+            }
+            Open(bonus, 500);
+            RunToAward(60, () =>
+            {
+                Cookie next = cookies.Find(c => c.cookieButton.enabled);
+                if (next != null) next.cookieButton.SimulateClick();
+            });
+            AssertAward(500);
+            Assert.Equal(Tools.getNumericFormatString(500), bonus.scoreText.text);
         }
     }
 }

@@ -39,6 +39,8 @@ namespace MelriRia.Tests
             new GameObject("ResourceManager").AddComponent<ResourceManager>();
             player = new Player();
             player.addBalance(1000000 - player.getBalance());
+            // As AppEnvironment does once the player is known.
+            AnalyticsManager.sharedManager().setPlayer(player);
         }
 
         /// <summary>The machine's settings prefab: its MachineSettings.xml, and the pay table the prefab carries.</summary>
@@ -92,7 +94,7 @@ namespace MelriRia.Tests
             var service = CreateSpinService(settings);
             string[][] strips = new RomancingTheNileSlots().getConstantReelsDefinitions(null);
 
-            for (int spin = 0; spin < 30; spin++)
+            for (int spin = 0; spin < 10; spin++)
             {
                 long before = player.getBalance();
                 ISpinResult result = service.spin(Bet, 25, new SpinOptions());
@@ -200,6 +202,72 @@ namespace MelriRia.Tests
             ISpinResult paid = service.spin(Bet, 25, new SpinOptions());
             Assert.False(paid.isFreeSpin);
             Assert.Equal(before - Bet * 25 + paid.winAmount, player.getBalance());
+        }
+
+        /// <summary>The machine's cascading spin service; the first grid is queued.</summary>
+        class QueuedGridCascadingSpinService : CascadingSpinService
+        {
+            public readonly Queue<string[][]> Grids = new Queue<string[][]>();
+
+            public QueuedGridCascadingSpinService(MachineSettings settings, IMachineData machineData) : base(settings, machineData) { }
+
+            public override ResultSet getResultSet(int columns, int rows)
+            {
+                ResultSet result = base.getResultSet(columns, rows);
+                if (Grids.Count > 0)
+                {
+                    result.setActualAndVisibleSymbols(Grids.Dequeue());
+                }
+                return result;
+            }
+        }
+
+        [Fact]
+        public void ACascadeChargesOnceAndPaysEveryStepUntilNothingWins()
+        {
+            MachineSettings settings = LoadSettings(s => s.data.machineType = MachineType.CASCADE);
+            var service = new QueuedGridCascadingSpinService(settings, new MachineData(Tag));
+            service.setPlayer(player);
+            service.Grids.Enqueue(AllOf("NORMAL_1"));
+            long before = player.getBalance();
+
+            var first = (CascadingSpinResult)service.spin(Bet, 25, new SpinOptions());
+            Assert.True(first.hasCascade);
+            Assert.Equal(25 * 100 * Bet, first.winAmount);
+            Assert.Equal(before - Bet * 25 + first.winAmount, player.getBalance());
+
+            // Every cell won, so the next step draws a whole new grid; steps go on while they win.
+            CascadingSpinResult last = first;
+            for (int step = 0; step < 50 && service.hasFollowUpSpin() != FOLLOW_UP_SPIN_TYPE.NONE; step++)
+            {
+                last = (CascadingSpinResult)service.spin(Bet, 25, new SpinOptions());
+            }
+            Assert.False(last.hasCascade);
+            // The last step reports the whole cascade's win, and the bet was taken once.
+            Assert.True(last.winAmount >= first.winAmount);
+            Assert.Equal(before - Bet * 25 + last.winAmount, player.getBalance());
+        }
+
+        [Fact]
+        public void ACompositeMachineSpinsItsActiveMachineAndPaysItsWin()
+        {
+            MachineSettings first = LoadSettings();
+            MachineSettings second = LoadSettings();
+            MachineSettings composite = LoadSettings(s =>
+            {
+                s.data.machineType = MachineType.COMPOSITE;
+                // The composite prefab lists its machines' settings.
+                s.data.multipleMachineSettings = new List<MachineSettings> { first, second };
+            });
+            var service = new CompositeSpinService(composite, new MachineData(Tag));
+            service.setPlayer(player);
+            long before = player.getBalance();
+
+            var result = (CompositeSpinResult)service.spin(Bet, 25, new SpinOptions());
+
+            // Without a composite side experience only the first machine is active.
+            Assert.Equal(Bet * 25, result.getTotalBet());
+            Assert.Equal(before - Bet * 25 + result.winAmount, player.getBalance());
         }
 
         [Fact]

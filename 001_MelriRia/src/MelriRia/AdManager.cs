@@ -110,10 +110,6 @@ namespace MelriRia
 		public event Action<IPromotionData, string> onShowPromotion;
 
 		private readonly List<AdNetwork> m_Networks = new List<AdNetwork>();
-		/// <summary>
-		/// Per placement, the index of the network asked last.
-		/// </summary>
-		private readonly Dictionary<string, int> m_AskedNetwork = new Dictionary<string, int>();
 		private readonly List<VideoAdNetwork> m_VideoNetworks = new List<VideoAdNetwork>();
 		private MelriRiaAdNetwork m_OwnNetwork;
 		private IPlayer m_Player;
@@ -207,7 +203,10 @@ namespace MelriRia
 		#region interstitials
 
 		/// <summary>
-		/// Asks the first network; the others are asked in turn as each one fails to load.
+		/// Asks the networks in order: each one is watched until it shows an ad or fails to load,
+		/// and a failure moves on to the next. Some networks only mark a failure in their status
+		/// (Facebook Audience) and some report it at once (Chartboost), so the status is what is
+		/// read.
 		/// </summary>
 		public void ShowInterstitial(string placement)
 		{
@@ -220,27 +219,29 @@ namespace MelriRia
 				m_PendingInterstitial = placement;
 				return;
 			}
-			askNetwork(0, placement);
+			StartCoroutine(askNetworks(placement));
 		}
 
-		private void askNetwork(int index, string placement)
+		private IEnumerator askNetworks(string placement)
 		{
-			if (index >= m_Networks.Count)
+			foreach (AdNetwork network in m_Networks.ToArray())
 			{
-				LogManager.sharedManager.Log("AdManager: no network has an interstitial for " + placement);
-				return;
+				network.ShowInterstitial(placement);
+				while (network.IsInterstitialBeingProcessed(placement))
+				{
+					yield return null;
+				}
+				if (network.IsInterstitialDisplayed(placement))
+				{
+					yield break;
+				}
 			}
-			m_AskedNetwork[placement] = index;
-			m_Networks[index].ShowInterstitial(placement);
+			LogManager.sharedManager.Log("AdManager: no network has an interstitial for " + placement);
 		}
 
 		private void onNetworkInterstitialLoadFailed(AdNetworkId networkId, string placement)
 		{
-			int index;
-			if (placement != null && m_AskedNetwork.TryGetValue(placement, out index))
-			{
-				askNetwork(index + 1, placement);
-			}
+			LogManager.sharedManager.Log("AdManager: " + networkId + " has no interstitial for " + placement);
 		}
 
 		private void onNetworkInterstitialShow(AdNetworkId networkId, string placement)

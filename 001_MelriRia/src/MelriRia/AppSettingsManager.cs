@@ -158,6 +158,7 @@ namespace MelriRia
 				return;
 			}
 			m_IsFetching = true;
+			LogManager.sharedManager.Log("AppSettingsManager: asking the server at " + HOST + " for the game's rules");
 			ServerRequest request = Reporter.getStandardServerRequest(player);
 			request.sendRequest(APP_SETTINGS_URL, (ServerResponse response) =>
 			{

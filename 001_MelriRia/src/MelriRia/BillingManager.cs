@@ -24,21 +24,17 @@ namespace MelriRia
 			return s_Instance;
 		}
 
-		private readonly List<string> m_Items = new List<string>();
-
 		private BillingManager()
 		{
-			GameConfig config = GameConfig.data as GameConfig;
-			if (config != null && config.billingConfig != null && config.billingConfig.AndroidSpecificPacks != null)
-			{
-				m_Items.AddRange(config.billingConfig.AndroidSpecificPacks);
-			}
 		}
 
-		/// <summary>True when the pack is on sale on this platform.</summary>
+		/// <summary>True when the pack is on sale on this platform: the game's billing configuration
+		/// lists it.</summary>
 		public bool hasItem(string itemId)
 		{
-			return m_Items.Contains(itemId);
+			GameConfig config = GameConfig.data as GameConfig;
+			return config != null && config.billingConfig != null && config.billingConfig.AndroidSpecificPacks != null &&
+				config.billingConfig.AndroidSpecificPacks.Contains(itemId);
 		}
 
 		public void Buy(string itemId, Action<IPurchasableItem, string> onPurchased)

@@ -169,9 +169,13 @@ namespace MelriRia
 			addProgress(collected);
 		}
 
+		/// <summary>
+		/// A cell counts when its symbol type (its own or a secondary one, as a wild may be) is the
+		/// one to collect; the item identifier only names the graphic.
+		/// </summary>
 		private bool isSymbolToCollect(ResultSymbolData symbol)
 		{
-			return symbol != null && symbol.itemIdentifier == m_ChallengeData.symbolToCollect.ToString();
+			return symbol != null && symbol.IsOfType(m_ChallengeData.symbolToCollect);
 		}
 
 		/// <summary>

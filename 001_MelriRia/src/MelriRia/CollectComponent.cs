@@ -37,6 +37,7 @@ namespace MelriRia
 		public void setNextCollectDate(DateTime nextCollectDate)
 		{
 			m_NextCollectDate = nextCollectDate;
+			LogManager.sharedManager.Log(m_ComponentType + " timer set: next collect at " + nextCollectDate.ToString("yyyy-MM-dd HH:mm:ss"));
 			initiateUpdate();
 		}
 
@@ -141,7 +142,7 @@ namespace MelriRia
 		{
 			bool collectable = canCollect();
 			string label = makeLabel(collectable);
-			if (collectable != m_LastCanCollect || label != m_LastLabel)
+			if (collectable != m_LastCanCollect || label != m_LastLabel || (int)Time.time != (int)(Time.time - Time.deltaTime))
 			{
 				initiateUpdate();
 			}

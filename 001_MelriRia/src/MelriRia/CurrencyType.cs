@@ -7,7 +7,8 @@ namespace MelriRia
 	{
 		COINS,
 		PREMIUM_COINS,
-		REGULAR_COINS,
-		dollars,
+		/// <summary>The regular coins are the coins (the cascading spin service names them so).</summary>
+		REGULAR_COINS = COINS,
+		dollars = 2,
 	}
 }

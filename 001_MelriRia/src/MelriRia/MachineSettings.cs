@@ -747,6 +747,7 @@ namespace MelriRia
     [Serializable]
     public class MachineSettingsData
     {
+        [XmlIgnore]
         public List<MachineSettings> multipleMachineSettings;
         public MachineType machineType;
         public CascadeType cascadeType;

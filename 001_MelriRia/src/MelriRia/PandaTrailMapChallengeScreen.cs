@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace MelriRia
@@ -9,7 +8,10 @@ namespace MelriRia
 	/// toward its targets (stars), and the main button. The main button plays the challenge's
 	/// machine (onMainButtonClick), or, once all three targets are reached, goes on to the next
 	/// challenge (onNextChallengeClick). The machine's download shows on the screen while it runs.
-	/// A player not on Facebook may connect from here (onFacebookConnected runs after).
+	/// The machine's banner (an ITrailMachineLockComponent) locks play when the challenge is done
+	/// but the machine is not open to the player, and the challenge's leaderboard shows the
+	/// player's place among friends; a player not on Facebook may connect from it
+	/// (onFacebookConnected runs after).
 	/// </summary>
 	[RequireComponent(typeof(Screen))]
 	public class PandaTrailMapChallengeScreen : MonoBehaviour
@@ -26,16 +28,16 @@ namespace MelriRia
 		public GameObject playLabel;
 		public GameObject nextChallengeLabel;
 		public tk2dUIItem closeButton;
-		public tk2dUIItem facebookConnectButton;
 		public PandaSlotsLobbyStageDownloadLayer downloadLayer;
+		public GameObject machineComponentObject;
+		public PandaTrailLeaderBoard leaderBoard;
 
 		public Action onMainButtonClick;
 		public Action onScreenClose;
 		public Action onNextChallengeClick;
 
 		private PandaTrailChallengesData challengeData;
-		private Player player;
-		private Action onFacebookConnected;
+		private ITrailMachineLockComponent machineComponent;
 		private bool isDownloading;
 		private bool isCompleted;
 		private bool isClosing;
@@ -48,6 +50,14 @@ namespace MelriRia
 			get { return challengeData == null ? null : challengeData.machine + "trail"; }
 		}
 
+		void Awake()
+		{
+			if (machineComponentObject != null)
+			{
+				machineComponent = machineComponentObject.GetComponent(typeof(ITrailMachineLockComponent)) as ITrailMachineLockComponent;
+			}
+		}
+
 		void Start()
 		{
 			mainButton.OnClick += onMainButton;
@@ -57,8 +67,15 @@ namespace MelriRia
 			}
 		}
 
+		/// <summary>
+		/// Comes before setupScreenFromChallengeDetails: the machine's lock depends on the player's level.
+		/// </summary>
 		public void setupPlayerDetails(int level, long balance, bool hasBalanceTier)
 		{
+			if (machineComponent != null)
+			{
+				machineComponent.setPlayerDetails(level, balance, hasBalanceTier);
+			}
 			if (levelText != null)
 			{
 				levelText.text = level.ToString();
@@ -92,8 +109,6 @@ namespace MelriRia
 		public void setupScreenFromChallengeDetails(PandaTrailChallengesData challengeData, Player player, Action onFacebookConnected)
 		{
 			this.challengeData = challengeData;
-			this.player = player;
-			this.onFacebookConnected = onFacebookConnected;
 
 			if (titleText != null)
 			{
@@ -133,15 +148,19 @@ namespace MelriRia
 			{
 				nextChallengeLabel.SetActive(isCompleted);
 			}
-			if (facebookConnectButton != null)
+			if (machineComponent != null)
 			{
-				facebookConnectButton.gameObject.SetActive(!player.isConnectedToFB());
-				facebookConnectButton.OnClick += connectFacebook;
+				machineComponent.setMachineComponent(challengeData);
+			}
+			if (leaderBoard != null)
+			{
+				leaderBoard.setupLeaderBoard(challengeData, player, onFacebookConnected);
 			}
 		}
 
 		/// <summary>
-		/// Ignored while the machine downloads; the lobby opens it when the download ends.
+		/// Ignored while the machine downloads (the lobby opens it when the download ends) or while
+		/// the machine is locked.
 		/// </summary>
 		void onMainButton()
 		{
@@ -149,7 +168,7 @@ namespace MelriRia
 			{
 				close(onNextChallengeClick);
 			}
-			else if (!isDownloading && onMainButtonClick != null)
+			else if (!isDownloading && onMainButtonClick != null && (machineComponent == null || !machineComponent.getShouldDisablePlay()))
 			{
 				onMainButtonClick();
 			}
@@ -187,21 +206,6 @@ namespace MelriRia
 			{
 				downloadLayer.FinishDownloadSequence();
 			}
-		}
-
-		void connectFacebook()
-		{
-			List<string> permissions = new List<string>();
-			permissions.Add("email");
-			permissions.Add("user_friends");
-			FacebookManager.instance.login(player, permissions, () =>
-			{
-				facebookConnectButton.gameObject.SetActive(false);
-				if (onFacebookConnected != null)
-				{
-					onFacebookConnected();
-				}
-			}, (result) => { }, true);
 		}
 
 		void close(Action after)

@@ -104,7 +104,7 @@ namespace MelriRia
 						switch (current.jackpotType)
 						{
 						case eJackpotType.QUICK_HIT_JACKPOT_3:
-							if (-1 > (int)m_jackpotType)
+							if (4 > (int)m_jackpotType)
 							{
 								num3 = current.initialJackpot;
 								num = m_Player.quickHitJackpotThree;

@@ -23,6 +23,7 @@ namespace MelriRia
 				}
 			}
         }
+		[System.Xml.Serialization.XmlType("RewardOnTriggerRewardType")]
 		public enum RewardType
 		{
 			WIN_MULTIPLIER = 0,

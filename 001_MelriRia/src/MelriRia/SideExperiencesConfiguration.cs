@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Xml.Serialization;
 
 namespace MelriRia
 {
@@ -168,6 +169,8 @@ namespace MelriRia
 		public HotRoadExperienceConfigutarions HotRoadExperienceConfigutarions = new HotRoadExperienceConfigutarions();
 		public JackpotSideExperienceConfiguration jackpotSideExperienceConfiguration = new JackpotSideExperienceConfiguration();
 		public MirrorReelsConfiguration mirrorReelsConfiguration = new MirrorReelsConfiguration();
+		/// <summary>Its graph is an asset the machine's prefab references; it has no XML form.</summary>
+		[XmlIgnore]
 		public NodeConfiguration nodeConfiguration = new NodeConfiguration();
 		public PuzzleConfiguration puzzleSideExperienceConfiguration = new PuzzleConfiguration();
 		public RaccoonHoodConfiguration raccoonHoodConfiguration = new RaccoonHoodConfiguration();

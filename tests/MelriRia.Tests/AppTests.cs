@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using MelriRia;
+using UnityEngine;
+using Xunit;
+
+namespace MelriRia.Tests
+{
+	/// <summary>The application start, the player's rules and the daily collect timers.</summary>
+	public class AppTests : EngineTest
+	{
+		// A GameConfig as the boot scene holds it, before it wakes up.
+		static GameConfig MakeConfig(Action<GameConfig> setup = null)
+		{
+			GameObject go = new GameObject("GameConfig");
+			go.SetActive(false);
+			GameConfig config = go.AddComponent<GameConfig>();
+			config.AssetBundles.Add(new AssetBundleConfiguration { name = "connectionstage", assetBundleType = AssetBundleType.Lobby });
+			config.collectHourDuration = 1f;
+			if (setup != null) setup(config);
+			go.SetActive(true);
+			return config;
+		}
+
+		[Fact]
+		public void StartAdoptsTheSceneStageSetsTheCollectTimersAndSavesThePlayer()
+		{
+			UnityPlayer.Program.Boot();
+			EngineLoop.Run(5);
+
+			AppEnvironment app = AppEnvironment.instance;
+			Assert.NotNull(app);
+			Assert.Equal("connectionstage", app.getStageName());
+			Assert.NotNull(app.transform.Find("collectComponent"));
+			Assert.NotNull(app.transform.Find("coinStoreCollectComponent"));
+			Assert.True(app.canCollect()); // a new player may collect at once
+			Assert.True(PlayerPreferencesWriter.HasKey(GameData.DEVICE_ID_ENTRY_TAG));
+		}
+
+		[Fact]
+		public void PlayerBalanceLevelAndExperienceAreKeptAcrossStarts()
+		{
+			MakeConfig(c => c.startingBalance = 500);
+			Player player = new Player();
+			Assert.Equal(1000, player.getBalance()); // the starting balance is clamped into 1000..10000
+			int changes = 0;
+			player.onBalanceChanged += () => changes++;
+
+			player.addBalance(-5000);
+			Assert.Equal(0, player.getBalance()); // never below zero
+			Assert.Equal(1, changes);
+
+			double needed = LevelComponent.getLevelUpNeededScore(1);
+			player.addScore((long)needed - 1);
+			player.levelUp();
+			Assert.Equal(1, player.getLevel()); // one short of the needed score
+			player.addScore(1 + (long)needed * 3);
+			player.levelUp();
+			Assert.Equal(2, player.getLevel()); // one level at most, and the surplus is dropped
+			Assert.Equal(0, player.getScore());
+			player.addBalance(250);
+
+			EngineLoop.Reset(); // a new start reads PlayerPrefs afresh
+			MakeConfig();
+			Player again = new Player();
+			Assert.Equal(2, again.getLevel());
+			Assert.Equal(250, again.getBalance());
+			Assert.Equal(player.getDeviceId(), again.getDeviceId());
+		}
+
+		[Fact]
+		public void CollectTimerCountsDownAndOpens()
+		{
+			MakeConfig();
+			CollectComponent collect = new GameObject("collect").AddComponent<CollectComponent>();
+			collect.setComponentType(eCollectComponentType.REGULAR_COLLECT);
+			string label = null;
+			bool open = true;
+			collect.onCollectChange += (l, c) => { label = l; open = c; };
+
+			collect.setNextCollectDate(collect.makeNextCollectDate());
+			Assert.False(open);
+			Assert.False(collect.canCollect());
+			Assert.Matches("^(01:00:00|00:59:59)$", label);
+
+			collect.setNextCollectDate(DateTime.Now.AddSeconds(-1));
+			EngineLoop.Step();
+			Assert.True(open);
+			Assert.Equal(CollectComponent.COLLECT_LABEL, label);
+			Assert.Equal(500 + 20 * 9, collect.getCollectBonus(10));
+		}
+
+		[Fact]
+		public void EveryNthCollectPaysTheMultipliedBonusThenTheCountStartsAgain()
+		{
+			MakeConfig(c =>
+			{
+				c.hasCollectComponentBonus = true;
+				c.collectComponentBonusIsMultiplier = true;
+				c.numberOfCollectsRequiredForBonus = 2;
+			});
+			CollectComponent collect = new GameObject("collect").AddComponent<CollectComponent>();
+			collect.setComponentType(eCollectComponentType.REGULAR_COLLECT);
+
+			Assert.Equal(500, collect.getCollectBonus(1));
+			collect.makeNextCollectDate();
+			Assert.Equal(1000, collect.getCollectBonus(1));
+			collect.makeNextCollectDate();
+			Assert.Equal(2, collect.getCollectProgression());
+			Assert.Equal(500, collect.getCollectBonus(1));
+			collect.makeNextCollectDate();
+			Assert.Equal(1, collect.getCollectProgression());
+		}
+	}
+}

@@ -1,0 +1,433 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Web;
+using UnityEngine;
+using Xunit;
+
+namespace MelriRia.Tests
+{
+	/// <summary>Trail challenges played on a machine, the trail map with its locks, and races.</summary>
+	public class ChallengeTests : EngineTest
+	{
+		const string TRAIL = "pandatrail";
+		const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+		readonly Player player;
+		readonly Transform prefabs;
+
+		public ChallengeTests()
+		{
+			GameObject config = new GameObject("GameConfig");
+			config.SetActive(false);
+			GameConfig gameConfig = config.AddComponent<GameConfig>();
+			gameConfig.AssetBundles = new List<AssetBundleConfiguration>();
+			gameConfig.stageRequirements = new List<StageRequirements>
+			{
+				new StageRequirements { stageName = "reefs", requiredLevel = 1 },
+				new StageRequirements { stageName = "pyramids", requiredLevel = 5 },
+			};
+			gameConfig.FBAudienceAndroid_Configuration = new List<FBAudienceAndroidPlacementConfiguration>();
+			gameConfig.FBAudienceIOS_Configuration = new List<FBAudienceIOSPlacementConfiguration>();
+			config.SetActive(true);
+			new GameObject("ResourceManager").AddComponent<ResourceManager>();
+			player = new Player();
+			player.addBalance(100000 - player.getBalance());
+			player.trailData.setFirstTimeExpTrailSeen(TRAIL);
+			// Prefabs wait under an inactive holder, as assets do: their scripts wake in the copies only.
+			prefabs = new GameObject("prefabs").transform;
+			prefabs.gameObject.SetActive(false);
+			// ScreenManager's input blocker.
+			Prefab("Prefabs/BlankScreen").AddComponent<Screen>();
+		}
+
+		static void Set(object target, string field, object value)
+		{
+			for (Type type = target.GetType(); type != null; type = type.BaseType)
+			{
+				FieldInfo info = type.GetField(field, ANY | BindingFlags.DeclaredOnly);
+				if (info != null) { info.SetValue(target, value); return; }
+			}
+			throw new MissingFieldException(field);
+		}
+
+		static object Call(object target, string method, params object[] args)
+		{
+			return target.GetType().GetMethod(method, ANY).Invoke(target, args);
+		}
+
+		static T Add<T>(string name, Transform parent) where T : Component
+		{
+			GameObject go = new GameObject(name);
+			go.transform.parent = parent;
+			return go.AddComponent<T>();
+		}
+
+		GameObject Prefab(string path)
+		{
+			GameObject go = new GameObject(path);
+			go.transform.parent = prefabs;
+			Resources.Registered[path] = go;
+			return go;
+		}
+
+		/// <summary>The game server's answers, given by the test: the HTTP stand-in's client sends here.</summary>
+		sealed class Server : HttpMessageHandler
+		{
+			readonly Func<string, System.Collections.Specialized.NameValueCollection, string> m_Answer;
+
+			public Server(Func<string, System.Collections.Specialized.NameValueCollection, string> answer) { m_Answer = answer; }
+
+			protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+			{
+				string body = request.Content != null ? await request.Content.ReadAsStringAsync(cancellationToken) : string.Empty;
+				string answer = m_Answer(request.RequestUri.AbsolutePath.TrimStart('/'), HttpUtility.ParseQueryString(body));
+				return new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent((answer ?? "{'success':true}").Replace('\'', '"')) };
+			}
+		}
+
+		static readonly FieldInfo s_HttpClient = typeof(BestHTTP.HTTPManager).GetField("s_Client", ANY);
+
+		static void Serve(Func<string, System.Collections.Specialized.NameValueCollection, string> answer)
+		{
+			s_HttpClient.SetValue(null, answer == null ? null : new HttpClient(new Server(answer)));
+		}
+
+		/// <summary>Runs frames until the condition holds (answers arrive from another thread).</summary>
+		static void RunUntil(Func<bool> condition)
+		{
+			for (int i = 0; i < 500 && !condition(); i++)
+			{
+				Thread.Sleep(2);
+				EngineLoop.Step();
+			}
+			Assert.True(condition());
+		}
+
+		static GameObject Text(string name, Transform parent)
+		{
+			return Add<TMPro.TextMeshPro>(name, parent).gameObject;
+		}
+
+		// ---- the trail: chapter 0 holds challenges 1 and 2, chapter 1 challenge 3 and a chest ----
+
+		static PandaTrailChallengesData Challenge(int id, string machine, params int[] targets)
+		{
+			PandaTrailChallengesData challenge = new PandaTrailChallengesData
+			{
+				id = PandaTrailManager.CHALLENGE_PREFIX + id,
+				title = "Challenge " + id,
+				machine = machine,
+				type = eChallengeType.COLLECT_SYMBOL,
+				symbolToCollect = OddsData.SYMBOLS.NORMAL_3,
+				rewardPerTarget = new PandaTrailChallengesData.TargetReward[targets.Length],
+			};
+			for (int i = 0; i < targets.Length; i++)
+			{
+				challenge.rewardPerTarget[i] = new PandaTrailChallengesData.TargetReward { target = targets[i], rewardFactor = 0.1f * (i + 1) };
+			}
+			return challenge;
+		}
+
+		static PandaStageInChapterData Stage(int node, int challenge, ePandaTrailNodeType type, params int[] required)
+		{
+			return new PandaStageInChapterData { nodeID = node, associatedChallengeID = challenge, nodeType = type, challengeRequirementID = required };
+		}
+
+		GameObject ChapterPrefab(int chapterID, params ePandaTrailNodeType[] nodeTypes)
+		{
+			GameObject chapter = new GameObject("chapter" + chapterID);
+			chapter.transform.parent = prefabs;
+			PandaTrailChapter code = chapter.AddComponent<PandaTrailChapter>();
+			Set(code, "chapterID", chapterID);
+			code.lowerAttachmentPoint = new GameObject("lower").transform;
+			code.lowerAttachmentPoint.parent = chapter.transform;
+			code.upperAttachmentPoint = new GameObject("upper").transform;
+			code.upperAttachmentPoint.parent = chapter.transform;
+			code.upperAttachmentPoint.localPosition = new Vector3(0, 400, 0);
+			for (int i = 0; i < nodeTypes.Length; i++)
+			{
+				PandaTrailNode node = Add<PandaTrailNode>("node" + i, chapter.transform);
+				node.transform.localPosition = new Vector3(0, 100 + 200 * i, 0);
+				Set(node, "nodeID", i);
+				Set(node, "nodeType", nodeTypes[i]);
+				node.nodeButton = node.gameObject.AddComponent<tk2dUIItem>();
+				node.lockedGraphics = new GameObject("locked");
+				node.lockedGraphics.transform.parent = node.transform;
+				node.stars = new GameObject[3];
+				for (int s = 0; s < 3; s++)
+				{
+					node.stars[s] = new GameObject("star" + s);
+					node.stars[s].transform.parent = node.transform;
+				}
+				code.chapterNodes.Add(node);
+			}
+			return chapter;
+		}
+
+		PandaTrailData TrailData()
+		{
+			PandaTrailChallengesData chest = Challenge(4, null, 1);
+			chest.dataPack.challengeType = ePandaTrailChallengeType.COLLECT;
+			return new PandaTrailData
+			{
+				chapters = new[]
+				{
+					new PandaTrailChapterData { chapterID = 0, chapterPrefab = ChapterPrefab(0, ePandaTrailNodeType.REGULAR, ePandaTrailNodeType.REGULAR),
+						chapterStages = new[] { Stage(0, 1, ePandaTrailNodeType.REGULAR), Stage(1, 2, ePandaTrailNodeType.REGULAR, 1) } },
+					new PandaTrailChapterData { chapterID = 1, chapterPrefab = ChapterPrefab(1, ePandaTrailNodeType.REGULAR, ePandaTrailNodeType.TREASURE_CHEST),
+						chapterStages = new[] { Stage(0, 3, ePandaTrailNodeType.REGULAR, 2), Stage(1, 4, ePandaTrailNodeType.TREASURE_CHEST, 3) } },
+				},
+				challenges = new[] { Challenge(1, "reefs", 2, 4, 6), Challenge(2, "pyramids", 2, 4, 6), Challenge(3, "reefs", 2, 4, 6), chest },
+			};
+		}
+
+		/// <summary>The trail lobby's scene, opened as the lobby opens it.</summary>
+		PandaTrailManager OpenTrail(IStageData returnedFromMachine = null)
+		{
+			GameObject root = new GameObject("TrailLobby");
+			root.SetActive(false);
+			root.AddComponent<PandaBalanceTierComponent>();
+			PandaTrailManager trail = root.AddComponent<PandaTrailManager>();
+			trail.trailData = TrailData();
+			trail.playerMarker = new GameObject("marker");
+			trail.playerMarker.transform.parent = root.transform;
+			trail.playerMarker.AddComponent<PandaTrailMarkerScript>();
+			trail.playerDistanceMarker = new GameObject("distance");
+			trail.playerDistanceMarker.transform.parent = root.transform;
+			trail.playerDistanceMarker.AddComponent<PandaTrailDistanceMarkerScript>();
+			trail.ActiveChaptersObject = new GameObject("chapters");
+			trail.ActiveChaptersObject.transform.parent = root.transform;
+			PandaTrailScrollComponent scroll = Add<PandaTrailScrollComponent>("scroll", root.transform);
+			scroll.trailManager = trail;
+			scroll.scrollContent = trail.ActiveChaptersObject.transform;
+			scroll.anchorPoint = new GameObject("anchor");
+			scroll.anchorPoint.transform.parent = root.transform;
+			Set(trail, "scrollComponent", scroll);
+			Set(trail, "lastChapterID", 1);
+
+			GameObject guiObject = new GameObject("TrailGUI");
+			guiObject.transform.parent = prefabs;
+			PandaTrailGUI gui = guiObject.AddComponent<PandaTrailGUI>();
+			gui.balanceTierComponentUI = guiObject.AddComponent<PandaBalanceTierComponentUI>();
+			gui.balanceTierComponentUI.levelObj = gui.balanceTierComponentUI.gemsObj = gui.balanceTierComponentUI.coinsObj = new GameObject("bar");
+			Set(gui, "guiBalanceComponent", MelriRia.GUI.GUIBalanceComponent.Create(guiObject.AddComponent<TMPro.TextMeshPro>(), guiObject));
+			LobbyStageSettings settings = guiObject.AddComponent<LobbyStageSettings>();
+			settings.lobbyTag = TRAIL;
+			root.SetActive(true);
+
+			// Lobby.setupTrail's order.
+			trail.setupTrail(gui, null, player.trailData, player, settings);
+			if (returnedFromMachine != null)
+			{
+				trail.resolveStageData(returnedFromMachine);
+			}
+			trail.setTrailChapters();
+			EngineLoop.Step();
+			return trail;
+		}
+
+		static PandaTrailNode Node(PandaTrailManager trail, int chapter, int node)
+		{
+			foreach (GameObject chapterObject in new[] { trail.previousChapterObject, trail.middleChapterObject, trail.nextChapterObject })
+			{
+				if (chapterObject != null && chapterObject.GetComponent<PandaTrailChapter>().getChapterID() == chapter)
+				{
+					return chapterObject.GetComponent<PandaTrailChapter>().getNodeFromIDInChapter(node);
+				}
+			}
+			return null;
+		}
+
+		static int Stars(PandaTrailNode node)
+		{
+			return Stars(node.stars);
+		}
+
+		static int Stars(GameObject[] stars)
+		{
+			int lit = 0;
+			foreach (GameObject star in stars) if (star.activeSelf) lit++;
+			return lit;
+		}
+
+		PandaTrailMapChallengeScreen ChallengeScreenPrefab()
+		{
+			GameObject screen = Prefab(TRAIL + "/ChallengeNodeScreen");
+			screen.AddComponent<Screen>();
+			PandaTrailMapChallengeScreen code = screen.AddComponent<PandaTrailMapChallengeScreen>();
+			code.mainButton = Add<tk2dUIItem>("play", screen.transform);
+			code.stars = new GameObject[3];
+			for (int s = 0; s < 3; s++)
+			{
+				code.stars[s] = new GameObject("star" + s);
+				code.stars[s].transform.parent = screen.transform;
+			}
+			PandaTrailMachineLockComponent machine = Add<PandaTrailMachineLockComponent>("machine", screen.transform);
+			machine.machineBanner = machine.gameObject.AddComponent<tk2dSprite>();
+			machine.gameObject.AddComponent<MeshRenderer>();
+			machine.lockLayerSprite = machine.gameObject.AddComponent<tk2dSprite>();
+			machine.lockGraphics = new GameObject("lockGraphics");
+			machine.lockLayer = Add<PandaSlotsLobbyMachineLockLayer>("lockLayer", machine.transform);
+			machine.lockLayer.completeTextObject = machine.lockLayer.gameObject;
+			machine.lockLayer.gameObject.AddComponent<TMPro.TextMeshPro>();
+			machine.lockLayer.gameObject.SetActive(false);
+			code.machineComponentObject = machine.gameObject;
+
+			PandaTrailLeaderBoard board = Add<PandaTrailLeaderBoard>("leaderboard", screen.transform);
+			PandaTrailLeaderBoardGUI gui = board.leaderBoardGUI = board.gameObject.AddComponent<PandaTrailLeaderBoardGUI>();
+			gui.noInternetConnection = Add<tk2dSprite>("offline", board.transform);
+			gui.loader = new GameObject("loader");
+			gui.loader.transform.parent = board.transform;
+			gui.leaderBoardTextGameObject = Text("noScore", board.transform);
+			gui.FBCoinsAmountGameObject = Text("fbCoins", board.transform);
+			gui.inviteButton = Add<tk2dUIItem>("invite", board.transform);
+			gui.connectButton = Add<tk2dUIItem>("connect", board.transform);
+			Add<tk2dSprite>("icon", gui.connectButton.transform);
+			gui.UIScrollableArea = Add<tk2dUIScrollableArea>("rows", board.transform);
+			gui.UIScrollableArea.contentContainer = gui.UIScrollableArea.gameObject;
+			PandaTrailLeaderBoardPlayer row = Prefab("LeaderboardRow").AddComponent<PandaTrailLeaderBoardPlayer>();
+			row.m_ScoreGameObject = Text("score", row.transform);
+			row.m_LeaderBoardPlaceGameObject = Text("place", row.transform);
+			row.m_NameGameObject = Text("name", row.transform);
+			row.m_indication = row.gameObject.AddComponent<tk2dSprite>();
+			row.m_Stars = new GameObject[3];
+			for (int s = 0; s < 3; s++) row.m_Stars[s] = Text("star" + s, row.transform);
+			gui.pandaTrailLeaderBoardPlayerPrefab = row.gameObject;
+			code.leaderBoard = board;
+			return code;
+		}
+
+		static PandaTrailMapChallengeScreen OpenScreen()
+		{
+			return UnityEngine.Object.FindObjectOfType<PandaTrailMapChallengeScreen>();
+		}
+
+		static SpinResult Spin(params int[] symbolTypes)
+		{
+			ResultSymbolData[][] grid = new ResultSymbolData[symbolTypes.Length][];
+			for (int reel = 0; reel < symbolTypes.Length; reel++)
+			{
+				// Item identifiers name the graphic; the symbol type is what a challenge collects.
+				grid[reel] = new[] { new ResultSymbolData("shell", symbolTypes[reel], null) };
+			}
+			ResultSet resultSet = new ResultSet(null, null);
+			resultSet.setResultSymbols(grid);
+			return new SpinResult(resultSet) { bet = 10, lines = 10 };
+		}
+
+		[Fact]
+		public void AChallengeTakenFromTheTrailCountsItsSymbolsPaysSavesAndOpensTheNextNode()
+		{
+			ChallengeScreenPrefab();
+			GameObject sound = new GameObject("SoundManager");
+			sound.AddComponent<AudioSource>();
+			sound.AddComponent<SoundManager>();
+			new GameObject("AppEnvironment").AddComponent<AppEnvironment>();
+			EngineLoop.Step();
+
+			PandaTrailManager trail = OpenTrail();
+			string opened = null;
+			trail.onStageOpen = (stage, p, lobby) => opened = stage;
+			Assert.True(Node(trail, 0, 0).isNodeUnlocked());
+			Assert.False(Node(trail, 0, 1).isNodeUnlocked());
+
+			Node(trail, 0, 0).nodeButton.SimulateClick();
+			EngineLoop.Step();
+			OpenScreen().mainButton.SimulateClick();
+			Assert.Equal("reefstrail", opened);
+			ChallengeConstructorData data = (ChallengeConstructorData)Call(AppEnvironment.instance, "getPendingStageData", "reefstrail");
+
+			// The machine joins the challenge as Machine.handleStageData does.
+			GameObject machine = new GameObject("reefs");
+			ChallengeDisplayer challenge = ChallengeDisplayer.Create(player, null, data, "reefs", machine, () => { });
+			long balance = player.getBalance();
+			challenge.DisplaySideExperienceOnSpinStart(Spin(2, 0, 2, 4, 2));
+			// Three cells of the type to collect pass the first target (2): 0.1 of the balance at the 0.3 stage factor.
+			Assert.Equal(3, challenge.challengeManager.accumulated);
+			Assert.Equal(balance + 3000, player.getBalance());
+			challenge.DisplaySideExperienceOnSpinStart(Spin(2, 2, 2, 2, 1));
+			Assert.True(challenge.challengeManager.IsChallengeComplete);
+			Assert.Equal(6, player.trailData.getTrailChallengeData("challenge_1", TRAIL).accumulated);
+			IStageData response = challenge.getStageDataByContext(MachineStageDataContext.EXIT_MACHINE);
+			UnityEngine.Object.Destroy(machine);
+			UnityEngine.Object.Destroy(trail.gameObject);
+			EngineLoop.Step();
+
+			// Back on the trail: the score is read back, the stars animate in and the next node opens.
+			trail = OpenTrail(response);
+			trail.onLoadingaAnimationComplete();
+			EngineLoop.Run(400);
+			Assert.Equal(3, Stars(Node(trail, 0, 0)));
+			Assert.True(Node(trail, 0, 1).isNodeUnlocked());
+			Assert.Same(Node(trail, 0, 1), trail.playerMarker.GetComponent<PandaTrailMarkerScript>().currentMarkerNode);
+			Assert.True(player.trailData.getIsTrailNodeUnlocked(TRAIL, 0, 1));
+		}
+
+		[Fact]
+		public void TheTrailUnlocksInOrderLocksDoneMachinesRanksFriendsAndPaysItsChest()
+		{
+			ChallengeScreenPrefab();
+			GameObject chestScreen = Prefab(TRAIL + "/TreasureChestScreen");
+			chestScreen.AddComponent<Screen>();
+			chestScreen.AddComponent<PandaTrailTreasureChestScreen>().collectButton = Add<tk2dUIItem>("collect", chestScreen.transform);
+			player.trailData.setTrailChallengeAccumulatedScore("challenge_1", TRAIL, 4);
+			player.trailData.setTrailChallengeAccumulatedScore("challenge_2", TRAIL, 6);
+			player.trailData.setTrailChallengeAccumulatedScore("challenge_3", TRAIL, 2);
+			string asked = null;
+			Serve((page, fields) =>
+			{
+				if (page != "trailplayerinformation.php" || fields["action"] != "GET_CHALLENGE_LEADERBOARD") return null;
+				asked = fields["challenge_id"] + "/" + fields["score"];
+				return "{'success':true,'friends':[{'name':'Ann','score':0},{'name':'Bob','score':5,'is_fb_friend':true},{'name':'Me','score':6,'is_sender':true}]}";
+			});
+			try
+			{
+				PandaTrailManager trail = OpenTrail();
+				Assert.Equal(new[] { 2, 3, 1 }, new[] { Stars(Node(trail, 0, 0)), Stars(Node(trail, 0, 1)), Stars(Node(trail, 1, 0)) });
+				Assert.True(Node(trail, 1, 1).isNodeUnlocked());
+				Assert.Same(Node(trail, 1, 1), trail.playerMarker.GetComponent<PandaTrailMarkerScript>().currentMarkerNode);
+
+				// A done challenge whose machine needs level 5 is locked for a level 1 player; its
+				// leaderboard numbers the friends with a score in the server's order.
+				Node(trail, 0, 1).nodeButton.SimulateClick();
+				PandaTrailMapChallengeScreen screen = OpenScreen();
+				PandaSlotsLobbyMachineLockLayer lockLayer = screen.GetComponentInChildren<PandaSlotsLobbyMachineLockLayer>(true);
+				Assert.True(lockLayer.gameObject.activeSelf);
+				Assert.Contains("REACH LEVEL 5", lockLayer.GetComponent<TMPro.TextMeshPro>().text);
+				Assert.True(screen.machineComponentObject.GetComponent<PandaTrailMachineLockComponent>().getShouldDisablePlay());
+				RunUntil(() => screen.GetComponentsInChildren<PandaTrailLeaderBoardPlayer>().Length == 2);
+				Assert.Equal("challenge_2/6", asked);
+				PandaTrailLeaderBoardPlayer[] rows = screen.GetComponentsInChildren<PandaTrailLeaderBoardPlayer>();
+				Assert.Equal(new[] { "1", "2" }, new[] { rows[0].m_LeaderBoardPlace.text, rows[1].m_LeaderBoardPlace.text });
+				Assert.Equal(new[] { "Bob", "ME" }, new[] { rows[0].m_Name.text, rows[1].m_Name.text });
+				Assert.Equal(2, Stars(rows[0].m_Stars));
+				UnityEngine.Object.Destroy(screen.gameObject);
+
+				// The chest pays 0.3 of the chapter's regular stage rewards (3000 + 6000 + 9000) once.
+				long balance = player.getBalance();
+				Node(trail, 1, 1).nodeButton.SimulateClick();
+				Assert.Equal(balance + 5400, player.getBalance());
+				PandaTrailTreasureChestScreen chest = UnityEngine.Object.FindObjectOfType<PandaTrailTreasureChestScreen>();
+				RunUntil(() => chest.collectButton.gameObject.activeSelf);
+				chest.collectButton.SimulateClick();
+				EngineLoop.Run(200);
+				Assert.Same(Node(trail, 1, 0), trail.playerMarker.GetComponent<PandaTrailMarkerScript>().currentMarkerNode);
+				UnityEngine.Object.Destroy(trail.gameObject);
+				EngineLoop.Step();
+
+				trail = OpenTrail();
+				Assert.False(Node(trail, 1, 1).gameObject.activeSelf);
+				Assert.Same(Node(trail, 1, 0), trail.playerMarker.GetComponent<PandaTrailMarkerScript>().currentMarkerNode);
+			}
+			finally
+			{
+				Serve(null);
+			}
+		}
+	}
+}

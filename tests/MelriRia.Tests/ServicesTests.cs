@@ -1,0 +1,376 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+namespace MelriRia.Tests
+{
+    /// <summary>Coin store, inbox, ads, Facebook, rate us, contact us and special gifts.</summary>
+    public class ServicesTests : EngineTest
+    {
+        const string Lobby = "lobby";
+
+        /// <summary>The platform store's paid answer, which only a test can give.</summary>
+        class PaidItem : IPurchasableItem
+        {
+            public PaidItem(string id) { Id = id; }
+            public string Id { get; private set; }
+            public string receipt { get { return "test-receipt"; } }
+        }
+
+        /// <summary>The boot scene's GameConfig (the packs billing sells) and ResourceManager, and a player.</summary>
+        static Player Setup(Action<GameConfig> change = null)
+        {
+            GameObject go = new GameObject("GameConfig");
+            go.SetActive(false);
+            GameConfig config = go.AddComponent<GameConfig>();
+            config.billingConfig.AndroidSpecificPacks = new List<string> { "com.game.coinpack1", "com.game.coinpack2" };
+            if (change != null) change(config);
+            go.SetActive(true);
+            new GameObject("ResourceManager").AddComponent<ResourceManager>();
+            Player player = new Player();
+            AnalyticsManager.sharedManager().setPlayer(player);
+            return player;
+        }
+
+        static T Add<T>(string name, Transform parent = null) where T : Component
+        {
+            GameObject go = new GameObject(name);
+            if (parent != null) go.transform.parent = parent;
+            return go.AddComponent<T>();
+        }
+
+        /// <summary>A prefab: kept under an inactive holder so only its copies run; registered under path.</summary>
+        static GameObject Prefab(string name, string path = null)
+        {
+            GameObject holder = new GameObject("prefabs");
+            holder.SetActive(false);
+            GameObject root = new GameObject(name);
+            root.transform.parent = holder.transform;
+            if (path != null) Resources.Registered[path] = root;
+            return root;
+        }
+
+        static object CallPrivate(object target, string method, params object[] args)
+        {
+            foreach (MethodInfo m in target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic))
+            {
+                if (m.Name == method && m.GetParameters().Length == args.Length &&
+                    (args.Length == 0 || args[0] == null || m.GetParameters()[0].ParameterType.IsInstanceOfType(args[0])))
+                {
+                    return m.Invoke(target, args);
+                }
+            }
+            throw new MissingMethodException(method);
+        }
+
+        static JSONObject Json(string text) { return new JSONObject(text.Replace('\'', '"')); }
+
+        /// <summary>A server answer as ServerRequest hands it to its caller.</summary>
+        static ServerResponse Answer(string text)
+        {
+            ServerResponse response = new ServerResponse(new BestHTTP.HTTPRequest(new Uri("https://localhost/")));
+            response.text = text.Replace('\'', '"');
+            return response;
+        }
+
+        /// <summary>Runs frames until the condition holds (a request to the absent server ends in failure).</summary>
+        static void RunUntil(Func<bool> done)
+        {
+            for (int i = 0; i < 500 && !done(); i++)
+            {
+                EngineLoop.Step();
+                Thread.Sleep(10);
+            }
+        }
+
+        [Fact]
+        public void TheStoreListsTheServersPacksAndOnlyAPaidPurchaseAddsThePacksCoins()
+        {
+            Player player = Setup();
+            long start = player.getBalance();
+            // getcoinstore.php: a pack that billing does not sell is dropped.
+            CallPrivate(CoinStoreManager.instance, "onCoinStoreResponse", Answer("{'success':true,'defaultPack':'coinpack2','packs':[" +
+                "{'coinPackTag':'com.game.coinpack1','dollars':1.99,'coins':1000,'freeCoins':200}," +
+                "{'coinPackTag':'com.game.coinpack2','dollars':4.99,'coins':5000,'freeCoins':1000}," +
+                "{'coinPackTag':'com.game.coinpack9','dollars':9.99,'coins':9000,'freeCoins':0}]}"), null);
+
+            GameObject prefab = Prefab("CoinStoreScreen", Lobby + "/CoinStoreScreen");
+            prefab.AddComponent<Screen>();
+            CoinStoreScreen screen = prefab.AddComponent<CoinStoreScreen>();
+            screen.buyButton = Add<tk2dUIItem>("buy", prefab.transform);
+            screen.closeButton = Add<tk2dUIItem>("close", prefab.transform);
+            screen.coinPackButtons = new tk2dUIItem[2];
+            for (int i = 0; i < 2; i++)
+            {
+                screen.coinPackButtons[i] = Add<tk2dUIItem>("pack" + i, prefab.transform);
+                CoinPackButton button = screen.coinPackButtons[i].gameObject.AddComponent<CoinPackButton>();
+                button.selectedIndication = new GameObject("selected");
+                button.selectedIndication.transform.parent = button.transform;
+                button.selectedIndication.SetActive(false);
+            }
+
+            // As the lobby opens it: a bought pack's total coins go to the balance.
+            ICoinStoreScreen store = null;
+            CoinStoreManager.instance.getCoinStore(Lobby, new GameObject("lobby"), StoreCurrencyType.COINS, s => store = s);
+            store.onStorePurchase = (pack, reciept) => player.addBalance(pack.totalCoins);
+            EngineLoop.Step();
+
+            CoinStoreScreen opened = (CoinStoreScreen)store;
+            CoinPackButton first = opened.coinPackButtons[0].GetComponent<CoinPackButton>();
+            CoinPackButton second = opened.coinPackButtons[1].GetComponent<CoinPackButton>();
+            Assert.Equal("com.game.coinpack2", second.coinPackID);
+            Assert.True(second.selectedIndication.activeSelf); // the server's default pack
+            Assert.False(first.selectedIndication.activeSelf);
+
+            opened.coinPackButtons[0].SimulateClick();
+            opened.buyButton.SimulateClick();
+            EngineLoop.Run(3);
+            Assert.Equal(start, player.getBalance()); // billing answers unpaid
+
+            CallPrivate(opened, "onItemPurchased", new PaidItem("com.game.coinpack1"), "test-receipt", Vector3.zero);
+            Assert.Equal(start + 1200, player.getBalance());
+        }
+
+        static InboxService InboxWith(Player player, string messages)
+        {
+            InboxService service = InboxService.instance;
+            service.Setup(player);
+            // getinbox.php's answer, as PollInbox hands it on.
+            CallPrivate(service, "loadMessages", Json("{'success':true,'messages':[" + messages + "]}"));
+            return service;
+        }
+
+        /// <summary>The inbox popup as the machine opens it, its rows made from the row prefab.</summary>
+        static InboxServiceUser OpenInbox(InboxService service)
+        {
+            GameObject row = Prefab("row");
+            row.AddComponent<InboxMessageDisplay>().claimButton = Add<tk2dUIItem>("claim", row.transform);
+            GameObject popup = Prefab("Inbox", Lobby + "/Inbox");
+            popup.AddComponent<Screen>();
+            popup.AddComponent<InboxServiceUser>().messagePrefab = row;
+
+            InboxServiceUser inbox = UnityEngine.Object.Instantiate(ResourceManager.sharedManager.LoadPrefab("Inbox", Lobby)).GetComponent<InboxServiceUser>();
+            inbox.Setup(service, InboxServiceUser.INBOX_OPEN_CONTEXT.LOBBY);
+            return inbox;
+        }
+
+        static void Claim(InboxServiceUser inbox, string messageId)
+        {
+            foreach (InboxMessageDisplay row in inbox.GetComponentsInChildren<InboxMessageDisplay>())
+            {
+                if (row.message.id == messageId)
+                {
+                    row.claimButton.SimulateClick();
+                    return;
+                }
+            }
+            throw new InvalidOperationException("no row for " + messageId);
+        }
+
+        [Fact]
+        public void InboxMessagesBecomeActionsAndClaimingAGiftAddsItsCoins()
+        {
+            Player player = Setup();
+            long start = player.getBalance();
+            InboxService service = InboxWith(player,
+                "{'type':'gift_action','message_id':'m1','coins':500}," +
+                "{'type':'inbox_info','message_id':'m2'}," +
+                "{'type':'single_pack','message_id':'m3','pack':{'coinPackTag':'com.game.coinpack1','dollars':1.99,'coins':1000,'freeCoins':200}}," +
+                "{'type':'no_such_action','message_id':'m4'}");
+            // As the lobby and the machine join it: the inbox's coins go to the balance.
+            service.onBalanceAdd += (amount, position) => player.addBalance(amount);
+            bool bought = false;
+            service.onPurchase += (pack, receipt, saleId, position) => bought = true;
+
+            Assert.Equal(new[] { InboxActionType.INBOX_GIFT, InboxActionType.INBOX_INFO_MESSAGE, InboxActionType.INBOX_SINGLE_PACK },
+                service.messages.ConvertAll(m => m.action.type).ToArray());
+            InboxServiceUser inbox = OpenInbox(service);
+
+            Claim(inbox, "m1");
+            Assert.Equal(start + 500, player.getBalance());
+            Assert.Equal(2, service.messageCount);
+
+            // An info message is kept once claimed; an unpaid single pack stays and gives nothing.
+            Claim(inbox, "m2");
+            Claim(inbox, "m3");
+            Assert.Equal(2, service.messageCount);
+            Assert.False(bought);
+            Assert.Equal(start + 500, player.getBalance());
+        }
+
+        [Fact]
+        public void AnInboxDiscountRaisesTheStorePacksAndOpensTheRightStore()
+        {
+            Player player = Setup();
+            CoinPackData pack = new CoinPackData("com.game.coinpack1", 1.99, 1000, 200, 10);
+            List<CoinPackData> packs = CoinStoreManager.instance.getCoinPacks();
+            packs.Clear();
+            packs.Add(pack);
+            InboxService inbox = InboxWith(player,
+                "{'type':'discount','discount_id':'d1','item1':'coinpack1','coin_increase_percent':'50'}," +
+                "{'type':'discount','discount_id':'d2','item1':'coinpack1','coin_increase_percent':'0','diamond_increase_percent':'20'}");
+            string opened = null;
+            inbox.OnOpenStore += () => opened = "coins";
+            inbox.OnOpenPremiumStore += () => opened = "premium";
+
+            inbox.ClaimMessage(inbox.messages[0]);
+            Assert.Equal("coins", opened);
+            Assert.Equal(1000 + 200 + 600, pack.totalCoins); // half of the 1200 the pack gave
+            Assert.Equal("d1", CoinStoreManager.instance.coinStoreSaleId);
+
+            // A discount of diamonds alone opens the premium store and replaces the coin discount.
+            inbox.ClaimMessage(inbox.messages[0]);
+            Assert.Equal("premium", opened);
+            Assert.Equal(1200, pack.totalCoins);
+            Assert.Equal(12, pack.totalDiamonds);
+        }
+
+        [Fact]
+        public void WithNoAdReadyEachNetworkIsAskedInTurnAndTheGameGoesOn()
+        {
+            Player player = Setup(c =>
+            {
+                c.android_chartboost_app_id = "cb-app";
+                c.FBAudienceAndroid_Configuration = new List<FBAudienceAndroidPlacementConfiguration>
+                {
+                    new FBAudienceAndroidPlacementConfiguration { placement = AdManager.OPENED_LOBBY_PLACEMENT, adPlacementId = "fb-placement" }
+                };
+            });
+            AdManager ads = AdManager.instance;
+            ads.setPlayer(player); // as the application's start does
+            AdNetwork[] networks = { ads.GetComponent<ChartboostAdNetwork>(), ads.GetComponent<FacebookAudienceAdNetwork>(), ads.GetComponent<MelriRiaAdNetwork>() };
+            bool shown = false;
+            ads.onInterstitialShow += () => shown = true;
+
+            ads.ShowInterstitial(AdManager.OPENED_LOBBY_PLACEMENT);
+            Assert.True(networks[0].IsInterstitialLoadFailed(AdManager.OPENED_LOBBY_PLACEMENT));
+            Assert.True(networks[1].IsInterstitialBeingProcessed(AdManager.OPENED_LOBBY_PLACEMENT));
+            Assert.False(networks[2].IsInterstitialBeingProcessed(AdManager.OPENED_LOBBY_PLACEMENT)); // not asked yet
+            RunUntil(() => networks[2].IsInterstitialLoadFailed(AdManager.OPENED_LOBBY_PLACEMENT));
+            Assert.True(networks[1].IsInterstitialLoadFailed(AdManager.OPENED_LOBBY_PLACEMENT));
+            Assert.True(networks[2].IsInterstitialLoadFailed(AdManager.OPENED_LOBBY_PLACEMENT));
+            Assert.False(shown);
+
+            // A rewarded video with none ready is skipped at once, and nothing is rewarded.
+            bool finished = false, skipped = false;
+            ads.showVideoAd(new AdManager.VideoAdRequest(1000, 2, r => finished = true, r => skipped = true));
+            Assert.True(skipped);
+            Assert.False(finished);
+        }
+
+        [Fact]
+        public void WithNobodyLoggedInToFacebookTheLoginStageStaysAndAGiftRequestFails()
+        {
+            Player player = Setup();
+            GameObject stageObject = new GameObject("facebookloginstage");
+            stageObject.SetActive(false);
+            FacebookLoginStage stage = stageObject.AddComponent<FacebookLoginStage>();
+            stage.m_ConnectRibbonButtonObj = Add<tk2dUIItem>("ribbon", stageObject.transform).gameObject;
+            stage.m_ConnectCleanButtonObj = Add<tk2dUIItem>("clean", stageObject.transform).gameObject;
+            stage.m_LaterButtonObj = Add<tk2dUIItem>("later", stageObject.transform).gameObject;
+            stage.m_ConnectTextObj = Add<TMPro.TextMeshPro>("text", stageObject.transform).gameObject;
+            stageObject.SetActive(true);
+            stage.setPlayer(player);
+            EngineLoop.Step();
+
+            // A player who never connected is offered the gift ribbon; the login answers cancelled.
+            Assert.True(stage.m_ConnectRibbonButtonObj.activeSelf);
+            Assert.False(stage.m_ConnectCleanButtonObj.activeSelf);
+            stage.m_ConnectRibbonButtonObj.GetComponent<tk2dUIItem>().SimulateClick();
+            EngineLoop.Run(3);
+            Assert.True(stage != null);
+            Assert.False(player.didConnectToFB());
+            Assert.False(PauseManager.sharedManager().isPaused);
+
+            // A friend's request for coins, claimed in the inbox, is sent as the machine sends it.
+            InboxService inbox = InboxWith(player,
+                "{'type':'fb_gift','message_id':'g1','gift_type':'REQUEST_COINS','fb_sender_id':'friend1'}");
+            bool failed = false, sent = false;
+            inbox.onSendGift += (recipients, giftType) =>
+                FBGiftsService.instance.SendGift(recipients, giftType, type => sent = true, () => failed = true, () => { });
+            Claim(OpenInbox(inbox), "g1");
+            Assert.True(failed);
+            Assert.False(sent);
+        }
+
+        [Fact]
+        public void RateUsAnswersThePromptAndASpecialGiftIsPaidWhenItsScreenCloses()
+        {
+            Player player = Setup();
+            GameObject rateObject = new GameObject("RateWindow");
+            rateObject.AddComponent<Screen>();
+            RateWindow rate = rateObject.AddComponent<RateWindow>();
+            rate.closeBtn = Add<tk2dUIItem>("close", rateObject.transform);
+            rate.rateBtn = Add<tk2dUIItem>("rate", rateObject.transform);
+            bool rated = false, declined = false;
+            UniRate.Instance.OnUserAttemptToRate += () => rated = true;
+            UniRate.Instance.OnUserDeclinedToRate += () => declined = true;
+            EngineLoop.Step();
+
+            rate.rateBtn.SimulateClick();
+            EngineLoop.Step();
+            Assert.True(rated);
+            Assert.False(declined);
+            Assert.True(rate == null); // the window closed
+
+            GameObject giftObject = new GameObject("SpecialGiftScreen");
+            giftObject.SetActive(false);
+            giftObject.AddComponent<Screen>();
+            SpecialGiftScreen giftScreen = giftObject.AddComponent<SpecialGiftScreen>();
+            giftScreen.background = Add<SpriteRenderer>("background", giftObject.transform).gameObject;
+            giftScreen.currencyImageObj = Add<SpriteRenderer>("currency", giftObject.transform).gameObject;
+            giftScreen.claimButtonObj = Add<tk2dUIItem>("claim", giftObject.transform).gameObject;
+            giftScreen.messageTextObj = Add<tk2dTextMesh>("message", giftObject.transform).gameObject;
+            giftScreen.giftAmountTextObj = Add<tk2dTextMesh>("amount", giftObject.transform).gameObject;
+            giftObject.SetActive(true);
+            EngineLoop.Step();
+
+            SpecialGift gift = new SpecialGift(500, 20, 0, "A gift", "bg.png", "coins.png");
+            gift.singlePackTexture = new Texture2D(4, 4);
+            gift.coinGraphicsTexture = new Texture2D(4, 4);
+            long start = player.getBalance();
+            // As the lobby pays it: the coins go to the balance once the screen has closed.
+            giftScreen.Show(gift, () => player.addBalance(gift.Coins));
+            Assert.Equal(Tools.getNumericFormatString(520), giftScreen.giftAmountTextObj.GetComponent<tk2dTextMesh>().text);
+            Assert.Equal(start, player.getBalance());
+
+            giftScreen.claimButtonObj.GetComponent<tk2dUIItem>().SimulateClick();
+            EngineLoop.Step();
+            Assert.Equal(start + 500, player.getBalance());
+        }
+
+        [Fact]
+        public void TheContactFormRejectsABadEmailAndClearsItWithoutSending()
+        {
+            Setup();
+            GameObject screenObject = new GameObject("ContactUsScreen");
+            screenObject.AddComponent<Screen>();
+            ContactUsScreen form = screenObject.AddComponent<ContactUsScreen>();
+            form.supportButton = Add<tk2dUIItem>("send", screenObject.transform);
+            form.closeButton = Add<tk2dUIItem>("close", screenObject.transform);
+            form.characterCounter = Add<tk2dTextMesh>("counter", screenObject.transform);
+            form.textinputName = Add<tk2dUITextInput>("name", screenObject.transform);
+            form.textinputEmail = Add<tk2dUITextInput>("email", screenObject.transform);
+            form.textinputContent = Add<tk2dUITextInput>("content", screenObject.transform);
+            form.nameInstructions = Add<tk2dTextMesh>("nameHint", screenObject.transform).gameObject;
+            form.emailInsturctions = Add<tk2dTextMesh>("emailHint", screenObject.transform).gameObject;
+            form.messageInstructions = Add<tk2dTextMesh>("messageHint", screenObject.transform).gameObject;
+            form.graphicsLayer = new GameObject("graphics");
+            form.emailInsturctions.SetActive(false);
+            form.messageInstructions.SetActive(false);
+            EngineLoop.Step();
+
+            form.textinputName.Text = "Ann";
+            form.textinputEmail.Text = "ann.example.com";
+            form.textinputContent.Text = "Hello";
+            form.supportButton.SimulateClick();
+
+            Assert.True(form.emailInsturctions.activeSelf);
+            Assert.False(form.messageInstructions.activeSelf);
+            Assert.Equal(string.Empty, form.textinputEmail.Text);
+        }
+    }
+}
