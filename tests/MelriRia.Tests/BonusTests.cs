@@ -245,6 +245,12 @@ namespace MelriRia.Tests
             return Wire(go.AddComponent<T>());
         }
 
+        /// <summary>A message the engine would send (a collision or trigger: physics is not simulated).</summary>
+        static void Send(Component to, string message, object value)
+        {
+            to.gameObject.SendMessage(message, value, SendMessageOptions.RequireReceiver);
+        }
+
         /// <summary>Starts the bonus as the machine does once its prefab is in the scene.</summary>
         T Open<T>(T bonus, int score, int denominator = 25) where T : AbstractBonus
         {
@@ -348,7 +354,7 @@ namespace MelriRia.Tests
             RunToAward(60, () =>
             {
                 foreach (CircleCollider2D ingredient in UnityEngine.Object.FindObjectsOfType<CircleCollider2D>())
-                    mouth.gameObject.SendMessage("OnTriggerEnter2D", ingredient, SendMessageOptions.RequireReceiver);
+                    Send(mouth, "OnTriggerEnter2D", ingredient);
             });
             AssertAward(500);
             Assert.Equal("500", bonus.scoreTextObject.text);
@@ -405,6 +411,131 @@ namespace MelriRia.Tests
             });
             AssertAward(500);
             Assert.Equal(Tools.getNumericFormatString(500), bonus.scoreText.text);
+        }
+
+        // Lucky rainbows (limited length, up to 20 coins): the first rainbow chosen starts the
+        // coins; each coin the pot catches pays the next part, the first coin past the parts ends
+        // the round with the win.
+        [Fact]
+        public void LuckyRainbowsPayTheCoinsThePotCatches()
+        {
+            LuckyRainbowsController bonus = Scene<LuckyRainbowsController>("bonus");
+            bonus.gameObject.AddComponent<Screen>();
+            tk2dTextMesh scoreText = bonus._scoreAmountTextObject.AddComponent<tk2dTextMesh>();
+            bonus._instructionsObject.AddComponent<tk2dTextMesh>();
+            GameObject pot = bonus._potObject;
+            pot.AddComponent<MeshRenderer>();
+            pot.AddComponent<tk2dSprite>();
+            BoxCollider2D potCollider = pot.AddComponent<BoxCollider2D>();
+            pot.AddComponent<PotScript>();
+            for (int i = 0; i < 4; i++)
+            {
+                bonus._potsPlaceholders.Add(Obj(bonus, "pot" + i));
+                RainbowScript rainbow = Child<RainbowScript>(bonus, "rainbow" + i);
+                rainbow._rainbowIndex = i;
+                bonus._rainbows.Add(rainbow.gameObject);
+            }
+            GameObject coin = Prefab<Transform>("coin").gameObject;
+            Transform coinSprite = Child<CoinScript>(coin.transform, "coinSprite").transform;
+            coinSprite.gameObject.AddComponent<MeshRenderer>();
+            bonus._slidingCoinPrefab = coin;
+            bonus._coinScoreTextPrefab = Prefab<CoinScoreTextScript>("coinScore").gameObject;
+            bonus._leprechaunPrefab = Prefab<Transform>("leprechaun").gameObject;
+            GameObject ground = new GameObject("ground");
+            ground.tag = CoinScript.GROUND_TAG;
+            Collider2D groundCollider = ground.AddComponent<BoxCollider2D>();
+            Open(bonus, 500);
+            EngineLoop.Step();
+            RainbowScript chosen = bonus._rainbows[1].GetComponent<RainbowScript>();
+            chosen.RainbowSelected(chosen.gameObject, new RainbowSelectedEventArgs { RainbowIndex = 1 });
+            RunToAward(60, () =>
+            {
+                // Each falling coin lands in the pot, then hits the ground, and the next one falls.
+                foreach (CoinScript falling in UnityEngine.Object.FindObjectsOfType<CoinScript>())
+                {
+                    Send(falling, "OnTriggerEnter2D", potCollider);
+                    Send(falling, "OnTriggerEnter2D", groundCollider);
+                }
+            });
+            AssertAward(500);
+            Assert.Equal("500", scoreText.text);
+        }
+
+        // Mythology (completion reward, 4 cloud rows): each row's pick pays the next part until a
+        // losing cloud, or after the fourth row Zeus adds the completion reward; either way the
+        // round pays the win.
+        [Fact]
+        public void MythologyBonusPaysTheCloudRowsAndTheCompletionReward()
+        {
+            MythologyBonus bonus = Scene<MythologyBonus>("bonus");
+            Zeus zeus = Wire(bonus.zeusObject.AddComponent<Zeus>());
+            bonus.electricityprefab = Prefab<ParticleSystem>("electricity").gameObject;
+            bonus.sparksprefab = Prefab<ParticleSystem>("sparks").gameObject;
+            var rows = new List<CloudRow>();
+            foreach (GameObject rowObject in new[] { bonus.cloudRow1, bonus.cloudRow2, bonus.cloudRow3, bonus.cloudRow4 })
+            {
+                CloudRow row = rowObject.AddComponent<CloudRow>();
+                for (int i = 0; i < 3; i++) Wire(Child<Cloud>(row, "cloud" + i));
+                rows.Add(row);
+            }
+            Open(bonus, 500);
+            int next = 0;
+            RunToAward(60, () =>
+            {
+                if (next < rows.Count && rows[next].GetSelectedCloud() != null) next++;
+                if (next < rows.Count) rows[next].getAllClouds()[1].button.SimulateClick();
+            });
+            AssertAward(500);
+            Assert.Equal("500", bonus.scoreText.text);
+        }
+
+        // Treasure hunt (unlimited length with inventory): each opened coffin pays its treasure,
+        // AGAIN closes them all for a new round, END closes the hunt with the win.
+        [Fact]
+        public void TreasureHuntPaysTheOpenedTreasuresOverItsRounds()
+        {
+            TreasureHunt bonus = Scene<TreasureHunt>("bonus");
+            bonus.cardSprites.AddRange(new Sprite[6]);
+            var cards = new List<EgyptCard>();
+            for (int i = 0; i < 6; i++) cards.Add(Wire(Child<EgyptCard>(bonus, "coffin" + i)));
+            Open(bonus, 500);
+            RunToAward(120, () =>
+            {
+                EgyptCard next = cards.Find(c => c.cardButton.enabled);
+                if (next != null) next.cardButton.SimulateClick();
+            });
+            AssertAward(500);
+            Assert.Equal(Tools.getNumericFormatString(500), bonus.scoreText.text);
+        }
+
+        // Two buttons with the Robinson Crusoe logic (unlimited length with repetitions): the
+        // player rubs the stick left and right, each rub pays the next piece, the fire ends the
+        // round with the win.
+        [Fact]
+        public void TwoButtonsBonusPaysEachRubOfTheFireStick()
+        {
+            GameObject root = new GameObject("bonus");
+            root.SetActive(false);
+            TwoButtonsBonus bonus = Wire(root.AddComponent<TwoButtonsBonus>());
+            RobinsonCrusoeBonusLogics logics = Wire(root.AddComponent<RobinsonCrusoeBonusLogics>());
+            tk2dTextMesh scoreText = logics.scoreTextObject.AddComponent<tk2dTextMesh>();
+            bonus.leftButton.gameObject.AddComponent<tk2dSprite>();
+            bonus.rightButton.gameObject.AddComponent<tk2dSprite>();
+            foreach (GameObject group in new[] { logics.playRandomOnPressParticleGroup, logics.changeStartSizeByScoreParticleGroup,
+                logics.changeStartLifetimeByScoreParticleGroup, logics.winnigParticlesGroup })
+                group.AddComponent<ParticleSystem>();
+            logics.sparksSounds.Add(null);
+            logics.stickSounds.Add(null);
+            Open(bonus, 500, 5);
+            EngineLoop.Step();
+            logics.instructionsButton.SimulateClick();
+            RunToAward(120, () =>
+            {
+                if (bonus.leftButton.enabled) bonus.leftButton.SimulateClick();
+                else if (bonus.rightButton.enabled) bonus.rightButton.SimulateClick();
+            });
+            AssertAward(500);
+            Assert.Equal("500", scoreText.text);
         }
     }
 }

@@ -103,7 +103,7 @@ namespace MelriRia.Tests
 			for (int i = 0; i < 500 && !condition(); i++)
 			{
 				Thread.Sleep(2);
-				EngineLoop.Step();
+				EngineLoop.Step(0.05f);
 			}
 			Assert.True(condition());
 		}
@@ -156,6 +156,7 @@ namespace MelriRia.Tests
 				Set(node, "nodeID", i);
 				Set(node, "nodeType", nodeTypes[i]);
 				node.nodeButton = node.gameObject.AddComponent<tk2dUIItem>();
+				node.nodeSprite = node.gameObject.AddComponent<tk2dSprite>();
 				node.lockedGraphics = new GameObject("locked");
 				node.lockedGraphics.transform.parent = node.transform;
 				node.stars = new GameObject[3];
@@ -423,6 +424,62 @@ namespace MelriRia.Tests
 				trail = OpenTrail();
 				Assert.False(Node(trail, 1, 1).gameObject.activeSelf);
 				Assert.Same(Node(trail, 1, 0), trail.playerMarker.GetComponent<PandaTrailMarkerScript>().currentMarkerNode);
+			}
+			finally
+			{
+				Serve(null);
+			}
+		}
+
+		[Fact]
+		public void ARaceGoesThroughItsStatesRanksItsPlayersAndPaysItsPrize()
+		{
+			Prefab(TRAIL + "/RaceManager").AddComponent<RaceManager>();
+			int polls = 0;
+			Serve((page, fields) =>
+			{
+				if (page != "PandaRace.php") return null;
+				if (fields["race_action"] == "reward") return "{'reward_type':0,'amount':'50000','text':'First place!','race_id':'r1'}";
+				if (fields["race_action"] != "getInfo") return null;
+				if (++polls > 2) return "{'couldNotFindRace':true}";
+				// The server lists the players by score; the player passes Ann by the second poll, which
+				// comes after the first interval (15 s) and leaves half a second of race.
+				string ann = "{'race_score':'900','player_name':'Ann','player_image':'','player_id':1,'country_link':'','is_player_me':false}";
+				string me = "{'race_score':'" + (polls == 1 ? 100 : 1100) + "','player_name':'Me','player_image':'','player_id':2,'country_link':'','is_player_me':true,'total_bet':'100','total_wins':'100'}";
+				return "{'racePrizes':['50000','20000'],'timeLeftInSeconds':" + (polls == 1 ? "20" : "0.5") + ",'raceType':'wins','raceDescription':'Win the most','infoPollInterval':1,"
+					+ "'raceMachines':'reefs-pyramids-atlantis','maxRaceBet':1000,'minRaceBet':10,'raceTitle':'Race','raceID':'r1','playerGroupDetails':["
+					+ (polls == 1 ? ann + "," + me : me + "," + ann) + "]}";
+			});
+			try
+			{
+				RaceManager race = RaceManager.createRace(player, TRAIL);
+				List<e_raceStates> states = new List<e_raceStates>();
+				bool timeOver = false;
+				race.onRaceStateChange += (from, to) => states.Add(to);
+				race.raceTimeOverEvent += () => timeOver = true;
+				race.StartPollingInfo();
+				RunUntil(() => race.isRaceEnabled);
+				Assert.Equal(new[] { e_raceStates.CONNECTED_WITH_ACTIVE_RACE_STATE }, states);
+				Assert.Equal(50000, race.prizePool);
+				Assert.Equal(new[] { "reefs", "pyramids" }, race.raceMachines); // a machine the game lacks is dropped
+				Assert.Equal(100, race.score);
+
+				// Spins at a bet the race takes add their wins to the score.
+				RaceSideExperience spins = new RaceSideExperience(null, null, race);
+				spins.onSpinEnded(new SpinResult(null) { bet = 5, lines = 10, winAmount = 700 });
+				spins.onSpinEnded(new SpinResult(null) { bet = 100, lines = 10, winAmount = 1000 });
+				Assert.Equal(1100, race.score);
+				Assert.Equal(1100, race.totalBetProperty);
+
+				RunUntil(() => race.playerRankWasUpdated);
+				Assert.True(race.getSortedLeaderBoardDesc()[0].isThisTheActualPlayer);
+				RunUntil(() => timeOver && states.Count == 2);
+				Assert.False(race.isRaceEnabled);
+				Assert.Equal(e_raceStates.CONNECTED_WITH_NO_RACE_STATE, states[1]);
+
+				long prize = 0;
+				race.checkForReward((amount, text) => prize = amount);
+				RunUntil(() => prize == 50000);
 			}
 			finally
 			{

@@ -84,7 +84,7 @@ namespace MelriRia.Tests
 
 		// ---- the boot scene and the stages' prefabs ----
 
-		/// <summary>The machine's stage (Machine waits on its view): it records what the program hands it.</summary>
+		/// <summary>A machine's stage (a real Machine needs a whole machine prefab): it records what the program hands a stage.</summary>
 		class MachineStage : AbstractStage
 		{
 			public string stageName;

@@ -175,7 +175,8 @@ namespace UnityEngine
 				child.Advance();
 				if (child.m_Finished)
 				{
-					child.m_Waiters.Remove(this);
+					// Finish already let go of its waiters.
+					if (child.m_Waiters != null) child.m_Waiters.Remove(this);
 					return !m_Finished;
 				}
 				return false;

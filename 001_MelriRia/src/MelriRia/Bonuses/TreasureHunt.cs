@@ -318,7 +318,7 @@ namespace MelriRia.Bonuses
             {
                 BonusResultEntry entry = bonusResult[i];
                 // Entries of any other kind are skipped.
-                if (entry.EntryType == BonusEntryType.Credits)
+                if (entry.EntryType == BonusEntryType.DecimalValue)
                 {
                     queue.Enqueue(new TreasureData((int)entry.EntryValue, TreasureType.SCORE));
                 }

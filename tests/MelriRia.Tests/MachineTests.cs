@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+namespace MelriRia.Tests
+{
+    /// <summary>
+    /// The machine stage on the shipped romancingthenileslots settings, opened by AppEnvironment as
+    /// the program opens it, from a stage prefab built in code (its menu, reels and symbols).
+    /// </summary>
+    public class MachineTests : EngineTest, IDisposable
+    {
+        const string Tag = "romancingthenileslots";
+
+        readonly List<string> exceptions = new List<string>();
+
+        public MachineTests()
+        {
+            Application.logMessageReceived += OnLog;
+        }
+
+        void OnLog(string text, string stackTrace, LogType type)
+        {
+            // The badge reset at the end of AppEnvironment.Start reaches for Android's Java bridge,
+            // which this platform lacks (as in the editor): that one is expected.
+            if (type == LogType.Exception && !stackTrace.Contains("ShortCutBadger")) exceptions.Add(text + "\n" + stackTrace);
+        }
+
+        public new void Dispose()
+        {
+            Application.logMessageReceived -= OnLog;
+            base.Dispose();
+        }
+
+        // ---- prefabs as Unity keeps them: inactive until instantiated ----
+
+        static GameObject Prefab(string name)
+        {
+            GameObject holder = new GameObject("prefabs");
+            holder.SetActive(false);
+            GameObject root = new GameObject(name);
+            root.transform.parent = holder.transform;
+            Resources.Registered[Tag + "/" + name] = root;
+            return root;
+        }
+
+        static T Child<T>(GameObject parent, string name) where T : Component
+        {
+            GameObject go = new GameObject(name);
+            go.transform.SetParent(parent.transform, false);
+            return go.AddComponent<T>();
+        }
+
+        /// <summary>
+        /// The machine's settings prefab: its MachineSettings.xml, a pay table where five NORMAL_1
+        /// on a line pay the given multiple of the bet, and odds that draw only NORMAL_1.
+        /// </summary>
+        static void SettingsPrefab(int fiveOfAKindPays)
+        {
+            MachineSettings settings = Prefab(MachineSettings.PREFAB_NAME).AddComponent<MachineSettings>();
+            settings.MACHINE_TAG = Tag;
+            settings.Deserialize();
+            settings.data.useConstantReel = false;
+            settings.data.enableLineControl = true;
+            settings.payTableData.data[0] = new SymbolPayData(OddsData.SYMBOLS.NORMAL_1, new[] { 0, 0, 0, 0, fiveOfAKindPays, 0 }, PayTableValue.PayTableValueType.BET_MULTIPLIER);
+            settings.symbolOddsTable.useSymbolOddsTable = true;
+            settings.symbolOddsTable.table = new[] { new SymbolOddsPerReel(OddsData.SYMBOLS.NORMAL_1) { odds = new[] { 1, 1, 1, 1, 1, 1 } } };
+            // Each symbol's graphic is the sprite of its name.
+            settings.data.symbolSpritesDefinitions.symbolsList = new List<SymbolSpriteNames>();
+            foreach (OddsData.SYMBOLS symbol in Enum.GetValues(typeof(OddsData.SYMBOLS)))
+            {
+                settings.data.symbolSpritesDefinitions.symbolsList.Add(new SymbolSpriteNames { symbol = symbol, spriteNames = new List<string> { symbol.ToString() } });
+            }
+        }
+
+        /// <summary>The stage prefab: the machine, its menu bar and five reels of three symbols.</summary>
+        static MachineGUI StagePrefab()
+        {
+            GameObject stage = Prefab("stage");
+            stage.AddComponent<MachineSettings>().MACHINE_TAG = Tag;
+            Machine machine = stage.AddComponent<Machine>();
+
+            MachineGUI gui = Child<MachineGUI>(stage, "Menu");
+            gui.spinButton = Child<SpinButton>(gui.gameObject, "spin");
+            gui.spinButton.UIButton = gui.spinButton.gameObject.AddComponent<tk2dUIItem>();
+            gui.spinButton.headText = Child<LocalisedText>(gui.spinButton.gameObject, "head");
+            gui.spinButton.autoSpinText = Child<LocalisedText>(gui.spinButton.gameObject, "auto");
+            gui.betUpButton = Child<tk2dUIItem>(gui.gameObject, "betUp");
+            gui.betDownButton = Child<tk2dUIItem>(gui.gameObject, "betDown");
+            gui.linesDownButton = Child<tk2dUIItem>(gui.gameObject, "linesDown");
+            gui.moreGamesButton = Child<tk2dUIItem>(gui.gameObject, "moreGames");
+            gui.balanceLabel = Child<TextMeshPro>(gui.gameObject, "balance");
+            gui.betLabel = Child<TextMeshPro>(gui.gameObject, "bet");
+            gui.totalBetLabel = Child<TextMeshPro>(gui.gameObject, "totalBet");
+            gui.linesLabel = Child<TextMeshPro>(gui.gameObject, "lines");
+            gui.winLabel = Child<TextMeshPro>(gui.gameObject, "win");
+            machine.machineGUI = gui;
+
+            GameObject symbolPrefab = Prefab("Symbol");
+            symbolPrefab.AddComponent<Symbol>().sprite = Child<tk2dSprite>(symbolPrefab, "sprite");
+
+            for (int r = 0; r < 5; r++)
+            {
+                Reel reel = Child<Reel>(stage, "reel" + r);
+                reel.reelNumber = r + 1;
+                reel.transform.localPosition = new Vector3(r, 0, 0);
+                for (int row = 0; row < 3; row++)
+                {
+                    Symbol symbol = Child<Symbol>(reel.gameObject, "symbol" + row);
+                    symbol.sprite = Child<tk2dSprite>(symbol.gameObject, "sprite");
+                    symbol.transform.localPosition = new Vector3(0, 2 - row, 0);
+                    reel.symbolList.Add(symbol);
+                }
+            }
+            return gui;
+        }
+
+        /// <summary>The start scene's managers (the settings are read through the resource manager).</summary>
+        static void Managers()
+        {
+            GameObject configObject = new GameObject("GameConfig");
+            configObject.SetActive(false);
+            GameConfig config = configObject.AddComponent<GameConfig>();
+            config.AssetBundles.Add(new AssetBundleConfiguration { name = Tag, assetBundleType = AssetBundleType.Machine });
+            configObject.SetActive(true);
+            new GameObject("ResourceManager").AddComponent<ResourceManager>();
+            GameObject sound = new GameObject("SoundManager");
+            sound.AddComponent<AudioSource>();
+            sound.AddComponent<SoundManager>();
+            GameObject camera = new GameObject("Main Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+        }
+
+        /// <summary>AppEnvironment starts and opens the first stage, the machine.</summary>
+        static void Open()
+        {
+            new GameObject("AppEnvironment").AddComponent<AppEnvironment>();
+            EngineLoop.Run(3);
+        }
+
+        static string Text(TextMeshPro label)
+        {
+            return label.text;
+        }
+
+        [Fact]
+        public void ASpinPressSpinsTheReelsShowsTheWinAndPaysIt()
+        {
+            Managers();
+            SettingsPrefab(2);
+            StagePrefab();
+            Open();
+            MachineGUI gui = UnityEngine.Object.FindObjectOfType<MachineGUI>();
+            Assert.True(exceptions.Count == 0, string.Join("\n", exceptions));
+
+            string before = "bal=" + Text(gui.balanceLabel) + " bet=" + Text(gui.betLabel) + " total=" + Text(gui.totalBetLabel) + " lines=" + Text(gui.linesLabel) + " win=" + Text(gui.winLabel);
+            gui.spinButton.UIButton.SimulateClick();
+            EngineLoop.Run(30);
+            string during = "bal=" + Text(gui.balanceLabel) + " bet=" + Text(gui.betLabel) + " total=" + Text(gui.totalBetLabel) + " lines=" + Text(gui.linesLabel) + " win=" + Text(gui.winLabel);
+
+            EngineLoop.Run(600);
+            Assert.True(exceptions.Count == 0, string.Join("\n", exceptions));
+            Assert.Equal("", "bal=" + Text(gui.balanceLabel) + " bet=" + Text(gui.betLabel) + " total=" + Text(gui.totalBetLabel) + " lines=" + Text(gui.linesLabel) + " win=" + Text(gui.winLabel));
+        }
+    }
+}

@@ -1,0 +1,432 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace MelriRia.Tests
+{
+    /// <summary>
+    /// The side experiences a machine's settings turn on, each through spins of the machine's spin
+    /// service (romancingthenileslots settings, a queued grid in place of the drawn one).
+    /// </summary>
+    public class SideExperienceTests : EngineTest
+    {
+        const string Tag = "romancingthenileslots";
+        const long Bet = 10;
+        const int Lines = 25;
+
+        class QueuedGridSpinService : SpinService
+        {
+            public readonly Queue<string[][]> Grids = new Queue<string[][]>();
+
+            public QueuedGridSpinService(MachineSettings settings, IMachineData machineData) : base(settings, machineData) { }
+
+            public override ResultSet getResultSet(int columns, int rows, List<OddsData> odds)
+            {
+                ResultSet result = base.getResultSet(columns, rows, odds);
+                if (Grids.Count > 0)
+                {
+                    result.setActualAndVisibleSymbols(Grids.Dequeue());
+                }
+                return result;
+            }
+
+            public T Experience<T>() where T : class, ISideExperience
+            {
+                return sideExperiences.Find(e => e is T) as T;
+            }
+
+            public ISpinResult Spin(params string[] rows)
+            {
+                Grids.Enqueue(Grid(rows));
+                return spin(Bet, Lines, new SpinOptions());
+            }
+        }
+
+        readonly Player player;
+
+        public SideExperienceTests()
+        {
+            new GameObject("GameConfig").AddComponent<GameConfig>();
+            new GameObject("ResourceManager").AddComponent<ResourceManager>();
+            player = new Player();
+            player.addBalance(1000000 - player.getBalance());
+            AnalyticsManager.sharedManager().setPlayer(player);
+        }
+
+        /// <summary>The machine's settings with NORMAL_1 paying 5/20/100 times the bet, changed as the test needs.</summary>
+        QueuedGridSpinService Service(Action<SideExperiencesConfiguration> sideExperiences, Action<MachineSettings> change = null)
+        {
+            var prefab = new GameObject(MachineSettings.PREFAB_NAME);
+            prefab.SetActive(false);
+            var settings = prefab.AddComponent<MachineSettings>();
+            settings.MACHINE_TAG = Tag;
+            settings.Deserialize();
+            settings.payTableData.data[0] = new SymbolPayData(OddsData.SYMBOLS.NORMAL_1, new[] { 0, 0, 5, 20, 100, 0 }, PayTableValue.PayTableValueType.BET_MULTIPLIER);
+            sideExperiences(settings.data.sideExperiencesConfiguration);
+            if (change != null)
+            {
+                change(settings);
+            }
+            prefab.SetActive(true);
+            var service = new QueuedGridSpinService(settings, new MachineData(Tag));
+            service.setPlayer(player);
+            return service;
+        }
+
+        /// <summary>Three scatters give 10 free spins.</summary>
+        static void ScatterGivesFreeSpins(MachineSettings s)
+        {
+            s.payTableData.data[10] = new SymbolPayData(OddsData.SYMBOLS.SCATTER, new[] { 0, 0, 10, 15, 20, 0 }, PayTableValue.PayTableValueType.NUMOFMATCHES);
+        }
+
+        static string[][] Grid(string[] rows)
+        {
+            var grid = new string[5][];
+            for (int reel = 0; reel < 5; reel++)
+            {
+                grid[reel] = new string[rows.Length];
+                for (int row = 0; row < rows.Length; row++)
+                {
+                    grid[reel][row] = rows[row].Split(' ')[reel];
+                }
+            }
+            return grid;
+        }
+
+        static string[] Rows(string row)
+        {
+            return new[] { row, row, row };
+        }
+
+        const string Losing1 = "NORMAL_2 NORMAL_3 NORMAL_4 NORMAL_5 NORMAL_6";
+        const string Losing2 = "NORMAL_4 NORMAL_5 NORMAL_6 NORMAL_7 NORMAL_8";
+        const string Losing3 = "NORMAL_5 NORMAL_4 NORMAL_3 NORMAL_2 NORMAL_6";
+
+        static T Data<T>(ISpinResult result) where T : class, ISideExperienceResultData
+        {
+            return result.resultSet.getData<T>();
+        }
+
+        [Fact]
+        public void WildMultiplierMultipliesTheWinOfASpinWithAWild()
+        {
+            var service = Service(c =>
+            {
+                c.hasWildMultiplierSideExperience = true;
+                c.wildMultiplierSideExperienceConfiguration.multiplierValues = new[] { new WeightedValue { value = 3, weight = 1 } };
+            });
+
+            long before = player.getBalance();
+            ISpinResult result = service.Spin("NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1 WILD", "NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1", "NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1");
+
+            Assert.True(result.lineWinAmount > 0);
+            Assert.Equal(2 * result.lineWinAmount, result.sideExperincesWins);
+            Assert.Equal(before - Bet * Lines + result.winAmount, player.getBalance());
+            Assert.Equal(2 * result.lineWinAmount, Data<WildMultiplierSideExperienceResultData>(result).addedWinAmount);
+            var wild = result.resultSet.actualSymbols[4][0].sideExperiences.Find(d => d is WildMultiplierSideExperienceSymbolData) as WildMultiplierSideExperienceSymbolData;
+            Assert.Equal(3, wild.multiplier);
+
+            // Without a wild nothing is multiplied.
+            Assert.Equal(0, service.Spin(Rows("NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1")).sideExperincesWins);
+        }
+
+        [Fact]
+        public void SymbolsToWildTurnsThePickedSymbolIntoWildsBeforeTheWinIsCounted()
+        {
+            var service = Service(c =>
+            {
+                c.hasSymbolsToWildSideExperience = true;
+                c.symbolsToWildConfiguration.weightedSymbols = new[] { new WeightedSymbol { symbol = "NORMAL_2", weight = 1 } };
+                c.symbolsToWildConfiguration.swapToIdentifier = "WILD";
+            });
+
+            ISpinResult result = service.Spin(Rows("NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_2 NORMAL_2"));
+
+            Assert.Equal("WILD", result.resultSet.actualSymbols[4][2].itemIdentifier);
+            Assert.Equal("NORMAL_2", Data<SymbolsToWildSideExperienceResultData>(result).sharedSymbolTag);
+            Assert.Equal(Lines * 100 * Bet, result.lineWinAmount);
+        }
+
+        [Fact]
+        public void EnoughTargetSymbolsRewardFreeSpins()
+        {
+            var service = Service(c =>
+            {
+                c.hasSymbolsRewardFreeSpinsExperience = true;
+                c.symbolsRewardFreeSpinsConfiguration.targetSymbols = new[] { "NORMAL_9" };
+                c.symbolsRewardFreeSpinsConfiguration.targetAmount = 3;
+                c.symbolsRewardFreeSpinsConfiguration.freespinsReward = 7;
+            });
+
+            ISpinResult two = service.Spin("NORMAL_9 NORMAL_3 NORMAL_9 NORMAL_5 NORMAL_6", Losing2, Losing3);
+            Assert.False(two.hasScatter);
+            Assert.Equal(0, service.getCurrentFreeSpins());
+
+            ISpinResult three = service.Spin("NORMAL_9 NORMAL_3 NORMAL_9 NORMAL_5 NORMAL_9", Losing2, Losing3);
+            Assert.True(three.hasScatter);
+            Assert.Equal(7, three.freeSpins);
+            Assert.Equal(7, service.getCurrentFreeSpins());
+            Assert.NotNull(Data<SymbolsRewardFreeSpinsData>(three));
+        }
+
+        [Fact]
+        public void RewardFromSymbolPaysItsRewardWhenTheSymbolLands()
+        {
+            var service = Service(c =>
+            {
+                c.rewardFromSymbolSideExperienceConfiguration.hasRewardFromSymbolSideExperience = true;
+                c.rewardFromSymbolSideExperienceConfiguration.symbolToCollectItemIdentifier = "NORMAL_9";
+                c.rewardFromSymbolSideExperienceConfiguration.minimumSymbolAppearance = 2;
+                c.rewardFromSymbolSideExperienceConfiguration.rewards = new[]
+                {
+                    new RewardFromSymbolSideExperience.RewardProperty { weight = 1, type = RewardFromSymbolSideExperience.RewardType.BET_MULTIPLIER, Value = 40 },
+                };
+            });
+
+            Assert.Equal(0, service.Spin("NORMAL_9 NORMAL_3 NORMAL_4 NORMAL_5 NORMAL_6", Losing2, Losing3).sideExperincesWins);
+
+            long before = player.getBalance();
+            ISpinResult result = service.Spin("NORMAL_9 NORMAL_3 NORMAL_4 NORMAL_5 NORMAL_9", Losing2, Losing3);
+            Assert.Equal(40 * Bet, result.sideExperincesWins);
+            Assert.Equal(before - Bet * Lines + 40 * Bet, player.getBalance());
+            Assert.NotNull(Data<RewardFromSymbolSideExperienceResultData>(result));
+            Assert.Contains(result.resultSet.actualSymbols[4][0].sideExperiences, d => d is RewardFromSymbolSideExperienceSymbolData);
+        }
+
+        [Fact]
+        public void JackpotEligibilityMarksTheSymbolsByTheBetPerLine()
+        {
+            var service = Service(c => { }, s => s.data.minimumBetJackpotEligibility = 10);
+
+            ISpinResult eligible = service.Spin(Losing1, Losing2, Losing3);
+            Assert.All(eligible.resultSet.actualSymbols[2], s => Assert.True(((JackpotEligibilitySideExperienceSymbolData)s.sideExperiences.Find(d => d is JackpotEligibilitySideExperienceSymbolData)).IsEligible));
+
+            service.Grids.Enqueue(Grid(new[] { Losing1, Losing2, Losing3 }));
+            ISpinResult low = service.spin(5, Lines, new SpinOptions());
+            Assert.False(((JackpotEligibilitySideExperienceSymbolData)low.resultSet.actualSymbols[0][0].sideExperiences.Find(d => d is JackpotEligibilitySideExperienceSymbolData)).IsEligible);
+        }
+
+        [Fact]
+        public void TallSymbolLockKeepsAReelWithTheSymbolLockedForTheFreeSpins()
+        {
+            var service = Service(c =>
+            {
+                c.tallSymbolLockSideExperienceConfiguration.hasSymbolLockSideExperience = true;
+                c.tallSymbolLockSideExperienceConfiguration.symbolToLock = OddsData.SYMBOLS.WILD;
+            }, ScatterGivesFreeSpins);
+
+            service.Spin("SCATTER NORMAL_2 SCATTER NORMAL_3 SCATTER", Losing2, Losing3);
+            ISpinResult locking = service.Spin("NORMAL_2 WILD NORMAL_4 NORMAL_5 NORMAL_6", Losing2, Losing3);
+            Assert.True(locking.isFreeSpin);
+            Assert.Equal(new List<int> { 1 }, Data<TallSymbolLockSideExperienceResultData>(locking).LockedReels);
+
+            ISpinResult next = service.Spin(Losing1, Losing2, Losing3);
+            Assert.All(next.resultSet.actualSymbols[1], s => Assert.Equal("WILD", s.itemIdentifier));
+        }
+
+        [Fact]
+        public void StickyWildsStayForTheRespinsTheyGive()
+        {
+            var service = Service(c => c.hasStickySymbolsSideExperience = true);
+
+            long before = player.getBalance();
+            ISpinResult landed = service.Spin("NORMAL_2 NORMAL_3 WILD NORMAL_5 NORMAL_6", Losing2, Losing3);
+            Assert.Equal(StickySymbolsSideExperience.STICKY_RESPINS, Data<StickySymbolResultData>(landed).respinsLeft);
+            Assert.True(((StickySymbolsSideExperienceSymbolData)landed.resultSet.actualSymbols[2][0].sideExperiences.Find(d => d is StickySymbolsSideExperienceSymbolData)).shouldBecomeSticky);
+            Assert.Equal(FOLLOW_UP_SPIN_TYPE.SIDE_EXP_SPIN, service.hasFollowUpSpin());
+
+            // The respins are not paid for and keep the wild where it landed.
+            ISpinResult respin = service.Spin(Losing1, Losing2, Losing3);
+            Assert.True(respin.isFreeSpin);
+            Assert.Equal("WILD", respin.resultSet.actualSymbols[2][0].itemIdentifier);
+            ISpinResult last = service.Spin(Losing1, Losing2, Losing3);
+            Assert.True(Data<StickySymbolResultData>(last).lastSpin);
+            Assert.Equal(FOLLOW_UP_SPIN_TYPE.NONE, service.hasFollowUpSpin());
+            Assert.Equal(before - Bet * Lines + landed.winAmount + respin.winAmount + last.winAmount, player.getBalance());
+
+            Assert.Null(Data<StickySymbolResultData>(service.Spin(Losing1, Losing2, Losing3)));
+        }
+
+        [Fact]
+        public void AWildWithALineMultiplierMultipliesTheLinesItIsOn()
+        {
+            var service = Service(c =>
+            {
+                c.wildLineWinMultiplierSideExperienceConfiguration.hasWildWinLineMultiplierExperience = true;
+                c.wildLineWinMultiplierSideExperienceConfiguration.wildMultiplierList.Add(new WildLineWinMultiplierSideExperienceConfiguration.WildMultiplier { itemIdentifier = "WILD", multiplier = 3 });
+            });
+
+            ISpinResult result = service.Spin("NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1 WILD", "NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1", "NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1");
+
+            long withWild = 0;
+            foreach (WinningSymbolsCombination line in result.lineWinsList)
+            {
+                if (line.winningSymbols.Contains(new Vector2(4, 0))) withWild += line.winAmount;
+            }
+            Assert.True(withWild > 0);
+            Assert.Equal(2 * withWild, result.sideExperincesWins);
+            Assert.Equal(2 * withWild, Data<WildWinLineMultiplierSideExperienceResultData>(result).WinAmount);
+        }
+
+        [Fact]
+        public void SymbolsInFreeSpinsAddTheFreeSpinsTheyDraw()
+        {
+            var service = Service(c =>
+            {
+                c.additionalFreeSpinsFromSymbolConfiguration.hasAdditionalFreeSpinsFromSymbol = true;
+                c.additionalFreeSpinsFromSymbolConfiguration.symbolsList.Add(OddsData.SYMBOLS.SCATTER);
+                c.additionalFreeSpinsFromSymbolConfiguration.Oddslist.Add(new AdditionalFreeSpinsFromSymbolConfiguration.FreeSpinsOdds { m_FreeSpins = 3, m_Odds = 1 });
+            }, ScatterGivesFreeSpins);
+
+            // Outside free spins the scatters give their 10 free spins only.
+            Assert.Equal(10, service.Spin("SCATTER NORMAL_2 SCATTER NORMAL_3 SCATTER", Losing2, Losing3).freeSpins);
+
+            ISpinResult retrigger = service.Spin("SCATTER NORMAL_2 SCATTER NORMAL_3 SCATTER", Losing2, Losing3);
+            Assert.True(retrigger.isFreeSpin);
+            Assert.Equal(10 + 3 * 2, retrigger.freeSpins);
+            Assert.Equal(9 + 16, service.getCurrentFreeSpins());
+            Assert.Contains(retrigger.resultSet.actualSymbols[0][0].sideExperiences, d => d is AdditionalFreeSpinsSymbolDataSideExperience);
+        }
+
+        static readonly Dictionary<string, Action<SideExperiencesConfiguration, MachineSettings>> TurnedOn = new Dictionary<string, Action<SideExperiencesConfiguration, MachineSettings>>
+        {
+            { "ScatterToStickyWild", (c, s) => c.hasScatterToStickyWildSideExperience = true },
+            { "WildTunes", (c, s) => c.hasWildTunesSideExperience = true },
+            { "MirrorReels", (c, s) => c.mirrorReelsConfiguration.hasMirrorReelsExperience = true },
+            { "Puzzle", (c, s) => { c.puzzleSideExperienceConfiguration.hasPuzzleSideExperience = true; c.puzzleSideExperienceConfiguration.availablePuzzleAtlases.Add("puzzle_1"); } },
+            { "Genie", (c, s) => c.hasGenieSideExperience = true },
+            { "SymbolSideBar", (c, s) => { c.hasSymbolSideBarSideExperience = true; c.sideBarSymbolToCollect.Add("NORMAL_9"); } },
+            { "CoinRain", (c, s) => c.hasCoinRain = true },
+            { "NightOfTheWolf", (c, s) => c.hasNightOfTheWolfExperience = true },
+            { "ExpandedWilds", (c, s) => c.expandedWildsConfiguration.hasExpandedWilds = true },
+            { "EnforceReelState", (c, s) => c.hasEnforceReelStateExperience = true },
+            { "ConstReelChange", (c, s) => c.hasFreeSpinsConstReelChangeSideExprerience = true },
+            { "OddsTableChange", (c, s) => c.hasOddsTableCangeForFreeSpinsExperience = true },
+            { "SelectConstReel", (c, s) => c.hasSelectConstReelSideExprerience = true },
+            { "MatchAny", (c, s) => c.hasMatchAnySideExperience = true },
+            { "AllWaysWild", (c, s) => c.hasAllWaysWildSideExperience = true },
+            { "Respin", (c, s) => c.hasRespinSideExperience = true },
+            { "SymbolSwapping", (c, s) => { c.hasSymbolSwappingSideExperience = true; s.data.useConstantReel = false; } },
+            { "StickyLineWins", (c, s) => c.stickyLineWinsDuringRespinSideExperienceConfiguration.hasStickyLineWinsDuringRespinSideExperience = true },
+            { "SymbolOddsScatterChange", (c, s) => c.hasSymbolOddsScatterChangeSideExperience = true },
+            { "FreeSpinsNumberGenerator", (c, s) => c.hasFreeSpinsNumberGeneratorSideExperience = true },
+            { "JumpingWilds", (c, s) => c.hasJumpingWildsExperience = true },
+            { "WildDragon", (c, s) => c.hasWildDragonSideExperience = true },
+            { "WildPath", (c, s) => { c.hasWildPathSideExperience = true; c.wildPathSpecialSymbol = "NORMAL_9"; } },
+            { "OnReelsWild", (c, s) => c.hasOnReelsWildSideExperience = true },
+            { "GoldenReels", (c, s) => c.has3dReelsExperience = true },
+            { "SecondStrike", (c, s) => c.hasSecondStrikeSideExperience = true },
+            { "ConsecutiveWins", (c, s) => c.consecutiveWinsSideExperienceConfiguration.hasConsecutiveWinsSideExperience = true },
+            { "Cluedo", (c, s) => c.CluedoSideExperienceConfiguration.hasCluedoSideExperience = true },
+            { "RewardOnTrigger", (c, s) => c.rewardOnTriggerSideExperienceConfiguration.hasRewardOnTriggerSideExperience = true },
+            { "LuckyCall", (c, s) => c.hasLuckyCallExperience = true },
+            { "ThunderCat", (c, s) =>
+                {
+                    c.thunderCatSideExperienceConfigurations.hasThunderCatSideExperience = true;
+                    c.thunderCatSideExperienceConfigurations.m_FeatureSymbols = new[] { new ThunderCatFeatureSymbol { m_Weight = 1, m_Symbol = OddsData.SYMBOLS.NORMAL_3, m_FeatureReel = Tag } };
+                } },
+            { "BunnyHop", (c, s) => c.bunnyHopSideExperienceConfiguration.hasBunnyHopSideExperience = true },
+            { "TimedChallenge", (c, s) =>
+                {
+                    c.hasTimedChallengeExperience = true;
+                    c.timeChallengeConfiguration.definitions = new[] { new TimeChallengeDefinition { challengeGoal = 50, timeToComplete = 600, symbolsToCollect = new[] { new TimeChallengeDefinition.SymbolToCollect { symbol = OddsData.SYMBOLS.NORMAL_2, target = 50 } } } };
+                } },
+            { "Frenzy", (c, s) => c.HasFrenzyExperience = true },
+            { "HotRoad", (c, s) =>
+                {
+                    c.HotRoadExperienceConfigutarions.HasHotRoadExperience = true;
+                    c.HotRoadExperienceConfigutarions.BarCollectionTarget = 3;
+                    c.HotRoadExperienceConfigutarions.BaseBonusFreeSpins = 5;
+                    c.HotRoadExperienceConfigutarions.rewards = new[] { new RewardFromSymbolSideExperience.RewardProperty { weight = 1, type = RewardFromSymbolSideExperience.RewardType.FREE_SPINS, Value = 2 } };
+                } },
+            { "DancingWild", (c, s) => c.useDancingWildSideExperience = true },
+            { "SymbolTransform", (c, s) =>
+                {
+                    c.useSymbolTransformSideExperience = true;
+                    c.symbolTransformConfiguration.targets = new[] { "NORMAL_9" };
+                    c.symbolTransformConfiguration.symbolsToTransform = new[] { new WeightedSymbol { symbol = "NORMAL_2", weight = 1 } };
+                } },
+            { "RaccoonHood", (c, s) => c.raccoonHoodConfiguration.hasRaccoonHoodExperience = true },
+            { "Jackpot", (c, s) =>
+                {
+                    c.jackpotSideExperienceConfiguration.hasJackpotSideExperience = true;
+                    s.data.jackpotConfiguration.quickHitJackpotConfig = new QuickHitJackpotConfiguration();
+                    s.data.jackpotConfiguration.quickHitJackpotConfig.quickHitJackpots = new[] { new QuickHitJackpotParams { jackpotType = eJackpotType.QUICK_HIT_JACKPOT_3, initialJackpot = 1000, minimumBet = 5, numOfMatches = 3 } };
+                } },
+            { "SymbolCollectAndReveal", (c, s) => c.useSymbolCollectAndRevealSideExperience = true },
+            { "WonderlandMagic", (c, s) => c.wonderlandMagicSideExperienceConfigurations.hasExperience = true },
+        };
+
+        public static IEnumerable<object[]> SideExperienceNames()
+        {
+            foreach (string name in TurnedOn.Keys) yield return new object[] { name };
+        }
+
+        /// <summary>Every side experience the settings turn on joins the machine's spins, and each spin settles the balance.</summary>
+        [Theory]
+        [MemberData(nameof(SideExperienceNames))]
+        public void EachSideExperienceTurnedOnRunsThroughTheSpins(string name)
+        {
+            var service = Service(c => { }, s =>
+            {
+                ScatterGivesFreeSpins(s);
+                TurnedOn[name](s.data.sideExperiencesConfiguration, s);
+            });
+            service.setCompositeActiveMachines(new[] { 1 });
+
+            var grids = new[]
+            {
+                new[] { Losing1, Losing2, Losing3 },
+                Rows("NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1"),
+                new[] { "SCATTER NORMAL_2 SCATTER NORMAL_9 SCATTER", "WILD NORMAL_5 NORMAL_6 NORMAL_7 NORMAL_9", Losing3 },
+                new[] { "NORMAL_1 WILD NORMAL_1 NORMAL_9 NORMAL_1", Losing2, Losing3 },
+                new[] { Losing1, Losing2, "NORMAL_9 NORMAL_9 NORMAL_9 NORMAL_2 NORMAL_9" },
+            };
+            for (int spin = 0; spin < 7; spin++)
+            {
+                long before = player.getBalance();
+                bool paid = service.hasFollowUpSpin() == FOLLOW_UP_SPIN_TYPE.NONE;
+                ISpinResult result = service.Spin(grids[spin % grids.Length]);
+                Assert.Equal(!paid, result.isFreeSpin);
+                Assert.Equal(before - (paid ? Bet * Lines : 0) + result.winAmount, player.getBalance());
+            }
+        }
+
+        [Fact]
+        public void TheGenieTurnsSymbolsOfALosingSpinIntoWildsByTheOddsItReads()
+        {
+            var service = Service(c => c.hasGenieSideExperience = true);
+            // The odds the game server sends for the experience, as the odds service hands them on.
+            service.Experience<GenieSideExperience>().getSideExperinceOddsParser().Parse(new JSONObject(
+                "{\"type\":\"GENIE_SIDE_EXPERIENCE\",\"spinsCoolDown\":0,\"ExperienceDisplayOdds\":1,\"minNumOfWildsToChange\":2,\"maxNumOfWildsToChange\":3}"));
+
+            ISpinResult result = service.Spin(Losing1, Losing2, Losing3);
+
+            Assert.NotNull(Data<GenieSideExperienceResultData>(result));
+            var wilds = result.resultSet.actualSymbolsArray.getResultSymbolsList().FindAll(s => s.itemIdentifier == "WILD");
+            Assert.Equal(2, wilds.Count);
+            Assert.All(wilds, w => Assert.True(((GenieSideExperienceSymbolData)w.sideExperiences.Find(d => d is GenieSideExperienceSymbolData)).IsNeedsToBeChanged));
+
+            // A winning spin is left as it is.
+            ISpinResult win = service.Spin(Rows("NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1"));
+            Assert.Null(Data<GenieSideExperienceResultData>(win));
+        }
+
+        [Fact]
+        public void ScattersThatWinFreeSpinsStayAsWildsThroughThem()
+        {
+            var service = Service(c => c.hasScatterToStickyWildSideExperience = true, ScatterGivesFreeSpins);
+
+            ISpinResult trigger = service.Spin("SCATTER NORMAL_2 SCATTER NORMAL_3 SCATTER", Losing2, Losing3);
+            Assert.True(((ScatterToStickyWildSideExperienceSymbolData)trigger.resultSet.actualSymbols[2][0].sideExperiences.Find(d => d is ScatterToStickyWildSideExperienceSymbolData)).shouldTurnWild);
+
+            // NORMAL_1 on the first two reels and the sticky wild on the third win on the top line.
+            ISpinResult free = service.Spin("NORMAL_1 NORMAL_1 NORMAL_3 NORMAL_4 NORMAL_5", Losing2, Losing3);
+            Assert.Equal((int)OddsData.SYMBOLS.WILD, free.resultSet.actualSymbols[2][0].symbolIdentifier);
+            Assert.True(((ScatterToStickyWildSideExperienceSymbolData)free.resultSet.actualSymbols[2][0].sideExperiences.Find(d => d is ScatterToStickyWildSideExperienceSymbolData)).isWildButShouldLookNormal);
+            Assert.True(free.lineWinAmount >= 5 * Bet);
+            Assert.False(Data<ScatterToStickyWildSideExperienceResultData>(free).isLastFreeSpin);
+        }
+    }
+}
