@@ -83,10 +83,12 @@ public abstract class AbstractGoTweenCollection : AbstractGoTween
 		}
 	}
 
-	private static void place(Item item, float position)
+	private void place(Item item, float position)
 	{
+		// At the collection's end every tween is at its own end, whatever the float sums of the
+		// slot times come to (0.325 + 0.1 can fall short of 0.425).
 		if (item.tween != null)
-			item.tween.setTimeInParent(position - item.startTime);
+			item.tween.setTimeInParent(position >= duration ? float.MaxValue : position - item.startTime);
 	}
 
 	internal override void destroyTweensWithTarget(object target)

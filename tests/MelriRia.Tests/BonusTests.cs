@@ -262,13 +262,25 @@ namespace MelriRia.Tests
             return bonus;
         }
 
-        /// <summary>Runs frames (a tenth of a second each, the player acting after each) until the bonus pays or the limit is reached.</summary>
+        /// <summary>The player's input, given in the frame's Update as the game's own input handlers take it.</summary>
+        class Player : MonoBehaviour
+        {
+            public Action act;
+
+            void Update()
+            {
+                if (act != null) act();
+            }
+        }
+
+        /// <summary>Runs frames (a tenth of a second each, the player acting in each) until the bonus pays or the limit is reached.</summary>
         void RunToAward(int seconds = 60, Action eachFrame = null)
         {
+            Player player = new GameObject("player").AddComponent<Player>();
+            player.act = () => { if (award == null && eachFrame != null) eachFrame(); };
             for (int i = 0; i < seconds * 10 && award == null; i++)
             {
                 EngineLoop.Step(0.1f);
-                if (eachFrame != null && award == null) eachFrame();
             }
         }
 
@@ -317,12 +329,9 @@ namespace MelriRia.Tests
             giant.gameObject.AddComponent<tk2dSpriteAnimator>();
             bonus.GiantBalloonPrefab = giant.gameObject;
             Open(bonus, 400, 5);
-            // A balloon is tapped once it has risen (a frame after it is made).
-            Balloon[] risen = new Balloon[0];
             RunToAward(120, () =>
             {
-                foreach (Balloon b in risen) if (b) b.PressBalloon();
-                risen = bonus.Balloons.ToArray();
+                foreach (Balloon b in bonus.Balloons.ToArray()) if (b) b.PressBalloon();
             });
             AssertAward(400);
             Assert.Equal(Tools.getNumericFormatString(400), bonus.scoreText.text);

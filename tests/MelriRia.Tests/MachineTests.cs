@@ -141,29 +141,46 @@ namespace MelriRia.Tests
             EngineLoop.Run(3);
         }
 
-        static string Text(TextMeshPro label)
+        /// <summary>What the menu bar shows: balance, bet, lines and win.</summary>
+        static string Shown(MachineGUI gui)
         {
-            return label.text;
+            return gui.balanceLabel.text + " " + gui.betLabel.text + "x" + gui.linesLabel.text + " win " + gui.winLabel.text;
+        }
+
+        void AssertNoExceptions()
+        {
+            Assert.True(exceptions.Count == 0, string.Join("\n", exceptions));
         }
 
         [Fact]
-        public void ASpinPressSpinsTheReelsShowsTheWinAndPaysIt()
+        public void ASpinPressSpinsTheReelsShowsTheWinAndPaysItAtTheChosenBetAndLines()
         {
             Managers();
             SettingsPrefab(2);
             StagePrefab();
             Open();
             MachineGUI gui = UnityEngine.Object.FindObjectOfType<MachineGUI>();
-            Assert.True(exceptions.Count == 0, string.Join("\n", exceptions));
+            Transform firstReel = UnityEngine.Object.FindObjectOfType<Reel>().transform;
+            Vector3 reelAtRest = firstReel.position;
+            Assert.Equal("1,000 1x25 win ", Shown(gui));
 
-            string before = "bal=" + Text(gui.balanceLabel) + " bet=" + Text(gui.betLabel) + " total=" + Text(gui.totalBetLabel) + " lines=" + Text(gui.linesLabel) + " win=" + Text(gui.winLabel);
             gui.spinButton.UIButton.SimulateClick();
             EngineLoop.Run(30);
-            string during = "bal=" + Text(gui.balanceLabel) + " bet=" + Text(gui.betLabel) + " total=" + Text(gui.totalBetLabel) + " lines=" + Text(gui.linesLabel) + " win=" + Text(gui.winLabel);
+            // The bet is taken and the reels run.
+            Assert.Equal("975 1x25 win ", Shown(gui));
+            Assert.NotEqual(reelAtRest, firstReel.position);
 
-            EngineLoop.Run(600);
-            Assert.True(exceptions.Count == 0, string.Join("\n", exceptions));
-            Assert.Equal("", "bal=" + Text(gui.balanceLabel) + " bet=" + Text(gui.betLabel) + " total=" + Text(gui.totalBetLabel) + " lines=" + Text(gui.linesLabel) + " win=" + Text(gui.winLabel));
+            // Every line shows five NORMAL_1 once the reels stop: 25 lines x 2 x the bet.
+            EngineLoop.Run(300);
+            Assert.Equal("1,025 1x25 win 50", Shown(gui));
+
+            gui.betUpButton.SimulateClick();
+            gui.linesDownButton.SimulateClick();
+            Assert.Equal("1,025 2x24 win 50", Shown(gui));
+            gui.spinButton.UIButton.SimulateClick();
+            EngineLoop.Run(330);
+            Assert.Equal("1,073 2x24 win 96", Shown(gui));
+            AssertNoExceptions();
         }
     }
 }

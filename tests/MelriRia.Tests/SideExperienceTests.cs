@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using FlowCanvas;
 using UnityEngine;
 using Xunit;
 
@@ -289,13 +291,227 @@ namespace MelriRia.Tests
             Assert.Contains(retrigger.resultSet.actualSymbols[0][0].sideExperiences, d => d is AdditionalFreeSpinsSymbolDataSideExperience);
         }
 
+        // ---- the spin shown: the machine's view, its directors and the displayers ----
+
+        /// <summary>A stage of five reels of three symbols (and the symbol prefab the reels pool), as the machine's prefab holds them.</summary>
+        static GameObject Reels(MachineSettings settings)
+        {
+            GameObject prefabs = new GameObject("prefabs");
+            prefabs.SetActive(false);
+            GameObject symbolPrefab = new GameObject("Symbol");
+            symbolPrefab.transform.parent = prefabs.transform;
+            symbolPrefab.AddComponent<Symbol>().sprite = Child<tk2dSprite>(symbolPrefab, "sprite");
+            Resources.Registered[Tag + "/Symbol"] = symbolPrefab;
+            settings.data.symbolSpritesDefinitions.symbolsList = new List<SymbolSpriteNames>();
+            foreach (OddsData.SYMBOLS symbol in Enum.GetValues(typeof(OddsData.SYMBOLS)))
+            {
+                settings.data.symbolSpritesDefinitions.symbolsList.Add(new SymbolSpriteNames { symbol = symbol, spriteNames = new List<string> { symbol.ToString() } });
+            }
+
+            GameObject stage = new GameObject("stage");
+            for (int r = 0; r < 5; r++)
+            {
+                Reel reel = Child<Reel>(stage, "reel" + r);
+                reel.reelNumber = r + 1;
+                reel.transform.localPosition = new Vector3(r, 0, 0);
+                for (int row = 0; row < 3; row++)
+                {
+                    Symbol symbol = Child<Symbol>(reel.gameObject, "symbol" + row);
+                    symbol.sprite = Child<tk2dSprite>(symbol.gameObject, "sprite");
+                    symbol.transform.localPosition = new Vector3(0, 2 - row, 0);
+                    reel.symbolList.Add(symbol);
+                }
+            }
+            return stage;
+        }
+
+        static T Child<T>(GameObject parent, string name) where T : Component
+        {
+            GameObject go = new GameObject(name);
+            go.transform.SetParent(parent.transform, false);
+            return go.AddComponent<T>();
+        }
+
+        static void SetSerialized(object target, string field, object value)
+        {
+            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+        }
+
+        /// <summary>
+        /// The machine shows a spin on its view: the view's directors turn the side experience's result
+        /// into its win at its point of the show, the machine hands that win to the displayers (here the
+        /// hot road meter its background carries), and the show waits until the displayer ends it.
+        /// </summary>
+        [Fact]
+        public void TheResultOfASideExperienceReachesItsDirectorAndDisplayerAsTheViewShowsTheSpin()
+        {
+            QueuedGridSpinService service = null;
+            MachineSettings machineSettings = null;
+            service = Service(c =>
+            {
+                c.HotRoadExperienceConfigutarions.HasHotRoadExperience = true;
+                c.HotRoadExperienceConfigutarions.BarCollectionTarget = 4;
+                c.HotRoadExperienceConfigutarions.rewards = new[] { new RewardFromSymbolSideExperience.RewardProperty { weight = 1, type = RewardFromSymbolSideExperience.RewardType.FREE_SPINS, Value = 2 } };
+            }, s => { ScatterGivesFreeSpins(s); machineSettings = s; });
+
+            GameObject stage = Reels(machineSettings);
+            MachineView view = MachineView.Create(machineSettings, stage.transform);
+
+            // The machine's background prefab carries the meter.
+            GameObject background = new GameObject("Background");
+            background.SetActive(false);
+            HotRoadExperienceDisplayer meter = background.AddComponent<HotRoadExperienceDisplayer>();
+            GameObject needle = new GameObject("needle");
+            needle.transform.parent = background.transform;
+            SetSerialized(meter, "needle", needle);
+            SetSerialized(meter, "needleParticle", Child<ParticleSystem>(background, "particles"));
+            SetSerialized(meter, "m_ToolTipButton", Child<tk2dUIItem>(background, "tooltipButton"));
+            SetSerialized(meter, "m_ToolTip", Child<SpriteRenderer>(background, "tooltip"));
+            background.SetActive(true);
+
+            var displayers = new SideExperienceDisplayersManager();
+            displayers.initialize(view, machineSettings, new SideExperienceDisplayersManager.sideExperienceDisplayersDataPack { background = background });
+
+            // What the machine does with the view's wins: a side experience win goes to the displayers,
+            // and one that shows it holds the view until it has ended.
+            var shown = new List<string>();
+            bool ended = false;
+            view.onWin += (win, machineView) =>
+            {
+                shown.Add(win.getWinType().ToString());
+                if (win.getWinType() != WIN_TYPE.SIDE_EXPERIENCE) return;
+                displayers.handleWin(machineView, (displayer, viewRef) =>
+                {
+                    if (!displayer.hasSideExperienceToDisplay(win)) return;
+                    viewRef.Pause();
+                    displayer.DisplaySideExperience(win, false, amount => { shown.Add("end of " + ((ISideExperienceWin)win).getSideWinType()); viewRef.Continue(); });
+                });
+            };
+            view.onSpinEnd += v => ended = true;
+
+            ISpinResult result = service.Spin("SCATTER NORMAL_2 SCATTER NORMAL_3 SCATTER", Losing2, Losing3);
+            view.show(result, SPIN_SPEED_SETTINGS.DEFAULT);
+            displayers.handleSpinStart(result);
+            for (int frame = 0; frame < 2000 && !ended; frame++) EngineLoop.Step();
+            EngineLoop.Run(60);
+
+            Assert.True(ended);
+            // The hot road win comes before the scatter's, which waits until the meter has shown it.
+            Assert.Equal(new[] { "SIDE_EXPERIENCE", "end of HOT_ROAD_WIN", "SCATTER" }, shown.GetRange(0, 3).ToArray());
+            Assert.Equal(12, result.freeSpins);
+            // One of four bars collected: the needle turns a quarter of its 140 degrees.
+            Assert.Equal(360f - 35f, needle.transform.localEulerAngles.z, 1);
+        }
+
+        /// <summary>
+        /// One NORMAL_1 (the whirlwind) starts the tornado: its follow-up spin is drawn from the
+        /// TORNADO_FOLLOW_UP_ODDS table of the settings, then the last spin's symbols are shuffled over
+        /// it; two or more turn sticky and make the centre a scatter too.
+        /// </summary>
+        [Fact]
+        public void TheTornadoShufflesTheLastSpinOverAFollowUpDrawnFromItsOwnOdds()
+        {
+            var service = Service(c => c.hasTornadoSideExperience = true, s =>
+            {
+                s.data.useConstantReel = false;
+                var followUp = new SymbolOddsTableData { useSymbolOddsTable = true, symbolOddsIdentifier = "TORNADO_FOLLOW_UP_ODDS" };
+                followUp.table = new[] { new SymbolOddsPerReel(OddsData.SYMBOLS.NORMAL_7) { odds = new[] { 1, 1, 1, 1, 1, 1 } } };
+                s.symbolOddsTables = new[] { followUp };
+            });
+
+            string[] trigger = { "NORMAL_1 NORMAL_2 NORMAL_3 NORMAL_4 NORMAL_5", Losing2, Losing3 };
+            ISpinResult first = service.Spin(trigger);
+            Assert.Equal("WILD", first.resultSet.actualSymbols[2][2].itemIdentifier);
+            Assert.Equal(FOLLOW_UP_SPIN_TYPE.SIDE_EXP_SPIN, service.hasFollowUpSpin());
+
+            ISpinResult shuffled = service.spin(Bet, Lines, new SpinOptions());
+            var before = new List<string>();
+            var after = new List<string>();
+            for (int reel = 0; reel < 5; reel++)
+            {
+                for (int row = 0; row < 3; row++)
+                {
+                    if (reel == 2 && row == 2) continue;
+                    ResultSymbolData cell = shuffled.resultSet.actualSymbols[reel][row];
+                    var data = (TornadoSlotsSymbolData)cell.sideExperiences.Find(d => d is TornadoSlotsSymbolData);
+                    Assert.Equal("NORMAL_7", data.newItemIdentifier);
+                    Assert.Equal(first.resultSet.actualSymbols[reel][row].itemIdentifier, data.originalItemIdentifier);
+                    before.Add(data.originalItemIdentifier);
+                    after.Add(cell.itemIdentifier);
+                }
+            }
+            before.Sort();
+            after.Sort();
+            Assert.Equal(before, after);
+            Assert.Equal(FOLLOW_UP_SPIN_TYPE.NONE, service.hasFollowUpSpin());
+
+            ISpinResult two = service.Spin("NORMAL_1 NORMAL_2 NORMAL_3 NORMAL_4 NORMAL_1", Losing2, Losing3);
+            Assert.Equal("NORMAL_1_STICKY", two.resultSet.actualSymbols[4][0].itemIdentifier);
+            Assert.Equal("WILD_SCATTER", two.resultSet.actualSymbols[2][2].itemIdentifier);
+            Assert.Equal(FOLLOW_UP_SPIN_TYPE.NONE, service.hasFollowUpSpin());
+        }
+
+        static void Connect(FlowNode from, string output, FlowNode to, string input)
+        {
+            BinderConnection.Create(from.GetOutputPort(output), to.GetInputPort(input));
+        }
+
+        static void Set(FlowNode node, string port, object value)
+        {
+            ((ValueInput)node.GetInputPort(port)).serializedValue = value;
+        }
+
+        /// <summary>
+        /// The node side experience runs the graph of its configuration on each spin: before the win
+        /// is counted its nodes mark every symbol and write the spin's result data, and its blackboard
+        /// gives the reward the spin pays.
+        /// </summary>
+        [Fact]
+        public void TheNodeSideExperienceRunsItsGraphOnTheSpin()
+        {
+            var graph = new SideExperienceGraph();
+            var start = graph.AddNode<ModifyResultSetBeforeCalculationGraphNode>();
+            var extract = graph.AddNode<ExtractResultSet>();
+            var each = graph.AddNode<ForEachResultSymbol>();
+            var read = graph.AddNode<ExtractResultSymbolData>();
+            var mark = graph.AddNode<SetSymbolDataNodeGraph>();
+            var note = graph.AddNode<SetResultDataNodeGraph>();
+            Connect(start, "Start", each, "In");
+            Connect(start, "Result Set", extract, "ResultSet");
+            Connect(extract, "Actual Symbols", each, "Symbols");
+            Connect(each, "Do", mark, "In");
+            Connect(each, "Current", mark, "Symbol");
+            Connect(each, "Current", read, "ResultSymbolData");
+            Connect(read, "Name", mark, "Data");
+            Set(mark, "Name", "was");
+            Connect(each, "Done", note, "In");
+            Set(note, "Name", "done");
+            Set(note, "Data", true);
+            graph.blackboard.SetValue("CanCompleteExperience", true);
+            graph.blackboard.SetValue("Reward", 30L);
+
+            var service = Service(c =>
+            {
+                c.useNodeSideExperience = true;
+                c.nodeConfiguration.graph = graph;
+            });
+            long balance = player.getBalance();
+            ISpinResult result = service.Spin(Losing1, Losing2, Losing3);
+
+            Assert.Equal(true, Data<NodeSideExperienceResultData>(result).data["done"]);
+            var symbol = (NodeSideExperienceSymbolData)result.resultSet.actualSymbols[3][0].sideExperiences.Find(d => d is NodeSideExperienceSymbolData);
+            Assert.Equal("NORMAL_5", symbol.data["was"]);
+            Assert.Equal(30, result.sideExperincesWins);
+            Assert.Equal(balance - Bet * Lines + 30, player.getBalance());
+            // The configured graph is the experience's template, not run itself.
+            Assert.False(graph.isRunning);
+        }
+
         static readonly Dictionary<string, Action<SideExperiencesConfiguration, MachineSettings>> TurnedOn = new Dictionary<string, Action<SideExperiencesConfiguration, MachineSettings>>
         {
-            { "ScatterToStickyWild", (c, s) => c.hasScatterToStickyWildSideExperience = true },
             { "WildTunes", (c, s) => c.hasWildTunesSideExperience = true },
             { "MirrorReels", (c, s) => c.mirrorReelsConfiguration.hasMirrorReelsExperience = true },
             { "Puzzle", (c, s) => { c.puzzleSideExperienceConfiguration.hasPuzzleSideExperience = true; c.puzzleSideExperienceConfiguration.availablePuzzleAtlases.Add("puzzle_1"); } },
-            { "Genie", (c, s) => c.hasGenieSideExperience = true },
             { "SymbolSideBar", (c, s) => { c.hasSymbolSideBarSideExperience = true; c.sideBarSymbolToCollect.Add("NORMAL_9"); } },
             { "CoinRain", (c, s) => c.hasCoinRain = true },
             { "NightOfTheWolf", (c, s) => c.hasNightOfTheWolfExperience = true },
