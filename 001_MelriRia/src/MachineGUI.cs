@@ -611,9 +611,10 @@ public class MachineGUI : MonoBehaviour
 		setText(winLabel, winLabelObject, winAmount > 0 ? winAmount.getNumericFormatString() : string.Empty);
 	}
 
+	// The delayed reset after a spin press keeps what the new spin has already won.
 	public void resetWinAmount(long winAmount, long totalBet)
 	{
-		setText(winLabel, winLabelObject, string.Empty);
+		setWinAmount(winAmount, totalBet);
 	}
 
 	public Vector3 getWinTextPosition()

@@ -39,13 +39,7 @@ namespace FlowCanvas{
 		///Drops the node's ports and registers them again, keeping the values of the value inputs; the graph
 		///binds its connections afterwards.
 		internal void GatherPorts(){
-			var values = new Dictionary<string, object>(m_InputValues);
-			foreach (var port in m_InputPorts.Values){
-				var input = port as ValueInput;
-				if (input != null){
-					values[input.ID] = input.serializedValue;
-				}
-			}
+			var values = InputValues();
 			m_InputPorts.Clear();
 			m_OutputPorts.Clear();
 			RegisterPorts();
@@ -57,6 +51,23 @@ namespace FlowCanvas{
 				}
 			}
 			m_InputValues = values;
+		}
+
+		///The values of the value inputs as they are now, with those of inputs the node no longer has.
+		private Dictionary<string, object> InputValues(){
+			var values = new Dictionary<string, object>(m_InputValues);
+			foreach (var port in m_InputPorts.Values){
+				var input = port as ValueInput;
+				if (input != null){
+					values[input.ID] = input.serializedValue;
+				}
+			}
+			return values;
+		}
+
+		///Takes the values typed into the inputs of the node this one is a copy of.
+		internal void CopyInputValues(FlowNode original){
+			m_InputValues = original.InputValues();
 		}
 
 		public Port GetInputPort(string ID){
@@ -141,6 +152,12 @@ namespace FlowCanvas{
 			m_Connections = new List<BinderConnection>(source.m_Connections.Count);
 			foreach (var c in source.m_Connections){
 				m_Connections.Add(c.Remap(source.allNodes, allNodes));
+			}
+			for (int i = 0; i < allNodes.Count; i++){
+				var node = allNodes[i] as FlowNode;
+				if (node != null){
+					node.CopyInputValues((FlowNode)source.allNodes[i]);
+				}
 			}
 			BuildPorts();
 		}

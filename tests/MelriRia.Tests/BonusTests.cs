@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Linq;
 using MelriRia.Bonuses;
 using UnityEngine;
+using TMPro;
 using Xunit;
 
 namespace MelriRia.Tests
@@ -243,6 +244,17 @@ namespace MelriRia.Tests
             go.transform.SetParent(assets.transform, false);
             if (Array.Exists(Drawn, d => d.IsAssignableFrom(typeof(T)))) go.AddComponent<MeshRenderer>();
             return Wire(go.AddComponent<T>());
+        }
+
+        /// <summary>A private serialized field, set as in the prefab.</summary>
+        static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+        }
+
+        static T Get<T>(object target, string field)
+        {
+            return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
         }
 
         /// <summary>A message the engine would send (a collision or trigger: physics is not simulated).</summary>
@@ -545,6 +557,340 @@ namespace MelriRia.Tests
             });
             AssertAward(500);
             Assert.Equal("500", scoreText.text);
+        }
+
+        // Money jar (completion reward over 3 jars): the lion fills each jar, the player guesses
+        // the count; a winning jar's coins count up into the total, a full run adds the mega jar.
+        [Fact]
+        public void MoneyJarPaysTheWinningJars()
+        {
+            MoneyJar bonus = Scene<MoneyJar>("bonus");
+            foreach (GameObject jar in new[] { bonus.o_jar1, bonus.o_jar2, bonus.o_jar3, bonus.o_megaJar }) jar.AddComponent<Jar>();
+            foreach (GameObject coin in new[] { bonus.o_BronzeCoinPref, bonus.o_SilverCoinPref, bonus.o_GoldCoinPref, bonus.o_DiamondPref,
+                bonus.o_RubyPref, bonus.o_EmeraldPref, bonus.o_SaphirPref, bonus.o_AmethystPref })
+            {
+                coin.AddComponent<LionCoin>();
+                coin.AddComponent<Rigidbody2D>();
+                coin.AddComponent<ParticleSystem>();
+            }
+            foreach (GameObject drawn in new[] { bonus.o_questionBar, bonus.o_BG_1, bonus.o_BG_2, bonus.o_BG_3, bonus.o_BG_MEGA }) drawn.AddComponent<MeshRenderer>();
+            bonus.o_LionHead.AddComponent<SpriteRenderer>();
+            bonus.o_Vanim.AddComponent<tk2dSpriteAnimator>();
+            bonus.o_Xanim.AddComponent<tk2dSpriteAnimator>();
+            bonus.o_LeftEyeParticle.AddComponent<ParticleSystem>();
+            bonus.o_rightEyeParticle.AddComponent<ParticleSystem>();
+            bonus.o_TotalScoreText.text = bonus.o_RoundScoreText.text = "0";
+            Open(bonus, 500);
+            RunToAward(120, () => bonus.o_option_2_btn.SimulateClick());
+            AssertAward(500);
+            Assert.Equal("500", bonus.o_TotalScoreText.text);
+        }
+
+        // Vault (skill, 30 seconds): coins and bags fall, each one the treasure box catches (its
+        // trigger message) adds the value on its sprite, the others fall past; the time's end
+        // pays the caught sum.
+        [Fact]
+        public void VaultPaysTheCoinsTheBoxCatches()
+        {
+            VaultController bonus = Scene<VaultController>("bonus");
+            tk2dTextMesh scoreText = bonus.scoreTextObject.AddComponent<tk2dTextMesh>();
+            VaultCoinsAndSackSpwaner spawner = Wire(Child<VaultCoinsAndSackSpwaner>(bonus, "spawner"));
+            spawner.coin = Prefab<tk2dSprite>("coin").gameObject;
+            spawner.coin.AddComponent<CircleCollider2D>();
+            spawner.coin.AddComponent<VaultCoinController>();
+            Collider2D box = new GameObject("treasureBox").AddComponent<BoxCollider2D>();
+            Collider2D floor = new GameObject("floor").AddComponent<BoxCollider2D>();
+            Open(bonus, 0);
+            int caught = 0, missed = 0;
+            RunToAward(40, () =>
+            {
+                foreach (VaultCoinController coin in UnityEngine.Object.FindObjectsOfType<VaultCoinController>())
+                {
+                    if (coin.gameObject == spawner.coin) continue;
+                    bool catchIt = (caught + missed) % 2 == 0;
+                    int value = int.Parse(coin.GetComponent<tk2dSprite>().CurrentSprite.name.Split('-')[1]);
+                    if (catchIt) caught += value; else missed += value;
+                    Send(coin, "OnTriggerEnter2D", catchIt ? box : floor);
+                }
+            });
+            Assert.True(missed > 0);
+            AssertAward(caught);
+            Assert.Equal(Tools.getNumericFormatString(caught), scoreText.text);
+        }
+
+        // Mega ball (skill, 3 balls): each tap fires the cannon, the chest the ball falls in (its
+        // trigger message) adds its coins and balls; the last ball pays the chests' sum.
+        [Fact]
+        public void MegaBallPaysTheChestsTheBallsFallIn()
+        {
+            MegaBallBonus bonus = Scene<MegaBallBonus>("bonus");
+            bonus.gameObject.AddComponent<Screen>();
+            tk2dTextMesh scoreText = bonus.m_ScoreTextObject.AddComponent<tk2dTextMesh>();
+            bonus.m_RoundsTextObject.AddComponent<tk2dTextMesh>();
+            tk2dUIItem cannon = bonus.m_UIObject.AddComponent<tk2dUIItem>();
+            bonus.m_BallObject.AddComponent<Rigidbody2D>();
+            bonus.m_PegObject.AddComponent<MegaBallPeg>();
+            var chests = new List<MegaBallChest>();
+            foreach (var (coins, balls) in new[] { (100, 0), (40, 1), (10, 0) })
+            {
+                MegaBallChest chest = Child<MegaBallChest>(bonus, "chest" + coins);
+                Child<ParticleSystem>(chest, "particles");
+                chest.m_Bonus = bonus;
+                chest.m_ScoreValue = coins;
+                chest.m_RoundsValue = balls;
+                chests.Add(chest);
+            }
+            Open(bonus, 0);
+            EngineLoop.Step();
+            // Four balls: the 40 chest gives one back.
+            foreach (int c in new[] { 0, 1, 2, 0 })
+            {
+                cannon.SimulateClick();
+                EngineLoop.Step();
+                Send(chests[c], "OnTriggerEnter2D", null);
+            }
+            RunToAward(5);
+            AssertAward(250);
+            Assert.Equal("250", scoreText.text);
+        }
+
+        // Cut the rope (luck): the swipe that crosses a chest's rope (the start and end points the
+        // touch handler passes on) drops that chest; its opening shows and pays the win.
+        [Fact]
+        public void CutTheRopePaysTheWinWhenARopeIsCut()
+        {
+            CutTheRopeBonusController bonus = Scene<CutTheRopeBonusController>("bonus");
+            bonus.gameObject.AddComponent<Screen>();
+            tk2dTextMesh winText = Child<tk2dTextMesh>(bonus.m_winScreen.transform, "winText");
+            bonus.m_chests = new CutTheRopeChestItem[2];
+            for (int i = 0; i < 2; i++)
+            {
+                CutTheRopeChestItem chest = Wire(Child<CutTheRopeChestItem>(bonus, "chest" + i));
+                chest.m_Chest.gameObject.AddComponent<Rigidbody2D>();
+                chest.m_Rope.AddComponent<HingeJoint2D>();
+                chest.m_Rope.transform.position = new Vector3(100 * i, 50, 0);
+                bonus.m_chests[i] = chest;
+            }
+            Open(bonus, 500);
+            EngineLoop.Run(10, 0.1f);
+            MethodInfo swipe = typeof(CutTheRopeBonusController).GetMethod("isRopeCut", BindingFlags.Instance | BindingFlags.NonPublic);
+            swipe.Invoke(bonus, new object[] { new Vector3(90, 60, 0), new Vector3(110, 60, 0) });
+            RunToAward(20);
+            AssertAward(500);
+            Assert.False(bonus.m_chests[1].m_Rope.activeSelf);
+            Assert.True(bonus.m_chests[0].m_Rope.activeSelf);
+            Assert.Equal(Tools.getNumericFormatString(500), winText.text);
+        }
+
+        // Bubbles (skill, 30 seconds): each tapped bubble pays its type's value and a new one
+        // takes its place; the time's end pays the popped sum.
+        [Fact]
+        public void BubbleBonusPaysThePoppedBubbles()
+        {
+            BubbleBonusController bonus = Scene<BubbleBonusController>("bonus");
+            TextMeshPro winText = bonus.winText.AddComponent<TextMeshPro>();
+            bonus.timeText.AddComponent<TextMeshPro>();
+            bonus.bubblePopParticle.AddComponent<ParticleSystem>();
+            for (int i = 0; i < 3; i++) Child<tk2dTextMesh>(bonus.comboLabel.transform, "combo" + i);
+            BubbleSpawner spawner = Wire(bonus.bubbleSpawner.AddComponent<BubbleSpawner>());
+            BUBBLE_TYPE[] types = { BUBBLE_TYPE.BUBBLE_S, BUBBLE_TYPE.BUBBLE_S, BUBBLE_TYPE.BUBBLE_S, BUBBLE_TYPE.BUBBLE_S,
+                BUBBLE_TYPE.BUBBLE_S, BUBBLE_TYPE.BUBBLE_S, BUBBLE_TYPE.GEM, BUBBLE_TYPE.FREEZE_TIME, BUBBLE_TYPE.BOMB };
+            foreach (BUBBLE_TYPE type in types)
+            {
+                BubbleHandler bubble = Prefab<BubbleHandler>("bubble");
+                bubble.gameObject.AddComponent<tk2dSprite>();
+                bubble.gameObject.AddComponent<Rigidbody2D>();
+                Child<tk2dUIItem>(bubble, "button");
+                bubble.prefRisingScore.AddComponent<TextMeshPro>();
+                bubble.bubbleType = type;
+                bubble.bubbleLife = 1;
+                spawner.prefList.Add(bubble.gameObject);
+            }
+            Open(bonus, 0);
+            bonus.playButton.SimulateClick();
+            int popped = 0;
+            RunToAward(40, () =>
+            {
+                foreach (BubbleHandler bubble in bonus.bubbleList.ToArray())
+                {
+                    if (bubble.bubbleType != BUBBLE_TYPE.BUBBLE_S) continue;
+                    popped += (int)bubble.bubbleType;
+                    bubble.GetComponentInChildren<tk2dUIItem>().SimulateClick();
+                }
+            });
+            Assert.True(popped > 0);
+            AssertAward(popped);
+            Assert.Equal(popped.ToString(), winText.text);
+        }
+
+        // Drum hero (skill): after the count-down the track plays, each drum tapped while its tap
+        // mark shows pays 20 (a low score is topped up by the crowd); collect pays the shown total.
+        [Fact]
+        public void DrumHeroPaysTheDrumsHitInTime()
+        {
+            DrumHero bonus = Scene<DrumHero>("bonus");
+            var drums = new Drum[8];
+            for (int i = 0; i < 8; i++) drums[i] = Wire(Child<Drum>(bonus, "drum" + i));
+            Set(bonus, "drumGameObjects", drums);
+            Set(bonus, "drumPlayabackWithoutDrums", AudioClip.Create("track", 44100 * 30, 1, 44100, false));
+            bonus.m_Points = Prefab<DrumHeroPointsScript>("points").gameObject;
+            Wire(bonus.m_Points.GetComponent<DrumHeroPointsScript>());
+            Open(bonus, 0);
+            EngineLoop.Step();
+            Get<tk2dUIItem>(bonus, "startBtn").SimulateClick();
+            int hits = 0;
+            tk2dUIItem collect = Get<tk2dUIItem>(bonus, "collectBtn");
+            RunToAward(60, () =>
+            {
+                foreach (Drum drum in drums)
+                {
+                    if (!drum.wasDrumClickedInTime()) continue;
+                    hits++;
+                    drum.drumItem.SimulateClick();
+                }
+                collect.SimulateClick();
+            });
+            Assert.InRange(hits, 16, 40);
+            AssertAward(Math.Max(20 * hits, 300));
+            Assert.Equal(award.ToString(), Get<TextMeshPro>(bonus, "rewardText").text);
+        }
+
+        // Bamboo ball (skill, 3 balls): each shot rolls the ball along the track until it rests;
+        // resting on a hole pays the hole's prize, and the finish button pays the sum.
+        [Fact]
+        public void BamboBallPaysTheHolesTheBallsRestIn()
+        {
+            BamboBallBonus bonus = Scene<BamboBallBonus>("bonus");
+            bonus.gameObject.AddComponent<Screen>();
+            Get<GameObject>(bonus, "m_WinTextObj").AddComponent<tk2dTextMesh>();
+            Get<GameObject>(bonus, "m_BallsLeftTextObj").AddComponent<tk2dTextMesh>();
+            tk2dTextMesh finishText = Get<GameObject>(bonus, "m_FinishScoreTextObj").AddComponent<tk2dTextMesh>();
+            // A straight upright track below its centre: level ground, so a ball slows to rest
+            // where its push takes it; this push brings it to the first hole (25).
+            var track = new List<byte>();
+            foreach (float y in new[] { 0f, -100f, -200f }) foreach (float c in new[] { 0f, y, 0f }) track.AddRange(BitConverter.GetBytes(c));
+            Set(bonus, "m_PathBytes", Activator.CreateInstance(typeof(TextAsset), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { "track", track.ToArray() }, null));
+            Set(bonus, "m_PowerBase", 0.0062f);
+            Set(bonus, "m_Sounds", new AudioClip[9]);
+            Transform[] holes = new Transform[6];
+            for (int i = 0; i < 6; i++) holes[i] = Obj(bonus, "hole" + i).transform;
+            Set(bonus, "m_HoleLocations", holes);
+            Open(bonus, 0);
+            EngineLoop.Step();
+            Get<tk2dUIItem>(bonus, "m_StartBtn").SimulateClick();
+            tk2dButton shoot = Get<tk2dButton>(bonus, "m_ShotBtn");
+            tk2dUIItem finish = Get<tk2dUIItem>(bonus, "m_FinishBtn");
+            RunToAward(90, () => { shoot.SimulateClick(); finish.SimulateClick(); });
+            AssertAward(75);
+            Assert.Equal(Tools.getNumericFormatString(75), finishText.text);
+        }
+
+        // Bow and arrow (skill, 3 arrows): a shot with the needle in the red pays the red score
+        // when the bow's shot animation fires it (its animation event); the last shot ends the game.
+        [Fact]
+        public void BowAndArrowPaysTheAreasTheArrowsHit()
+        {
+            BowAndArrowBonus bonus = Scene<BowAndArrowBonus>("bonus");
+            bonus.gameObject.AddComponent<Screen>();
+            bonus.shootButton.gameObject.AddComponent<SpriteRenderer>();
+            Wire(bonus.bowPowerBar);
+            Wire(bonus.bowScript).hitAreas = new[] { new BowScript.TargetHitArea { hitArea = BowAndArrowBonus.HitArea.RED, radiousEnd = 10 } };
+            bonus.hitAreaScores.Add(new BowAndArrowBonus.HitAreaScore { hitArea = BowAndArrowBonus.HitArea.RED, Score = 150 });
+            Open(bonus, 0);
+            EngineLoop.Step();
+            for (int shot = 0; shot < 3; shot++)
+            {
+                bonus.shootButton.SimulateClick();
+                EngineLoop.Run(5, 0.1f);
+                bonus.bowScript.SendMessage("OnShotFired");
+                EngineLoop.Run(5, 0.1f);
+                bonus.bowScript.SendMessage("ShootComplete");
+            }
+            RunToAward(10);
+            AssertAward(450);
+            Assert.Equal(Tools.getNumericFormatString(450), bonus.scoreText.text);
+        }
+
+        // Emperor picker: on waking it loads one of its games (here both names give the fishing
+        // game) and hands the start on. Fishing (fixed length, 5 fish of 15 to 240): each pick
+        // catches the next fish when the pole's and the scale's animation events fire; the shown
+        // win adds up to the score, which the last fish pays.
+        [Fact]
+        public void EmperorPickerOpensFishingWhichPaysTheCaughtFish()
+        {
+            ItemSelectionBonus fishing = Prefab<ItemSelectionBonus>("bonus_fishing");
+            fishing.gameObject.AddComponent<Screen>();
+            FixedLengthResultsGeneratorComponent generator = fishing.gameObject.AddComponent<FixedLengthResultsGeneratorComponent>();
+            Set(generator, "stripLength", 5);
+            Set(generator, "possibleItemResults", new List<int> { 15, 30, 60, 120, 240 });
+            FishingBonusAnimator animator = Wire(fishing.gameObject.AddComponent<FishingBonusAnimator>());
+            animator.winTextObject.AddComponent<tk2dTextMesh>();
+            for (int i = 0; i < 5; i++)
+            {
+                animator.fishLeftBoard.fishSprites.Add(Obj(animator.fishLeftBoard, "fish" + i));
+                Wire(Child<FishingPoleAnimator>(Wire(Child<ItemSelectionBonusItem>(fishing, "pole" + i)), "pole"));
+            }
+            CaughtFishScreen caught = Wire(animator.caughtFishScreen);
+            caught.gameObject.SetActive(false);
+            caught.scalesTextObject.AddComponent<tk2dTextMesh>();
+            caught.fishObject.AddComponent<SpriteRenderer>();
+            caught.fishSprites.AddRange(new Sprite[5]);
+            caught.fishAudioClips.AddRange(new AudioClip[5]);
+            Resources.Registered["bonus_fishing"] = Resources.Registered["bonus_gameshow"] = fishing.gameObject;
+
+            EmperorBonusPicker picker = Scene<EmperorBonusPicker>("bonus");
+            Open(picker, 300);
+            EngineLoop.Step();
+            Assert.False(picker);
+            FishingBonusAnimator game = UnityEngine.Object.FindObjectOfType<FishingBonusAnimator>();
+            foreach (ItemSelectionBonusItem item in game.GetComponentsInChildren<ItemSelectionBonusItem>())
+            {
+                item.button.SimulateClick();
+                EngineLoop.Run(10, 0.1f);
+                item.GetComponentInChildren<FishingPoleAnimator>().SendMessage("OnCaughtFish");
+                EngineLoop.Run(10, 0.1f);
+                game.caughtFishScreen.SendMessage("OnScaleSettle");
+                EngineLoop.Run(25, 0.1f);
+            }
+            RunToAward(10);
+            AssertAward(300);
+            Assert.Equal(Tools.getNumericFormatString(300f), game.winTextObject.GetComponent<tk2dTextMesh>().text);
+        }
+
+        // Bucket filling (rings in boxes): after the instructions each opened box shoots its ring
+        // to the bucket the strip names; the score's bucket fills and the round pays the score.
+        [Fact]
+        public void BucketFillingFillsTheScoresBucketAndPaysTheScore()
+        {
+            ItemSelectionBonus bonus = Scene<ItemSelectionBonus>("bonus");
+            BucketFillingResultGeneratorComponet generator = bonus.gameObject.AddComponent<BucketFillingResultGeneratorComponet>();
+            Set(generator, "maxStripLength", 8);
+            Set(generator, "bucketsSizes", new List<int> { 3, 3, 3 });
+            Set(generator, "bucketRangeRatios", new List<int> { 1, 1, 1 });
+            BeverlyBucketFillingAnimatorScript animator = Wire(bonus.gameObject.AddComponent<BeverlyBucketFillingAnimatorScript>());
+            animator.ITEM_SCALE_TWEEN_DURATION = animator.ITEM_SHOOTING_DURATION = animator.SCORE_RAISING_DURATION = 0.2f;
+            tk2dTextMesh scoreText = animator.scoreTextObject.AddComponent<tk2dTextMesh>();
+            animator.scoreTextObject.transform.SetParent(Obj(bonus, "winPanel").transform, false);
+            Child<tk2dUIItem>(animator.instructions.transform, "close");
+            for (int i = 0; i < 3; i++)
+            {
+                animator.buckets.Add(Child<ItemSelectionBucket>(bonus, "bucket" + i));
+                animator.spriteNames.Add("ring" + i);
+            }
+            animator.ringInaBox = Wire(Prefab<ItemSelectionBonusItem>("ring")).gameObject;
+            var boxes = new List<ItemSelectionBonusItem>();
+            for (int i = 0; i < 9; i++) boxes.Add(Wire(Child<ItemSelectionBonusItem>(bonus, "box" + i)));
+            Open(bonus, 300);
+            EngineLoop.Step();
+            animator.instructions.GetComponentInChildren<tk2dUIItem>().SimulateClick();
+            RunToAward(60, () =>
+            {
+                ItemSelectionBonusItem next = boxes.Find(b => b.button.enabled);
+                if (next != null) next.button.SimulateClick();
+            });
+            AssertAward(300);
+            Assert.Equal(3, animator.buckets[1].itemsInBucket);
+            Assert.Equal(Tools.getNumericFormatString(300), scoreText.text);
         }
     }
 }

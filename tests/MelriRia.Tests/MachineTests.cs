@@ -54,12 +54,13 @@ namespace MelriRia.Tests
         }
 
         /// <summary>
-        /// The machine's settings prefab: its MachineSettings.xml, a pay table where five NORMAL_1
-        /// on a line pay the given multiple of the bet, and odds that draw only NORMAL_1.
+        /// Settings of the machine as its prefab holds them: its MachineSettings.xml, a pay table
+        /// where five NORMAL_1 on a line pay the given multiple of the bet, odds that draw only
+        /// NORMAL_1, and each symbol drawn by the sprite of its name.
         /// </summary>
-        static void SettingsPrefab(int fiveOfAKindPays)
+        static MachineSettings Settings(GameObject prefab, int fiveOfAKindPays)
         {
-            MachineSettings settings = Prefab(MachineSettings.PREFAB_NAME).AddComponent<MachineSettings>();
+            MachineSettings settings = prefab.AddComponent<MachineSettings>();
             settings.MACHINE_TAG = Tag;
             settings.Deserialize();
             settings.data.useConstantReel = false;
@@ -67,16 +68,27 @@ namespace MelriRia.Tests
             settings.payTableData.data[0] = new SymbolPayData(OddsData.SYMBOLS.NORMAL_1, new[] { 0, 0, 0, 0, fiveOfAKindPays, 0 }, PayTableValue.PayTableValueType.BET_MULTIPLIER);
             settings.symbolOddsTable.useSymbolOddsTable = true;
             settings.symbolOddsTable.table = new[] { new SymbolOddsPerReel(OddsData.SYMBOLS.NORMAL_1) { odds = new[] { 1, 1, 1, 1, 1, 1 } } };
-            // Each symbol's graphic is the sprite of its name.
             settings.data.symbolSpritesDefinitions.symbolsList = new List<SymbolSpriteNames>();
             foreach (OddsData.SYMBOLS symbol in Enum.GetValues(typeof(OddsData.SYMBOLS)))
             {
                 settings.data.symbolSpritesDefinitions.symbolsList.Add(new SymbolSpriteNames { symbol = symbol, spriteNames = new List<string> { symbol.ToString() } });
             }
+            // The big win screen closes by its button.
+            settings.data.winScreensDefinitions = new WinScreensDefinitions { bigWinScreen = { mainPrefab = "WinBig" } };
+            return settings;
         }
 
-        /// <summary>The stage prefab: the machine, its menu bar and five reels of three symbols.</summary>
-        static MachineGUI StagePrefab()
+        /// <summary>The machine's settings prefab.</summary>
+        static MachineSettings SettingsPrefab(int fiveOfAKindPays)
+        {
+            return Settings(Prefab(MachineSettings.PREFAB_NAME), fiveOfAKindPays);
+        }
+
+        /// <summary>
+        /// The stage prefab: the machine, its menu bar, the reels (five of three symbols, for each
+        /// machine of a composite under its IDScript marker), the symbol and the big win screen.
+        /// </summary>
+        static void StagePrefab(int machines = 1)
         {
             GameObject stage = Prefab("stage");
             stage.AddComponent<MachineSettings>().MACHINE_TAG = Tag;
@@ -98,23 +110,34 @@ namespace MelriRia.Tests
             gui.winLabel = Child<TextMeshPro>(gui.gameObject, "win");
             machine.machineGUI = gui;
 
-            GameObject symbolPrefab = Prefab("Symbol");
-            symbolPrefab.AddComponent<Symbol>().sprite = Child<tk2dSprite>(symbolPrefab, "sprite");
-
-            for (int r = 0; r < 5; r++)
+            for (int m = 0; m < machines; m++)
             {
-                Reel reel = Child<Reel>(stage, "reel" + r);
-                reel.reelNumber = r + 1;
-                reel.transform.localPosition = new Vector3(r, 0, 0);
-                for (int row = 0; row < 3; row++)
+                GameObject reels = stage;
+                if (machines > 1)
                 {
-                    Symbol symbol = Child<Symbol>(reel.gameObject, "symbol" + row);
-                    symbol.sprite = Child<tk2dSprite>(symbol.gameObject, "sprite");
-                    symbol.transform.localPosition = new Vector3(0, 2 - row, 0);
-                    reel.symbolList.Add(symbol);
+                    reels = Child<IDScript>(stage, "machine" + m).gameObject;
+                    reels.GetComponent<IDScript>().itemIdentifier = m;
+                    reels.transform.localPosition = new Vector3(0, 10 * m, 0);
+                }
+                for (int r = 0; r < 5; r++)
+                {
+                    Reel reel = Child<Reel>(reels, "reel" + r);
+                    reel.reelNumber = r + 1;
+                    reel.transform.localPosition = new Vector3(r, 0, 0);
+                    for (int row = 0; row < 3; row++)
+                    {
+                        Symbol symbol = Child<Symbol>(reel.gameObject, "symbol" + row);
+                        symbol.sprite = Child<tk2dSprite>(symbol.gameObject, "sprite");
+                        symbol.transform.localPosition = new Vector3(0, 2 - row, 0);
+                        reel.symbolList.Add(symbol);
+                    }
                 }
             }
-            return gui;
+
+            GameObject symbolPrefab = Prefab("Symbol");
+            symbolPrefab.AddComponent<Symbol>().sprite = Child<tk2dSprite>(symbolPrefab, "sprite");
+            GameObject winScreen = Prefab("WinBig");
+            winScreen.AddComponent<WinBigScreen>().m_CloseButton = Child<tk2dUIItem>(winScreen, "close");
         }
 
         /// <summary>The start scene's managers (the settings are read through the resource manager).</summary>
@@ -165,21 +188,77 @@ namespace MelriRia.Tests
             Assert.Equal("1,000 1x25 win ", Shown(gui));
 
             gui.spinButton.UIButton.SimulateClick();
-            EngineLoop.Run(30);
+            EngineLoop.Run(5, 0.1f);
             // The bet is taken and the reels run.
             Assert.Equal("975 1x25 win ", Shown(gui));
             Assert.NotEqual(reelAtRest, firstReel.position);
 
             // Every line shows five NORMAL_1 once the reels stop: 25 lines x 2 x the bet.
-            EngineLoop.Run(300);
+            EngineLoop.Run(30, 0.1f);
             Assert.Equal("1,025 1x25 win 50", Shown(gui));
 
             gui.betUpButton.SimulateClick();
             gui.linesDownButton.SimulateClick();
             Assert.Equal("1,025 2x24 win 50", Shown(gui));
             gui.spinButton.UIButton.SimulateClick();
-            EngineLoop.Run(330);
+            EngineLoop.Run(30, 0.1f);
             Assert.Equal("1,073 2x24 win 96", Shown(gui));
+            AssertNoExceptions();
+        }
+
+        [Fact]
+        public void ABigWinHoldsTheSpinUntilItsScreenCloses()
+        {
+            Managers();
+            // Ten times the stake is a big win.
+            SettingsPrefab(10);
+            StagePrefab();
+            Open();
+            MachineGUI gui = UnityEngine.Object.FindObjectOfType<MachineGUI>();
+
+            gui.spinButton.UIButton.SimulateClick();
+            EngineLoop.Run(35, 0.1f);
+            WinBigScreen screen = UnityEngine.Object.FindObjectOfType<WinBigScreen>();
+            Assert.NotNull(screen);
+            // The line win is shown; the spin has not ended (the balance is not updated yet).
+            Assert.Equal("975 1x25 win 250", Shown(gui));
+
+            screen.m_CloseButton.SimulateClick();
+            EngineLoop.Run(10, 0.1f);
+            Assert.Equal("1,225 1x25 win 250", Shown(gui));
+            AssertNoExceptions();
+        }
+
+        [Fact]
+        public void ACompositeMachineShowsItsActiveMachinesSpinAndItsOwnBigWin()
+        {
+            Managers();
+            GameObject prefab = Prefab(MachineSettings.PREFAB_NAME);
+            MachineSettings composite = Settings(prefab, 1);
+            composite.data.machineType = MachineType.COMPOSITE;
+            // The machines' own settings prefabs.
+            composite.data.multipleMachineSettings = new List<MachineSettings> { Settings(Child<Transform>(prefab, "first").gameObject, 1), Settings(Child<Transform>(prefab, "second").gameObject, 1) };
+            StagePrefab(2);
+            Open();
+            MachineGUI gui = UnityEngine.Object.FindObjectOfType<MachineGUI>();
+            Transform first = GameObject.Find("machine0").transform.Find("reel0");
+            Transform second = GameObject.Find("machine1").transform.Find("reel0");
+            Vector3 firstAtRest = first.position, secondAtRest = second.position;
+
+            gui.spinButton.UIButton.SimulateClick();
+            EngineLoop.Run(5, 0.1f);
+            // Only the first machine is active without a composite side experience.
+            Assert.NotEqual(firstAtRest, first.position);
+            Assert.Equal(secondAtRest, second.position);
+
+            // Its 25 lines pay once the stake: a big win of the whole machine, held until closed.
+            EngineLoop.Run(35, 0.1f);
+            WinBigScreen screen = UnityEngine.Object.FindObjectOfType<WinBigScreen>();
+            Assert.NotNull(screen);
+            Assert.Equal("975 1x25 win 25", Shown(gui));
+            screen.m_CloseButton.SimulateClick();
+            EngineLoop.Run(30, 0.1f);
+            Assert.Equal("1,000 1x25 win 25", Shown(gui));
             AssertNoExceptions();
         }
     }

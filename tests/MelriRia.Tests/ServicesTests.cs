@@ -1,7 +1,11 @@
 using System;
+using System.Buffers.Binary;
 using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -66,6 +70,11 @@ namespace MelriRia.Tests
             throw new MissingMethodException(method);
         }
 
+        static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+        }
+
         static JSONObject Json(string text) { return new JSONObject(text.Replace('\'', '"')); }
 
         /// <summary>A server answer as ServerRequest hands it to its caller.</summary>
@@ -84,6 +93,39 @@ namespace MelriRia.Tests
                 EngineLoop.Step();
                 Thread.Sleep(10);
             }
+        }
+
+        /// <summary>The game server and the image host, answered in-process: the HTTP stand-in's client sends here.</summary>
+        sealed class Server : HttpMessageHandler
+        {
+            readonly Func<string, string> m_Answer;
+
+            public Server(Func<string, string> answer) { m_Answer = answer; }
+
+            protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                string page = request.RequestUri.AbsolutePath.TrimStart('/');
+                // Every image is a 400x200 PNG (its header is all the texture stand-in reads).
+                HttpContent content = page.EndsWith(".png") ? new ByteArrayContent(Png(400, 200))
+                    : new StringContent((m_Answer(page) ?? "{'success':false}").Replace('\'', '"'));
+                return Task.FromResult(new HttpResponseMessage(HttpStatusCode.OK) { Content = content });
+            }
+
+            static byte[] Png(int width, int height)
+            {
+                byte[] png = new byte[24];
+                new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 0, 0, 0, 13, 0x49, 0x48, 0x44, 0x52 }.CopyTo(png, 0);
+                BinaryPrimitives.WriteInt32BigEndian(png.AsSpan(16), width);
+                BinaryPrimitives.WriteInt32BigEndian(png.AsSpan(20), height);
+                return png;
+            }
+        }
+
+        static readonly FieldInfo s_HttpClient = typeof(BestHTTP.HTTPManager).GetField("s_Client", BindingFlags.Static | BindingFlags.NonPublic);
+
+        static void Serve(Func<string, string> answer)
+        {
+            s_HttpClient.SetValue(null, answer == null ? null : new HttpClient(new Server(answer)));
         }
 
         [Fact]
@@ -297,6 +339,66 @@ namespace MelriRia.Tests
         }
 
         [Fact]
+        public void WithNobodyLoggedInTheFacebookPromotionPaysNothingAndTheFacebookBarAsksForLogin()
+        {
+            Player player = Setup();
+            long start = player.getBalance();
+            GameObject prefab = Prefab("FBConnectionPromotionScreen", Lobby + "/FBConnectionPromotionScreen");
+            prefab.AddComponent<Screen>();
+            FacebookPromotionScreen promo = prefab.AddComponent<FacebookPromotionScreen>();
+            promo.backgroundObject = Add<SpriteRenderer>("background", prefab.transform).gameObject;
+            promo.button = Add<tk2dUIItem>("connect", prefab.transform);
+            promo.button.gameObject.AddComponent<BoxCollider>();
+            promo.closeButtonObject = Add<tk2dUIItem>("close", prefab.transform).gameObject;
+            promo.closeColliderObject = Add<tk2dUIItem>("outside", prefab.transform).gameObject;
+            Serve(page => page == "getpromotion.php" ? "{'success':true,'promotion_type':'fb_connection_promotion'," +
+                "'pack':{'coins':5000,'premiumCoins':0},'image':'https://images.localhost/fbpromo.png'}" : null);
+            try
+            {
+                // As the lobby opens it: the promotion the server picks, with the reward going to the balance.
+                AdManager.instance.setPlayer(player);
+                FacebookPromotionScreen screen = null;
+                AdManager.instance.onShowPromotion += (data, placement) => new ScreenLauncher(data.prefabName, Lobby, s =>
+                {
+                    screen = s.GetComponent<FacebookPromotionScreen>();
+                    data.loadPromotionTexture(texture => screen.Construct(texture, data, placement, player), () => screen.Close());
+                    screen.onFacebookConnectDone = (coins, premiumCoins) => player.addBalance(coins);
+                }).Launch(() => { });
+                AdManager.instance.showPromotion(AdManager.OPENED_LOBBY_PLACEMENT);
+                RunUntil(() => screen != null);
+                EngineLoop.Step();
+
+                screen.button.SimulateClick(); // the login answers cancelled
+                EngineLoop.Step();
+                Assert.True(screen != null);
+                Assert.Equal(start, player.getBalance());
+            }
+            finally
+            {
+                Serve(null);
+            }
+
+            // The Facebook bar of a player who never connected offers the ribbon and asks the owner to log in.
+            GameObject barObject = new GameObject("FBBar");
+            barObject.SetActive(false);
+            HollywoodFBGuiComponent bar = barObject.AddComponent<HollywoodFBGuiComponent>();
+            GameObject[] states = { new GameObject("connected"), new GameObject("notConnected"), new GameObject("ribbon") };
+            tk2dUIItem login = Add<tk2dUIItem>("login", barObject.transform);
+            Set(bar, "m_ConnectedStateObj", states[0]);
+            Set(bar, "m_NotConnectedStateObj", states[1]);
+            Set(bar, "m_FBRewardRibbon", states[2]);
+            Set(bar, "m_UserNameTextObj", new GameObject("name"));
+            Set(bar, "m_LogInBtn", login);
+            barObject.SetActive(true);
+            bool asked = false;
+            bar.Create(() => asked = true);
+            bar.UpdateState(FacebookManager.instance.isLoggedIn(), player);
+            Assert.Equal(new[] { false, true, true }, Array.ConvertAll(states, o => o.activeSelf));
+            login.SimulateClick();
+            Assert.True(asked);
+        }
+
+        [Fact]
         public void RateUsAnswersThePromptAndASpecialGiftIsPaidWhenItsScreenCloses()
         {
             Player player = Setup();
@@ -371,6 +473,61 @@ namespace MelriRia.Tests
             Assert.True(form.emailInsturctions.activeSelf);
             Assert.False(form.messageInstructions.activeSelf);
             Assert.Equal(string.Empty, form.textinputEmail.Text);
+        }
+            [Fact]
+        public void MoreGamesPlacesTheServersTilesTwoSmallOrOneWideALineInThreeLinesAndAPressOpensTheGame()
+        {
+            Player player = Setup();
+            GameObject small = Prefab("small"), wide = Prefab("wide");
+            foreach (GameObject tilePrefab in new[] { small, wide })
+            {
+                MoreGamesTile tile = tilePrefab.AddComponent<MoreGamesTile>();
+                tile.backgroundSprite = Add<SpriteRenderer>("image", tilePrefab.transform).gameObject;
+                tile.onPressed = tilePrefab.AddComponent<tk2dUIItem>();
+            }
+            GameObject prefab = Prefab("MoreGamesScreen", Lobby + "/MoreGamesScreen");
+            prefab.AddComponent<Screen>();
+            MoreGamesScreen moreGames = prefab.AddComponent<MoreGamesScreen>();
+            moreGames.moreGamesTileSmall = small;
+            moreGames.moreGamesTileWide = wide;
+            moreGames.closeButton = Add<tk2dUIItem>("close", prefab.transform);
+            moreGames.backgroundSprite = Add<SpriteRenderer>("background", prefab.transform).gameObject;
+            moreGames.graphicsLayer = new GameObject("graphics");
+            moreGames.graphicsLayer.transform.parent = prefab.transform;
+            // getmoregames.php: small, wide, small, small, wide; a lone small before a wide ends its line.
+            string[] kinds = { "false", "true", "false", "false", "true" };
+            string[] games = new string[kinds.Length];
+            for (int i = 0; i < kinds.Length; i++)
+            {
+                games[i] = "{'image_url':'https://images.localhost/game" + i + ".png','game_url':'https://games.localhost/" + i + "','app_id':'app" + i + "','is_wide':" + kinds[i] + "}";
+            }
+            Serve(page => page == "getmoregames.php" ? "{'success':true,'background':'https://images.localhost/more.png','games':[" + string.Join(",", games) + "]}" : null);
+            MoreGamesScreen screen = null;
+            try
+            {
+                AdManager.instance.preFetchMoreGames(player); // as the application's start does
+                RunUntil(() => AdManager.instance.getMoreGamesTilesList().Count == 5);
+                // As the lobby opens it, once the images are loaded.
+                AdManager.instance.showMoreGames((background, textures) => new ScreenLauncher("MoreGamesScreen", Lobby, s =>
+                {
+                    screen = s.GetComponentInParent<MoreGamesScreen>();
+                    screen.loadMoreGames(AdManager.instance.getMoreGamesTilesList(), textures, background);
+                }).Launch(() => { }));
+                RunUntil(() => screen != null);
+            }
+            finally
+            {
+                Serve(null);
+            }
+            EngineLoop.Step();
+
+            MoreGamesTile[] tiles = screen.graphicsLayer.GetComponentsInChildren<MoreGamesTile>();
+            Assert.Equal(new[] { "app0", "app1", "app2", "app3" }, Array.ConvertAll(tiles, t => t.tileData.app_id)); // a fourth line is dropped
+            Assert.Equal(new[] { new Vector3(-200, 116, -1), new Vector3(0, -21, -1), new Vector3(-200, -158, -1), new Vector3(200, -158, -1) },
+                Array.ConvertAll(tiles, t => t.transform.localPosition));
+
+            tiles[3].onPressed.SimulateClick();
+            Assert.Equal("https://games.localhost/3", Application.OpenedURLs[Application.OpenedURLs.Count - 1]);
         }
     }
 }

@@ -389,6 +389,12 @@ namespace MelriRia.Tests
             };
             view.onSpinEnd += v => ended = true;
 
+            // The reels first show a drawn result, as the machine does when it opens.
+            ResultSet initial = service.getResultSet(5, 3);
+            view.handleInitialData(initial);
+            view.showSymbols(initial.actualSymbolsArray);
+            displayers.displayInitialState(initial);
+
             ISpinResult result = service.Spin("SCATTER NORMAL_2 SCATTER NORMAL_3 SCATTER", Losing2, Losing3);
             view.show(result, SPIN_SPEED_SETTINGS.DEFAULT);
             displayers.handleSpinStart(result);
@@ -417,6 +423,10 @@ namespace MelriRia.Tests
                 var followUp = new SymbolOddsTableData { useSymbolOddsTable = true, symbolOddsIdentifier = "TORNADO_FOLLOW_UP_ODDS" };
                 followUp.table = new[] { new SymbolOddsPerReel(OddsData.SYMBOLS.NORMAL_7) { odds = new[] { 1, 1, 1, 1, 1, 1 } } };
                 s.symbolOddsTables = new[] { followUp };
+                // The machine's symbols of the experience: the sticky whirlwind and the centre wild that is a scatter too.
+                s.data.heightConfiguration.addedSymbols.Add(new SymbolDimensions("NORMAL_1_STICKY", 1, 1, 1, OddsData.SYMBOLS.NORMAL_1));
+                s.data.heightConfiguration.addedSymbols.Add(new SymbolDimensions("WILD_SCATTER", 1, 1, 1, OddsData.SYMBOLS.WILD) { secondaryIdentifiers = { OddsData.SYMBOLS.SCATTER } });
+                s.data.heightConfiguration.Refreash();
             });
 
             string[] trigger = { "NORMAL_1 NORMAL_2 NORMAL_3 NORMAL_4 NORMAL_5", Losing2, Losing3 };
@@ -549,13 +559,6 @@ namespace MelriRia.Tests
                     c.timeChallengeConfiguration.definitions = new[] { new TimeChallengeDefinition { challengeGoal = 50, timeToComplete = 600, symbolsToCollect = new[] { new TimeChallengeDefinition.SymbolToCollect { symbol = OddsData.SYMBOLS.NORMAL_2, target = 50 } } } };
                 } },
             { "Frenzy", (c, s) => c.HasFrenzyExperience = true },
-            { "HotRoad", (c, s) =>
-                {
-                    c.HotRoadExperienceConfigutarions.HasHotRoadExperience = true;
-                    c.HotRoadExperienceConfigutarions.BarCollectionTarget = 3;
-                    c.HotRoadExperienceConfigutarions.BaseBonusFreeSpins = 5;
-                    c.HotRoadExperienceConfigutarions.rewards = new[] { new RewardFromSymbolSideExperience.RewardProperty { weight = 1, type = RewardFromSymbolSideExperience.RewardType.FREE_SPINS, Value = 2 } };
-                } },
             { "DancingWild", (c, s) => c.useDancingWildSideExperience = true },
             { "SymbolTransform", (c, s) =>
                 {

@@ -12,9 +12,10 @@ namespace MelriRia
 	public abstract class AbstractBonus : MonoBehaviour, IBonus
 	{
 		/// <summary>
-		/// Tag of the machine whose bundle holds this bonus's resources.
+		/// Tag of the machine whose bundle holds this bonus's resources. Empty (the untagged lookup)
+		/// until the machine sets it, since a picker bonus loads its game in Awake, before that.
 		/// </summary>
-		protected string resourceRequestTag;
+		protected string resourceRequestTag = string.Empty;
 
 		/// <summary>
 		/// Smallest unit the bonus score is split into (the machine's LOWEST_BONUS_DENOMINATION).
