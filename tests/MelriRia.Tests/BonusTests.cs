@@ -843,6 +843,7 @@ namespace MelriRia.Tests
             EngineLoop.Step();
             Assert.False(picker);
             FishingBonusAnimator game = UnityEngine.Object.FindObjectOfType<FishingBonusAnimator>();
+            tk2dTextMesh winText = game.winTextObject.GetComponent<tk2dTextMesh>();
             foreach (ItemSelectionBonusItem item in game.GetComponentsInChildren<ItemSelectionBonusItem>())
             {
                 item.button.SimulateClick();
@@ -854,7 +855,7 @@ namespace MelriRia.Tests
             }
             RunToAward(10);
             AssertAward(300);
-            Assert.Equal(Tools.getNumericFormatString(300f), game.winTextObject.GetComponent<tk2dTextMesh>().text);
+            Assert.Equal(Tools.getNumericFormatString(300f), winText.text);
         }
 
         // Bucket filling (rings in boxes): after the instructions each opened box shoots its ring
@@ -891,6 +892,130 @@ namespace MelriRia.Tests
             AssertAward(300);
             Assert.Equal(3, animator.buckets[1].itemsInBucket);
             Assert.Equal(Tools.getNumericFormatString(300), scoreText.text);
+        }
+
+        // Golden treasure (the side experience's picking bonus): after start, each row's picked
+        // tile shows the row's reward, the row after the last reward shows the multiplier and
+        // ends it; the summary pays rewards x multiplier x average bet on collect.
+        [Fact]
+        public void GoldenTreasurePaysTheRowRewardsTimesTheMultiplier()
+        {
+            GoldenTreasureBonus bonus = Scene<GoldenTreasureBonus>("bonus");
+            bonus.lineSelector.AddComponent<MeshRenderer>();
+            bonus.tilesArray = new GoldenTreasureBonusTile[30];
+            for (int i = 0; i < 30; i++)
+            {
+                GoldenTreasureBonusTile tile = bonus.tilesArray[i] = Wire(Child<GoldenTreasureBonusTile>(bonus, "tile" + i));
+                tile.content.AddComponent<tk2dSprite>();
+                tile.holeBackground.SetActive(false);
+                Child<TextMeshPro>(tile.pointsPrefab.transform, "points");
+                Child<TextMeshPro>(tile.multiplierPrefab.transform, "multiplier");
+            }
+            NightOfTheWolfBonusSummary summaryPrefab = Wire(Prefab<NightOfTheWolfBonusSummary>("summary"));
+            summaryPrefab.gameObject.AddComponent<Screen>();
+            summaryPrefab.winTextObject.AddComponent<tk2dTextMesh>();
+            bonus.summaryScreenPrefab = summaryPrefab.gameObject;
+            bonus.gameObject.SetActive(true);
+            bonus.setTitle(true);
+            NightOfTheWolfBonusSummary summary = null;
+            string shownWin = null;
+            bonus.startBonus(true, () =>
+            {
+                award = (int)summary.totalWin;
+                shownWin = summary.winTextObject.GetComponent<tk2dTextMesh>().text;
+            }, new List<int> { 3, 5, 2 }, 2, 100);
+            RunToAward(60, () =>
+            {
+                bonus.startButton.SimulateClick();
+                GoldenTreasureBonusTile tile = Array.Find(bonus.tilesArray, t => t.tileButton.enabled);
+                if (tile != null) tile.tileButton.SimulateClick();
+                NightOfTheWolfBonusSummary shown = UnityEngine.Object.FindObjectOfType<NightOfTheWolfBonusSummary>();
+                if (shown != null) (summary = shown).collect.SimulateClick();
+            });
+            AssertAward(2000);
+            Assert.Equal(Tools.getNumericFormatString(2000), shownWin);
+            Assert.Equal(4, bonus.tilesArray.Count(t => t.holeBackground.activeSelf));
+        }
+
+        // Puzzle bag: a tap opens it, collected pieces show in the frame and in its count, a full
+        // frame shows its win and hands back; the screen tap closes the bag.
+        [Fact]
+        public void PuzzleBagCountsThePiecesAndShowsTheCompleteWin()
+        {
+            PuzzleBag bag = Scene<PuzzleBag>("bag");
+            tk2dTextMesh countText = bag.puzzlePiecesLeftTextObject.AddComponent<tk2dTextMesh>();
+            bag.screenButton.AddComponent<tk2dUIItem>();
+            Wire(bag.puzzleFrame).winTextObject.AddComponent<tk2dTextMesh>();
+            foreach (string piece in new[] { "shell", "pearl" }) bag.puzzleFrame.pieces.Add(Obj(bag.puzzleFrame, piece));
+            bag.satchelAnimator.frameNames.AddRange(new[] { "open1", "open2" });
+            bag.gameObject.SetActive(true);
+            EngineLoop.Step();
+            bag.Reset();
+            bag.bagButton.SimulateClick();
+            Assert.True(bag.screenButton.activeSelf);
+            bag.AddItem("pearl");
+            Assert.True(bag.puzzleFrame.pieces[1].activeSelf);
+            Assert.False(bag.puzzleFrame.pieces[0].activeSelf);
+            bag.AddItem("shell");
+            Assert.Equal("<size=25><color=#FFCC00>2</color></size>/2", countText.text);
+            bool ended = false;
+            bag.ShowCompleteExperience(500, () => ended = true);
+            EngineLoop.Run(30, 0.1f);
+            Assert.True(ended);
+            Assert.Equal(Tools.getNumericFormatString(500), bag.puzzleFrame.winTextObject.GetComponent<tk2dTextMesh>().text);
+            bag.screenButton.GetComponent<tk2dUIItem>().SimulateClick();
+            Assert.False(bag.screenButton.activeSelf);
+        }
+
+        // Video poker level-up: the screen counts the level up to the new one and shows the
+        // reward; the close tap gives the bonus, then the screen closes and calls back.
+        [Fact]
+        public void VideoPokerLevelUpGivesTheRewardOnClose()
+        {
+            VideoPokerLevelUpController screen = Scene<VideoPokerLevelUpController>("levelUp");
+            tk2dTextMesh levelText = screen.levelTextObject.AddComponent<tk2dTextMesh>();
+            tk2dTextMesh rewardText = screen.rewardTextObject.AddComponent<tk2dTextMesh>();
+            screen.betUnlockedTextObject.AddComponent<TextMeshPro>();
+            screen.atmosphereParticleEffect.AddComponent<ParticleSystem>();
+            screen.gameObject.SetActive(true);
+            float? given = null;
+            bool closed = false;
+            screen.registerGiveBonus(delay => given = delay);
+            screen.Construct(5, 1000, () => closed = true);
+            EngineLoop.Run(40, 0.1f);
+            Assert.Equal(Tools.getNumericFormatString(5), levelText.text);
+            Assert.Equal(Tools.getNumericFormatString(1000), rewardText.text);
+            Assert.Null(given);
+            screen.closeButton.SimulateClick();
+            Assert.Equal(1.5f, given);
+            EngineLoop.Run(40, 0.1f);
+            Assert.True(closed);
+        }
+
+        // Pay wheel (reward from symbol): the slices show bet x multiplier or free spins, the spin
+        // stops with the drawn slice under the pointer, and only that slice glows.
+        [Fact]
+        public void PayWheelStopsOnTheDrawnSlice()
+        {
+            PayWheelAnimationController wheel = Scene<PayWheelAnimationController>("wheel");
+            wheel.gameObject.AddComponent<Screen>();
+            Wire(wheel.payWheelDisplay);
+            PayWheelSlice slice = Wire(wheel.payWheelDisplay.m_Slice.AddComponent<PayWheelSlice>());
+            slice.rewardTextObject.AddComponent<tk2dTextMesh>();
+            var rewards = new RewardFromSymbolSideExperience.RewardProperty[12];
+            for (int i = 0; i < 12; i++)
+                rewards[i] = new RewardFromSymbolSideExperience.RewardProperty { Value = i + 1,
+                    type = i == 4 ? RewardFromSymbolSideExperience.RewardType.FREE_SPINS : RewardFromSymbolSideExperience.RewardType.BET_MULTIPLIER };
+            wheel.gameObject.SetActive(true);
+            wheel.init(new RewardFromSymbolSideExperienceResultData(rewards[4], rewards, 0, 100));
+            wheel.SpinWheel(3, 4);
+            EngineLoop.Run(50, 0.1f);
+            wheel.playWinAnimation(1);
+            PayWheelSlice[] slices = wheel.payWheelDisplay.GetComponentsInChildren<PayWheelSlice>();
+            PayWheelSlice top = slices.OrderBy(s => Math.Abs(Math.IEEERemainder(s.transform.eulerAngles.z, 360))).First();
+            Assert.Equal("5 FREE SPINS", top.rewardTextObject.GetComponent<tk2dTextMesh>().text);
+            Assert.Equal(new[] { top }, slices.Where(s => s.winGlow.activeSelf));
+            Assert.Contains(slices, s => s.rewardTextObject.GetComponent<tk2dTextMesh>().text == Tools.getNumericFormatString(1200));
         }
     }
 }

@@ -345,9 +345,8 @@ namespace MelriRia.Tests
         [Fact]
         public void TheResultOfASideExperienceReachesItsDirectorAndDisplayerAsTheViewShowsTheSpin()
         {
-            QueuedGridSpinService service = null;
             MachineSettings machineSettings = null;
-            service = Service(c =>
+            var service = Service(c =>
             {
                 c.HotRoadExperienceConfigutarions.HasHotRoadExperience = true;
                 c.HotRoadExperienceConfigutarions.BarCollectionTarget = 4;
@@ -404,7 +403,7 @@ namespace MelriRia.Tests
             Assert.True(ended);
             // The hot road win comes before the scatter's, which waits until the meter has shown it.
             Assert.Equal(new[] { "SIDE_EXPERIENCE", "end of HOT_ROAD_WIN", "SCATTER" }, shown.GetRange(0, 3).ToArray());
-            Assert.Equal(12, result.freeSpins);
+            Assert.Equal(10 + 2, result.freeSpins); // the scatters' and the meter's reward
             // One of four bars collected: the needle turns a quarter of its 140 degrees.
             Assert.Equal(360f - 35f, needle.transform.localEulerAngles.z, 1);
         }
