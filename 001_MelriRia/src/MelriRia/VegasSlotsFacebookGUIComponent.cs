@@ -1,68 +1,23 @@
-using System;
 using UnityEngine;
 
 namespace MelriRia
 {
 	/// <summary>
-	/// The lobby's Facebook corner: while the player is not connected it shows the connect button,
-	/// whose press goes to the action given to Create; once connected it shows the connected state,
-	/// and the sent-gifts indication after the friends' gifts were sent.
+	/// The Vegas lobby's Facebook corner: the Panda lobby's, with the sent-gifts indication shown after
+	/// the friends' gifts were sent.
 	/// </summary>
-	public class VegasSlotsFacebookGUIComponent : MonoBehaviour
+	public class VegasSlotsFacebookGUIComponent : PandaFBGuiComponent
 	{
-		public tk2dUIItem connectButton;
-
-		/// <summary>
-		/// Shown once the player is connected.
-		/// </summary>
-		public GameObject connectedObject;
-
 		/// <summary>
 		/// Shown after the gifts to the friends were sent.
 		/// </summary>
 		public GameObject giftsSentObject;
-
-		private Action onConnectPress;
-
-		public void Create(Action onConnectPress)
-		{
-			this.onConnectPress = onConnectPress;
-			connectButton.OnClick += onConnectButtonClick;
-		}
-
-		/// <summary>
-		/// isConnected: whether the player is logged in to Facebook.
-		/// </summary>
-		public void UpdateState(bool isConnected, Player player)
-		{
-			connectButton.gameObject.SetActive(!isConnected);
-			if (connectedObject != null)
-			{
-				connectedObject.SetActive(isConnected);
-			}
-		}
 
 		public void onSuccessfulGiftsResponse()
 		{
 			if (giftsSentObject != null)
 			{
 				giftsSentObject.SetActive(true);
-			}
-		}
-
-		void OnDestroy()
-		{
-			if (connectButton != null)
-			{
-				connectButton.OnClick -= onConnectButtonClick;
-			}
-		}
-
-		private void onConnectButtonClick()
-		{
-			if (onConnectPress != null)
-			{
-				onConnectPress();
 			}
 		}
 	}
