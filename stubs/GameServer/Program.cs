@@ -55,6 +55,8 @@ namespace GameServer
 				{
 					new Thread(() => { try { while (Console.In.Read() >= 0) { } } catch (IOException) { } stop.Cancel(); }) { IsBackground = true }.Start();
 				}
+				// A kill (SIGTERM) reaches the host, which asks the app to stop.
+				app.Lifetime.ApplicationStopping.Register(stop.Cancel);
 				app.StartAsync(stop.Token).GetAwaiter().GetResult();
 				Console.WriteLine("GameServer: listening on https://localhost:" + port + " (certificate " + certPath + ")");
 				try { Task.Delay(Timeout.Infinite, stop.Token).GetAwaiter().GetResult(); }
