@@ -51,7 +51,8 @@ namespace AudienceNetwork
 		}
 	}
 
-	public class InterstitialAd : IDisposable
+	/// <summary>An ad of a placement that is never filled: a load reports "No fill" on the next frame.</summary>
+	public abstract class UnfilledAd : IDisposable
 	{
 		private const string NoFillError = "No fill";
 
@@ -59,16 +60,12 @@ namespace AudienceNetwork
 		private AdHandler m_Handler;
 		private bool m_Disposed;
 
-		public FBInterstitialAdBridgeCallback InterstitialAdDidLoad { get; set; }
-		public FBInterstitialAdBridgeCallback InterstitialAdWillLogImpression { get; set; }
-		public FBInterstitialAdBridgeCallback InterstitialAdDidClick { get; set; }
-		public FBInterstitialAdBridgeCallback InterstitialAdWillClose { get; set; }
-		public FBInterstitialAdBridgeErrorCallback InterstitialAdDidFailWithError { get; set; }
-
-		public InterstitialAd(string placementId)
+		protected UnfilledAd(string placementId)
 		{
 			m_PlacementId = placementId;
 		}
+
+		protected abstract void reportFailure(string error);
 
 		/// <summary>Callbacks are delivered through this GameObject.</summary>
 		public void Register(GameObject gameObject)
@@ -76,7 +73,7 @@ namespace AudienceNetwork
 			m_Handler = AdHandler.For(gameObject);
 		}
 
-		/// <summary>No ad is filled: InterstitialAdDidFailWithError gets "No fill" on the next frame.</summary>
+		/// <summary>No ad is filled: the ad's failure callback gets "No fill" on the next frame.</summary>
 		public void LoadAd()
 		{
 			if (m_Handler == null)
@@ -85,9 +82,9 @@ namespace AudienceNetwork
 			}
 			m_Handler.Enqueue(() =>
 			{
-				if (!m_Disposed && InterstitialAdDidFailWithError != null)
+				if (!m_Disposed)
 				{
-					InterstitialAdDidFailWithError(NoFillError);
+					reportFailure(NoFillError);
 				}
 			});
 		}
@@ -104,14 +101,27 @@ namespace AudienceNetwork
 		}
 	}
 
-	public class RewardedVideoAd : IDisposable
+	public class InterstitialAd : UnfilledAd
 	{
-		private const string NoFillError = "No fill";
+		public FBInterstitialAdBridgeCallback InterstitialAdDidLoad { get; set; }
+		public FBInterstitialAdBridgeCallback InterstitialAdWillLogImpression { get; set; }
+		public FBInterstitialAdBridgeCallback InterstitialAdDidClick { get; set; }
+		public FBInterstitialAdBridgeCallback InterstitialAdWillClose { get; set; }
+		public FBInterstitialAdBridgeErrorCallback InterstitialAdDidFailWithError { get; set; }
 
-		private readonly string m_PlacementId;
-		private AdHandler m_Handler;
-		private bool m_Disposed;
+		public InterstitialAd(string placementId) : base(placementId) { }
 
+		protected override void reportFailure(string error)
+		{
+			if (InterstitialAdDidFailWithError != null)
+			{
+				InterstitialAdDidFailWithError(error);
+			}
+		}
+	}
+
+	public class RewardedVideoAd : UnfilledAd
+	{
 		public FBRewardedVideoAdBridgeCallback RewardedVideoAdDidLoad { get; set; }
 		public FBRewardedVideoAdBridgeCallback RewardedVideoAdWillLogImpression { get; set; }
 		public FBRewardedVideoAdBridgeCallback RewardedVideoAdDidClick { get; set; }
@@ -119,42 +129,14 @@ namespace AudienceNetwork
 		public FBRewardedVideoAdBridgeCallback RewardedVideoAdComplete { get; set; }
 		public FBRewardedVideoAdBridgeErrorCallback RewardedVideoAdDidFailWithError { get; set; }
 
-		public RewardedVideoAd(string placementId)
-		{
-			m_PlacementId = placementId;
-		}
+		public RewardedVideoAd(string placementId) : base(placementId) { }
 
-		/// <summary>Callbacks are delivered through this GameObject.</summary>
-		public void Register(GameObject gameObject)
+		protected override void reportFailure(string error)
 		{
-			m_Handler = AdHandler.For(gameObject);
-		}
-
-		/// <summary>No ad is filled: RewardedVideoAdDidFailWithError gets "No fill" on the next frame.</summary>
-		public void LoadAd()
-		{
-			if (m_Handler == null)
+			if (RewardedVideoAdDidFailWithError != null)
 			{
-				return;
+				RewardedVideoAdDidFailWithError(error);
 			}
-			m_Handler.Enqueue(() =>
-			{
-				if (!m_Disposed && RewardedVideoAdDidFailWithError != null)
-				{
-					RewardedVideoAdDidFailWithError(NoFillError);
-				}
-			});
-		}
-
-		/// <summary>Nothing was loaded, so nothing is shown.</summary>
-		public bool Show()
-		{
-			return false;
-		}
-
-		public void Dispose()
-		{
-			m_Disposed = true;
 		}
 	}
 }

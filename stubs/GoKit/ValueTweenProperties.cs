@@ -3,30 +3,36 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Tweens an int property or field of the target, found by name, so a property's setter runs on
-/// every step. Values are rounded to the nearest whole number.
+/// Tweens a property or field of the target, found by name, so a property's setter runs on every
+/// step; each value type says how it is read, added to and placed between its ends.
 /// </summary>
-public class IntTweenProperty : AbstractTweenProperty
+public abstract class NamedValueTweenProperty<T> : AbstractTweenProperty
 {
 	private readonly string _propertyName;
-	private readonly int _endValue;
+	private readonly T _endValue;
 	private MemberAccessor _accessor;
-	private int _start;
-	private int _end;
+	protected T _start;
+	protected T _end;
 
-	public IntTweenProperty(string propertyName, int endValue, bool isRelative = false) : base(isRelative)
+	protected NamedValueTweenProperty(string propertyName, T endValue, bool isRelative) : base(isRelative)
 	{
 		_propertyName = propertyName;
 		_endValue = endValue;
 	}
+
+	protected abstract T read(object value);
+
+	protected abstract T sum(T a, T b);
+
+	protected abstract object between(float fraction);
 
 	internal override void prepareForUse()
 	{
 		_accessor = new MemberAccessor(_ownerTween.target, _propertyName);
 		if (!_accessor.isValid)
 			return;
-		int current = Convert.ToInt32(_accessor.get());
-		int given = _isRelative ? current + _endValue : _endValue;
+		T current = read(_accessor.get());
+		T given = _isRelative ? sum(current, _endValue) : _endValue;
 		_start = isFrom ? given : current;
 		_end = isFrom ? current : given;
 	}
@@ -35,146 +41,67 @@ public class IntTweenProperty : AbstractTweenProperty
 	{
 		if (_accessor == null || !_accessor.isValid)
 			return;
-		double value = _start + ((double)_end - _start) * easedFraction(position);
-		_accessor.set((int)Math.Round(value));
+		_accessor.set(between(easedFraction(position)));
 	}
+}
+
+/// <summary>Tweens an int property or field of the target by name, rounding to the nearest whole number.</summary>
+public class IntTweenProperty : NamedValueTweenProperty<int>
+{
+	public IntTweenProperty(string propertyName, int endValue, bool isRelative = false) : base(propertyName, endValue, isRelative) { }
+
+	protected override int read(object value) { return Convert.ToInt32(value); }
+
+	protected override int sum(int a, int b) { return a + b; }
+
+	protected override object between(float fraction) { return (int)Math.Round(_start + ((double)_end - _start) * fraction); }
 }
 
 /// <summary>Tweens a long property or field of the target by name, rounding to whole numbers.</summary>
-public class LongTweenProperty : AbstractTweenProperty
+public class LongTweenProperty : NamedValueTweenProperty<long>
 {
-	private readonly string _propertyName;
-	private readonly long _endValue;
-	private MemberAccessor _accessor;
-	private long _start;
-	private long _end;
+	public LongTweenProperty(string propertyName, long endValue, bool isRelative = false) : base(propertyName, endValue, isRelative) { }
 
-	public LongTweenProperty(string propertyName, long endValue, bool isRelative = false) : base(isRelative)
-	{
-		_propertyName = propertyName;
-		_endValue = endValue;
-	}
+	protected override long read(object value) { return Convert.ToInt64(value); }
 
-	internal override void prepareForUse()
-	{
-		_accessor = new MemberAccessor(_ownerTween.target, _propertyName);
-		if (!_accessor.isValid)
-			return;
-		long current = Convert.ToInt64(_accessor.get());
-		long given = _isRelative ? current + _endValue : _endValue;
-		_start = isFrom ? given : current;
-		_end = isFrom ? current : given;
-	}
+	protected override long sum(long a, long b) { return a + b; }
 
-	internal override void tick(float position)
-	{
-		if (_accessor == null || !_accessor.isValid)
-			return;
-		// The change is scaled in double and added to the start, so large coin amounts stay exact.
-		long change = (long)Math.Round(((double)_end - _start) * easedFraction(position));
-		_accessor.set(_start + change);
-	}
+	// The change is scaled in double and added to the start, so large coin amounts stay exact.
+	protected override object between(float fraction) { return _start + (long)Math.Round(((double)_end - _start) * fraction); }
 }
 
 /// <summary>Tweens a float property or field of the target by name.</summary>
-public class FloatTweenProperty : AbstractTweenProperty
+public class FloatTweenProperty : NamedValueTweenProperty<float>
 {
-	private readonly string _propertyName;
-	private readonly float _endValue;
-	private MemberAccessor _accessor;
-	private float _start;
-	private float _end;
+	public FloatTweenProperty(string propertyName, float endValue, bool isRelative = false) : base(propertyName, endValue, isRelative) { }
 
-	public FloatTweenProperty(string propertyName, float endValue, bool isRelative = false) : base(isRelative)
-	{
-		_propertyName = propertyName;
-		_endValue = endValue;
-	}
+	protected override float read(object value) { return Convert.ToSingle(value); }
 
-	internal override void prepareForUse()
-	{
-		_accessor = new MemberAccessor(_ownerTween.target, _propertyName);
-		if (!_accessor.isValid)
-			return;
-		float current = Convert.ToSingle(_accessor.get());
-		float given = _isRelative ? current + _endValue : _endValue;
-		_start = isFrom ? given : current;
-		_end = isFrom ? current : given;
-	}
+	protected override float sum(float a, float b) { return a + b; }
 
-	internal override void tick(float position)
-	{
-		if (_accessor == null || !_accessor.isValid)
-			return;
-		_accessor.set(lerp(_start, _end, easedFraction(position)));
-	}
+	protected override object between(float fraction) { return lerp(_start, _end, fraction); }
 }
 
 /// <summary>Tweens a Color property or field of the target by name (e.g. a sprite's "color").</summary>
-public class ColorTweenProperty : AbstractTweenProperty
+public class ColorTweenProperty : NamedValueTweenProperty<Color>
 {
-	private readonly string _propertyName;
-	private readonly Color _endValue;
-	private MemberAccessor _accessor;
-	private Color _start;
-	private Color _end;
+	public ColorTweenProperty(string propertyName, Color endValue, bool isRelative = false) : base(propertyName, endValue, isRelative) { }
 
-	public ColorTweenProperty(string propertyName, Color endValue, bool isRelative = false) : base(isRelative)
-	{
-		_propertyName = propertyName;
-		_endValue = endValue;
-	}
+	protected override Color read(object value) { return (Color)value; }
 
-	internal override void prepareForUse()
-	{
-		_accessor = new MemberAccessor(_ownerTween.target, _propertyName);
-		if (!_accessor.isValid)
-			return;
-		Color current = (Color)_accessor.get();
-		Color given = _isRelative ? add(current, _endValue) : _endValue;
-		_start = isFrom ? given : current;
-		_end = isFrom ? current : given;
-	}
+	protected override Color sum(Color a, Color b) { return add(a, b); }
 
-	internal override void tick(float position)
-	{
-		if (_accessor == null || !_accessor.isValid)
-			return;
-		_accessor.set(lerp(_start, _end, easedFraction(position)));
-	}
+	protected override object between(float fraction) { return lerp(_start, _end, fraction); }
 }
 
 /// <summary>Tweens a Vector2 property or field of the target by name.</summary>
-public class Vector2TweenProperty : AbstractTweenProperty
+public class Vector2TweenProperty : NamedValueTweenProperty<Vector2>
 {
-	private readonly string _propertyName;
-	private readonly Vector2 _endValue;
-	private MemberAccessor _accessor;
-	private Vector2 _start;
-	private Vector2 _end;
+	public Vector2TweenProperty(string propertyName, Vector2 endValue, bool isRelative = false) : base(propertyName, endValue, isRelative) { }
 
-	public Vector2TweenProperty(string propertyName, Vector2 endValue, bool isRelative = false) : base(isRelative)
-	{
-		_propertyName = propertyName;
-		_endValue = endValue;
-	}
+	protected override Vector2 read(object value) { return (Vector2)value; }
 
-	internal override void prepareForUse()
-	{
-		_accessor = new MemberAccessor(_ownerTween.target, _propertyName);
-		if (!_accessor.isValid)
-			return;
-		Vector2 current = (Vector2)_accessor.get();
-		Vector2 given = _isRelative ? new Vector2(current.x + _endValue.x, current.y + _endValue.y) : _endValue;
-		_start = isFrom ? given : current;
-		_end = isFrom ? current : given;
-	}
+	protected override Vector2 sum(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 
-	internal override void tick(float position)
-	{
-		if (_accessor == null || !_accessor.isValid)
-			return;
-		float t = easedFraction(position);
-		_accessor.set(new Vector2(lerp(_start.x, _end.x, t), lerp(_start.y, _end.y, t)));
-	}
+	protected override object between(float fraction) { return new Vector2(lerp(_start.x, _end.x, fraction), lerp(_start.y, _end.y, fraction)); }
 }
