@@ -68,6 +68,53 @@ namespace MelriRia.Tests
 			Assert.Equal(player.getDeviceId(), again.getDeviceId());
 		}
 
+		// The saves of an updated app keep the version last played, so the lobby still sees the
+		// update (the what's-new screen, the new popular list) until it records the new version.
+		[Fact]
+		public void AnUpdateIsSeenUntilTheLobbyRecordsTheNewVersion()
+		{
+			MakeConfig();
+			PlayerPreferencesWriter.SetString(GameData.LAST_PLAYED_APP_VERSION, "1.0");
+			PlayerPreferencesWriter.Save();
+			new Player().addBalance(100);
+
+			EngineLoop.Reset();
+			MakeConfig();
+			Player player = new Player();
+			Assert.Equal("1.0", player.getLastPlayedVersion());
+			player.updateLastPlayedVersion();
+
+			EngineLoop.Reset();
+			MakeConfig();
+			Assert.Equal(GameConfig.data.APP_VERSION, new Player().getLastPlayedVersion());
+		}
+
+		// The exit dialog over a rate prompt: time runs again only when every pauser has let go;
+		// a repeated pause or an unknown id changes nothing.
+		[Fact]
+		public void GameStaysPausedUntilEveryPauserLetsGo()
+		{
+			typeof(PauseManager).GetField("instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, Activator.CreateInstance(typeof(PauseManager), true));
+			PauseManager pause = PauseManager.sharedManager();
+			int pauses = 0, resumes = 0;
+			pause.OnPause += () => pauses++;
+			pause.OnUnPause += () => resumes++;
+
+			pause.Pause(PauseManager.PAUSE_CALLER_UNIRATE);
+			pause.Pause(PauseManager.PAUSE_CALLER_ONEXIT);
+			pause.Pause(PauseManager.PAUSE_CALLER_ONEXIT);
+			pause.UnPause(PauseManager.PAUSE_CALLER_ONEXIT);
+			pause.UnPause("unknown");
+			Assert.True(pause.isPaused);
+			Assert.Equal(0f, Time.timeScale);
+
+			pause.UnPause(PauseManager.PAUSE_CALLER_UNIRATE);
+			Assert.False(pause.isPaused);
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Equal(1, pauses);
+			Assert.Equal(1, resumes);
+		}
+
 		[Fact]
 		public void CollectTimerCountsDownAndOpens()
 		{

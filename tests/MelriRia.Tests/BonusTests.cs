@@ -97,6 +97,29 @@ namespace MelriRia.Tests
             Assert.Equal(new List<int> { 3, 3, 3 }, sizes);
         }
 
+        // Fortune cookies (levels generator, 11 picks of 25): with a LEVEL_UP the values are sorted
+        // low before it and high after it, then each side is shuffled, its last entry included, so
+        // the last cookie is not always the biggest.
+        [Fact]
+        public void LevelsStripShufflesEachSideOfTheLevelUpToItsLastEntry()
+        {
+            int withLevelUp = 0, lastNotBiggest = 0;
+            for (int i = 0; i < 200; i++)
+            {
+                var generator = (LimitedLengthWithLevelsBonusResultsGenerator)BonusResultsGeneratorFactory.GetResultsGenerator(
+                    BonusResultsGeneratorFactory.BonusResultsGeneratorType.LimitedLengthWithLevels);
+                List<BonusResultEntry> strip = generator.GenerateBonusResults(1000, 11, 25);
+                int levelUp = strip.FindIndex(e => e.EntryType == BonusEntryType.EnumValue);
+                if (levelUp < 0 || strip.Count - levelUp < 3) continue;
+                withLevelUp++;
+                List<int> high = strip.Skip(levelUp + 1).Select(e => (int)e.EntryValue).ToList();
+                Assert.True(strip.Take(levelUp).All(e => (int)e.EntryValue <= high.Min()));
+                if (high.Last() < high.Max()) lastNotBiggest++;
+            }
+            Assert.True(withLevelUp > 20);
+            Assert.True(lastNotBiggest > 0);
+        }
+
         private static VideoPokerHand Hand(params (eCardsSuit, eCardValue)[] cards)
         {
             return new VideoPokerHand(cards.Select(c => new VideoPokerCard(c.Item1, c.Item2)).ToArray());

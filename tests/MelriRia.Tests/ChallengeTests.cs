@@ -432,6 +432,73 @@ namespace MelriRia.Tests
 		}
 
 		[Fact]
+		public void TheServersTrailScoresRaiseTheLocalOnesAndALowerOneGetsTheLocalScoreBack()
+		{
+			// The server's copy of the trail progress, as a load of the player's preferences leaves it.
+			player.trailData.setTrailChallengeAccumulatedScore("challenge_1", TRAIL, 4);
+			PlayerPreferencesSyncer.instance.applyLoadedPrefs(("{'success':true,'extra_data':[{'data_type':'TRAIL_DATA','challenges':[" +
+				"{'challenge_id':'challenge_1','trail_id':'" + TRAIL + "','score':3},{'challenge_id':'challenge_2','trail_id':'" + TRAIL + "','score':6}]}]}").Replace('\'', '"'));
+			List<string> sent = new List<string>();
+			Serve((page, fields) =>
+			{
+				if (page == "trailplayerinformation.php" && fields["action"] == Reporter.UPDATE_CHALLENGE_PROGRESSION)
+				{
+					lock (sent) sent.Add(fields["challenge_id"] + "/" + fields["score"]);
+				}
+				return null;
+			});
+			try
+			{
+				OpenTrail();
+				// A higher score is taken, as challenge 1 before it has reached its first target.
+				Assert.Equal(6, player.trailData.getTrailChallengeData("challenge_2", TRAIL).accumulated);
+				RunUntil(() => { lock (sent) return sent.Count == 1; });
+				Assert.Equal("challenge_1/4", sent[0]);
+				Assert.Equal(4, player.trailData.getTrailChallengeData("challenge_1", TRAIL).accumulated);
+			}
+			finally
+			{
+				Serve(null);
+				typeof(PlayerPreferencesSyncer).GetField("s_Instance", ANY).SetValue(null, null);
+			}
+		}
+
+		[Fact]
+		public void ARaceSendsItsTotalsEveryEighthCountedSpin()
+		{
+			Prefab(TRAIL + "/RaceManager").AddComponent<RaceManager>();
+			List<string> updates = new List<string>();
+			Serve((page, fields) =>
+			{
+				if (page != "PandaRace.php") return null;
+				if (fields["race_action"] == "update")
+				{
+					lock (updates) updates.Add(fields["total_bet"]);
+					return null;
+				}
+				return "{'racePrizes':['1000'],'timeLeftInSeconds':600,'raceType':'wins','raceDescription':'d','infoPollInterval':600,'raceMachines':'reefs',"
+					+ "'maxRaceBet':1000,'minRaceBet':1,'raceTitle':'Race','raceID':'r1','playerGroupDetails':[]}";
+			});
+			try
+			{
+				RaceManager race = RaceManager.createRace(player, TRAIL);
+				race.pollInfoManualy();
+				RunUntil(() => race.isRaceEnabled);
+				RaceSideExperience spins = new RaceSideExperience(null, null, race);
+				for (int i = 0; i < 9; i++)
+				{
+					spins.onSpinEnded(new SpinResult(null) { bet = 1, lines = 10 });
+				}
+				RunUntil(() => { lock (updates) return updates.Count == 1; });
+				Assert.Equal("80", updates[0]);
+			}
+			finally
+			{
+				Serve(null);
+			}
+		}
+
+		[Fact]
 		public void ARaceGoesThroughItsStatesRanksItsPlayersAndPaysItsPrize()
 		{
 			Prefab(TRAIL + "/RaceManager").AddComponent<RaceManager>();

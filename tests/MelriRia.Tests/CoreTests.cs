@@ -165,6 +165,65 @@ namespace MelriRia.Tests
         }
 
         [Fact]
+        public void AFourRowMachinePaysOnItsOwnLineSet()
+        {
+            var service = CreateSpinService(LoadSettings(s => s.data.machineTableType = MachineTableType.FIVE_BY_FOUR));
+
+            // The fourth row is a straight line of the 4x5 line set (line 3); a 3x5 set never reaches it.
+            service.Grids.Enqueue(Grid("NORMAL_4 NORMAL_5 NORMAL_6 NORMAL_7 NORMAL_8", "NORMAL_5 NORMAL_4 NORMAL_3 NORMAL_2 NORMAL_6", "NORMAL_6 NORMAL_7 NORMAL_8 NORMAL_3 NORMAL_2", "NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1"));
+            ISpinResult result = service.spin(Bet, 25, new SpinOptions());
+
+            Assert.Equal(100 * Bet, result.lineWinAmount);
+            Assert.Equal(3, Assert.Single(result.lineWinsList).winningLine);
+        }
+
+        [Fact]
+        public void AWaysMachinePaysTheProductOfTheMatchingCellsPerReel()
+        {
+            var service = CreateSpinService(LoadSettings(s => s.data.calculationType = CalculationType.WAYS));
+
+            // NORMAL_1 shows 2, 1 and 2 times on the first three reels: 4 ways of three, 5 times the bet each.
+            service.Grids.Enqueue(Grid("NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_2 NORMAL_2", "NORMAL_1 NORMAL_4 NORMAL_1 NORMAL_7 NORMAL_8", "NORMAL_5 NORMAL_4 NORMAL_3 NORMAL_2 NORMAL_6"));
+            ISpinResult result = service.spin(Bet, 25, new SpinOptions());
+
+            Assert.Equal(4 * 5 * Bet, result.lineWinAmount);
+            Assert.Equal(result.lineWinAmount, result.winAmount);
+        }
+
+        [Fact]
+        public void AProgressiveJackpotPaysTheHighestTierTheMatchesReach()
+        {
+            MachineSettings settings = LoadSettings(s =>
+            {
+                s.data.jackpotConfiguration.hasProgressiveJackpots = true;
+                s.data.jackpotConfiguration.progressiveJackpotConfig = new ProgressiveJackpotConfiguration
+                {
+                    hasProgressiveJackpot = true,
+                    progressiveJackpots = new[]
+                    {
+                        new ProgressiveJackpotParams { jackpotType = eJackpotType.GOLD, initialJackpot = 20000, minimumBet = 1, numOfMatches = 5 },
+                        new ProgressiveJackpotParams { jackpotType = eJackpotType.BRONZE, initialJackpot = 1000, minimumBet = 1, numOfMatches = 3 },
+                        new ProgressiveJackpotParams { jackpotType = eJackpotType.SILVER, initialJackpot = 5000, minimumBet = 1, numOfMatches = 4 },
+                    },
+                };
+                s.payTableData.data[11] = new SymbolPayData(OddsData.SYMBOLS.JACKPOT, new[] { 0, 0, 2, 2, 2, 0 }, PayTableValue.PayTableValueType.NUMOFMATCHES);
+            });
+            player.setInitialProgressiveJackpots(settings);
+            var service = CreateSpinService(settings);
+            string rows = "NORMAL_4 NORMAL_5 NORMAL_6 NORMAL_7 NORMAL_8";
+
+            service.Grids.Enqueue(Grid("JACKPOT NORMAL_2 JACKPOT NORMAL_3 JACKPOT", rows, rows));
+            ISpinResult three = service.spin(Bet, 25, new SpinOptions());
+            Assert.Equal(eJackpotType.BRONZE, three.jackpotType);
+            Assert.Equal(1000, three.jackpotWin);
+
+            service.Grids.Enqueue(Grid("JACKPOT JACKPOT JACKPOT NORMAL_3 JACKPOT", rows, rows));
+            ISpinResult four = service.spin(Bet, 25, new SpinOptions());
+            Assert.Equal(eJackpotType.SILVER, four.jackpotType);
+            Assert.Equal(5000, four.jackpotWin);
+        }
+
+        [Fact]
         public void AScatterGivesFreeSpinsThatCountDownOnTheFreeSpinPayTable()
         {
             MachineSettings settings = LoadSettings(s =>

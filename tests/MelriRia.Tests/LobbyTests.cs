@@ -237,6 +237,44 @@ namespace MelriRia.Tests
 			AssertNoExceptions();
 		}
 
+		// A stage kept in a scene whose bundles are on the device (a version-0 shared bundle) still
+		// goes through the download step; the data left for it must reach it.
+		[Fact]
+		public void DataLeftForASceneStageReachesItAfterItsBundlesAreReady()
+		{
+			MakeMachinePrefab("machine1");
+			MakeConfig(c =>
+			{
+				c.AssetBundles.Add(Bundle("machine1", AssetBundleType.Machine));
+				AssetBundleConfiguration vip = Bundle("viplobby", AssetBundleType.Lobby);
+				vip.version = 1;
+				vip.loadFromScene = true;
+				c.AssetBundles.Add(vip);
+				c.AssetBundles.Add(Bundle("shared", AssetBundleType.Shared));
+				c.stageRequirements.Add(Requirements("machine1", 0));
+				c.stageRequirements.Add(new StageRequirements { stageName = "viplobby", requiredAssetBundles = new List<string> { "shared" } });
+			});
+			MakeResourceManager();
+			new GameObject("SoundManager").AddComponent<AudioSource>().gameObject.AddComponent<SoundManager>();
+			new GameObject("AppEnvironment").AddComponent<AppEnvironment>();
+			EngineLoop.Run(3);
+			Assert.Equal("machine1", AppEnvironment.instance.getStageName());
+
+			UserGift gift = new UserGift();
+			AppEnvironment.instance.setPendingStageData("viplobby", gift);
+			bool done = false;
+			AppEnvironment.instance.ReplaceStageAsync("viplobby", StageOpenTriggerType.OpenedFromAnotherStage, () => done = true);
+			MachineStage sceneStage = new GameObject("stage").AddComponent<MachineStage>(); // what the scene brings
+			sceneStage.stageName = "viplobby";
+			EngineLoop.Run(3);
+
+			Assert.True(done);
+			Assert.Equal("viplobby", AppEnvironment.instance.getStageName());
+			Assert.Equal("machine1", AppEnvironment.instance.PreviousStageName);
+			Assert.Same(gift, sceneStage.getStageData());
+			AssertNoExceptions();
+		}
+
 		// ---- job 2: the lobby ----
 
 		[Fact]

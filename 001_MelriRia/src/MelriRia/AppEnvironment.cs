@@ -363,10 +363,6 @@ namespace MelriRia
                         {
                             if (info.result == AssetBundleManager.DownloadCompletionResult.DownloadSucceeded)
                             {
-                                // The pending data is taken before the load starts. The prefab
-                                // branch then passes it through the closure, while the scene
-                                // branch looks it up again inside the coroutine.
-                                IStageData pendingData = getPendingStageData(stageName);
                                 if (stageConfig.loadFromScene)
                                     ReplaceCurrentStageWithStageScene(stageName, false, () =>
                                         {
@@ -381,6 +377,7 @@ namespace MelriRia
                                 else
                                     ResourceManager.sharedManager.LoadPrefabAsync("stage", stageName, (GameObject stagePrefab) =>
                                         {
+                                            IStageData pendingData = getPendingStageData(stageName);
                                             ReplaceStage(stagePrefab, stageName, openTriggerType, OnReplaceStageComplete, pendingData);
                                         });
                             }

@@ -158,9 +158,7 @@ namespace MelriRia
 			PlayerPreferencesWriter.SetInt(LAST_BET_ENTRY_TAG, lastBet);
 			PlayerPreferencesWriter.SetInt(LAST_PREMIUM_BET_ENTRY_TAG, lastPremiumBet);
 			PlayerPreferencesWriter.SetLong(EVENT_COUNTER_ENTRY_TAG, eventsCounter);
-			// This writes the running app version, not lastPlayedAppVersion. After a save, the
-			// next load reports the current version as the last played one.
-			PlayerPreferencesWriter.SetString(LAST_PLAYED_APP_VERSION, GameConfig.data.APP_VERSION);
+			PlayerPreferencesWriter.SetString(LAST_PLAYED_APP_VERSION, lastPlayedAppVersion);
 			PlayerPreferencesWriter.SetBool(LAST_NOTIFICATION_STATE_TAG, isNotificationOn);
 			PlayerPreferencesWriter.SetFloat(SOUND_EFFECT_VOLUME_TAG, soundEffectVolume);
 			PlayerPreferencesWriter.SetFloat(MUSIC_VOLUME_TAG, musicVolume);

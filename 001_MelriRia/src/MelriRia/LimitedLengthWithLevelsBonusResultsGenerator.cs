@@ -123,12 +123,11 @@ namespace MelriRia
         private List<T> shuffleListRange<T>(List<T> list, int start, int end)
         {
 
-            // The end index is excluded both here and in Range, so the entry at end is never
-            // moved.
+            // start and end are both inclusive; Range excludes its maximum, hence end + 1.
             for (int index = start; index < end; index++)
             {
                 T currValue = list[index];
-                int randIndex=UnityEngine.Random.Range(index, end);
+                int randIndex=UnityEngine.Random.Range(index, end + 1);
                 list[index] = list[randIndex];
                 list[randIndex] = currValue;
             }

@@ -1946,7 +1946,7 @@ namespace MelriRia
                         }
 
                     } else {
-                        TrailData.sendUpdatePlayerChallengeDataToServer(player, challengeID, trailID, score);
+                        TrailData.sendUpdatePlayerChallengeDataToServer(player, challengeID, trailID, challengeData.accumulated);
                     }
                 }
             }

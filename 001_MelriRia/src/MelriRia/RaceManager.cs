@@ -20,8 +20,7 @@ namespace MelriRia
         private const string GET_REWARD_ACTION = "reward";
 
         /// <summary>
-        /// The counter reaches zero after this many skipped calls, so an update goes out on every
-        /// ninth call to tryToReportOnInterval, not every eighth.
+        /// An update goes out on every eighth call to tryToReportOnInterval.
         /// </summary>
         private const int CURRENCY_SPENT_REPORT_INTERVAL_IN_SPINS = 8;
         /// <summary>
@@ -808,9 +807,8 @@ namespace MelriRia
 
         public void tryToReportOnInterval()
         {
-            // The counter counts down from the interval, so the first call after createRace only
-            // decrements it.
-            if (currencyReportInterval == 0)
+            // The counter counts down from the interval; the call that finds it at 1 reports.
+            if (currencyReportInterval <= 1)
             {
                 sendCompetitionUpdate();
                 currencyReportInterval = CURRENCY_SPENT_REPORT_INTERVAL_IN_SPINS;
