@@ -10,7 +10,7 @@ public class SpinResult : ISpinResult
 {
 	public bool shouldDisplayJackpotWinScreen { get; set; }
 	public int[] buildUpSymbolPerReel { get; set; }
-	public SPIN_RESULT_TYPE spinResultType { get; private set; }
+	public SPIN_RESULT_TYPE spinResultType { get; protected set; }
 	public ResultSet resultSet { get; set; }
 
 	public long bet { get; set; }

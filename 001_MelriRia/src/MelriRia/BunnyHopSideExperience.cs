@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace MelriRia
 {
 	/// <summary>
@@ -9,7 +7,7 @@ namespace MelriRia
 	/// pays. The hops, the dice, the bunny's place and the board ride on the result data, the dice
 	/// symbol carries BunnyHopSideExperienceSymbolData.
 	/// </summary>
-	public class BunnyHopSideExperience : ISideExperience
+	public class BunnyHopSideExperience : SideExperienceHooks
 	{
 		/// <summary>The reward of each field of the board, in total bets (0: an empty field).</summary>
 		public static readonly int[] BOARD = { 0, 1, 0, 2, 0, 1, 3, 0, 2, 0, 5, 10 };
@@ -23,7 +21,7 @@ namespace MelriRia
 			m_NumberOfLines = numberOfLines;
 		}
 
-		public void ModifyResultSetBeforeCalculation(ResultSet resultSet, long spinNumber, bool stickyWilds, bool isFreeSpin, long bet, int currentFreeSpins)
+		public override void ModifyResultSetBeforeCalculation(ResultSet resultSet, long spinNumber, bool stickyWilds, bool isFreeSpin, long bet, int currentFreeSpins)
 		{
 			ResultSymbolData dice = resultSet.actualSymbolsArray.getResultSymbolsListWithinDimensions().Find(s => s.symbolIdentifier == (int)OddsData.SYMBOLS.BONUS);
 			if (dice == null)
@@ -48,138 +46,24 @@ namespace MelriRia
 			resultSet.AddSideExperienceResultData(resultData);
 		}
 
-		public bool canCompleteExperience()
+		public override bool canCompleteExperience()
 		{
 			return m_Reward > 0;
 		}
 
-		public long getReward()
+		public override long getReward()
 		{
 			return m_Reward;
 		}
 
-		public bool ShouldRecalculateBigWinsAfterCalculation(ResultSet resultSet)
+		public override bool ShouldRecalculateBigWinsAfterCalculation(ResultSet resultSet)
 		{
 			return m_Reward > 0;
 		}
 
-		public void Reset()
+		public override void Reset()
 		{
 			m_Reward = 0;
-		}
-
-		public bool hasFollowUpSpin()
-		{
-			return false;
-		}
-
-		public void ModifyResultSetAfterCalculation(ResultSet resultSet, long reportBet, bool stickyWilds, long winAmount, long betForBalanceChange, long totalBet)
-		{
-		}
-
-		public bool shouldRewardBonus(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public bool canCompleteExperienceInCascade()
-		{
-			return false;
-		}
-
-		public void ModifyOddsData(List<OddsData> oddsData, bool inFreeSpins = false)
-		{
-		}
-
-		public void SetOddsData(List<OddsData> oddsData)
-		{
-		}
-
-		public void OnBeforeResultSetOddsGeneration()
-		{
-		}
-
-		public void ModifyWinningSymbolsCombinationWinsAfterCalculation(List<WinningSymbolsCombination> lineWins, List<WinningSymbolsCombination> specialWins)
-		{
-		}
-
-		public void ModifyResultSetAfterCascade(ResultSet resultSet, List<ResultSymbolData> cascadedSymbols)
-		{
-		}
-
-		public void ModifyResultBeforeCascadeCalculation(ResultSet resultSet, long betInCoins, List<ResultSymbolData> cascadedSymbols)
-		{
-		}
-
-		public bool shouldRewardScatter(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public void addSideExperienceInitialData(ResultSet resultSet)
-		{
-		}
-
-		public void OnAddedFreeSpins(int freeSpins)
-		{
-		}
-
-		public void OnAddFlyingSackToSpinResult(ISpinResult spinResult)
-		{
-		}
-
-		public void OnAddBonusToSpinResult(ISpinResult spinResult)
-		{
-		}
-
-		public void onSpinEnded(ISpinResult spinResult)
-		{
-		}
-
-		public int GetAdditionalFreeSpins()
-		{
-			return 0;
-		}
-
-		public void onMachineExit()
-		{
-		}
-
-		public void onApplicationPause(bool isApplicationPaused)
-		{
-		}
-
-		public void onGambleEnd(long gambleWin, long gambleBet)
-		{
-		}
-
-		public bool shouldChangeBet(long bet, FOLLOW_UP_SPIN_TYPE followUpSpinType)
-		{
-			return false;
-		}
-
-		public long getNewBet(long bet)
-		{
-			return bet;
-		}
-
-		public ISideExperienceOdds getSideExperinceOddsParser()
-		{
-			return null;
-		}
-
-		public bool shoudUseAverageBetNextSpin()
-		{
-			return false;
-		}
-
-		public long getAverageBetForNextSpin()
-		{
-			return 0;
-		}
-
-		public void setCompositeActiveMachines(int[] activeMachinesIDs)
-		{
 		}
 	}
 }

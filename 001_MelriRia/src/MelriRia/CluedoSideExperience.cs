@@ -10,7 +10,7 @@ namespace MelriRia
 	/// winTotalBetMultiplier total bets. The next round starts a new game. The door symbols carry
 	/// CluedoSideExperienceSymbolData and the game state rides on the result data.
 	/// </summary>
-	public class CluedoSideExperience : ISideExperience
+	public class CluedoSideExperience : SideExperienceHooks
 	{
 		private CluedoSideExperienceConfiguration m_Configuration;
 		private SideExperienceValueOdds m_Odds;
@@ -23,7 +23,7 @@ namespace MelriRia
 			m_Odds = new SideExperienceValueOdds(SideExperienceDataType.CLUEDO, new Dictionary<string, float> { { "winChance", configuration.winChance } });
 		}
 
-		public void ModifyResultSetAfterCalculation(ResultSet resultSet, long reportBet, bool stickyWilds, long winAmount, long betForBalanceChange, long totalBet)
+		public override void ModifyResultSetAfterCalculation(ResultSet resultSet, long reportBet, bool stickyWilds, long winAmount, long betForBalanceChange, long totalBet)
 		{
 			List<ResultSymbolData> doors = resultSet.actualSymbolsArray.getResultSymbolsListWithinDimensions().FindAll(s => s.IsOfType(m_Configuration.doorSymbol));
 			if (doors.Count < m_Configuration.doorSymbolsToTrigger || m_Configuration.characters.Count < 2)
@@ -58,138 +58,29 @@ namespace MelriRia
 			resultSet.AddSideExperienceResultData(resultData);
 		}
 
-		public bool canCompleteExperience()
+		public override bool canCompleteExperience()
 		{
 			return m_Reward > 0;
 		}
 
-		public long getReward()
+		public override long getReward()
 		{
 			return m_Reward;
 		}
 
-		public bool ShouldRecalculateBigWinsAfterCalculation(ResultSet resultSet)
+		public override bool ShouldRecalculateBigWinsAfterCalculation(ResultSet resultSet)
 		{
 			return m_Reward > 0;
 		}
 
-		public void Reset()
+		public override void Reset()
 		{
 			m_Reward = 0;
 		}
 
-		public ISideExperienceOdds getSideExperinceOddsParser()
+		public override ISideExperienceOdds getSideExperinceOddsParser()
 		{
 			return m_Odds;
-		}
-
-		public bool hasFollowUpSpin()
-		{
-			return false;
-		}
-
-		public void ModifyResultSetBeforeCalculation(ResultSet resultSet, long spinNumber, bool stickyWilds, bool isFreeSpin, long bet, int currentFreeSpins)
-		{
-		}
-
-		public bool shouldRewardBonus(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public bool canCompleteExperienceInCascade()
-		{
-			return false;
-		}
-
-		public void ModifyOddsData(List<OddsData> oddsData, bool inFreeSpins = false)
-		{
-		}
-
-		public void SetOddsData(List<OddsData> oddsData)
-		{
-		}
-
-		public void OnBeforeResultSetOddsGeneration()
-		{
-		}
-
-		public void ModifyWinningSymbolsCombinationWinsAfterCalculation(List<WinningSymbolsCombination> lineWins, List<WinningSymbolsCombination> specialWins)
-		{
-		}
-
-		public void ModifyResultSetAfterCascade(ResultSet resultSet, List<ResultSymbolData> cascadedSymbols)
-		{
-		}
-
-		public void ModifyResultBeforeCascadeCalculation(ResultSet resultSet, long betInCoins, List<ResultSymbolData> cascadedSymbols)
-		{
-		}
-
-		public bool shouldRewardScatter(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public void addSideExperienceInitialData(ResultSet resultSet)
-		{
-		}
-
-		public void OnAddedFreeSpins(int freeSpins)
-		{
-		}
-
-		public void OnAddFlyingSackToSpinResult(ISpinResult spinResult)
-		{
-		}
-
-		public void OnAddBonusToSpinResult(ISpinResult spinResult)
-		{
-		}
-
-		public void onSpinEnded(ISpinResult spinResult)
-		{
-		}
-
-		public int GetAdditionalFreeSpins()
-		{
-			return 0;
-		}
-
-		public void onMachineExit()
-		{
-		}
-
-		public void onApplicationPause(bool isApplicationPaused)
-		{
-		}
-
-		public void onGambleEnd(long gambleWin, long gambleBet)
-		{
-		}
-
-		public bool shouldChangeBet(long bet, FOLLOW_UP_SPIN_TYPE followUpSpinType)
-		{
-			return false;
-		}
-
-		public long getNewBet(long bet)
-		{
-			return bet;
-		}
-
-		public bool shoudUseAverageBetNextSpin()
-		{
-			return false;
-		}
-
-		public long getAverageBetForNextSpin()
-		{
-			return 0;
-		}
-
-		public void setCompositeActiveMachines(int[] activeMachinesIDs)
-		{
 		}
 	}
 }

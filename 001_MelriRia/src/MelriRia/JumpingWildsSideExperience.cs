@@ -8,7 +8,7 @@ namespace MelriRia
 	/// Every wild of the spin carries JumpingWildsSideExperienceSymbolData: the cell it jumped from
 	/// (-1 when it just landed) and the cell it is on.
 	/// </summary>
-	public class JumpingWildsSideExperience : ISideExperience
+	public class JumpingWildsSideExperience : SideExperienceHooks
 	{
 		private MachineSettings m_MachineSettings;
 		private List<int[]> m_Wilds = new List<int[]>();
@@ -18,7 +18,7 @@ namespace MelriRia
 			m_MachineSettings = machineSettings;
 		}
 
-		public void ModifyResultSetBeforeCalculation(ResultSet resultSet, long spinNumber, bool stickyWilds, bool isFreeSpin, long bet, int currentFreeSpins)
+		public override void ModifyResultSetBeforeCalculation(ResultSet resultSet, long spinNumber, bool stickyWilds, bool isFreeSpin, long bet, int currentFreeSpins)
 		{
 			ResultSymbolData[][] symbols = resultSet.actualSymbolsArray.getResultSymbolsWithinDimensions();
 			List<int[]> wilds = new List<int[]>();
@@ -54,138 +54,9 @@ namespace MelriRia
 			m_Wilds = wilds;
 		}
 
-		public void onMachineExit()
+		public override void onMachineExit()
 		{
 			m_Wilds.Clear();
-		}
-
-		public bool hasFollowUpSpin()
-		{
-			return false;
-		}
-
-		public void ModifyResultSetAfterCalculation(ResultSet resultSet, long reportBet, bool stickyWilds, long winAmount, long betForBalanceChange, long totalBet)
-		{
-		}
-
-		public bool shouldRewardBonus(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public bool canCompleteExperience()
-		{
-			return false;
-		}
-
-		public bool canCompleteExperienceInCascade()
-		{
-			return false;
-		}
-
-		public long getReward()
-		{
-			return 0;
-		}
-
-		public void ModifyOddsData(List<OddsData> oddsData, bool inFreeSpins = false)
-		{
-		}
-
-		public void SetOddsData(List<OddsData> oddsData)
-		{
-		}
-
-		public void Reset()
-		{
-		}
-
-		public void OnBeforeResultSetOddsGeneration()
-		{
-		}
-
-		public void ModifyWinningSymbolsCombinationWinsAfterCalculation(List<WinningSymbolsCombination> lineWins, List<WinningSymbolsCombination> specialWins)
-		{
-		}
-
-		public bool ShouldRecalculateBigWinsAfterCalculation(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public void ModifyResultSetAfterCascade(ResultSet resultSet, List<ResultSymbolData> cascadedSymbols)
-		{
-		}
-
-		public void ModifyResultBeforeCascadeCalculation(ResultSet resultSet, long betInCoins, List<ResultSymbolData> cascadedSymbols)
-		{
-		}
-
-		public bool shouldRewardScatter(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public void addSideExperienceInitialData(ResultSet resultSet)
-		{
-		}
-
-		public void OnAddedFreeSpins(int freeSpins)
-		{
-		}
-
-		public void OnAddFlyingSackToSpinResult(ISpinResult spinResult)
-		{
-		}
-
-		public void OnAddBonusToSpinResult(ISpinResult spinResult)
-		{
-		}
-
-		public void onSpinEnded(ISpinResult spinResult)
-		{
-		}
-
-		public int GetAdditionalFreeSpins()
-		{
-			return 0;
-		}
-
-		public void onApplicationPause(bool isApplicationPaused)
-		{
-		}
-
-		public void onGambleEnd(long gambleWin, long gambleBet)
-		{
-		}
-
-		public bool shouldChangeBet(long bet, FOLLOW_UP_SPIN_TYPE followUpSpinType)
-		{
-			return false;
-		}
-
-		public long getNewBet(long bet)
-		{
-			return bet;
-		}
-
-		public ISideExperienceOdds getSideExperinceOddsParser()
-		{
-			return null;
-		}
-
-		public bool shoudUseAverageBetNextSpin()
-		{
-			return false;
-		}
-
-		public long getAverageBetForNextSpin()
-		{
-			return 0;
-		}
-
-		public void setCompositeActiveMachines(int[] activeMachinesIDs)
-		{
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace MelriRia
 	/// wilds already on the reels carry it too (WILD, unchanged) so the animation runners light them
 	/// with the rest.
 	/// </summary>
-	public class MatchAnySideExperience : ISideExperience
+	public class MatchAnySideExperience : SideExperienceHooks
 	{
 		private SymbolDimensions[] m_RegularSymbols;
 		private MachineSettings m_MachineSettings;
@@ -22,7 +22,7 @@ namespace MelriRia
 			m_Odds = new SideExperienceValueOdds(SideExperienceDataType.MATCH_ANY_EXPERIENCE, new Dictionary<string, float> { { "chance", 0.1f } });
 		}
 
-		public void ModifyResultSetBeforeCalculation(ResultSet resultSet, long spinNumber, bool stickyWilds, bool isFreeSpin, long bet, int currentFreeSpins)
+		public override void ModifyResultSetBeforeCalculation(ResultSet resultSet, long spinNumber, bool stickyWilds, bool isFreeSpin, long bet, int currentFreeSpins)
 		{
 			if (m_RegularSymbols == null || m_RegularSymbols.Length == 0 || !m_Odds.roll("chance"))
 			{
@@ -43,137 +43,9 @@ namespace MelriRia
 			}
 		}
 
-		public ISideExperienceOdds getSideExperinceOddsParser()
+		public override ISideExperienceOdds getSideExperinceOddsParser()
 		{
 			return m_Odds;
-		}
-
-		public bool hasFollowUpSpin()
-		{
-			return false;
-		}
-
-		public void ModifyResultSetAfterCalculation(ResultSet resultSet, long reportBet, bool stickyWilds, long winAmount, long betForBalanceChange, long totalBet)
-		{
-		}
-
-		public bool shouldRewardBonus(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public bool canCompleteExperience()
-		{
-			return false;
-		}
-
-		public bool canCompleteExperienceInCascade()
-		{
-			return false;
-		}
-
-		public long getReward()
-		{
-			return 0;
-		}
-
-		public void ModifyOddsData(List<OddsData> oddsData, bool inFreeSpins = false)
-		{
-		}
-
-		public void SetOddsData(List<OddsData> oddsData)
-		{
-		}
-
-		public void Reset()
-		{
-		}
-
-		public void OnBeforeResultSetOddsGeneration()
-		{
-		}
-
-		public void ModifyWinningSymbolsCombinationWinsAfterCalculation(List<WinningSymbolsCombination> lineWins, List<WinningSymbolsCombination> specialWins)
-		{
-		}
-
-		public bool ShouldRecalculateBigWinsAfterCalculation(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public void ModifyResultSetAfterCascade(ResultSet resultSet, List<ResultSymbolData> cascadedSymbols)
-		{
-		}
-
-		public void ModifyResultBeforeCascadeCalculation(ResultSet resultSet, long betInCoins, List<ResultSymbolData> cascadedSymbols)
-		{
-		}
-
-		public bool shouldRewardScatter(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public void addSideExperienceInitialData(ResultSet resultSet)
-		{
-		}
-
-		public void OnAddedFreeSpins(int freeSpins)
-		{
-		}
-
-		public void OnAddFlyingSackToSpinResult(ISpinResult spinResult)
-		{
-		}
-
-		public void OnAddBonusToSpinResult(ISpinResult spinResult)
-		{
-		}
-
-		public void onSpinEnded(ISpinResult spinResult)
-		{
-		}
-
-		public int GetAdditionalFreeSpins()
-		{
-			return 0;
-		}
-
-		public void onMachineExit()
-		{
-		}
-
-		public void onApplicationPause(bool isApplicationPaused)
-		{
-		}
-
-		public void onGambleEnd(long gambleWin, long gambleBet)
-		{
-		}
-
-		public bool shouldChangeBet(long bet, FOLLOW_UP_SPIN_TYPE followUpSpinType)
-		{
-			return false;
-		}
-
-		public long getNewBet(long bet)
-		{
-			return bet;
-		}
-
-		public bool shoudUseAverageBetNextSpin()
-		{
-			return false;
-		}
-
-		public long getAverageBetForNextSpin()
-		{
-			return 0;
-		}
-
-		public void setCompositeActiveMachines(int[] activeMachinesIDs)
-		{
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace MelriRia
 	/// spin carries the picked table on its first symbol (OddsTableChangeForFreeSpinsSymbolData), so
 	/// a follow-up spin can replay it. After the last free spin the regular odds come back.
 	/// </summary>
-	public class OddsTableChangeForFreeSpinsSideExperience : ISideExperience
+	public class OddsTableChangeForFreeSpinsSideExperience : SideExperienceHooks
 	{
 		/// <summary>Gives the odds service the identifier of the picked table while it is in use.</summary>
 		public class OddsTableChangeForFreeSpinsSideExperienceOdds : ISideExperienceOdds
@@ -56,7 +56,7 @@ namespace MelriRia
 			}
 		}
 
-		public void ModifyResultSetBeforeCalculation(ResultSet resultSet, long spinNumber, bool stickyWilds, bool isFreeSpin, long bet, int currentFreeSpins)
+		public override void ModifyResultSetBeforeCalculation(ResultSet resultSet, long spinNumber, bool stickyWilds, bool isFreeSpin, long bet, int currentFreeSpins)
 		{
 			m_IsFreeSpin = isFreeSpin;
 			m_IsLastFreeSpin = isFreeSpin && currentFreeSpins == 0;
@@ -66,7 +66,7 @@ namespace MelriRia
 			}
 		}
 
-		public void ModifyResultSetAfterCalculation(ResultSet resultSet, long reportBet, bool stickyWilds, long winAmount, long betForBalanceChange, long totalBet)
+		public override void ModifyResultSetAfterCalculation(ResultSet resultSet, long reportBet, bool stickyWilds, long winAmount, long betForBalanceChange, long totalBet)
 		{
 			if (!m_IsFreeSpin && resultSet.hasScatter && m_Tables.Count > 0)
 			{
@@ -78,134 +78,14 @@ namespace MelriRia
 			}
 		}
 
-		public void onMachineExit()
+		public override void onMachineExit()
 		{
 			m_Odds.pickedTable = null;
 		}
 
-		public ISideExperienceOdds getSideExperinceOddsParser()
+		public override ISideExperienceOdds getSideExperinceOddsParser()
 		{
 			return m_Odds;
-		}
-
-		public bool hasFollowUpSpin()
-		{
-			return false;
-		}
-
-		public bool shouldRewardBonus(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public bool canCompleteExperience()
-		{
-			return false;
-		}
-
-		public bool canCompleteExperienceInCascade()
-		{
-			return false;
-		}
-
-		public long getReward()
-		{
-			return 0;
-		}
-
-		public void ModifyOddsData(List<OddsData> oddsData, bool inFreeSpins = false)
-		{
-		}
-
-		public void SetOddsData(List<OddsData> oddsData)
-		{
-		}
-
-		public void Reset()
-		{
-		}
-
-		public void OnBeforeResultSetOddsGeneration()
-		{
-		}
-
-		public void ModifyWinningSymbolsCombinationWinsAfterCalculation(List<WinningSymbolsCombination> lineWins, List<WinningSymbolsCombination> specialWins)
-		{
-		}
-
-		public bool ShouldRecalculateBigWinsAfterCalculation(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public void ModifyResultSetAfterCascade(ResultSet resultSet, List<ResultSymbolData> cascadedSymbols)
-		{
-		}
-
-		public void ModifyResultBeforeCascadeCalculation(ResultSet resultSet, long betInCoins, List<ResultSymbolData> cascadedSymbols)
-		{
-		}
-
-		public bool shouldRewardScatter(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public void addSideExperienceInitialData(ResultSet resultSet)
-		{
-		}
-
-		public void OnAddedFreeSpins(int freeSpins)
-		{
-		}
-
-		public void OnAddFlyingSackToSpinResult(ISpinResult spinResult)
-		{
-		}
-
-		public void OnAddBonusToSpinResult(ISpinResult spinResult)
-		{
-		}
-
-		public void onSpinEnded(ISpinResult spinResult)
-		{
-		}
-
-		public int GetAdditionalFreeSpins()
-		{
-			return 0;
-		}
-
-		public void onApplicationPause(bool isApplicationPaused)
-		{
-		}
-
-		public void onGambleEnd(long gambleWin, long gambleBet)
-		{
-		}
-
-		public bool shouldChangeBet(long bet, FOLLOW_UP_SPIN_TYPE followUpSpinType)
-		{
-			return false;
-		}
-
-		public long getNewBet(long bet)
-		{
-			return bet;
-		}
-
-		public bool shoudUseAverageBetNextSpin()
-		{
-			return false;
-		}
-
-		public long getAverageBetForNextSpin()
-		{
-			return 0;
-		}
-
-		public void setCompositeActiveMachines(int[] activeMachinesIDs)
-		{
 		}
 	}
 }

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace MelriRia
 {
 	/// <summary>
@@ -7,7 +5,7 @@ namespace MelriRia
 	/// maximal race bet, a maximum of 0 meaning no cap) adds its total bet and its win to the race's
 	/// totals and its win to the player's race score. The race reports them every few spins.
 	/// </summary>
-	public class RaceSideExperience : ISideExperience
+	public class RaceSideExperience : SideExperienceHooks
 	{
 		private RaceManager m_RaceManager;
 
@@ -16,7 +14,7 @@ namespace MelriRia
 			m_RaceManager = raceManager;
 		}
 
-		public void onSpinEnded(ISpinResult spinResult)
+		public override void onSpinEnded(ISpinResult spinResult)
 		{
 			if (m_RaceManager == null || !m_RaceManager.isRaceEnabled)
 			{
@@ -35,139 +33,6 @@ namespace MelriRia
 			m_RaceManager.totalWinsProperty += spinResult.winAmount;
 			m_RaceManager.score += spinResult.winAmount;
 			m_RaceManager.tryToReportOnInterval();
-		}
-
-		public bool hasFollowUpSpin()
-		{
-			return false;
-		}
-
-		public void ModifyResultSetBeforeCalculation(ResultSet resultSet, long spinNumber, bool stickyWilds, bool isFreeSpin, long bet, int currentFreeSpins)
-		{
-		}
-
-		public void ModifyResultSetAfterCalculation(ResultSet resultSet, long reportBet, bool stickyWilds, long winAmount, long betForBalanceChange, long totalBet)
-		{
-		}
-
-		public bool shouldRewardBonus(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public bool canCompleteExperience()
-		{
-			return false;
-		}
-
-		public bool canCompleteExperienceInCascade()
-		{
-			return false;
-		}
-
-		public long getReward()
-		{
-			return 0;
-		}
-
-		public void ModifyOddsData(List<OddsData> oddsData, bool inFreeSpins = false)
-		{
-		}
-
-		public void SetOddsData(List<OddsData> oddsData)
-		{
-		}
-
-		public void Reset()
-		{
-		}
-
-		public void OnBeforeResultSetOddsGeneration()
-		{
-		}
-
-		public void ModifyWinningSymbolsCombinationWinsAfterCalculation(List<WinningSymbolsCombination> lineWins, List<WinningSymbolsCombination> specialWins)
-		{
-		}
-
-		public bool ShouldRecalculateBigWinsAfterCalculation(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public void ModifyResultSetAfterCascade(ResultSet resultSet, List<ResultSymbolData> cascadedSymbols)
-		{
-		}
-
-		public void ModifyResultBeforeCascadeCalculation(ResultSet resultSet, long betInCoins, List<ResultSymbolData> cascadedSymbols)
-		{
-		}
-
-		public bool shouldRewardScatter(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public void addSideExperienceInitialData(ResultSet resultSet)
-		{
-		}
-
-		public void OnAddedFreeSpins(int freeSpins)
-		{
-		}
-
-		public void OnAddFlyingSackToSpinResult(ISpinResult spinResult)
-		{
-		}
-
-		public void OnAddBonusToSpinResult(ISpinResult spinResult)
-		{
-		}
-
-		public int GetAdditionalFreeSpins()
-		{
-			return 0;
-		}
-
-		public void onMachineExit()
-		{
-		}
-
-		public void onApplicationPause(bool isApplicationPaused)
-		{
-		}
-
-		public void onGambleEnd(long gambleWin, long gambleBet)
-		{
-		}
-
-		public bool shouldChangeBet(long bet, FOLLOW_UP_SPIN_TYPE followUpSpinType)
-		{
-			return false;
-		}
-
-		public long getNewBet(long bet)
-		{
-			return bet;
-		}
-
-		public ISideExperienceOdds getSideExperinceOddsParser()
-		{
-			return null;
-		}
-
-		public bool shoudUseAverageBetNextSpin()
-		{
-			return false;
-		}
-
-		public long getAverageBetForNextSpin()
-		{
-			return 0;
-		}
-
-		public void setCompositeActiveMachines(int[] activeMachinesIDs)
-		{
 		}
 	}
 }

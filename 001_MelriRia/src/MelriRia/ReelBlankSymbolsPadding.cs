@@ -6,7 +6,7 @@ namespace MelriRia
 	/// The blank padding on a reel: the symbols that scroll by while the reel spins alternate with
 	/// the blank symbol, like the padded result grid (BlankSymbolsPadding).
 	/// </summary>
-	public class ReelBlankSymbolsPadding : ISideExperienceOnReel
+	public class ReelBlankSymbolsPadding : SideExperienceOnReelHooks
 	{
 		private MachineSettings m_MachineSettings;
 		private Reel m_Reel;
@@ -19,7 +19,7 @@ namespace MelriRia
 			m_BlankItemIdentifier = machineSettings.data.sideExperiencesConfiguration.blankSymbolPaddingConfiguration.symbolIdentifier;
 		}
 
-		public void HandleStripList(List<Symbol> stripList)
+		public override void HandleStripList(List<Symbol> stripList)
 		{
 			SymbolDimensions blankDimensions = m_MachineSettings.HEIGHT_CONFIGURATION.getSymbolDimensionByItemId(m_BlankItemIdentifier);
 			if (blankDimensions == null)
@@ -33,36 +33,6 @@ namespace MelriRia
 				stripList[i].setSymbol((int)blankDimensions.symbolIdentifier, spriteNames, m_MachineSettings.HEIGHT_CONFIGURATION);
 				stripList[i].setSymbol(blankDimensions);
 			}
-		}
-
-		public void setCascadeSymbol(Symbol animationSymbol, ResultSymbolData resultSymbolData, List<string> symbolSpriteNames, MachineSettings machineSettings)
-		{
-		}
-
-		public void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
-		{
-		}
-
-		public void Reset()
-		{
-		}
-
-		public void OnReelMovementStop(int reelIndex)
-		{
-		}
-
-		public bool shouldAnimateReel(ISpinResult previousSpinResult, ISpinResult currentSpinResult, int reelIndex)
-		{
-			return true;
-		}
-
-		public void modifyReelBeforeAnimation(int reelIndex, ISpinResult previousSpinResult, ISpinResult currentSpinResult)
-		{
-		}
-
-		public bool shouldRecalculateReelDefinitions(int reelIndex)
-		{
-			return false;
 		}
 	}
 }

@@ -1,11 +1,9 @@
-using System.Collections.Generic;
-
 namespace MelriRia
 {
 	/// <summary>
 	/// Links each shown reel symbol to the genie data of its result symbol.
 	/// </summary>
-	public class ReelGenieSideExperience : ISideExperienceOnReel
+	public class ReelGenieSideExperience : SideExperienceOnReelHooks
 	{
 		private string m_ResourceRequestTag;
 		private MachineSettings m_MachineSettings;
@@ -16,7 +14,7 @@ namespace MelriRia
 			m_MachineSettings = machineSettings;
 		}
 
-		public void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
+		public override void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
 		{
 			foreach (ISideExperienceSymbolData data in symbolData.sideExperiences)
 			{
@@ -30,36 +28,6 @@ namespace MelriRia
 					typedData.Symbol = symbol;
 				}
 			}
-		}
-
-		public void setCascadeSymbol(Symbol animationSymbol, ResultSymbolData resultSymbolData, List<string> symbolSpriteNames, MachineSettings machineSettings)
-		{
-		}
-
-		public void Reset()
-		{
-		}
-
-		public void OnReelMovementStop(int reelIndex)
-		{
-		}
-
-		public bool shouldAnimateReel(ISpinResult previousSpinResult, ISpinResult currentSpinResult, int reelIndex)
-		{
-			return true;
-		}
-
-		public void modifyReelBeforeAnimation(int reelIndex, ISpinResult previousSpinResult, ISpinResult currentSpinResult)
-		{
-		}
-
-		public void HandleStripList(List<Symbol> stripList)
-		{
-		}
-
-		public bool shouldRecalculateReelDefinitions(int reelIndex)
-		{
-			return false;
 		}
 	}
 }

@@ -6,7 +6,7 @@ namespace MelriRia
 	/// Grays out jackpot symbols that landed while the bet per line is below the machine's jackpot
 	/// minimum, so the player sees they cannot win the jackpot.
 	/// </summary>
-	public class ReelJackpotEligibilitySideExperience : ISideExperienceOnReel
+	public class ReelJackpotEligibilitySideExperience : SideExperienceOnReelHooks
 	{
 		private MachineSettings m_MachineSettings;
 
@@ -15,7 +15,7 @@ namespace MelriRia
 			m_MachineSettings = machineSettings;
 		}
 
-		public void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
+		public override void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
 		{
 			if (symbol == null || symbolData == null)
 			{
@@ -29,35 +29,9 @@ namespace MelriRia
 			}
 		}
 
-		public void setCascadeSymbol(Symbol animationSymbol, ResultSymbolData resultSymbolData, List<string> symbolSpriteNames, MachineSettings machineSettings)
+		public override void setCascadeSymbol(Symbol animationSymbol, ResultSymbolData resultSymbolData, List<string> symbolSpriteNames, MachineSettings machineSettings)
 		{
 			HandleResultSymbol(animationSymbol, resultSymbolData);
-		}
-
-		public void Reset()
-		{
-		}
-
-		public void OnReelMovementStop(int reelIndex)
-		{
-		}
-
-		public bool shouldAnimateReel(ISpinResult previousSpinResult, ISpinResult currentSpinResult, int reelIndex)
-		{
-			return true;
-		}
-
-		public void modifyReelBeforeAnimation(int reelIndex, ISpinResult previousSpinResult, ISpinResult currentSpinResult)
-		{
-		}
-
-		public void HandleStripList(List<Symbol> stripList)
-		{
-		}
-
-		public bool shouldRecalculateReelDefinitions(int reelIndex)
-		{
-			return false;
 		}
 	}
 }

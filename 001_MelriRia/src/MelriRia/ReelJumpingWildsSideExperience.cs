@@ -1,11 +1,9 @@
-using System.Collections.Generic;
-
 namespace MelriRia
 {
 	/// <summary>
 	/// Links each shown reel symbol and its reel to the jumping wilds data of its result symbol.
 	/// </summary>
-	public class ReelJumpingWildsSideExperience : ISideExperienceOnReel
+	public class ReelJumpingWildsSideExperience : SideExperienceOnReelHooks
 	{
 		private MachineSettings m_MachineSettings;
 		private string m_ResourceRequestTag;
@@ -18,51 +16,13 @@ namespace MelriRia
 			m_Reel = reel;
 		}
 
-		public void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
+		public override void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
 		{
-			foreach (ISideExperienceSymbolData data in symbolData.sideExperiences)
+			LinkSymbolData<JumpingWildsSideExperienceSymbolData>(symbolData, SideExperienceDataType.JUMPING_WILDS_EXPERIENCE, typedData =>
 			{
-				if (data.type == SideExperienceDataType.JUMPING_WILDS_EXPERIENCE)
-				{
-					JumpingWildsSideExperienceSymbolData typedData = data as JumpingWildsSideExperienceSymbolData;
-					if (typedData == null)
-					{
-						continue;
-					}
-					typedData.symbol = symbol;
-					typedData.reelObject = m_Reel;
-				}
-			}
-		}
-
-		public void setCascadeSymbol(Symbol animationSymbol, ResultSymbolData resultSymbolData, List<string> symbolSpriteNames, MachineSettings machineSettings)
-		{
-		}
-
-		public void Reset()
-		{
-		}
-
-		public void OnReelMovementStop(int reelIndex)
-		{
-		}
-
-		public bool shouldAnimateReel(ISpinResult previousSpinResult, ISpinResult currentSpinResult, int reelIndex)
-		{
-			return true;
-		}
-
-		public void modifyReelBeforeAnimation(int reelIndex, ISpinResult previousSpinResult, ISpinResult currentSpinResult)
-		{
-		}
-
-		public void HandleStripList(List<Symbol> stripList)
-		{
-		}
-
-		public bool shouldRecalculateReelDefinitions(int reelIndex)
-		{
-			return false;
+				typedData.symbol = symbol;
+				typedData.reelObject = m_Reel;
+			});
 		}
 	}
 }

@@ -1,12 +1,10 @@
-using System.Collections.Generic;
-
 namespace MelriRia
 {
 	/// <summary>
 	/// Reel hook of the node (graph) side experience: links each shown reel symbol to its node data,
 	/// and tells the display graph when a reel stops.
 	/// </summary>
-	public class ReelNodeSideExperience : ISideExperienceOnReel
+	public class ReelNodeSideExperience : SideExperienceOnReelHooks
 	{
 		private SideExperienceDisplayGraph m_Graph;
 
@@ -15,7 +13,7 @@ namespace MelriRia
 			m_Graph = graph;
 		}
 
-		public void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
+		public override void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
 		{
 			foreach (ISideExperienceSymbolData data in symbolData.sideExperiences)
 			{
@@ -27,38 +25,12 @@ namespace MelriRia
 			}
 		}
 
-		public void setCascadeSymbol(Symbol animationSymbol, ResultSymbolData resultSymbolData, List<string> symbolSpriteNames, MachineSettings machineSettings)
-		{
-		}
-
-		public void Reset()
-		{
-		}
-
-		public void OnReelMovementStop(int reelIndex)
+		public override void OnReelMovementStop(int reelIndex)
 		{
 			if (m_Graph != null)
 			{
 				m_Graph.OnReelMovementStop(reelIndex);
 			}
-		}
-
-		public bool shouldAnimateReel(ISpinResult previousSpinResult, ISpinResult currentSpinResult, int reelIndex)
-		{
-			return true;
-		}
-
-		public void modifyReelBeforeAnimation(int reelIndex, ISpinResult previousSpinResult, ISpinResult currentSpinResult)
-		{
-		}
-
-		public void HandleStripList(List<Symbol> stripList)
-		{
-		}
-
-		public bool shouldRecalculateReelDefinitions(int reelIndex)
-		{
-			return false;
 		}
 	}
 }

@@ -1,11 +1,9 @@
-using System.Collections.Generic;
-
 namespace MelriRia
 {
 	/// <summary>
 	/// Links each shown reel symbol that carries a puzzle piece to the piece's data.
 	/// </summary>
-	public class ReelPuzzleSideExperience : ISideExperienceOnReel
+	public class ReelPuzzleSideExperience : SideExperienceOnReelHooks
 	{
 		private string m_ResourceRequestTag;
 
@@ -14,7 +12,7 @@ namespace MelriRia
 			m_ResourceRequestTag = resourceRequestTag;
 		}
 
-		public void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
+		public override void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
 		{
 			foreach (ISideExperienceSymbolData data in symbolData.sideExperiences)
 			{
@@ -25,36 +23,6 @@ namespace MelriRia
 					puzzleData.puzzlePieceObject = symbol.gameObject;
 				}
 			}
-		}
-
-		public void setCascadeSymbol(Symbol animationSymbol, ResultSymbolData resultSymbolData, List<string> symbolSpriteNames, MachineSettings machineSettings)
-		{
-		}
-
-		public void Reset()
-		{
-		}
-
-		public void OnReelMovementStop(int reelIndex)
-		{
-		}
-
-		public bool shouldAnimateReel(ISpinResult previousSpinResult, ISpinResult currentSpinResult, int reelIndex)
-		{
-			return true;
-		}
-
-		public void modifyReelBeforeAnimation(int reelIndex, ISpinResult previousSpinResult, ISpinResult currentSpinResult)
-		{
-		}
-
-		public void HandleStripList(List<Symbol> stripList)
-		{
-		}
-
-		public bool shouldRecalculateReelDefinitions(int reelIndex)
-		{
-			return false;
 		}
 	}
 }

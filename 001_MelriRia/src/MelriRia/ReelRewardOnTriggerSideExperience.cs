@@ -1,11 +1,9 @@
-using System.Collections.Generic;
-
 namespace MelriRia
 {
 	/// <summary>
 	/// Links each shown reel symbol and its reel to the reward-on-trigger data of its result symbol.
 	/// </summary>
-	public class ReelRewardOnTriggerSideExperience : ISideExperienceOnReel
+	public class ReelRewardOnTriggerSideExperience : SideExperienceOnReelHooks
 	{
 		private Reel m_Reel;
 
@@ -14,7 +12,7 @@ namespace MelriRia
 			m_Reel = reel;
 		}
 
-		public void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
+		public override void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
 		{
 			foreach (ISideExperienceSymbolData data in symbolData.sideExperiences)
 			{
@@ -29,36 +27,6 @@ namespace MelriRia
 					typedData.Reel = m_Reel;
 				}
 			}
-		}
-
-		public void setCascadeSymbol(Symbol animationSymbol, ResultSymbolData resultSymbolData, List<string> symbolSpriteNames, MachineSettings machineSettings)
-		{
-		}
-
-		public void Reset()
-		{
-		}
-
-		public void OnReelMovementStop(int reelIndex)
-		{
-		}
-
-		public bool shouldAnimateReel(ISpinResult previousSpinResult, ISpinResult currentSpinResult, int reelIndex)
-		{
-			return true;
-		}
-
-		public void modifyReelBeforeAnimation(int reelIndex, ISpinResult previousSpinResult, ISpinResult currentSpinResult)
-		{
-		}
-
-		public void HandleStripList(List<Symbol> stripList)
-		{
-		}
-
-		public bool shouldRecalculateReelDefinitions(int reelIndex)
-		{
-			return false;
 		}
 	}
 }

@@ -1,12 +1,10 @@
-using System.Collections.Generic;
-
 namespace MelriRia
 {
 	/// <summary>
 	/// Links each shown reel symbol and its reel to the sticky symbols data of its result symbol, and
 	/// shows the sticky sprite for symbols whose data asks for a swap.
 	/// </summary>
-	public class ReelStickySymbolsSideExperience : ISideExperienceOnReel
+	public class ReelStickySymbolsSideExperience : SideExperienceOnReelHooks
 	{
 		private string m_ResourceRequestTag;
 		private MachineSettings m_MachineSettings;
@@ -19,7 +17,7 @@ namespace MelriRia
 			m_Reel = reel;
 		}
 
-		public void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
+		public override void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
 		{
 			foreach (ISideExperienceSymbolData data in symbolData.sideExperiences)
 			{
@@ -38,36 +36,6 @@ namespace MelriRia
 					symbol.graphicsNode.SetSprite(stickyData.symbolName);
 				}
 			}
-		}
-
-		public void setCascadeSymbol(Symbol animationSymbol, ResultSymbolData resultSymbolData, List<string> symbolSpriteNames, MachineSettings machineSettings)
-		{
-		}
-
-		public void Reset()
-		{
-		}
-
-		public void OnReelMovementStop(int reelIndex)
-		{
-		}
-
-		public bool shouldAnimateReel(ISpinResult previousSpinResult, ISpinResult currentSpinResult, int reelIndex)
-		{
-			return true;
-		}
-
-		public void modifyReelBeforeAnimation(int reelIndex, ISpinResult previousSpinResult, ISpinResult currentSpinResult)
-		{
-		}
-
-		public void HandleStripList(List<Symbol> stripList)
-		{
-		}
-
-		public bool shouldRecalculateReelDefinitions(int reelIndex)
-		{
-			return false;
 		}
 	}
 }

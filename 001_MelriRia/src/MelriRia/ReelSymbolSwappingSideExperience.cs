@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace MelriRia
@@ -6,7 +5,7 @@ namespace MelriRia
 	/// <summary>
 	/// Links each shown reel symbol and its reel to the symbol swapping data of its result symbol.
 	/// </summary>
-	public class ReelSymbolSwappingSideExperience : ISideExperienceOnReel
+	public class ReelSymbolSwappingSideExperience : SideExperienceOnReelHooks
 	{
 		private string m_ResourceRequestTag;
 		private MachineSettings m_MachineSettings;
@@ -19,55 +18,17 @@ namespace MelriRia
 			m_Reel = reel;
 		}
 
-		public void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
+		public override void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
 		{
-			foreach (ISideExperienceSymbolData data in symbolData.sideExperiences)
+			LinkSymbolData<SymbolSwappingSideExperienceSymbolData>(symbolData, SideExperienceDataType.SYMBOL_SWAPPING_EXPERIENCE, typedData =>
 			{
-				if (data.type == SideExperienceDataType.SYMBOL_SWAPPING_EXPERIENCE)
+				typedData.symbol = symbol;
+				typedData.reelObject = m_Reel;
+				if (typedData.shouldChangeSymbol && typedData.swappingMethod != e_swappingMethod.SINGULAR)
 				{
-					SymbolSwappingSideExperienceSymbolData typedData = data as SymbolSwappingSideExperienceSymbolData;
-					if (typedData == null)
-					{
-						continue;
-					}
-					typedData.symbol = symbol;
-					typedData.reelObject = m_Reel;
-					if (typedData.shouldChangeSymbol && typedData.swappingMethod != e_swappingMethod.SINGULAR)
-					{
-						typedData.swappingSymbol = createSwappingSymbol(symbol);
-					}
+					typedData.swappingSymbol = createSwappingSymbol(symbol);
 				}
-			}
-		}
-
-		public void setCascadeSymbol(Symbol animationSymbol, ResultSymbolData resultSymbolData, List<string> symbolSpriteNames, MachineSettings machineSettings)
-		{
-		}
-
-		public void Reset()
-		{
-		}
-
-		public void OnReelMovementStop(int reelIndex)
-		{
-		}
-
-		public bool shouldAnimateReel(ISpinResult previousSpinResult, ISpinResult currentSpinResult, int reelIndex)
-		{
-			return true;
-		}
-
-		public void modifyReelBeforeAnimation(int reelIndex, ISpinResult previousSpinResult, ISpinResult currentSpinResult)
-		{
-		}
-
-		public void HandleStripList(List<Symbol> stripList)
-		{
-		}
-
-		public bool shouldRecalculateReelDefinitions(int reelIndex)
-		{
-			return false;
+			});
 		}
 
 		/// <summary>

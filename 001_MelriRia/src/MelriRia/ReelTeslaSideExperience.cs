@@ -1,11 +1,9 @@
-using System.Collections.Generic;
-
 namespace MelriRia
 {
 	/// <summary>
 	/// Links each shown reel symbol and its reel to the tesla data of its result symbol.
 	/// </summary>
-	public class ReelTeslaSideExperience : ISideExperienceOnReel
+	public class ReelTeslaSideExperience : SideExperienceOnReelHooks
 	{
 		private MachineSettings m_MachineSettings;
 		private Reel m_Reel;
@@ -16,51 +14,13 @@ namespace MelriRia
 			m_Reel = reel;
 		}
 
-		public void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
+		public override void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
 		{
-			foreach (ISideExperienceSymbolData data in symbolData.sideExperiences)
+			LinkSymbolData<TeslaSideExperienceSymbolData>(symbolData, SideExperienceDataType.TESLA_DATA, typedData =>
 			{
-				if (data.type == SideExperienceDataType.TESLA_DATA)
-				{
-					TeslaSideExperienceSymbolData typedData = data as TeslaSideExperienceSymbolData;
-					if (typedData == null)
-					{
-						continue;
-					}
-					typedData.symbol = symbol;
-					typedData.reelObject = m_Reel;
-				}
-			}
-		}
-
-		public void setCascadeSymbol(Symbol animationSymbol, ResultSymbolData resultSymbolData, List<string> symbolSpriteNames, MachineSettings machineSettings)
-		{
-		}
-
-		public void Reset()
-		{
-		}
-
-		public void OnReelMovementStop(int reelIndex)
-		{
-		}
-
-		public bool shouldAnimateReel(ISpinResult previousSpinResult, ISpinResult currentSpinResult, int reelIndex)
-		{
-			return true;
-		}
-
-		public void modifyReelBeforeAnimation(int reelIndex, ISpinResult previousSpinResult, ISpinResult currentSpinResult)
-		{
-		}
-
-		public void HandleStripList(List<Symbol> stripList)
-		{
-		}
-
-		public bool shouldRecalculateReelDefinitions(int reelIndex)
-		{
-			return false;
+				typedData.symbol = symbol;
+				typedData.reelObject = m_Reel;
+			});
 		}
 	}
 }

@@ -1,12 +1,10 @@
-using System.Collections.Generic;
-
 namespace MelriRia
 {
 	/// <summary>
 	/// Links each shown reel symbol to the tornado data of its result symbol (the tornado symbols and
 	/// the sticky transition symbols), so the displayer can animate them on the reels.
 	/// </summary>
-	public class ReelTornadoSlotsSideExperience : ISideExperienceOnReel
+	public class ReelTornadoSlotsSideExperience : SideExperienceOnReelHooks
 	{
 		private MachineSettings m_MachineSettings;
 		private Reel m_Reel;
@@ -17,7 +15,7 @@ namespace MelriRia
 			m_Reel = reel;
 		}
 
-		public void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
+		public override void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
 		{
 			foreach (ISideExperienceSymbolData data in symbolData.sideExperiences)
 			{
@@ -30,36 +28,6 @@ namespace MelriRia
 					((TornadoSlotsStickyTransitionSymbolData)data).symbol = symbol;
 				}
 			}
-		}
-
-		public void setCascadeSymbol(Symbol animationSymbol, ResultSymbolData resultSymbolData, List<string> symbolSpriteNames, MachineSettings machineSettings)
-		{
-		}
-
-		public void Reset()
-		{
-		}
-
-		public void OnReelMovementStop(int reelIndex)
-		{
-		}
-
-		public bool shouldAnimateReel(ISpinResult previousSpinResult, ISpinResult currentSpinResult, int reelIndex)
-		{
-			return true;
-		}
-
-		public void modifyReelBeforeAnimation(int reelIndex, ISpinResult previousSpinResult, ISpinResult currentSpinResult)
-		{
-		}
-
-		public void HandleStripList(List<Symbol> stripList)
-		{
-		}
-
-		public bool shouldRecalculateReelDefinitions(int reelIndex)
-		{
-			return false;
 		}
 	}
 }

@@ -1,11 +1,9 @@
-using System.Collections.Generic;
-
 namespace MelriRia
 {
 	/// <summary>
 	/// Links each shown reel symbol to the wild dragon data of its result symbol.
 	/// </summary>
-	public class ReelWildDragonSideExperience : ISideExperienceOnReel
+	public class ReelWildDragonSideExperience : SideExperienceOnReelHooks
 	{
 		private string m_ResourceRequestTag;
 		private MachineSettings m_MachineSettings;
@@ -16,50 +14,9 @@ namespace MelriRia
 			m_MachineSettings = machineSettings;
 		}
 
-		public void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
+		public override void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
 		{
-			foreach (ISideExperienceSymbolData data in symbolData.sideExperiences)
-			{
-				if (data.type == SideExperienceDataType.WILD_DRAGON_EXPERIENCE)
-				{
-					WildDragonSideExperienceSymbolData typedData = data as WildDragonSideExperienceSymbolData;
-					if (typedData == null)
-					{
-						continue;
-					}
-					typedData.symbol = symbol;
-				}
-			}
-		}
-
-		public void setCascadeSymbol(Symbol animationSymbol, ResultSymbolData resultSymbolData, List<string> symbolSpriteNames, MachineSettings machineSettings)
-		{
-		}
-
-		public void Reset()
-		{
-		}
-
-		public void OnReelMovementStop(int reelIndex)
-		{
-		}
-
-		public bool shouldAnimateReel(ISpinResult previousSpinResult, ISpinResult currentSpinResult, int reelIndex)
-		{
-			return true;
-		}
-
-		public void modifyReelBeforeAnimation(int reelIndex, ISpinResult previousSpinResult, ISpinResult currentSpinResult)
-		{
-		}
-
-		public void HandleStripList(List<Symbol> stripList)
-		{
-		}
-
-		public bool shouldRecalculateReelDefinitions(int reelIndex)
-		{
-			return false;
+			LinkSymbolData<WildDragonSideExperienceSymbolData>(symbolData, SideExperienceDataType.WILD_DRAGON_EXPERIENCE, typedData => typedData.symbol = symbol);
 		}
 	}
 }

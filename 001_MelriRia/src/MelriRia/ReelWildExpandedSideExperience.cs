@@ -1,11 +1,9 @@
-using System.Collections.Generic;
-
 namespace MelriRia
 {
 	/// <summary>
 	/// Links each shown reel symbol and its reel to the expanded wild data of its result symbol.
 	/// </summary>
-	public class ReelWildExpandedSideExperience : ISideExperienceOnReel
+	public class ReelWildExpandedSideExperience : SideExperienceOnReelHooks
 	{
 		private string m_ResourceRequestTag;
 		private MachineSettings m_MachineSettings;
@@ -18,51 +16,13 @@ namespace MelriRia
 			m_Reel = reel;
 		}
 
-		public void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
+		public override void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
 		{
-			foreach (ISideExperienceSymbolData data in symbolData.sideExperiences)
+			LinkSymbolData<WildExpandedSideExperienceSymbolData>(symbolData, SideExperienceDataType.EXPANDED_WILD_EXPERIENCE, typedData =>
 			{
-				if (data.type == SideExperienceDataType.EXPANDED_WILD_EXPERIENCE)
-				{
-					WildExpandedSideExperienceSymbolData typedData = data as WildExpandedSideExperienceSymbolData;
-					if (typedData == null)
-					{
-						continue;
-					}
-					typedData.symbol = symbol;
-					typedData.reel = m_Reel;
-				}
-			}
-		}
-
-		public void setCascadeSymbol(Symbol animationSymbol, ResultSymbolData resultSymbolData, List<string> symbolSpriteNames, MachineSettings machineSettings)
-		{
-		}
-
-		public void Reset()
-		{
-		}
-
-		public void OnReelMovementStop(int reelIndex)
-		{
-		}
-
-		public bool shouldAnimateReel(ISpinResult previousSpinResult, ISpinResult currentSpinResult, int reelIndex)
-		{
-			return true;
-		}
-
-		public void modifyReelBeforeAnimation(int reelIndex, ISpinResult previousSpinResult, ISpinResult currentSpinResult)
-		{
-		}
-
-		public void HandleStripList(List<Symbol> stripList)
-		{
-		}
-
-		public bool shouldRecalculateReelDefinitions(int reelIndex)
-		{
-			return false;
+				typedData.symbol = symbol;
+				typedData.reel = m_Reel;
+			});
 		}
 	}
 }

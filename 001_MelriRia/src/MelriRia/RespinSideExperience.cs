@@ -10,7 +10,7 @@ namespace MelriRia
 	/// the spin it landed), and the result data tells the respins left and the win gathered over the
 	/// round, which the respin animator shows at its end (each spin's win is paid with that spin).
 	/// </summary>
-	public class RespinSideExperience : ISideExperience
+	public class RespinSideExperience : SideExperienceHooks
 	{
 		private class HeldSymbol
 		{
@@ -34,7 +34,7 @@ namespace MelriRia
 				{ "respinSymbol", (float)OddsData.SYMBOLS.WILD }, { "triggerCount", 3f }, { "respins", 3f } });
 		}
 
-		public void ModifyResultSetBeforeCalculation(ResultSet resultSet, long spinNumber, bool stickyWilds, bool isFreeSpin, long bet, int currentFreeSpins)
+		public override void ModifyResultSetBeforeCalculation(ResultSet resultSet, long spinNumber, bool stickyWilds, bool isFreeSpin, long bet, int currentFreeSpins)
 		{
 			m_ResultData = null;
 			bool isRespin = m_RespinsLeft > 0;
@@ -95,7 +95,7 @@ namespace MelriRia
 			resultSet.AddSideExperienceResultData(m_ResultData);
 		}
 
-		public void ModifyResultSetAfterCalculation(ResultSet resultSet, long reportBet, bool stickyWilds, long winAmount, long betForBalanceChange, long totalBet)
+		public override void ModifyResultSetAfterCalculation(ResultSet resultSet, long reportBet, bool stickyWilds, long winAmount, long betForBalanceChange, long totalBet)
 		{
 			if (m_RoundRunning && m_ResultData != null)
 			{
@@ -104,133 +104,14 @@ namespace MelriRia
 			}
 		}
 
-		public bool hasFollowUpSpin()
+		public override bool hasFollowUpSpin()
 		{
 			return m_RespinsLeft > 0;
 		}
 
-		public ISideExperienceOdds getSideExperinceOddsParser()
+		public override ISideExperienceOdds getSideExperinceOddsParser()
 		{
 			return m_Odds;
-		}
-
-		public bool shouldRewardBonus(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public bool canCompleteExperience()
-		{
-			return false;
-		}
-
-		public bool canCompleteExperienceInCascade()
-		{
-			return false;
-		}
-
-		public long getReward()
-		{
-			return 0;
-		}
-
-		public void ModifyOddsData(List<OddsData> oddsData, bool inFreeSpins = false)
-		{
-		}
-
-		public void SetOddsData(List<OddsData> oddsData)
-		{
-		}
-
-		public void Reset()
-		{
-		}
-
-		public void OnBeforeResultSetOddsGeneration()
-		{
-		}
-
-		public void ModifyWinningSymbolsCombinationWinsAfterCalculation(List<WinningSymbolsCombination> lineWins, List<WinningSymbolsCombination> specialWins)
-		{
-		}
-
-		public bool ShouldRecalculateBigWinsAfterCalculation(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public void ModifyResultSetAfterCascade(ResultSet resultSet, List<ResultSymbolData> cascadedSymbols)
-		{
-		}
-
-		public void ModifyResultBeforeCascadeCalculation(ResultSet resultSet, long betInCoins, List<ResultSymbolData> cascadedSymbols)
-		{
-		}
-
-		public bool shouldRewardScatter(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public void addSideExperienceInitialData(ResultSet resultSet)
-		{
-		}
-
-		public void OnAddedFreeSpins(int freeSpins)
-		{
-		}
-
-		public void OnAddFlyingSackToSpinResult(ISpinResult spinResult)
-		{
-		}
-
-		public void OnAddBonusToSpinResult(ISpinResult spinResult)
-		{
-		}
-
-		public void onSpinEnded(ISpinResult spinResult)
-		{
-		}
-
-		public int GetAdditionalFreeSpins()
-		{
-			return 0;
-		}
-
-		public void onMachineExit()
-		{
-		}
-
-		public void onApplicationPause(bool isApplicationPaused)
-		{
-		}
-
-		public void onGambleEnd(long gambleWin, long gambleBet)
-		{
-		}
-
-		public bool shouldChangeBet(long bet, FOLLOW_UP_SPIN_TYPE followUpSpinType)
-		{
-			return false;
-		}
-
-		public long getNewBet(long bet)
-		{
-			return bet;
-		}
-
-		public bool shoudUseAverageBetNextSpin()
-		{
-			return false;
-		}
-
-		public long getAverageBetForNextSpin()
-		{
-			return 0;
-		}
-
-		public void setCompositeActiveMachines(int[] activeMachinesIDs)
-		{
 		}
 	}
 }

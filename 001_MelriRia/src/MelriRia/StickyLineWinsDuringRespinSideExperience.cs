@@ -8,7 +8,7 @@ namespace MelriRia
 	/// win, or a wild in the middle cell of the reels together with a line win) gives one respin, in
 	/// which the symbols of its winning lines stay where they are and the other cells spin again.
 	/// </summary>
-	public class StickyLineWinsDuringRespinSideExperience : ISideExperience
+	public class StickyLineWinsDuringRespinSideExperience : SideExperienceHooks
 	{
 		private MachineSettings m_MachineSettings;
 		private StickyLineWinsDuringRespinSideExperienceConfiguration m_Configuration;
@@ -23,7 +23,7 @@ namespace MelriRia
 			m_Configuration = configuration;
 		}
 
-		public void ModifyResultSetBeforeCalculation(ResultSet resultSet, long spinNumber, bool stickyWilds, bool isFreeSpin, long bet, int currentFreeSpins)
+		public override void ModifyResultSetBeforeCalculation(ResultSet resultSet, long spinNumber, bool stickyWilds, bool isFreeSpin, long bet, int currentFreeSpins)
 		{
 			m_WinningCells.Clear();
 			m_IsRespin = m_RespinPending;
@@ -39,7 +39,7 @@ namespace MelriRia
 			}
 		}
 
-		public void ModifyWinningSymbolsCombinationWinsAfterCalculation(List<WinningSymbolsCombination> lineWins, List<WinningSymbolsCombination> specialWins)
+		public override void ModifyWinningSymbolsCombinationWinsAfterCalculation(List<WinningSymbolsCombination> lineWins, List<WinningSymbolsCombination> specialWins)
 		{
 			foreach (WinningSymbolsCombination lineWin in lineWins)
 			{
@@ -47,7 +47,7 @@ namespace MelriRia
 			}
 		}
 
-		public void ModifyResultSetAfterCalculation(ResultSet resultSet, long reportBet, bool stickyWilds, long winAmount, long betForBalanceChange, long totalBet)
+		public override void ModifyResultSetAfterCalculation(ResultSet resultSet, long reportBet, bool stickyWilds, long winAmount, long betForBalanceChange, long totalBet)
 		{
 			// A respin does not give another one.
 			if (m_IsRespin || m_WinningCells.Count == 0)
@@ -71,130 +71,14 @@ namespace MelriRia
 			resultSet.setRespinForResultSet(1);
 		}
 
-		public bool hasFollowUpSpin()
+		public override bool hasFollowUpSpin()
 		{
 			return m_RespinPending;
 		}
 
-		public void onMachineExit()
+		public override void onMachineExit()
 		{
 			m_RespinPending = false;
-		}
-
-		public bool shouldRewardBonus(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public bool canCompleteExperience()
-		{
-			return false;
-		}
-
-		public bool canCompleteExperienceInCascade()
-		{
-			return false;
-		}
-
-		public long getReward()
-		{
-			return 0;
-		}
-
-		public void ModifyOddsData(List<OddsData> oddsData, bool inFreeSpins = false)
-		{
-		}
-
-		public void SetOddsData(List<OddsData> oddsData)
-		{
-		}
-
-		public void Reset()
-		{
-		}
-
-		public void OnBeforeResultSetOddsGeneration()
-		{
-		}
-
-		public bool ShouldRecalculateBigWinsAfterCalculation(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public void ModifyResultSetAfterCascade(ResultSet resultSet, List<ResultSymbolData> cascadedSymbols)
-		{
-		}
-
-		public void ModifyResultBeforeCascadeCalculation(ResultSet resultSet, long betInCoins, List<ResultSymbolData> cascadedSymbols)
-		{
-		}
-
-		public bool shouldRewardScatter(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public void addSideExperienceInitialData(ResultSet resultSet)
-		{
-		}
-
-		public void OnAddedFreeSpins(int freeSpins)
-		{
-		}
-
-		public void OnAddFlyingSackToSpinResult(ISpinResult spinResult)
-		{
-		}
-
-		public void OnAddBonusToSpinResult(ISpinResult spinResult)
-		{
-		}
-
-		public void onSpinEnded(ISpinResult spinResult)
-		{
-		}
-
-		public int GetAdditionalFreeSpins()
-		{
-			return 0;
-		}
-
-		public void onApplicationPause(bool isApplicationPaused)
-		{
-		}
-
-		public void onGambleEnd(long gambleWin, long gambleBet)
-		{
-		}
-
-		public bool shouldChangeBet(long bet, FOLLOW_UP_SPIN_TYPE followUpSpinType)
-		{
-			return false;
-		}
-
-		public long getNewBet(long bet)
-		{
-			return bet;
-		}
-
-		public ISideExperienceOdds getSideExperinceOddsParser()
-		{
-			return null;
-		}
-
-		public bool shoudUseAverageBetNextSpin()
-		{
-			return false;
-		}
-
-		public long getAverageBetForNextSpin()
-		{
-			return 0;
-		}
-
-		public void setCompositeActiveMachines(int[] activeMachinesIDs)
-		{
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace MelriRia
 	/// result data (the popup shows it); every free spin carries it on its first symbol, with the
 	/// increase, so the reel system grows the symbol's stacks on the strips as well.
 	/// </summary>
-	public class SymbolOddsScatterChangeSideExperience : ISideExperience
+	public class SymbolOddsScatterChangeSideExperience : SideExperienceHooks
 	{
 		private MachineSettings m_MachineSettings;
 		private SideExperienceValueOdds m_Odds;
@@ -23,7 +23,7 @@ namespace MelriRia
 			m_Odds = new SideExperienceValueOdds(SideExperienceDataType.SYMBOL_ODDS_SCATTER_CHANGE, new Dictionary<string, float> { { "oddsIncreasePercent", 50f } });
 		}
 
-		public void ModifyOddsData(List<OddsData> oddsData, bool inFreeSpins = false)
+		public override void ModifyOddsData(List<OddsData> oddsData, bool inFreeSpins = false)
 		{
 			if (!inFreeSpins || m_ChosenSymbol < 0)
 			{
@@ -41,7 +41,7 @@ namespace MelriRia
 			}
 		}
 
-		public void ModifyResultSetBeforeCalculation(ResultSet resultSet, long spinNumber, bool stickyWilds, bool isFreeSpin, long bet, int currentFreeSpins)
+		public override void ModifyResultSetBeforeCalculation(ResultSet resultSet, long spinNumber, bool stickyWilds, bool isFreeSpin, long bet, int currentFreeSpins)
 		{
 			m_IsFreeSpin = isFreeSpin;
 			m_IsLastFreeSpin = isFreeSpin && currentFreeSpins == 0;
@@ -51,7 +51,7 @@ namespace MelriRia
 			}
 		}
 
-		public void ModifyResultSetAfterCalculation(ResultSet resultSet, long reportBet, bool stickyWilds, long winAmount, long betForBalanceChange, long totalBet)
+		public override void ModifyResultSetAfterCalculation(ResultSet resultSet, long reportBet, bool stickyWilds, long winAmount, long betForBalanceChange, long totalBet)
 		{
 			SymbolDimensions[] regularSymbols = m_MachineSettings.HEIGHT_CONFIGURATION.regularSymbols;
 			if (!m_IsFreeSpin && resultSet.hasScatter && regularSymbols.Length > 0)
@@ -65,130 +65,14 @@ namespace MelriRia
 			}
 		}
 
-		public void onMachineExit()
+		public override void onMachineExit()
 		{
 			m_ChosenSymbol = -1;
 		}
 
-		public ISideExperienceOdds getSideExperinceOddsParser()
+		public override ISideExperienceOdds getSideExperinceOddsParser()
 		{
 			return m_Odds;
-		}
-
-		public bool hasFollowUpSpin()
-		{
-			return false;
-		}
-
-		public bool shouldRewardBonus(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public bool canCompleteExperience()
-		{
-			return false;
-		}
-
-		public bool canCompleteExperienceInCascade()
-		{
-			return false;
-		}
-
-		public long getReward()
-		{
-			return 0;
-		}
-
-		public void SetOddsData(List<OddsData> oddsData)
-		{
-		}
-
-		public void Reset()
-		{
-		}
-
-		public void OnBeforeResultSetOddsGeneration()
-		{
-		}
-
-		public void ModifyWinningSymbolsCombinationWinsAfterCalculation(List<WinningSymbolsCombination> lineWins, List<WinningSymbolsCombination> specialWins)
-		{
-		}
-
-		public bool ShouldRecalculateBigWinsAfterCalculation(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public void ModifyResultSetAfterCascade(ResultSet resultSet, List<ResultSymbolData> cascadedSymbols)
-		{
-		}
-
-		public void ModifyResultBeforeCascadeCalculation(ResultSet resultSet, long betInCoins, List<ResultSymbolData> cascadedSymbols)
-		{
-		}
-
-		public bool shouldRewardScatter(ResultSet resultSet)
-		{
-			return false;
-		}
-
-		public void addSideExperienceInitialData(ResultSet resultSet)
-		{
-		}
-
-		public void OnAddedFreeSpins(int freeSpins)
-		{
-		}
-
-		public void OnAddFlyingSackToSpinResult(ISpinResult spinResult)
-		{
-		}
-
-		public void OnAddBonusToSpinResult(ISpinResult spinResult)
-		{
-		}
-
-		public void onSpinEnded(ISpinResult spinResult)
-		{
-		}
-
-		public int GetAdditionalFreeSpins()
-		{
-			return 0;
-		}
-
-		public void onApplicationPause(bool isApplicationPaused)
-		{
-		}
-
-		public void onGambleEnd(long gambleWin, long gambleBet)
-		{
-		}
-
-		public bool shouldChangeBet(long bet, FOLLOW_UP_SPIN_TYPE followUpSpinType)
-		{
-			return false;
-		}
-
-		public long getNewBet(long bet)
-		{
-			return bet;
-		}
-
-		public bool shoudUseAverageBetNextSpin()
-		{
-			return false;
-		}
-
-		public long getAverageBetForNextSpin()
-		{
-			return 0;
-		}
-
-		public void setCompositeActiveMachines(int[] activeMachinesIDs)
-		{
 		}
 	}
 }
