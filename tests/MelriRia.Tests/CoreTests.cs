@@ -8,80 +8,8 @@ namespace MelriRia.Tests
     /// The machine's own logic on the shipped romancingthenileslots settings: spins through the spin
     /// service as the machine builds it, free spins, and the quick-hit jackpot.
     /// </summary>
-    public class CoreTests : EngineTest
+    public class CoreTests : SpinTest
     {
-        const string Tag = "romancingthenileslots";
-        const long Bet = 10;
-
-        /// <summary>The machine's spin service; a queued grid replaces the drawn one (the draw still runs).</summary>
-        class QueuedGridSpinService : SpinService
-        {
-            public readonly Queue<string[][]> Grids = new Queue<string[][]>();
-
-            public QueuedGridSpinService(MachineSettings settings, IMachineData machineData) : base(settings, machineData) { }
-
-            public override ResultSet getResultSet(int columns, int rows, List<OddsData> odds)
-            {
-                ResultSet result = base.getResultSet(columns, rows, odds);
-                if (Grids.Count > 0)
-                {
-                    result.setActualAndVisibleSymbols(Grids.Dequeue());
-                }
-                return result;
-            }
-        }
-
-        readonly Player player;
-
-        public CoreTests()
-        {
-            new GameObject("GameConfig").AddComponent<GameConfig>();
-            new GameObject("ResourceManager").AddComponent<ResourceManager>();
-            player = new Player();
-            player.addBalance(1000000 - player.getBalance());
-            // As AppEnvironment does once the player is known.
-            AnalyticsManager.sharedManager().setPlayer(player);
-        }
-
-        /// <summary>The machine's settings prefab: its MachineSettings.xml, and the pay table the prefab carries.</summary>
-        static MachineSettings LoadSettings(System.Action<MachineSettings> change = null)
-        {
-            var prefab = new GameObject(MachineSettings.PREFAB_NAME);
-            prefab.SetActive(false);
-            var settings = prefab.AddComponent<MachineSettings>();
-            settings.MACHINE_TAG = Tag;
-            settings.Deserialize();
-            // Three, four and five NORMAL_1 on a line pay 5, 20 and 100 times the bet.
-            settings.payTableData.data[0] = new SymbolPayData(OddsData.SYMBOLS.NORMAL_1, new[] { 0, 0, 5, 20, 100, 0 }, PayTableValue.PayTableValueType.BET_MULTIPLIER);
-            if (change != null)
-            {
-                change(settings);
-            }
-            prefab.SetActive(true);
-            return settings;
-        }
-
-        QueuedGridSpinService CreateSpinService(MachineSettings settings)
-        {
-            var service = new QueuedGridSpinService(settings, new MachineData(Tag));
-            service.setPlayer(player);
-            return service;
-        }
-
-        static string[][] Grid(params string[] rows)
-        {
-            var grid = new string[5][];
-            for (int reel = 0; reel < 5; reel++)
-            {
-                grid[reel] = new string[rows.Length];
-                for (int row = 0; row < rows.Length; row++)
-                {
-                    grid[reel][row] = rows[row].Split(' ')[reel];
-                }
-            }
-            return grid;
-        }
-
         static string[][] AllOf(string symbol)
         {
             return Grid(string.Join(" ", symbol, symbol, symbol, symbol, symbol), string.Join(" ", symbol, symbol, symbol, symbol, symbol), string.Join(" ", symbol, symbol, symbol, symbol, symbol));

@@ -11,89 +11,25 @@ namespace MelriRia.Tests
     /// The side experiences a machine's settings turn on, each through spins of the machine's spin
     /// service (romancingthenileslots settings, a queued grid in place of the drawn one).
     /// </summary>
-    public class SideExperienceTests : EngineTest
+    public class SideExperienceTests : SpinTest
     {
-        const string Tag = "romancingthenileslots";
-        const long Bet = 10;
-        const int Lines = 25;
-
-        class QueuedGridSpinService : SpinService
-        {
-            public readonly Queue<string[][]> Grids = new Queue<string[][]>();
-
-            public QueuedGridSpinService(MachineSettings settings, IMachineData machineData) : base(settings, machineData) { }
-
-            public override ResultSet getResultSet(int columns, int rows, List<OddsData> odds)
-            {
-                ResultSet result = base.getResultSet(columns, rows, odds);
-                if (Grids.Count > 0)
-                {
-                    result.setActualAndVisibleSymbols(Grids.Dequeue());
-                }
-                return result;
-            }
-
-            public T Experience<T>() where T : class, ISideExperience
-            {
-                return sideExperiences.Find(e => e is T) as T;
-            }
-
-            public ISpinResult Spin(params string[] rows)
-            {
-                Grids.Enqueue(Grid(rows));
-                return spin(Bet, Lines, new SpinOptions());
-            }
-        }
-
-        readonly Player player;
-
-        public SideExperienceTests()
-        {
-            new GameObject("GameConfig").AddComponent<GameConfig>();
-            new GameObject("ResourceManager").AddComponent<ResourceManager>();
-            player = new Player();
-            player.addBalance(1000000 - player.getBalance());
-            AnalyticsManager.sharedManager().setPlayer(player);
-        }
-
         /// <summary>The machine's settings with NORMAL_1 paying 5/20/100 times the bet, changed as the test needs.</summary>
         QueuedGridSpinService Service(Action<SideExperiencesConfiguration> sideExperiences, Action<MachineSettings> change = null)
         {
-            var prefab = new GameObject(MachineSettings.PREFAB_NAME);
-            prefab.SetActive(false);
-            var settings = prefab.AddComponent<MachineSettings>();
-            settings.MACHINE_TAG = Tag;
-            settings.Deserialize();
-            settings.payTableData.data[0] = new SymbolPayData(OddsData.SYMBOLS.NORMAL_1, new[] { 0, 0, 5, 20, 100, 0 }, PayTableValue.PayTableValueType.BET_MULTIPLIER);
-            sideExperiences(settings.data.sideExperiencesConfiguration);
-            if (change != null)
+            return CreateSpinService(LoadSettings(s =>
             {
-                change(settings);
-            }
-            prefab.SetActive(true);
-            var service = new QueuedGridSpinService(settings, new MachineData(Tag));
-            service.setPlayer(player);
-            return service;
+                sideExperiences(s.data.sideExperiencesConfiguration);
+                if (change != null)
+                {
+                    change(s);
+                }
+            }));
         }
 
         /// <summary>Three scatters give 10 free spins.</summary>
         static void ScatterGivesFreeSpins(MachineSettings s)
         {
             s.payTableData.data[10] = new SymbolPayData(OddsData.SYMBOLS.SCATTER, new[] { 0, 0, 10, 15, 20, 0 }, PayTableValue.PayTableValueType.NUMOFMATCHES);
-        }
-
-        static string[][] Grid(string[] rows)
-        {
-            var grid = new string[5][];
-            for (int reel = 0; reel < 5; reel++)
-            {
-                grid[reel] = new string[rows.Length];
-                for (int row = 0; row < rows.Length; row++)
-                {
-                    grid[reel][row] = rows[row].Split(' ')[reel];
-                }
-            }
-            return grid;
         }
 
         static string[] Rows(string row)
