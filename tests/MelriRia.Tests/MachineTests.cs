@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
@@ -259,6 +260,99 @@ namespace MelriRia.Tests
             screen.m_CloseButton.SimulateClick();
             EngineLoop.Run(30, 0.1f);
             Assert.Equal("1,000 1x25 win 25", Shown(gui));
+            AssertNoExceptions();
+        }
+
+        // ---- side experiences shown by the machine ----
+
+        /// <summary>
+        /// The node (graph) side experience pays what its graph's blackboard says and writes its result
+        /// data; the display graph the machine's prefab carries (its SideExperienceGraphPlayer) shows the
+        /// win after the lines through its DisplayAfterLine node and returns the amount it shows.
+        /// </summary>
+        [Fact]
+        public void ANodeSideExperienceWinIsShownByTheDisplayGraphOfTheMachine()
+        {
+            Managers();
+            // The lines pay nothing: the only win is the graph's.
+            SideExperiencesConfiguration config = SettingsPrefab(0).data.sideExperiencesConfiguration;
+            var graph = new SideExperienceGraph();
+            var start = graph.AddNode<ModifyResultSetBeforeCalculationGraphNode>();
+            var note = graph.AddNode<SetResultDataNodeGraph>();
+            FlowCanvas.BinderConnection.Create(start.GetOutputPort("Start"), note.GetInputPort("In"));
+            ((FlowCanvas.ValueInput)note.GetInputPort("Name")).serializedValue = "paid";
+            ((FlowCanvas.ValueInput)note.GetInputPort("Data")).serializedValue = 40L;
+            graph.blackboard.SetValue("CanCompleteExperience", true);
+            graph.blackboard.SetValue("Reward", 40L);
+            config.useNodeSideExperience = true;
+            config.nodeConfiguration.graph = graph;
+            StagePrefab();
+            var display = new SideExperienceDisplayGraph();
+            var afterLines = display.AddNode<DisplayAfterLine>();
+            var shown = display.AddNode<ReturnDisplay>();
+            FlowCanvas.BinderConnection.Create(afterLines.GetOutputPort(""), shown.GetInputPort("In"));
+            ((FlowCanvas.ValueInput)shown.GetInputPort("Win Amount")).serializedValue = 40L;
+            ((GameObject)Resources.Registered[Tag + "/stage"]).AddComponent<SideExperienceGraphPlayer>().graph = display;
+            Open();
+            MachineGUI gui = UnityEngine.Object.FindObjectOfType<MachineGUI>();
+
+            gui.spinButton.UIButton.SimulateClick();
+            EngineLoop.Run(40, 0.1f);
+            Assert.Equal("1,015 1x25 win 40", Shown(gui));
+            Assert.Equal(40L, display.GetResultData("paid"));
+            Assert.Same(UnityEngine.Object.FindObjectOfType<MachineView>().getReelSystem(), display.reelSystem);
+            AssertNoExceptions();
+        }
+
+        /// <summary>The jumping wilds' animation controller, as the machine's prefab carries it: it notes each event.</summary>
+        class JumpingWildsAnimation : MonoBehaviour, IJumpingWildsSideExperienceAnimationController
+        {
+            public List<string> events = new List<string>();
+
+            IEnumerator Note(string name, JumpingWildsSideExperienceWin win)
+            {
+                events.Add(name + string.Join("", win.symbols.ConvertAll(w => " " + w.previousColumn + ">" + w.column)));
+                yield return null;
+            }
+
+            public IEnumerator SpinStartEvent(JumpingWildsSideExperienceWin win) { return Note("jump", win); }
+            public IEnumerator PostSymbolsTransformedEvent(JumpingWildsSideExperienceWin win) { return Note("transformed", win); }
+            public IEnumerator SpinEndEvent(JumpingWildsSideExperienceWin win) { return Note("land", win); }
+        }
+
+        /// <summary>
+        /// Wilds land on the last reel; at the next spin's start they jump one reel left. The jumping
+        /// wilds displayer shows both through the machine's animation controller.
+        /// </summary>
+        [Fact]
+        public void JumpingWildsLandAndJumpThroughTheirDisplayer()
+        {
+            Managers();
+            MachineSettings settings = SettingsPrefab(2);
+            settings.data.sideExperiencesConfiguration.hasJumpingWildsExperience = true;
+            // The last reel draws only wilds (the table holds a row per symbol, by the symbol's number).
+            settings.symbolOddsTable.table = new SymbolOddsPerReel[(int)OddsData.SYMBOLS.WILD + 1];
+            settings.symbolOddsTable.table[0] = new SymbolOddsPerReel(OddsData.SYMBOLS.NORMAL_1) { odds = new[] { 1, 1, 1, 1, 0, 0 } };
+            settings.symbolOddsTable.table[(int)OddsData.SYMBOLS.WILD] = new SymbolOddsPerReel(OddsData.SYMBOLS.WILD) { odds = new[] { 0, 0, 0, 0, 1, 0 } };
+            StagePrefab();
+            Prefab(JumpingWildsSideExperienceDisplayer.ANIMATION_CONTROLLER_PREFAB_NAME).AddComponent<JumpingWildsAnimation>();
+            Open();
+            MachineGUI gui = UnityEngine.Object.FindObjectOfType<MachineGUI>();
+            JumpingWildsAnimation animation = UnityEngine.Object.FindObjectOfType<JumpingWildsAnimation>();
+
+            gui.spinButton.UIButton.SimulateClick();
+            EngineLoop.Run(40, 0.1f);
+            // The wilds of the last reel land (each had no cell before).
+            Assert.Equal(3, animation.events.Count);
+            Assert.Equal("land -1>4 -1>4 -1>4", animation.events[2]);
+
+            animation.events.Clear();
+            gui.spinButton.UIButton.SimulateClick();
+            EngineLoop.Run(40, 0.1f);
+            // At the next spin's start they jump from the last reel to the one before it.
+            Assert.Contains(" 4>3", animation.events[0]);
+            Assert.StartsWith("jump", animation.events[0]);
+            Assert.StartsWith("land", animation.events[2]);
             AssertNoExceptions();
         }
     }

@@ -65,7 +65,9 @@ namespace MelriRia
 			view.machineViewID = machineViewID;
 			view.m_MachineSettings = machineSettings;
 			view.m_ReelSystem = viewObject.AddComponent<ReelSystem>();
-			view.m_ReelSystem.Construct(machineSettings, machineViewID);
+			// The machine's prefab carries the player of its side experience display graph (if any).
+			SideExperienceGraphPlayer graphPlayer = parent.root.GetComponentInChildren<SideExperienceGraphPlayer>(true);
+			view.m_ReelSystem.Construct(machineSettings, machineViewID, graphPlayer != null ? graphPlayer.graph : null);
 			view.m_SpinAnimator = viewObject.AddComponent<SpinAnimator>();
 			view.m_SpinAnimator.Construct(view.m_ReelSystem, machineSettings);
 			view.m_SpinAnimator.onAnimationEnd = view.onReelsAnimationEnd;
@@ -100,6 +102,7 @@ namespace MelriRia
 			if (config.hasWildTunesSideExperience) m_Directors.Add(new WildTunesSideExperienceDirector());
 			if (config.useSymbolCollectAndRevealSideExperience) m_Directors.Add(new SymbolCollectAndRevealSideExperienceDirector());
 			if (config.hasSymbolSwappingSideExperience) m_Directors.Add(new SymbolSwappingSideExperienceDirector());
+			if (config.useNodeSideExperience) m_Directors.Add(new NodeSideExperienceDirector());
 		}
 
 		public ReelSystem getReelSystem()

@@ -101,6 +101,16 @@ namespace MelriRia
 				{
 					addOnce(displayers, SecondStrikeDisplayer.Create(dataPack.machine, settings));
 				}
+				if (config.hasJumpingWildsExperience)
+				{
+					displayers.Add(JumpingWildsSideExperienceDisplayer.Create(parent, settings));
+				}
+				if (config.useNodeSideExperience)
+				{
+					// The machine's prefab carries the player of its display graph; the graph shows the node wins.
+					SideExperienceGraphPlayer graphPlayer = parent.GetComponentInChildren<SideExperienceGraphPlayer>(true);
+					addOnce(displayers, graphPlayer != null ? graphPlayer.graph : null);
+				}
 			}
 
 			if (dataPack.background != null)
