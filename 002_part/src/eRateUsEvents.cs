@@ -10,9 +10,5 @@ public enum eRateUsEvents
     JACKPOT_WIN,
     PURCHASE,
     GENERAL,
-    WIN,
-    BONUS,
-    JACKPOT,
-    PURCHASES,
     FIRST_TIME_FREE_COLLECT_OR_FIRST_PURCHASE
 }

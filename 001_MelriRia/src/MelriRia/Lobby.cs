@@ -965,7 +965,7 @@ namespace MelriRia
                     // only delays the balance label, not the credit.
                     coinStore.onStorePurchase = delegate (CoinPackData pack, string reciept)
                     {
-                        UniRate.Instance.LogEvent(true, eRateUsEvents.PURCHASES);
+                        UniRate.Instance.LogEvent(true, eRateUsEvents.PURCHASE);
                         player.addBalance(pack.totalCoins);
 
                         if (0 < pack.totalDiamonds)

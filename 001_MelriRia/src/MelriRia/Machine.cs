@@ -308,7 +308,7 @@ namespace MelriRia
 			AbstractJackpotWinScreen jackpotWinScreen = AbstractJackpotWinScreen.Create(machineSettings.MACHINE_TAG, gameObject, jackpot.getWinAmount(), () =>
 			{
 				machineView.Continue();
-				UniRate.Instance.LogEvent(true, eRateUsEvents.JACKPOT);
+				UniRate.Instance.LogEvent(true, eRateUsEvents.JACKPOT_WIN);
 			},
 			isAutoSpinOn);
 			// The win is added while the screen is still shown. The view only resumes when the
@@ -1981,7 +1981,7 @@ namespace MelriRia
 				currentWinAmount += bonusWinAmount;
 				machineGUI.setWinAmount(currentWinAmount, getTotalBetWithFeatureTax());
 				machineView.Continue();
-				UniRate.Instance.LogEvent(true, eRateUsEvents.BONUS);
+				UniRate.Instance.LogEvent(true, eRateUsEvents.BONUS_WIN);
 			};
 		}
 
@@ -2011,7 +2011,7 @@ namespace MelriRia
             winBigScreen.Show(() =>
             {
                 machineView.Continue();
-                UniRate.Instance.LogEvent(true, eRateUsEvents.WIN);
+                UniRate.Instance.LogEvent(true, eRateUsEvents.BIG_WIN);
             });
 
             switch (bigWinType)
