@@ -1,7 +1,9 @@
 // Stand-in for the game's server (not rebuilt): a small local HTTPS service on 127.0.0.1 that answers each
 // request the game's ServerRequest posts with a plain well-formed answer of the shape its caller reads,
 // built from the request's own fields. It keeps nothing between requests: a load of the player's data
-// finds nothing stored, gifts and races are absent, and the server's rules leave the game's own in force.
+// finds nothing stored, gifts, inbox messages, races and their rewards are absent, and the server's rules
+// leave the game's own in force. A machine's update names a bundle url on this service, whose answer is
+// an empty bundle (the machine's art is not shipped: a blank placeholder).
 //
 // ServerRequest always posts to https://HOST/<page>, so the service speaks TLS with a certificate for
 // "localhost" that it makes at start and writes, as PEM, to MELRIRIA_SERVER_CERT (default
@@ -48,6 +50,7 @@ namespace GameServer
 			});
 			WebApplication app = builder.Build();
 			app.MapPost("/{page}", (Func<HttpContext, string, Task>)Answer);
+			app.MapGet("/" + BundlesFolder + "/{file}", (Func<HttpContext, string, Task>)AnswerBundle);
 
 			using (CancellationTokenSource stop = new CancellationTokenSource(TimeSpan.FromSeconds(lifetime)))
 			{
@@ -108,10 +111,17 @@ namespace GameServer
 			{
 				fields[field.Key] = field.Value.ToString();
 			}
-			Dictionary<string, object> answer = AnswerFor(page, fields);
+			Dictionary<string, object> answer = AnswerFor(page, fields, context.Request.Host.Value);
 			Console.WriteLine("GameServer: " + page + " (" + fields.Count + " fields)");
 			context.Response.ContentType = "application/json";
 			await context.Response.WriteAsync(JsonSerializer.Serialize(answer));
+		}
+
+		static async Task AnswerBundle(HttpContext context, string file)
+		{
+			Console.WriteLine("GameServer: bundle " + file);
+			context.Response.ContentType = "application/octet-stream";
+			await context.Response.Body.FlushAsync();
 		}
 
 		static string Field(Dictionary<string, string> fields, string name)
@@ -120,8 +130,10 @@ namespace GameServer
 			return fields.TryGetValue(name, out value) ? value : string.Empty;
 		}
 
-		/// <summary>The answer to one page, in the shape its caller in the game reads.</summary>
-		public static Dictionary<string, object> AnswerFor(string page, Dictionary<string, string> fields)
+		const string BundlesFolder = "bundles";
+
+		/// <summary>The answer to one page, in the shape its caller in the game reads; host is the address the request came to.</summary>
+		public static Dictionary<string, object> AnswerFor(string page, Dictionary<string, string> fields, string host)
 		{
 			Dictionary<string, object> answer = new Dictionary<string, object>();
 			switch (page)
@@ -178,8 +190,39 @@ namespace GameServer
 					answer["players"] = new object[0];
 					break;
 				case "PandaRace.php":
-					answer["couldNotFindRace"] = true;
+					// RaceManager: no race runs here, so a poll finds none, an update has no race to
+					// update and a reward is none the game pays (it pays only reward type 0, coins).
 					answer["race_action"] = Field(fields, "race_action");
+					switch (Field(fields, "race_action"))
+					{
+						case "update":
+							answer["updateSuccess"] = false;
+							break;
+						case "reward":
+							answer["reward_type"] = -1;
+							break;
+						default:
+							answer["couldNotFindRace"] = true;
+							break;
+					}
+					break;
+				case "getupdates.php":
+					// AssetBundleManager downloads the stage's bundle from "url".
+					answer["url"] = "https://" + host + "/" + BundlesFolder + "/" + Field(fields, "stage") + ".unity3d";
+					break;
+				case "getinbox.php":
+					// InboxService: no message waits.
+					answer["success"] = true;
+					answer["messages"] = new object[0];
+					break;
+				case "getvideoadinfo.php":
+					// AdManager: no video is offered.
+					answer["show"] = false;
+					break;
+				case "getpopularmachines.php":
+					// The lobby's tab provider: no machine was played here, so the lobby keeps its own order.
+					answer["success"] = true;
+					answer["machines"] = new string[0];
 					break;
 				default:
 					// reportevent.php, getappsettings.php, sendfbnotification.php, send_form_email.php and the
