@@ -168,15 +168,22 @@ namespace MelriRia.Tests
 			return panel;
 		}
 
-		// The lobby stage with its GUI: balance, level, collect panel and a panel for each machine.
-		static GameObject MakeLobbyPrefab()
+		// The lobby stage: its settings, the Lobby and, on a child, its GUI of the given kind.
+		static T MakeLobbyStage<T>() where T : AbstractLobbyGUI
 		{
 			GameObject root = Prefab("stage", "lobby/stage");
 			root.AddComponent<LobbyStageSettings>().lobbyTag = "lobby";
 			Lobby lobby = root.AddComponent<Lobby>();
-			GameObject guiObject = Child(root, "gui");
-			LegendSlotsLobbyGUI gui = guiObject.AddComponent<LegendSlotsLobbyGUI>();
+			T gui = Child<T>(root, "gui");
 			lobby.lobbyGUI = gui;
+			return gui;
+		}
+
+		// The lobby stage with its GUI: balance, level, collect panel and a panel for each machine.
+		static void MakeLobbyPrefab()
+		{
+			LegendSlotsLobbyGUI gui = MakeLobbyStage<LegendSlotsLobbyGUI>();
+			GameObject guiObject = gui.gameObject;
 			gui.openStoreButton = Child<tk2dUIItem>(guiObject, "store");
 			gui.collectButton = Child<tk2dUIItem>(guiObject, "collect");
 			gui.settingsButton = Child<tk2dUIItem>(guiObject, "settings");
@@ -204,7 +211,6 @@ namespace MelriRia.Tests
 			failed.descriptionTexObject = Child<tk2dTextMesh>(failedPopup, "description").gameObject;
 			gui._downloadFailedPopupPrefab = failedPopup;
 			gui.machinePanels = new[] { MakeMachinePanel(guiObject, "machine1"), MakeMachinePanel(guiObject, "machine2") };
-			return root;
 		}
 
 		static void MakeMachinePrefab(string machine)
@@ -404,6 +410,107 @@ namespace MelriRia.Tests
 			}
 		}
 
+		// The game's server as its stand-in answers the lobby's start, with one page answered by the test.
+		static void Serve(string page, string answer)
+		{
+			ServicesTests.Serve(p => p == page ? answer : p == "specialgift.php" ? "{'isgift':false}" : p == "getinterstitial.php" ? "{'interstitials':[]}" : null);
+		}
+
+		// ---- the Panda lobby: machines listed by tab ----
+
+		static tk2dUIItem Tab(GameObject parent, string name)
+		{
+			tk2dUIItem tab = Child<tk2dUIItem>(parent, name);
+			Child<tk2dSprite>(tab.gameObject, "selected").gameObject.SetActive(false);
+			return tab;
+		}
+
+		// The Panda lobby with its GUI: the tabs, the strip the machine buttons are built in, and a button prefab per machine.
+		static void MakePandaLobbyPrefab()
+		{
+			PandaSlotsLobbyGUI gui = MakeLobbyStage<PandaSlotsLobbyGUI>();
+			GameObject g = gui.gameObject;
+			gui.scrollArea = Child<tk2dUIScrollableArea>(g, "scroll");
+			gui.machineButtonsContainer = Child(g, "machines");
+			gui.machineInstantiationPoint = Child(gui.machineButtonsContainer, "point");
+			gui.machineInstantiationPoint.transform.localPosition = new Vector3(100, 0, 0);
+			gui.balanceTextObject = Child<tk2dTextMesh>(g, "balance").gameObject;
+			gui.premiumBalanceTextObject = Child<tk2dTextMesh>(g, "premiumBalance").gameObject;
+			gui.levelLabelObject = Child<tk2dTextMesh>(g, "level").gameObject;
+			gui.levelProgressLabelObject = Child<tk2dTextMesh>(g, "levelProgressLabel").gameObject;
+			gui.levelProgress = Child<tk2dUIProgressBar>(g, "levelProgress");
+			gui.inboxMessageCountText = Child<tk2dTextMesh>(g, "inboxCount").gameObject;
+			gui.inboxButton = Child<tk2dUIItem>(g, "inbox");
+			gui.competitionInfoButtonObject = Child<tk2dUIItem>(g, "race").gameObject;
+			Child<tk2dTextMesh>(gui.competitionInfoButtonObject, "raceTime");
+			gui.openStoreButton = Child<tk2dUIItem>(g, "store");
+			Child<tk2dSprite>(gui.openStoreButton.gameObject, "storeGraphic");
+			gui.openPremiumStoreButton = Child<tk2dUIItem>(g, "premiumStore");
+			gui.settingsButton = Child<tk2dUIItem>(g, "settings");
+			gui.collectButton = Child<tk2dUIItem>(g, "collect").gameObject.AddComponent<PandaSlotsLobbyCollectButton>();
+			foreach (string tab in new[] { "popularTabButton", "allTabButton", "recentTabButton", "raceTabButton", "favoritesTabButton", "homeAllButton", "m_VideoPromotionBtn" })
+			{
+				ServicesTests.Set(gui, tab, Tab(g, tab));
+			}
+			TabButton(gui, "homeAllButton").gameObject.AddComponent<BoxCollider>();
+			ServicesTests.Set(gui, "raceTabDisableLayer", Child(g, "raceTabDisabled"));
+			foreach (string machine in new[] { "machine1", "machine2" })
+			{
+				GameObject button = Prefab(machine, "lobby/" + machine);
+				button.AddComponent<tk2dUIItem>();
+				PandaSlotsLobbyMachineButton machineButton = button.AddComponent<PandaSlotsLobbyMachineButton>();
+				machineButton.machineName = machine;
+				machineButton.favoriteButton = Child<tk2dUIItem>(button, "favorite");
+				machineButton.machineLockLayer = Child<PandaSlotsLobbyMachineLockLayer>(button, "lock");
+			}
+		}
+
+		static PandaSlotsLobbyMachineButton[] Shown(PandaSlotsLobbyGUI gui)
+		{
+			return gui.machineButtonsContainer.GetComponentsInChildren<PandaSlotsLobbyMachineButton>();
+		}
+
+		static tk2dUIItem TabButton(PandaSlotsLobbyGUI gui, string name)
+		{
+			return (tk2dUIItem)typeof(PandaSlotsLobbyGUI).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gui);
+		}
+
+		[Fact]
+		public void PandaLobbyListsItsMachinesByTabInThePopularOrderTheServerGives()
+		{
+			Serve("getpopularmachines.php", "{'success':true,'machines':['machine2','machine9','machine1']}");
+			try
+			{
+				MakePandaLobbyPrefab();
+				Boot("lobby", c => c.hasFeaturedMachineFromServer = true); // the Panda game's
+				PandaSlotsLobbyGUI gui = UnityEngine.Object.FindObjectOfType<PandaSlotsLobbyGUI>();
+				for (int i = 0; i < 300 && (Shown(gui).Length != 2 || Shown(gui)[0].machineName != "machine2"); i++)
+				{
+					EngineLoop.Step();
+					System.Threading.Thread.Sleep(5);
+				}
+				Assert.Equal(new[] { "machine2", "machine1" }, Array.ConvertAll(Shown(gui), b => b.machineName)); // a machine the game lacks is dropped
+				Assert.True(Shown(gui)[0].transform.position.y > Shown(gui)[1].transform.position.y); // two to a column
+
+				Shown(gui)[1].favoriteButton.SimulateClick();
+				TabButton(gui, "favoritesTabButton").SimulateClick();
+				EngineLoop.Step();
+				Assert.Equal(new[] { "machine1" }, Array.ConvertAll(Shown(gui), b => b.machineName));
+				TabButton(gui, "recentTabButton").SimulateClick();
+				EngineLoop.Step();
+				Assert.Empty(Shown(gui));
+				TabButton(gui, "allTabButton").SimulateClick();
+				EngineLoop.Step();
+				Assert.Equal(new[] { "machine1", "machine2" }, Array.ConvertAll(Shown(gui), b => b.machineName));
+				Assert.True(Shown(gui)[0].IsFavoriteMachine);
+				AssertNoExceptions();
+			}
+			finally
+			{
+				ServicesTests.Serve(null);
+			}
+		}
+
 		// ---- job 3: screens, popups, dialogs, the loading screen ----
 
 		class BackListener : MonoBehaviour, IBackButtonListener
@@ -547,6 +654,95 @@ namespace MelriRia.Tests
 			Assert.Equal(1f, AudioListener.volume);
 			Assert.Equal(0, PlayerPreferencesWriter.GetInt(SettingsData.MUTE_SETTING_TAG));
 			GameSettingsManager.instance = null;
+		}
+
+		static bool Scheduled(int notificationId)
+		{
+			System.Collections.IDictionary scheduled = (System.Collections.IDictionary)typeof(Area730.Notifications.AndroidNotifications)
+				.GetField("s_Scheduled", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+			return scheduled.Contains(notificationId);
+		}
+
+		// The switch stays as the player set it though the server holds the preferences of the last save.
+		[Fact]
+		public void NotificationSwitchTurnsTheRemindersAndOneSignalOffAndOnAndStays()
+		{
+			MakeLobbyPrefab();
+			GameObject prefab = Prefab("SettingsScreen", "lobby/SettingsScreen");
+			SettingsScreen settings = prefab.AddComponent<SettingsScreen>();
+			settings.closeButton = Child<tk2dUIItem>(prefab, "close");
+			settings.notificationButton = Child<tk2dUIItem>(prefab, "notification");
+			settings.notificationOnObject = Child(prefab, "on");
+			settings.notificationOffObject = Child(prefab, "off");
+			Boot("lobby", c => { c.app_id = "vegaswinslots"; ServicesTests.Set(c, "hasForgotToCollectNotification", true); });
+			string saved = PlayerPreferencesSyncer.makePrefsJson().ToString();
+			Serve("loadplayerprefs.php", "{'success':true,'prefs':" + saved + "}");
+			try
+			{
+				UnityEngine.Object.FindObjectOfType<LegendSlotsLobbyGUI>().settingsButton.SimulateClick();
+				EngineLoop.Step();
+				SettingsScreen screen = UnityEngine.Object.FindObjectOfType<SettingsScreen>();
+				Assert.True(screen.notificationOnObject.activeSelf);
+				OneSignalHelper oneSignal = GameObject.Find("OneSignalHelper").GetComponent<OneSignalHelper>();
+				FieldInfo oneSignalState = typeof(OneSignalHelper).GetField("notification_state", BindingFlags.Instance | BindingFlags.NonPublic);
+
+				screen.notificationButton.SimulateClick();
+				for (int i = 0; i < 50; i++)
+				{
+					EngineLoop.Step();
+					System.Threading.Thread.Sleep(5);
+				}
+				Player player = (Player)typeof(AppEnvironment).GetField("player", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AppEnvironment.instance);
+				Assert.False(player.getNotificationState());
+				Assert.True(screen.notificationOffObject.activeSelf);
+				Assert.Equal("disabled", oneSignalState.GetValue(oneSignal));
+				Assert.False(Scheduled((int)eNotificationIds.INITIAL_COLLECT_NOTIFICATION) || Scheduled((int)eNotificationIds.FORGOT_TO_COLLECT_NOTIFICATION));
+
+				screen.notificationButton.SimulateClick();
+				Assert.True(player.getNotificationState());
+				Assert.Equal("enabled", oneSignalState.GetValue(oneSignal));
+				Assert.True(Scheduled((int)eNotificationIds.INITIAL_COLLECT_NOTIFICATION) && Scheduled((int)eNotificationIds.FORGOT_TO_COLLECT_NOTIFICATION));
+				AssertNoExceptions();
+			}
+			finally
+			{
+				ServicesTests.Serve(null);
+			}
+		}
+
+		// The promotion the server picks for the lobby's opening shows on its screen, whose button leads to its page.
+		[Fact]
+		public void UrlPromotionPickedByTheServerOpensItsPageFromTheLobby()
+		{
+			MakeLobbyPrefab();
+			GameObject prefab = Prefab("URLPromotionScreen", "lobby/URLPromotionScreen");
+			URLPromotionScreen promotion = prefab.AddComponent<URLPromotionScreen>();
+			promotion.backgroundObject = Child<SpriteRenderer>(prefab, "background").gameObject;
+			promotion.button = Child<tk2dUIItem>(prefab, "button");
+			Serve("getpromotion.php", "{'success':true,'promotion_type':'url_promotion','image':'https://images.localhost/promo.png','url':'https://promo.localhost/offer'}");
+			try
+			{
+				Boot("lobby");
+				URLPromotionScreen screen = null;
+				for (int i = 0; i < 300 && (screen == null || string.IsNullOrEmpty(screen.url)); i++)
+				{
+					EngineLoop.Step();
+					System.Threading.Thread.Sleep(5);
+					screen = UnityEngine.Object.FindObjectOfType<URLPromotionScreen>();
+				}
+				Assert.NotNull(screen.backgroundObject.GetComponent<SpriteRenderer>().sprite);
+				EngineLoop.Step();
+
+				screen.button.SimulateClick();
+				EngineLoop.Step();
+				Assert.Equal("https://promo.localhost/offer", Application.OpenedURLs[Application.OpenedURLs.Count - 1]);
+				Assert.False(screen);
+				AssertNoExceptions();
+			}
+			finally
+			{
+				ServicesTests.Serve(null);
+			}
 		}
 	}
 }

@@ -70,7 +70,7 @@ namespace MelriRia.Tests
             throw new MissingMethodException(method);
         }
 
-        static void Set(object target, string field, object value)
+        internal static void Set(object target, string field, object value)
         {
             target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
         }
@@ -123,7 +123,7 @@ namespace MelriRia.Tests
 
         static readonly FieldInfo s_HttpClient = typeof(BestHTTP.HTTPManager).GetField("s_Client", BindingFlags.Static | BindingFlags.NonPublic);
 
-        static void Serve(Func<string, string> answer)
+        internal static void Serve(Func<string, string> answer)
         {
             s_HttpClient.SetValue(null, answer == null ? null : new HttpClient(new Server(answer)));
         }
@@ -283,18 +283,30 @@ namespace MelriRia.Tests
             });
             AdManager ads = AdManager.instance;
             ads.setPlayer(player); // as the application's start does
-            AdNetwork[] networks = { ads.GetComponent<ChartboostAdNetwork>(), ads.GetComponent<FacebookAudienceAdNetwork>(), ads.GetComponent<MelriRiaAdNetwork>() };
+            AdNetwork[] networks = { ads.GetComponent<ChartboostAdNetwork>(), ads.GetComponent<AppLovinAdNetwork>(), ads.GetComponent<FacebookAudienceAdNetwork>(), ads.GetComponent<MelriRiaAdNetwork>() };
             bool shown = false;
             ads.onInterstitialShow += () => shown = true;
 
             ads.ShowInterstitial(AdManager.OPENED_LOBBY_PLACEMENT);
             Assert.True(networks[0].IsInterstitialLoadFailed(AdManager.OPENED_LOBBY_PLACEMENT));
-            Assert.True(networks[1].IsInterstitialBeingProcessed(AdManager.OPENED_LOBBY_PLACEMENT));
-            Assert.False(networks[2].IsInterstitialBeingProcessed(AdManager.OPENED_LOBBY_PLACEMENT)); // not asked yet
-            RunUntil(() => networks[2].IsInterstitialLoadFailed(AdManager.OPENED_LOBBY_PLACEMENT));
             Assert.True(networks[1].IsInterstitialLoadFailed(AdManager.OPENED_LOBBY_PLACEMENT));
+            Assert.True(networks[2].IsInterstitialBeingProcessed(AdManager.OPENED_LOBBY_PLACEMENT));
+            Assert.False(networks[3].IsInterstitialBeingProcessed(AdManager.OPENED_LOBBY_PLACEMENT)); // not asked yet
+            RunUntil(() => networks[3].IsInterstitialLoadFailed(AdManager.OPENED_LOBBY_PLACEMENT));
             Assert.True(networks[2].IsInterstitialLoadFailed(AdManager.OPENED_LOBBY_PLACEMENT));
+            Assert.True(networks[3].IsInterstitialLoadFailed(AdManager.OPENED_LOBBY_PLACEMENT));
             Assert.False(shown);
+
+            // A video asked of Facebook Audience fails to load, and the game goes on without one.
+            List<string> exceptions = new List<string>();
+            Application.LogCallback onLog = (condition, stackTrace, type) => { if (type == LogType.Exception) exceptions.Add(condition); };
+            Application.logMessageReceived += onLog;
+            bool ready = false;
+            ads.cacheVideoAd(() => ready = true);
+            EngineLoop.Run(3);
+            Application.logMessageReceived -= onLog;
+            Assert.Empty(exceptions);
+            Assert.False(ready);
 
             // A rewarded video with none ready is skipped at once, and nothing is rewarded.
             bool finished = false, skipped = false;

@@ -133,7 +133,7 @@ namespace MelriRia
 					m_Networks.Add(gameObject.AddComponent<ChartboostAdNetwork>());
 					m_VideoNetworks.Add(gameObject.AddComponent<ChartboostVideoAdNetwork>());
 				}
-				if (!string.IsNullOrEmpty(config.APPLOVIN_SDK_KEY) && !config.APPLOVIN_SDK_KEY.StartsWith("YOUR_"))
+				if (!string.IsNullOrEmpty(config.APPLOVIN_SDK_KEY))
 				{
 					m_Networks.Add(gameObject.AddComponent<AppLovinAdNetwork>());
 				}
@@ -162,6 +162,10 @@ namespace MelriRia
 				network.onInterstitialShow = onNetworkInterstitialShow;
 				network.onInterstitialClosed = onNetworkInterstitialClosed;
 				network.onInterstitialLoadFailed = onNetworkInterstitialLoadFailed;
+			}
+			foreach (VideoAdNetwork network in m_VideoNetworks)
+			{
+				network.onFailedToLoadVideo = onVideoLoadFailed;
 			}
 		}
 
@@ -242,6 +246,11 @@ namespace MelriRia
 		private void onNetworkInterstitialLoadFailed(AdNetworkId networkId, string placement)
 		{
 			LogManager.sharedManager.Log("AdManager: " + networkId + " has no interstitial for " + placement);
+		}
+
+		private void onVideoLoadFailed(VideoAdNetworkId networkId, string error)
+		{
+			LogManager.sharedManager.Log("AdManager: " + networkId + " has no video: " + error);
 		}
 
 		private void onNetworkInterstitialShow(AdNetworkId networkId, string placement)
@@ -417,6 +426,9 @@ namespace MelriRia
 				case "machine_promotion": return new MachinePromoData();
 				case "fb_connection_promotion": return new FacebookPromotionData();
 				case "email_promotion": return new EmailPromotionData();
+				case "url_promotion": return new URLPromotionData();
+				case "video_promotion": return new VideoPromoData();
+				case "inbox_promotion": return new InboxPromotionData();
 				default: return null;
 			}
 		}

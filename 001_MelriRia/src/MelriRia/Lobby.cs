@@ -118,6 +118,8 @@ namespace MelriRia
                 InboxService.instance.onPurchase += onInboxPurchase;
             }
 
+            // The Panda lobby lists its machines by tab, through its tab provider.
+            if (lobbyGUI is PandaSlotsLobbyGUI && GetComponent(typeof(ITabProvider)) == null) gameObject.AddComponent<PandaSlotsTabProvider>();
             tabProvider = GetComponent(typeof(ITabProvider)) as ITabProvider;
             if (tabProvider != null)
             {

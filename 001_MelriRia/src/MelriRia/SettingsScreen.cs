@@ -15,6 +15,8 @@ namespace MelriRia
 	{
 		public const string PREFAB_NAME = "SettingsScreen";
 		public const string LOBBY_PREFAB_NAME = "LobbySettingsScreen";
+		private const string ENABLED = "enabled";
+		private const string DISABLED = "disabled";
 
 		public tk2dUIItem closeButton;
 		public tk2dUIItem soundButton;
@@ -117,24 +119,33 @@ namespace MelriRia
 		}
 
 		/// <summary>
-		/// The notification state is the Player's. Turning notifications off cancels the collect notifications already scheduled; turning
-		/// them on schedules them again.
+		/// The notification state is the Player's, and OneSignal is told of it. Turning notifications
+		/// off cancels the collect, coin-store and forgot-to-collect reminders already scheduled;
+		/// turning them on schedules them again (coin-store ones only when the game has that collect).
 		/// </summary>
 		void onNotificationClick()
 		{
 			Player gamePlayer = (Player)player;
 			bool isOn = !gamePlayer.getNotificationState();
 			gamePlayer.setNotificationState(isOn);
+			OneSignalHelper oneSignal = GameObject.Find("OneSignalHelper").GetComponent<OneSignalHelper>();
 			if (isOn)
 			{
+				oneSignal.setNotificationState(ENABLED);
 				AppEnvironment.instance.setAllCollectionNotifications();
+				AppEnvironment.instance.setForgotToTakeCollectBonusNotification();
+				if (GameConfig.data.HAS_COIN_STORE_COLLECT_COMPONENT)
+				{
+					AppEnvironment.instance.setCoinStoreCollectNotifications();
+				}
 			}
 			else
 			{
+				oneSignal.setNotificationState(DISABLED);
 				NotificationManager.CancelRegularCollectNotifications(gamePlayer);
 				NotificationManager.CancelCoinStoreCollectNotifications();
+				AppEnvironment.instance.removeForgotToTakeCollectBonusNotification();
 			}
-			AppEnvironment.instance.syncPlayerPrefs();
 			showNotificationState(isOn);
 		}
 

@@ -44,6 +44,7 @@ namespace MelriRia
 				SpriteRenderer background = backgroundObject.GetComponent<SpriteRenderer>();
 				background.sprite = Sprite.Create(backgroundImage, new Rect(0, 0, backgroundImage.width, backgroundImage.height), new Vector2(0.5f, 0.5f));
 			}
+			url = ((URLPromotionData)promotionData).url;
 			AnalyticsManager.sharedManager().reportEventWithStandardParameters("URL_PROMOTION_DISPLAYED");
 		}
 

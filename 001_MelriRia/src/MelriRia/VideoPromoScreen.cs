@@ -43,6 +43,8 @@ namespace MelriRia
 				SpriteRenderer background = backgroundObject.GetComponent<SpriteRenderer>();
 				background.sprite = Sprite.Create(backgroundImage, new Rect(0, 0, backgroundImage.width, backgroundImage.height), new Vector2(0.5f, 0.5f));
 			}
+			coinsReward = ((VideoPromoData)promotionData).coinsReward;
+			gemsReward = ((VideoPromoData)promotionData).gemsReward;
 		}
 
 		void onWatchPress()
