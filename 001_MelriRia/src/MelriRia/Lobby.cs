@@ -118,6 +118,8 @@ namespace MelriRia
                 InboxService.instance.onPurchase += onInboxPurchase;
             }
 
+            // The Panda lobby lists its machines by tab, through its tab provider.
+            if (lobbyGUI is PandaSlotsLobbyGUI && GetComponent(typeof(ITabProvider)) == null) gameObject.AddComponent<PandaSlotsTabProvider>();
             tabProvider = GetComponent(typeof(ITabProvider)) as ITabProvider;
             if (tabProvider != null)
             {
@@ -965,7 +967,7 @@ namespace MelriRia
                     // only delays the balance label, not the credit.
                     coinStore.onStorePurchase = delegate (CoinPackData pack, string reciept)
                     {
-                        UniRate.Instance.LogEvent(true, eRateUsEvents.PURCHASES);
+                        UniRate.Instance.LogEvent(true, eRateUsEvents.PURCHASE);
                         player.addBalance(pack.totalCoins);
 
                         if (0 < pack.totalDiamonds)
