@@ -261,5 +261,128 @@ namespace MelriRia.Tests
             Assert.Equal("1,000 1x25 win 25", Shown(gui));
             AssertNoExceptions();
         }
+
+        // ---- gamble, quick-hit pools, level-up screen ----
+
+        [Fact]
+        public void TheGamblePlaysTheWinOnTheChosenOddsAndTheMachineTakesItsResult()
+        {
+            Managers();
+            MachineSettings settings = SettingsPrefab(2);
+            settings.data.enable_gamble = true;
+            settings.data.constant_gamble_payout = 1;
+            StagePrefab();
+            MachineGUI menu = ((GameObject)Resources.Registered[Tag + "/stage"]).transform.Find("Menu").GetComponent<MachineGUI>();
+            menu.gambleButton = Child<tk2dUIItem>(menu.gameObject, "gamble");
+            GambleScreen prefab = Prefab("GambleScreen").AddComponent<GambleScreen>();
+            // A colour: half the chance, a win pays double.
+            prefab.choices = new[] { new GambleScreen.Choice { button = Child<tk2dUIItem>(prefab.gameObject, "red"), payoutText = Child<TextMeshPro>(prefab.gameObject, "pays") } };
+            prefab.collectButton = Child<tk2dUIItem>(prefab.gameObject, "collect");
+            prefab.winAmountText = Child<TextMeshPro>(prefab.gameObject, "amount");
+            Open();
+            MachineGUI gui = UnityEngine.Object.FindObjectOfType<MachineGUI>();
+            gui.spinButton.UIButton.SimulateClick();
+            EngineLoop.Run(35, 0.1f);
+            Assert.Equal("1,025 1x25 win 50", Shown(gui));
+
+            // Each round stakes the spin's win of 50: a win is shown and collected, a loss shown and
+            // the screen closes; the machine shows the result. Played until both were seen.
+            long balance = 1025;
+            bool won = false, lost = false;
+            while (!won || !lost)
+            {
+                gui.gambleButton.SimulateClick();
+                GambleScreen gamble = UnityEngine.Object.FindObjectOfType<GambleScreen>();
+                Assert.Equal("50 100", gamble.winAmountText.text + " " + gamble.choices[0].payoutText.text);
+                gamble.choices[0].button.SimulateClick();
+                string win = gamble.winAmountText.text;
+                Assert.Contains(win, new[] { "100", "0" });
+                if (win == "100")
+                {
+                    won = true;
+                    balance += 50;
+                    gamble.collectButton.SimulateClick();
+                }
+                else
+                {
+                    lost = true;
+                    balance -= 50;
+                }
+                EngineLoop.Run(20, 0.1f);
+                Assert.Null(UnityEngine.Object.FindObjectOfType<GambleScreen>());
+                // A loss leaves no win to show.
+                Assert.Equal(Tools.getNumericFormatString(balance) + " 1x25 win " + (win == "0" ? "" : win), Shown(gui));
+            }
+            AssertNoExceptions();
+        }
+
+        [Fact]
+        public void AFreshPlayersFirstQuickHitPaysThePoolsInitialAmount()
+        {
+            Managers();
+            MachineSettings settings = SettingsPrefab(2);
+            settings.data.jackpotConfiguration.hasQuickHitJackpot = true;
+            settings.data.jackpotConfiguration.quickHitJackpotConfig = new QuickHitJackpotConfiguration
+            {
+                quickHitJackpots = new[] { new QuickHitJackpotParams { jackpotType = eJackpotType.QUICK_HIT_JACKPOT_3, initialJackpot = 100, minimumBet = 1, numOfMatches = 3 } }
+            };
+            // Three or more quick-hit symbols pay the pool as it is.
+            settings.payTableData.data[11] = new SymbolPayData(OddsData.SYMBOLS.JACKPOT, new[] { 0, 0, 2, 2, 2, 0 }, PayTableValue.PayTableValueType.NUMOFMATCHES);
+            // The machine's symbols include the quick-hit symbol once it has the jackpot (and its odds
+            // table a row per symbol): the first three reels draw it once each, the others NORMAL_2.
+            settings.initializaData();
+            settings.symbolOddsTable.table[(int)OddsData.SYMBOLS.JACKPOT].odds = new[] { 1, 1, 1, 0, 0, 0 };
+            settings.symbolOddsTable.table[(int)OddsData.SYMBOLS.NORMAL_1].odds = new int[6];
+            settings.symbolOddsTable.table[(int)OddsData.SYMBOLS.NORMAL_2].odds = new[] { 0, 0, 0, 1, 1, 1 };
+            StagePrefab();
+            Open();
+            MachineGUI gui = UnityEngine.Object.FindObjectOfType<MachineGUI>();
+
+            gui.spinButton.UIButton.SimulateClick();
+            EngineLoop.Run(60, 0.1f);
+            Assert.Equal("1,075 1x25 win 100", Shown(gui));
+            AssertNoExceptions();
+        }
+
+        [Fact]
+        public void TheLevelUpScreenOpensAsThePlayerKeepsItAndReportsAChange()
+        {
+            Managers();
+            // The start scene's second sound source, which plays the level-up sound.
+            SoundManager.sharedManager().secondarySource = new GameObject("secondary source").AddComponent<AudioSource>();
+            SettingsPrefab(2);
+            StagePrefab();
+            GameObject prefab = Prefab(AbstarctLevelUpScreen.PREFAB_NAME);
+            LevelUpScreen levelUp = prefab.AddComponent<LevelUpScreen>();
+            levelUp.closeButton = Child<tk2dUIItem>(prefab, "close");
+            levelUp.minimizeButton = Child<tk2dUIItem>(prefab, "minimize");
+            levelUp.fullContent = Child<Transform>(prefab, "celebration").gameObject;
+            // A player one point short of level 2, who keeps the level-up screen minimized.
+            Player saved = new Player();
+            saved.addScore((long)LevelComponent.getLevelUpNeededScore(1) - 1);
+            saved.minimizeLevelUpScreen = true;
+            Open();
+            MachineGUI gui = UnityEngine.Object.FindObjectOfType<MachineGUI>();
+
+            gui.spinButton.UIButton.SimulateClick();
+            EngineLoop.Run(35, 0.1f);
+            LevelUpScreen screen = UnityEngine.Object.FindObjectOfType<LevelUpScreen>();
+            Assert.False(screen.fullContent.activeSelf);
+
+            // Brought back in full, it waits for its close button; the player's choice is kept.
+            screen.minimizeButton.SimulateClick();
+            Assert.True(screen.fullContent.activeSelf);
+            Assert.False(PlayerPreferencesWriter.GetBool(GameData.MINIMIZE_LEVEL_UP_ENTRY_TAG));
+            EngineLoop.Run(50, 0.1f);
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<LevelUpScreen>());
+
+            // Minimized again, it closes by itself and the machine pays the level's bonus.
+            screen.minimizeButton.SimulateClick();
+            Assert.True(PlayerPreferencesWriter.GetBool(GameData.MINIMIZE_LEVEL_UP_ENTRY_TAG));
+            EngineLoop.Run(40, 0.1f);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<LevelUpScreen>());
+            Assert.Equal(Tools.getNumericFormatString(1025 + LevelComponent.getLevelUpBonus(1)) + " 1x25 win 50", Shown(gui));
+            AssertNoExceptions();
+        }
     }
 }

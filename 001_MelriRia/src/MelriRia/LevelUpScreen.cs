@@ -1,15 +1,20 @@
+using System.Collections;
 using UnityEngine;
 
 namespace MelriRia
 {
 	/// <summary>
-	/// The machine's level-up screen: the new level and its bonus; the close button ends it, and
-	/// while the machine spins automatically it closes itself after autoCloseDelay seconds.
+	/// The machine's level-up screen: the new level and its bonus; the close button ends it. While
+	/// the machine spins automatically, or while the player keeps the screen minimized (only the
+	/// level and bonus shown, without fullContent), it closes itself after autoCloseDelay seconds.
+	/// The minimize button switches between the two forms and reports the player's choice.
 	/// </summary>
 	[RequireComponent(typeof(Screen))]
 	public class LevelUpScreen : AbstarctLevelUpScreen
 	{
 		public tk2dUIItem closeButton;
+		public tk2dUIItem minimizeButton;
+		public GameObject fullContent;
 		public TMPro.TextMeshPro levelText;
 		public TMPro.TextMeshPro bonusText;
 		public float autoCloseDelay = 3f;
@@ -20,6 +25,10 @@ namespace MelriRia
 		{
 			screen = GetComponent<Screen>();
 			closeButton.OnClick += Close;
+			if (minimizeButton != null)
+			{
+				minimizeButton.OnClick += onMinimizePressed;
+			}
 		}
 
 		public override void Construct(int newLevel, long bonusAmount, OnClose onCloseCallback)
@@ -35,10 +44,36 @@ namespace MelriRia
 			{
 				bonusText.text = Tools.getNumericFormatString(bonusAmount);
 			}
-			if (IsAutoSpin)
+			showForm();
+		}
+
+		private void onMinimizePressed()
+		{
+			IsMinimized = !IsMinimized;
+			showForm();
+			if (onMinimizedValueChanged != null)
 			{
-				Invoke("Close", autoCloseDelay);
+				onMinimizedValueChanged(IsMinimized);
 			}
+		}
+
+		private void showForm()
+		{
+			if (fullContent != null)
+			{
+				fullContent.SetActive(!IsMinimized);
+			}
+			StopCoroutine("closeAfterDelay");
+			if (IsAutoSpin || IsMinimized)
+			{
+				StartCoroutine("closeAfterDelay");
+			}
+		}
+
+		IEnumerator closeAfterDelay()
+		{
+			yield return new WaitForSeconds(autoCloseDelay);
+			Close();
 		}
 
 		/// <summary>

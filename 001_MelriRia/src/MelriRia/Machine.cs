@@ -1239,6 +1239,10 @@ namespace MelriRia
 
 		void Start ()
 		{
+			if (machineSettings.data.jackpotConfiguration.hasQuickHitJackpot)
+			{
+				player.setInitialQuickHitJackpots(machineSettings);
+			}
 			player.loadQuickHitData(machineSettings.MACHINE_TAG);
 			
 			if (balanceTierComponent != null)
