@@ -582,5 +582,29 @@ namespace MelriRia.Tests
             Assert.True(free.lineWinAmount >= 5 * Bet);
             Assert.False(Data<ScatterToStickyWildSideExperienceResultData>(free).isLastFreeSpin);
         }
+
+        // Three JACKPOT symbols at or above the quick-hit minimum bet pay the pool; the jackpot side
+        // experience, sure to mark a losing spin, leaves this one as it is.
+        [Fact]
+        public void TheJackpotSideExperienceLeavesANaturalJackpotToPay()
+        {
+            MachineSettings settings = LoadSettings(s =>
+            {
+                TurnedOn["Jackpot"](s.data.sideExperiencesConfiguration, s);
+                s.data.sideExperiencesConfiguration.jackpotSideExperienceConfiguration.jackpotSideExperienceProbability = 1;
+                s.data.sideExperiencesConfiguration.jackpotSideExperienceConfiguration.jackpotProbabilities = new[] { 1 };
+                s.data.jackpotConfiguration.hasQuickHitJackpot = true;
+                s.payTableData.data[11] = new SymbolPayData(OddsData.SYMBOLS.JACKPOT, new[] { 0, 0, 2, 2, 2, 0 }, PayTableValue.PayTableValueType.NUMOFMATCHES);
+            });
+            player.setInitialQuickHitJackpots(settings);
+            var service = CreateSpinService(settings);
+            long before = player.getBalance();
+
+            // The pool's initial 1000 counts twice at a bet of twice the minimum.
+            ISpinResult result = service.Spin("JACKPOT NORMAL_2 JACKPOT NORMAL_3 JACKPOT", Losing2, Losing3);
+            Assert.Equal(2000, result.jackpotWin);
+            Assert.Equal(before - Bet * Lines + result.winAmount, player.getBalance());
+            Assert.DoesNotContain(result.resultSet.actualSymbolsArray.getResultSymbolsListWithinDimensions(), symbol => symbol._secondarySymbols.Contains(OddsData.SYMBOLS.JACKPOT));
+        }
     }
 }

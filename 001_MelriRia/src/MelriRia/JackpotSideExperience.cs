@@ -71,8 +71,8 @@ public class JackpotSideExperience : ISideExperience
         }
 
         // Does a trial calculation before the real one, to find out whether the spin already pays
-        // anything.
-        SpinResult spinResult = m_SpinResultsCalculator.calculate(resultSet, 1, m_NumberOfLines, 0, m_WinThresholdConfiguration, null, resultSet.SackWin);
+        // anything (a natural jackpot counts, through a jackpot of 1).
+        SpinResult spinResult = m_SpinResultsCalculator.calculate(resultSet, 1, m_NumberOfLines, 0, m_WinThresholdConfiguration, new Jackpot(1), resultSet.SackWin);
 
         // Only fully losing spins qualify: no win, no bonus and no sack win. Then a random roll
         // must be at or below the configured probability.
