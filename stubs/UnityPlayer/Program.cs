@@ -22,6 +22,8 @@ namespace UnityPlayer
             new[] { "GameConfig", "MelriRia.GameConfig" },
             new[] { "ResourceManager", "ResourceManager" },
             new[] { "SoundManager", "UnityEngine.AudioSource", "MelriRia.SoundManager" },
+            // The sound manager's second source (level-up sound, bonus music), kept in its secondarySource.
+            new[] { "SoundManager secondary source", "UnityEngine.AudioSource" },
             // The scene's first stage: AppEnvironment adopts the object named "stage", which logs in
             // to the game's server and then asks for the next stage; it shows its progress on the text.
             new[] { "stage", "MelriRia.ConnectionStage" },

@@ -37,6 +37,34 @@ namespace MelriRia.Tests
 			Assert.True(PlayerPreferencesWriter.HasKey(GameData.DEVICE_ID_ENTRY_TAG));
 		}
 
+		/// <summary>The stage the connection stage opens next (the lobby's place), as a prefab holds it.</summary>
+		class NextStage : AbstractStage
+		{
+			public override void setPlayer(Player player) { }
+			public override string getStageName() { return "lobby"; }
+		}
+
+		// The start's scene holds the sound manager's second source (the level-up sound, a bonus's
+		// music) and the stages' requirements that a change of stage reads.
+		[Fact]
+		public void TheStartsSceneHoldsTheSecondSoundSourceAndTheStagesRequirements()
+		{
+			GameObject prefabs = new GameObject("prefabs");
+			prefabs.SetActive(false);
+			GameObject lobby = new GameObject("stage");
+			lobby.transform.parent = prefabs.transform;
+			lobby.AddComponent<NextStage>();
+			Resources.Registered["lobby/stage"] = lobby;
+			UnityPlayer.Program.Boot();
+			EngineLoop.Run(5);
+
+			SoundManager.sharedManager().playLevelUpSound("lobby");
+			Assert.NotSame(SoundManager.sharedManager().GetComponent<AudioSource>(), SoundManager.sharedManager().secondarySource);
+			// As the connection stage does once the server accepts the login.
+			AppEnvironment.instance.ReplaceStage("lobby", StageOpenTriggerType.OnApplicationLaunch);
+			Assert.Equal("lobby", AppEnvironment.instance.getStageName());
+		}
+
 		[Fact]
 		public void PlayerBalanceLevelAndExperienceAreKeptAcrossStarts()
 		{
