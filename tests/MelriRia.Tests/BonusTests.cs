@@ -506,8 +506,8 @@ namespace MelriRia.Tests
         }
 
         // Mythology (completion reward, 4 cloud rows): each row's pick pays the next part until a
-        // losing cloud, or after the fourth row Zeus adds the completion reward; either way the
-        // round pays the win.
+        // losing cloud, or after the fourth row Zeus adds the completion reward to the shown score
+        // (here a strip of four picks and the reward, to a total shown with a thousands separator).
         [Fact]
         public void MythologyBonusPaysTheCloudRowsAndTheCompletionReward()
         {
@@ -522,15 +522,16 @@ namespace MelriRia.Tests
                 for (int i = 0; i < 3; i++) Wire(Child<Cloud>(row, "cloud" + i));
                 rows.Add(row);
             }
-            Open(bonus, 500);
+            Open(bonus, 1500);
+            Set(bonus, "winResults", new[] { 250, 250, 250, 250, 500 }.Select(v => new BonusResultEntry(BonusEntryType.DecimalValue, v)).ToList());
             int next = 0;
             RunToAward(60, () =>
             {
                 if (next < rows.Count && rows[next].GetSelectedCloud() != null) next++;
                 if (next < rows.Count) rows[next].getAllClouds()[1].button.SimulateClick();
             });
-            AssertAward(500);
-            Assert.Equal("500", bonus.scoreText.text);
+            AssertAward(1500);
+            Assert.Equal("1,500", bonus.scoreText.text);
         }
 
         // Treasure hunt (unlimited length with inventory): each opened coffin pays its treasure,

@@ -406,17 +406,16 @@ namespace MelriRia.Bonuses {
             sparks3.transform.position = scoreBar.gameObject.transform.position;
             strikeScoreWithLightnings(0.1f);
             sparks1.GetComponent<ParticleSystem>().Play();
-            // Each strike adds its part to the number currently shown, not to score. This only
-            // works if the text parses as a plain integer.
-            scoreText.text = (int.Parse(scoreText.text) + finalScoreAddition[0]).ToString();
+            // Each strike adds its part to the number currently shown, not to score.
+            displayedScoreProp += finalScoreAddition[0];
             SoundManager.sharedManager().playEffect(lightningStrike);
             yield return new WaitForSeconds(0.2f);
             sparks2.GetComponent<ParticleSystem>().Play();
-            scoreText.text = (int.Parse(scoreText.text) + finalScoreAddition[1]).ToString();
+            displayedScoreProp += finalScoreAddition[1];
             SoundManager.sharedManager().playEffect(lightningStrike);
             yield return new WaitForSeconds(0.2f);
             sparks3.GetComponent<ParticleSystem>().Play();
-            scoreText.text = (int.Parse(scoreText.text) + finalScoreAddition[2]).ToString();
+            displayedScoreProp += finalScoreAddition[2];
             SoundManager.sharedManager().playEffect(lightningStrike);
             yield return new WaitForSeconds(3);
             Destroy(sparks1.gameObject);
