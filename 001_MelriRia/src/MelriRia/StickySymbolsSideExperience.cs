@@ -7,7 +7,9 @@ namespace MelriRia
 	/// wilds stay where they are during the respins, and every wild a respin lands sticks too and
 	/// starts the count again. Each sticky cell carries StickySymbolsSideExperienceSymbolData
 	/// (shouldBecomeSticky on the spin it landed, shouldEndExperience on the last respin, which also
-	/// carries the line win gathered over the round); the result data tells the respins left.
+	/// carries the line win gathered over the round); the result data tells the respins left. The
+	/// first spin of a scatter round starts no sticky wilds unless the machine's settings say
+	/// STICKY_ON_FIRST_SCATTER_SPIN.
 	/// </summary>
 	public class StickySymbolsSideExperience : SideExperienceHooks
 	{
@@ -21,6 +23,7 @@ namespace MelriRia
 		private long m_AccumulatedLineWin;
 		private List<StickySymbolsSideExperienceSymbolData> m_SpinData = new List<StickySymbolsSideExperienceSymbolData>();
 		private StickySymbolResultData m_ResultData;
+		private bool m_InScatterRound;
 
 		public StickySymbolsSideExperience(MachineSettings machineSettings, SpinResultsCalcualtor calculator)
 		{
@@ -33,6 +36,14 @@ namespace MelriRia
 			m_ResultData = null;
 			ResultSymbolData[][] symbols = resultSet.actualSymbolsArray.getResultSymbolsWithinDimensions();
 			bool isRespin = m_RespinsLeft > 0;
+			// A free spin that is not one of these respins is a scatter round's spin; a paid spin ends the round.
+			bool firstScatterSpin = isFreeSpin && !isRespin && !m_InScatterRound;
+			m_InScatterRound = isFreeSpin && (m_InScatterRound || !isRespin);
+			if (firstScatterSpin && !m_MachineSettings.STICKY_ON_FIRST_SCATTER_SPIN)
+			{
+				m_Running = false;
+				return;
+			}
 			if (isRespin)
 			{
 				m_RespinsLeft--;
