@@ -481,7 +481,7 @@ namespace MelriRia.Tests
             { "ConsecutiveWins", (c, s) => c.consecutiveWinsSideExperienceConfiguration.hasConsecutiveWinsSideExperience = true },
             { "Cluedo", (c, s) => c.CluedoSideExperienceConfiguration.hasCluedoSideExperience = true },
             { "RewardOnTrigger", (c, s) => c.rewardOnTriggerSideExperienceConfiguration.hasRewardOnTriggerSideExperience = true },
-            { "LuckyCall", (c, s) => c.hasLuckyCallExperience = true },
+            { "LuckyCall", (c, s) => { c.hasLuckyCallExperience = true; LuckyCallScreenPrefab(); } },
             { "ThunderCat", (c, s) =>
                 {
                     c.thunderCatSideExperienceConfigurations.hasThunderCatSideExperience = true;
@@ -581,6 +581,116 @@ namespace MelriRia.Tests
             Assert.True(((ScatterToStickyWildSideExperienceSymbolData)free.resultSet.actualSymbols[2][0].sideExperiences.Find(d => d is ScatterToStickyWildSideExperienceSymbolData)).isWildButShouldLookNormal);
             Assert.True(free.lineWinAmount >= 5 * Bet);
             Assert.False(Data<ScatterToStickyWildSideExperienceResultData>(free).isLastFreeSpin);
+        }
+
+        // ---- issue 17: the lucky call's screen, sticky symbols' settings, the consecutive wins reel part ----
+
+        /// <summary>The lucky call screen's prefab (a screen, its call, answer, collect and share buttons and texts).</summary>
+        static void LuckyCallScreenPrefab()
+        {
+            GameObject holder = new GameObject("prefabs");
+            holder.SetActive(false);
+            GameObject root = Child<BoxCollider>(holder, LuckyCallScreen.PREFAB_NAME).gameObject;
+            root.AddComponent<Screen>();
+            LuckyCallScreen screen = root.AddComponent<LuckyCallScreen>();
+            SetSerialized(screen, "m_Animator", Child<Animator>(root, "call"));
+            SetSerialized(screen, "m_UserPictureObject", Child<MeshRenderer>(root, "picture").gameObject);
+            foreach (string button in new[] { "m_AnswerBtn", "m_CollectBtn", "m_ShareCheckBoxBtn" }) SetSerialized(screen, button, Child<tk2dUIItem>(root, button));
+            SetSerialized(screen, "m_ShareCheckBoxToggleSprite", Child<tk2dSprite>(root, "tick"));
+            SetSerialized(screen, "m_WinTextObject", Child<tk2dTextMesh>(root, "win").gameObject);
+            SetSerialized(screen, "m_NameTextObject", Child<tk2dTextMesh>(root, "name").gameObject);
+            SetSerialized(screen, "m_CoinShootTarget", Child<Transform>(root, "coins"));
+            Resources.Registered[LuckyCallScreen.PREFAB_NAME] = root;
+            // The coins the collect shoots at the balance.
+            Resources.Registered["CoinToShootPrefab"] = Child<Transform>(holder, "coin").gameObject;
+        }
+
+        static T Serialized<T>(object target, string field)
+        {
+            return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        /// <summary>A rewarded spin rings the lucky call: its screen shows the prize, holds the service's player and closes once collected.</summary>
+        [Fact]
+        public void ALuckyCallShowsItsScreenWithThePrizeAndTheServicesPlayer()
+        {
+            new GameObject("SoundManager").AddComponent<AudioSource>().gameObject.AddComponent<SoundManager>();
+            LuckyCallScreenPrefab();
+            var service = Service(c => c.hasLuckyCallExperience = true);
+            // The server's odds of the call: every paid spin rings.
+            service.Experience<LuckyCallExperience>().getSideExperinceOddsParser().Parse(new JSONObject("{\"type\":\"LUCKY_CALL\",\"chance\":1}"));
+
+            ISpinResult result = service.Spin(Losing1, Losing2, Losing3);
+            Assert.Equal(10 * Bet * Lines, result.sideExperincesWins);
+            EngineLoop.Step();
+            LuckyCallScreen screen = UnityEngine.Object.FindObjectOfType<LuckyCallScreen>();
+            Assert.Equal("2,500", Serialized<ITextComponent>(screen, "m_WinText").text);
+            Assert.Same(player, Serialized<Player>(screen, "m_Player"));
+
+            // Answered, then collected without sharing: the call ends.
+            EngineLoop.Run(80, 0.1f);
+            Serialized<tk2dUIItem>(screen, "m_AnswerBtn").SimulateClick();
+            Serialized<tk2dUIItem>(screen, "m_ShareCheckBoxBtn").SimulateClick();
+            EngineLoop.Run(70, 0.1f);
+            Serialized<tk2dUIItem>(screen, "m_CollectBtn").SimulateClick();
+            EngineLoop.Run(40, 0.1f);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<LuckyCallScreen>());
+        }
+
+        /// <summary>Wilds on the first spin of a scatter round stick only when the machine's settings say STICKY_ON_FIRST_SCATTER_SPIN.</summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TheFirstSpinOfAScatterRoundStartsStickyWildsByTheSettings(bool stickyOnFirstScatterSpin)
+        {
+            var service = Service(c =>
+            {
+                c.hasStickySymbolsSideExperience = true;
+                c.stickyOnFirstScatterSpin = stickyOnFirstScatterSpin;
+            }, ScatterGivesFreeSpins);
+            service.Spin("SCATTER NORMAL_2 SCATTER NORMAL_3 SCATTER", Losing2, Losing3);
+
+            string[] wild = { "NORMAL_2 NORMAL_3 WILD NORMAL_5 NORMAL_6", Losing2, Losing3 };
+            ISpinResult first = service.Spin(wild);
+            Assert.True(first.isFreeSpin);
+            Assert.Equal(stickyOnFirstScatterSpin, Data<StickySymbolResultData>(first) != null);
+            Assert.Equal(stickyOnFirstScatterSpin ? FOLLOW_UP_SPIN_TYPE.SIDE_EXP_SPIN : FOLLOW_UP_SPIN_TYPE.SCATTER_SPIN, service.hasFollowUpSpin());
+            // The round's later spins start them either way.
+            Assert.NotNull(Data<StickySymbolResultData>(service.Spin(wild)));
+        }
+
+        /// <summary>The reels show a symbol the consecutive wins streak turned wild as a wild with that symbol's wild animation over it.</summary>
+        [Fact]
+        public void TheReelsShowASymbolTheStreakTurnedWildWithItsWildAnimation()
+        {
+            MachineSettings machineSettings = null;
+            var service = Service(c =>
+            {
+                c.consecutiveWinsSideExperienceConfiguration.hasConsecutiveWinsSideExperience = true;
+                c.consecutiveWinsSideExperienceConfiguration.symbolsList.Add(new ConsecutiveWinsSymbols { symbol = OddsData.SYMBOLS.NORMAL_2 });
+            }, s => machineSettings = s);
+            GameObject holder = new GameObject("prefabs");
+            holder.SetActive(false);
+            Resources.Registered[Tag + "/NORMAL_2_wildAnimation"] = Child<Transform>(holder, "NORMAL_2_wildAnimation").gameObject;
+            MachineView view = MachineView.Create(machineSettings, Reels(machineSettings).transform);
+            bool ended = false;
+            view.onSpinEnd += v => ended = true;
+            ResultSet initial = service.getResultSet(5, 3);
+            view.handleInitialData(initial);
+            view.showSymbols(initial.actualSymbolsArray);
+
+            // A win starts the streak: on the next spin NORMAL_2 is wild.
+            service.Spin(Rows("NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1"));
+            view.show(service.Spin("NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_2 NORMAL_3", Losing2, Losing3), SPIN_SPEED_SETTINGS.DEFAULT);
+            for (int frame = 0; frame < 2000 && !ended; frame++) EngineLoop.Step();
+
+            Assert.True(ended);
+            List<Symbol> reel = view.getReelSystem().reelsList[3].symbolList;
+            foreach (int row in new[] { 0, 2 })
+            {
+                Assert.Equal("WILD", reel[row].spriteName);
+                Assert.Equal("NORMAL_2_wildAnimation(Clone)", reel[row].transform.GetChild(reel[row].transform.childCount - 1).name);
+            }
         }
     }
 }

@@ -6,7 +6,7 @@ namespace MelriRia
 	/// Consecutive wins: every winning spin in a row turns one more of the configured symbols wild,
 	/// in the order of the configuration (one win in a row: the first symbol, two: the first two...).
 	/// A spin without a win ends the streak. The streak and the symbols turned wild ride on the result
-	/// data, so the machine can show the wild animation of each symbol.
+	/// data, and each cell turned wild keeps the symbol it was, whose wild animation the reel shows.
 	/// </summary>
 	public class ConsecutiveWinsSideExperience : SideExperienceHooks
 	{
@@ -44,6 +44,7 @@ namespace MelriRia
 			{
 				if (resultData.wildSymbols.Contains((OddsData.SYMBOLS)symbol.symbolIdentifier))
 				{
+					symbol.AddSideExperienceData(new ConsecutiveWinsSideExperienceSymbolData((OddsData.SYMBOLS)symbol.symbolIdentifier));
 					symbol.setSymbolDimensions(m_MachineSettings.HEIGHT_CONFIGURATION.wildDimensions);
 				}
 			}

@@ -3,8 +3,9 @@ using System.Collections.Generic;
 namespace MelriRia
 {
 	/// <summary>
-	/// The reel system part of the on-reels wild experience. Its wilds are drawn over the stopped
-	/// reels by its own prefab, so the symbol sizes and the reel population stay as generated.
+	/// The reel system part of the on-reels wild experience. The wilds it drops are the result's own
+	/// symbols, so each reel shows them where they dropped as it loads its result; the symbol sizes
+	/// and the reel population stay as generated.
 	/// </summary>
 	public class OnReelsWildReelSystem : ISideExperienceReelSystem
 	{

@@ -5,8 +5,8 @@ namespace MelriRia
 {
 	/// <summary>
 	/// On-reels wilds: with the chance ON_REELS_WILD_CHANCE a spin drops one to MAX_WILDS wilds on
-	/// random cells of the reels before the win is calculated. The cells (x the reel, y the row) ride
-	/// on the result data, so the experience's prefab can draw the wilds over the stopped reels.
+	/// random cells of the reels before the win is calculated; the reels show them as the result's
+	/// symbols. The cells (x the reel, y the row) ride on the result data.
 	/// </summary>
 	public class OnReelsWildSideExperience : SideExperienceHooks
 	{

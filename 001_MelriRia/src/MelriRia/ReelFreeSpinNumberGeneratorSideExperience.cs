@@ -1,8 +1,9 @@
 namespace MelriRia
 {
 	/// <summary>
-	/// Reel hook for the free spin number generator. The number of free spins is drawn in the spin
-	/// service and shown by its own prefab, so nothing on the reel changes and every reel animates.
+	/// Reel hook for the free spin number generator. The free spins it draws are added to the spin's
+	/// free spins and no symbol of the result changes, so nothing on the reel changes and every reel
+	/// animates.
 	/// </summary>
 	public class ReelFreeSpinNumberGeneratorSideExperience : SideExperienceOnReelHooks
 	{
