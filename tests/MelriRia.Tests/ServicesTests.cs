@@ -398,6 +398,67 @@ namespace MelriRia.Tests
             Assert.True(asked);
         }
 
+        // ---- the Panda lobby's news stand ----
+
+        [Fact]
+        public void TheNewsStandPagesTheServersPromotionsAndEachPressDoesItsPromotionsAction()
+        {
+            Player player = Setup();
+            GameObject itemPrefab = Prefab("NewsStandItem");
+            PandaNewsStandItem itemCode = itemPrefab.AddComponent<PandaNewsStandItem>();
+            itemCode.image = Add<SpriteRenderer>("image", itemPrefab.transform);
+            itemCode.button = itemPrefab.AddComponent<tk2dUIItem>();
+            GameObject layerPrefab = Prefab("DownloadLayer");
+            layerPrefab.AddComponent<PandaSlotsLobbyStageDownloadLayer>();
+            // The Panda lobby's GUI, whose machine press and download reports the stand hears.
+            GameObject lobbyObject = new GameObject("PandaLobby");
+            lobbyObject.SetActive(false);
+            PandaSlotsLobbyGUI gui = lobbyObject.AddComponent<PandaSlotsLobbyGUI>();
+            string pressed = null;
+            gui.OnMachinePress += machine => pressed = machine;
+            PandaNewsStand stand = Add<PandaNewsStand>("NewsStand");
+            SwipeAnimationComponent pages = Add<SwipeAnimationComponent>("pages", stand.transform);
+            Set(stand, "m_GUI", gui);
+            Set(stand, "m_ItemsContainer", pages);
+            Set(stand, "m_ItemPrefab", itemPrefab);
+            Set(stand, "m_DownloadLayerPrefab", layerPrefab);
+            stand.itemSpacing = 400;
+            // An unknown type and a promotion without an image get no page.
+            Serve(page => page == "getpromotion.php" ? "{'success':true,'promotions':[" +
+                "{'promotion_type':'pns_open_url','imgurl':'https://images.localhost/sale.png','url':'https://sale.localhost/','promoid':'p1'}," +
+                "{'promotion_type':'poster','imgurl':'https://images.localhost/poster.png'}," +
+                "{'promotion_type':'pns_open_machine','imgurl':'https://images.localhost/reefs.png','machine':'reefs','promoid':'p2'}," +
+                "{'promotion_type':'pns_open_url','url':'https://none.localhost/','promoid':'p3'}," +
+                "{'promotion_type':'panda_newsstand_nocta_promotion','imgurl':'https://images.localhost/news.png','promoid':'p4'}]}" : null);
+            try
+            {
+                stand.Create(player); // as PandaLobby.Create does
+                RunUntil(() => pages.GetComponentsInChildren<PandaNewsStandItem>().Length == 3);
+            }
+            finally
+            {
+                Serve(null);
+            }
+
+            PandaNewsStandItem[] shown = pages.GetComponentsInChildren<PandaNewsStandItem>();
+            Array.Sort(shown, (a, b) => a.transform.localPosition.x.CompareTo(b.transform.localPosition.x));
+            Assert.Equal(new[] { 0f, 400f, 800f }, Array.ConvertAll(shown, i => i.transform.localPosition.x));
+            Assert.All(shown, i => Assert.Equal(400, i.image.sprite.texture.width));
+            shown[0].button.SimulateClick();
+            Assert.Equal("https://sale.localhost/", Application.OpenedURLs[Application.OpenedURLs.Count - 1]);
+            shown[2].button.SimulateClick(); // no call to action
+            Assert.Null(pressed);
+            shown[1].button.SimulateClick();
+            Assert.Equal("reefs", pressed);
+
+            // The machine's download shows on its page, which holds the stand until it ends.
+            gui.setStageDownloadProgress("reefs", 0.5f);
+            PandaSlotsLobbyStageDownloadLayer layer = shown[1].GetComponentInChildren<PandaSlotsLobbyStageDownloadLayer>();
+            Assert.True(layer != null && shown[1].lockOnSwipe);
+            gui.onStageDownloadCompleted("reefs", true, null);
+            Assert.False(layer.gameObject.activeSelf || shown[1].lockOnSwipe);
+        }
+
         [Fact]
         public void RateUsAnswersThePromptAndASpecialGiftIsPaidWhenItsScreenCloses()
         {
