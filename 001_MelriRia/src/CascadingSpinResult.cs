@@ -10,6 +10,8 @@ public class CascadingSpinResult : SpinResult
 {
 	public bool hasCascade { get; set; }
 	public bool isLastInSequence { get; set; }
+	/// <summary>The symbols drawn into the cleared cells on a cascade step; null on the step that starts a spin.</summary>
+	public List<ResultSymbolData> cascadedSymbols { get; set; }
 
 	/// <summary>Copies every value of the calculated result; the lists are new lists of the same wins.</summary>
 	public CascadingSpinResult(ISpinResult result) : base(result.resultSet)

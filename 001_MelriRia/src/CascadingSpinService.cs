@@ -540,6 +540,7 @@ public class CascadingSpinService : AbstractSpinService, ISpinService
             hasBonus = lastSpinResult.hasBonus;
         }
 
+        calculatedResult.cascadedSymbols = isNewSpin ? null : cascadedSymbols;
         // Side experiences run after calculation and may add rewards, free spins or scatter status
         // to the result before it is credited.
         foreach (ISideExperience sideExperience in sideExperiences)

@@ -554,4 +554,214 @@ namespace MelriRia.Tests
 			}
 		}
 	}
+
+	/// <summary>
+	/// A trail challenge played on the machine stage (MachineTests' stage prefab) that AppEnvironment
+	/// opens with the challenge's stage data, as the trail leaves it for the machine.
+	/// </summary>
+	public class ChallengeMachineTests : EngineTest, IDisposable
+	{
+		const string Tag = "romancingthenileslots";
+
+		readonly List<string> exceptions = new List<string>();
+
+		public ChallengeMachineTests()
+		{
+			Application.logMessageReceived += OnLog;
+			MachineTests.Managers();
+		}
+
+		void OnLog(string text, string stackTrace, LogType type)
+		{
+			// As in MachineTests: only the badge reset's Android bridge is expected to throw.
+			if (type == LogType.Exception && !stackTrace.Contains("ShortCutBadger")) exceptions.Add(text + "\n" + stackTrace);
+		}
+
+		public new void Dispose()
+		{
+			Application.logMessageReceived -= OnLog;
+			base.Dispose();
+		}
+
+		/// <summary>The stage data the trail leaves for the machine (PandaTrailManager.openMachine).</summary>
+		internal static ChallengeConstructorData Challenge(eChallengeType type, params int[] targets)
+		{
+			return new ChallengeConstructorData("challenge_1", type, "Challenge 1", "")
+			{
+				lobbyTag = "pandatrail",
+				regularStageRewardFactor = 0.3f,
+				symbolToCollect = OddsData.SYMBOLS.NORMAL_1,
+				targetMilestones = Array.ConvertAll(targets, t => new ChallengeConstructorData.ChallengeTargetMilestone { target = t, reward = 1f }),
+			};
+		}
+
+		static ChallengeDisplayer Open(eChallengeType type, params int[] targets)
+		{
+			new GameObject("AppEnvironment").AddComponent<AppEnvironment>().setPendingStageData(Tag, Challenge(type, targets));
+			EngineLoop.Run(3);
+			return UnityEngine.Object.FindObjectOfType<ChallengeDisplayer>();
+		}
+
+		static void Spin()
+		{
+			UnityEngine.Object.FindObjectOfType<MachineGUI>().spinButton.UIButton.SimulateClick();
+		}
+
+		/// <summary>Waits for the screen (or part) T to open and start, then presses its button.</summary>
+		T Press<T>(Func<T, tk2dUIItem> button) where T : Component
+		{
+			RunUntil(() => UnityEngine.Object.FindObjectOfType<T>() != null);
+			EngineLoop.Run(3, 0.1f);
+			T screen = UnityEngine.Object.FindObjectOfType<T>();
+			button(screen).SimulateClick();
+			return screen;
+		}
+
+		void RunUntil(Func<bool> condition)
+		{
+			for (int i = 0; i < 600 && !condition(); i++) EngineLoop.Step(0.1f);
+			Assert.True(condition(), string.Join("\n", exceptions));
+		}
+
+		[Fact]
+		public void AWinCoinsChallengeCountsTheLinesTheBonusGameAndTheCaughtFlyingSack()
+		{
+			// NORMAL_1 lines of three or more pay the bet, a BONUS on each of the last three reels
+			// starts the bonus game, and every spin flies a sack of 4 total bets (100).
+			MachineSettings settings = MachineTests.Settings(MachineTests.Prefab(MachineSettings.PREFAB_NAME), 1);
+			settings.payTableData.data[0] = new SymbolPayData(OddsData.SYMBOLS.NORMAL_1, new[] { 0, 0, 1, 1, 1, 0 }, PayTableValue.PayTableValueType.BET_MULTIPLIER);
+			settings.payTableData.data[8] = new SymbolPayData(OddsData.SYMBOLS.BONUS, new[] { 0, 0, 1, 0, 0, 0 }, PayTableValue.PayTableValueType.NUMOFMATCHES);
+			// The odds table's rows stand at their symbol's index; a reel shows one BONUS at the most.
+			settings.symbolOddsTable.table = new SymbolOddsPerReel[(int)OddsData.SYMBOLS.BONUS + 1];
+			settings.symbolOddsTable.table[0] = new SymbolOddsPerReel(OddsData.SYMBOLS.NORMAL_1) { odds = new[] { 1, 1, 1, 1, 1, 0 } };
+			settings.symbolOddsTable.table[(int)OddsData.SYMBOLS.BONUS] = new SymbolOddsPerReel(OddsData.SYMBOLS.BONUS) { odds = new[] { 0, 0, 100000, 100000, 100000, 0 } };
+			settings.data.enableFlyingSack = true;
+			settings.data.flyingSackOdds = new FlyingSackOdds { DEFAULT_ODDS_FLYING_SACK = 1, DEFAULT_SPINS_BETWEEEN_FLYING_SACK = 0, DEFAULT_FLYING_SACK_MIN_WIN = 4, DEFAULT_FLYING_SACK_MAX_WIN = 4 };
+			MachineTests.StagePrefab();
+
+			// The bonus game (one cat to tap), its win screen and the flying sack screen.
+			GameObject bonus = MachineTests.Prefab("bonus");
+			bonus.AddComponent<Screen>();
+			bonus.AddComponent<MelriRia.Bonuses.CatBonus>().scoreText = MachineTests.Child<tk2dTextMesh>(bonus, "score");
+			Cat cat = MachineTests.Child<Cat>(bonus, "cat");
+			cat.catItem = cat.gameObject.AddComponent<tk2dUIItem>();
+			cat.catSprite = cat.gameObject.AddComponent<tk2dSprite>();
+			cat.scoreText = MachineTests.Child<tk2dTextMesh>(cat.gameObject, "score");
+			cat.yarn = new GameObject("yarn");
+			cat.yarn.transform.parent = cat.transform;
+			GameObject bonusWin = MachineTests.Prefab(WinBonusScreen.PREFAB_NAME);
+			bonusWin.AddComponent<Screen>();
+			bonusWin.AddComponent<WinBonusScreen>().m_CloseButton = MachineTests.Child<tk2dUIItem>(bonusWin, "close");
+			GameObject sack = MachineTests.Prefab("flyingSackScreen");
+			sack.AddComponent<Screen>();
+			BeatleFlyingSack flyingSack = sack.AddComponent<BeatleFlyingSack>();
+			flyingSack.scoreTextObj = MachineTests.Child<TMPro.TextMeshPro>(sack, "score").gameObject;
+			flyingSack.m_SackObject = MachineTests.Child<tk2dUIItem>(sack, "sack").gameObject;
+			flyingSack.particles = MachineTests.Child<ParticleSystem>(sack, "particles");
+			flyingSack.sackPath = MachineTests.Child<GoDummyPath>(sack, "path");
+			flyingSack.sackPath.nodes.AddRange(new[] { Vector3.zero, new Vector3(500, 0, 0) });
+			flyingSack.m_instructionsScreen = new GameObject("instructions");
+			flyingSack.m_instructionsScreen.transform.parent = sack.transform;
+			flyingSack.coinPrefab = MachineTests.Prefab("coin");
+
+			ChallengeDisplayer challenge = Open(eChallengeType.WIN_COINS, 100000, 200000, 300000);
+			// The bonus game's music plays on the sound manager's second source, which a scene holds.
+			SoundManager.sharedManager().secondarySource = SoundManager.sharedManager().gameObject.AddComponent<AudioSource>();
+			Spin();
+			Press<BeatleFlyingSack>(screen => screen.m_SackObject.GetComponent<tk2dUIItem>());
+			Press<Cat>(screen => screen.catItem);
+			long bonusWon = Press<WinBonusScreen>(screen => screen.m_CloseButton).BonusWin;
+			EngineLoop.Run(20, 0.1f);
+
+			// The win shown is the lines', the sack's and the bonus game's: the challenge counted all.
+			long win = long.Parse(UnityEngine.Object.FindObjectOfType<MachineGUI>().winLabel.text, System.Globalization.NumberStyles.AllowThousands);
+			Assert.True(bonusWon > 0 && win > bonusWon + 100, win.ToString());
+			Assert.Equal(win, challenge.challengeManager.accumulated);
+			Assert.True(exceptions.Count == 0, string.Join("\n", exceptions));
+		}
+
+		[Fact]
+		public void TheWonChallengeOpensItsWinScreenWhoseExitLeavesTheMachine()
+		{
+			MachineTests.Settings(MachineTests.Prefab(MachineSettings.PREFAB_NAME), 1);
+			MachineTests.StagePrefab();
+			GameObject prefab = MachineTests.Prefab(ChallengeDisplayer.WIN_SCREEN_PREFAB_NAME);
+			prefab.AddComponent<Screen>();
+			ChallengeWinScreen screen = prefab.AddComponent<ChallengeWinScreen>();
+			screen.titleText = MachineTests.Child<TMPro.TextMeshPro>(prefab, "title");
+			screen.rewardText = MachineTests.Child<TMPro.TextMeshPro>(prefab, "reward");
+			screen.closeButton = MachineTests.Child<tk2dUIItem>(prefab, "close");
+			screen.exitButton = MachineTests.Child<tk2dUIItem>(prefab, "exit");
+			screen.stars = new[] { new GameObject("star0"), new GameObject("star1"), new GameObject("star2") };
+			foreach (GameObject star in screen.stars) star.transform.parent = prefab.transform;
+
+			// The stage the exit opens (the first stage, this machine) has its requirements.
+			GameConfig.data.STAGES_REQUIREMENTS.Add(new StageRequirements { stageName = Tag, requiredLevel = 1 });
+			Open(eChallengeType.NUMBER_OF_SPINS, 1, 1, 2);
+			Player player = (Player)typeof(AppEnvironment).GetField("player", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AppEnvironment.instance);
+			Spin();
+			EngineLoop.Run(40, 0.1f);
+			// Two milestones reached: the challenge goes on.
+			Assert.Null(UnityEngine.Object.FindObjectOfType<ChallengeWinScreen>());
+			Spin();
+			RunUntil(() => UnityEngine.Object.FindObjectOfType<ChallengeWinScreen>() != null);
+			EngineLoop.Step();
+			ChallengeWinScreen shown = UnityEngine.Object.FindObjectOfType<ChallengeWinScreen>();
+			Assert.Equal("Challenge 1", shown.titleText.text);
+			Assert.All(shown.stars, star => Assert.True(star.activeSelf));
+			// The last milestone paid 0.3 of the balance of 1,375 it was reached at, in hundreds; only the exit is left.
+			Assert.Equal("400", shown.rewardText.text);
+			Assert.False(shown.closeButton.gameObject.activeSelf);
+
+			shown.exitButton.SimulateClick();
+			EngineLoop.Run(10, 0.1f);
+			// The machine opens again without the challenge, which the trail reads back from the player.
+			Assert.Null(UnityEngine.Object.FindObjectOfType<ChallengeDisplayer>());
+			Assert.Equal(2, player.trailData.getTrailChallengeData("challenge_1", "pandatrail").accumulated);
+			Assert.True(exceptions.Count == 0, string.Join("\n", exceptions));
+		}
+	}
+
+	/// <summary>
+	/// A challenge on a cascading machine. The machine stage does not show a cascading machine's
+	/// spin (SpinAnimator lands only video, composite and classic reels), so the cascade is spun by
+	/// the machine's spin service and handed to the challenge as the machine hands its spin and its
+	/// follow-up spins to its side experience displayers.
+	/// </summary>
+	public class ChallengeCascadeTests : SpinTest
+	{
+		[Fact]
+		public void ACollectSymbolChallengeCountsOnlyTheSymbolsACascadeDropsIn()
+		{
+			// NORMAL_1 lines of three pay; the first reel refills with NORMAL_2, so one cascade ends
+			// the spin, and NORMAL_1 on the last reel never win (the fourth shows NORMAL_2).
+			MachineSettings settings = LoadSettings(s =>
+			{
+				s.data.machineType = MachineType.CASCADE;
+				s.data.useConstantReel = false;
+				s.symbolOddsTable.useSymbolOddsTable = true;
+				s.symbolOddsTable.table = new[]
+				{
+					new SymbolOddsPerReel(OddsData.SYMBOLS.NORMAL_1) { odds = new[] { 0, 1, 1, 0, 1, 0 } },
+					new SymbolOddsPerReel(OddsData.SYMBOLS.NORMAL_2) { odds = new[] { 1, 0, 0, 1, 0, 0 } },
+				};
+			});
+			CoreTests.QueuedGridCascadingSpinService spins = new CoreTests.QueuedGridCascadingSpinService(settings, new MachineData(Tag));
+			spins.setPlayer(player);
+			spins.Grids.Enqueue(Grid("NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_2 NORMAL_1", "NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_2 NORMAL_1", "NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_2 NORMAL_1"));
+			ChallengeDisplayer challenge = ChallengeDisplayer.Create(player, settings, ChallengeMachineTests.Challenge(eChallengeType.COLLECT_SYMBOL, 100, 200, 300), Tag, new GameObject("machine"), () => { });
+
+			challenge.DisplaySideExperienceOnSpinStart(spins.spin(Bet, Lines, new SpinOptions()));
+			Assert.Equal(12, challenge.challengeManager.accumulated);
+			int steps = 0;
+			for (; steps < 10 && spins.hasFollowUpSpin() != FOLLOW_UP_SPIN_TYPE.NONE; steps++)
+			{
+				challenge.DisplaySideExperienceOnFollowUpSpin(spins.spin(Bet, Lines, new SpinOptions()));
+			}
+			// One cascade refilled the nine won cells: six NORMAL_1 on the second and third reels; the
+			// last reel's, which stayed, are not counted again.
+			Assert.Equal(1, steps);
+			Assert.Equal(18, challenge.challengeManager.accumulated);
+		}
+	}
 }

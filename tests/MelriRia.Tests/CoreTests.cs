@@ -192,7 +192,7 @@ namespace MelriRia.Tests
         }
 
         /// <summary>The machine's cascading spin service; the first grid is queued.</summary>
-        class QueuedGridCascadingSpinService : CascadingSpinService
+        internal class QueuedGridCascadingSpinService : CascadingSpinService
         {
             public readonly Queue<string[][]> Grids = new Queue<string[][]>();
 

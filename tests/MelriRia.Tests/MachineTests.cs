@@ -36,7 +36,7 @@ namespace MelriRia.Tests
 
         // ---- prefabs as Unity keeps them: inactive until instantiated ----
 
-        static GameObject Prefab(string name)
+        internal static GameObject Prefab(string name)
         {
             GameObject holder = new GameObject("prefabs");
             holder.SetActive(false);
@@ -46,7 +46,7 @@ namespace MelriRia.Tests
             return root;
         }
 
-        static T Child<T>(GameObject parent, string name) where T : Component
+        internal static T Child<T>(GameObject parent, string name) where T : Component
         {
             GameObject go = new GameObject(name);
             go.transform.SetParent(parent.transform, false);
@@ -58,7 +58,7 @@ namespace MelriRia.Tests
         /// where five NORMAL_1 on a line pay the given multiple of the bet, odds that draw only
         /// NORMAL_1, and each symbol drawn by the sprite of its name.
         /// </summary>
-        static MachineSettings Settings(GameObject prefab, int fiveOfAKindPays)
+        internal static MachineSettings Settings(GameObject prefab, int fiveOfAKindPays)
         {
             MachineSettings settings = prefab.AddComponent<MachineSettings>();
             settings.MACHINE_TAG = Tag;
@@ -88,7 +88,7 @@ namespace MelriRia.Tests
         /// The stage prefab: the machine, its menu bar, the reels (five of three symbols, for each
         /// machine of a composite under its IDScript marker), the symbol and the big win screen.
         /// </summary>
-        static void StagePrefab(int machines = 1)
+        internal static void StagePrefab(int machines = 1)
         {
             GameObject stage = Prefab("stage");
             stage.AddComponent<MachineSettings>().MACHINE_TAG = Tag;
@@ -141,7 +141,7 @@ namespace MelriRia.Tests
         }
 
         /// <summary>The start scene's managers (the settings are read through the resource manager).</summary>
-        static void Managers()
+        internal static void Managers()
         {
             GameObject configObject = new GameObject("GameConfig");
             configObject.SetActive(false);
@@ -165,7 +165,7 @@ namespace MelriRia.Tests
         }
 
         /// <summary>What the menu bar shows: balance, bet, lines and win.</summary>
-        static string Shown(MachineGUI gui)
+        internal static string Shown(MachineGUI gui)
         {
             return gui.balanceLabel.text + " " + gui.betLabel.text + "x" + gui.linesLabel.text + " win " + gui.winLabel.text;
         }

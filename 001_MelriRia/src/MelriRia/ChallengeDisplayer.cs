@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 
 namespace MelriRia
@@ -67,14 +68,40 @@ namespace MelriRia
 			m_ChallengeManager.handleSpinResult(spinResult);
 		}
 
+		/// <summary>
+		/// A cascade step counts only the symbols that dropped into the cleared cells; any other
+		/// follow-up spin (a free spin) shows a whole new grid.
+		/// </summary>
 		public void DisplaySideExperienceOnFollowUpSpin(ISpinResult spinResult)
 		{
-			m_ChallengeManager.handleResultSet(spinResult.resultSet);
+			CascadingSpinResult cascade = spinResult as CascadingSpinResult;
+			if (cascade != null && cascade.cascadedSymbols != null)
+			{
+				m_ChallengeManager.HandleSpinResultAfterCascade(spinResult.resultSet, cascade.cascadedSymbols);
+			}
+			else
+			{
+				m_ChallengeManager.handleResultSet(spinResult.resultSet);
+			}
+		}
+
+		/// <summary>Called by the machine with the spin result once the bonus game's win is added to it.</summary>
+		public void DisplaySideExperienceOnBonusEnd(ISpinResult spinResult)
+		{
+			m_ChallengeManager.handleSpinResultOnBonusEnd(spinResult);
+		}
+
+		/// <summary>Called by the machine with the spin result once a caught flying sack's win is added to it.</summary>
+		public void DisplaySideExperienceOnFlyingSackEnd(ISpinResult spinResult)
+		{
+			m_ChallengeManager.handleSpinResultOnFlyingSackEnd(spinResult);
 		}
 
 		/// <summary>
-		/// Once the challenge is complete its win screen is queued (once); the machine opens it
-		/// when it can.
+		/// Once the challenge is complete its win screen is queued (once). The machine calls this
+		/// while it still counts itself in the spin, when a queued screen would wait for the next
+		/// spin's pause spot, so the screen is queued a frame later, once the spin is over, and
+		/// the machine opens it then.
 		/// </summary>
 		public void DisplaySideExperienceOnSpinEnd()
 		{
@@ -88,7 +115,12 @@ namespace MelriRia
 				return;
 			}
 			m_WinScreenShown = true;
-			ChallengeWin win = m_LastWin;
+			StartCoroutine(queueWinScreen(prefab, m_LastWin));
+		}
+
+		private IEnumerator queueWinScreen(GameObject prefab, ChallengeWin win)
+		{
+			yield return null;
 			addScreenToScreenLaunchingQueue(prefab, (Screen screen) =>
 			{
 				IChallengeWinScreen winScreen = screen != null ? (IChallengeWinScreen)screen.GetComponent(typeof(IChallengeWinScreen)) : null;
@@ -103,6 +135,8 @@ namespace MelriRia
 						m_OnExitStage();
 					}
 				});
+				// The challenge is complete, so the screen only leaves the machine.
+				winScreen.lockMachinePlay();
 				winScreen.setupLeaderboardForWinScreen(m_ChallengeData, m_Player, OnFBConnect);
 			});
 		}

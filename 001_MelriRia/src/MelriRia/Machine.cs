@@ -176,6 +176,7 @@ namespace MelriRia
 					challengeDisplayer.OnFBConnect = () => { onFacebookConnectFB(GameConfig.data.getFBConnectRewardForPlayer(player), 0); };
 				}
 
+				challengeDisplayer.addScreenToScreenLaunchingQueue = onDisplayerAddScreenToLauncher;
 				additionalSideExperiencesToAdd.Add(challengeDisplayer);
 			}
 		}
@@ -511,6 +512,11 @@ namespace MelriRia
 			// result.
 			ISpinResult finalSpinResult = spinService.addBonusToSpinResult (bonusScore);
 			machineView.changeSpinResult (finalSpinResult);
+			ChallengeDisplayer challenge = GetComponent<ChallengeDisplayer>();
+			if (challenge != null)
+			{
+				challenge.DisplaySideExperienceOnBonusEnd(finalSpinResult);
+			}
 
 			long timeInSeconds = 0;
 			DateTime currentTime = DateTime.Now;
@@ -1966,6 +1972,11 @@ namespace MelriRia
 		{
 			ISpinResult finalSpinResult = spinService.addFlyingSackToSpinResult (didCatch, flyingSackWinAmount);
 			machineView.changeSpinResult (finalSpinResult);
+			ChallengeDisplayer challenge = GetComponent<ChallengeDisplayer>();
+			if (didCatch && challenge != null)
+			{
+				challenge.DisplaySideExperienceOnFlyingSackEnd(finalSpinResult);
+			}
 			
 			currentWinAmount += flyingSackWinAmount;
 			machineGUI.setWinAmount (currentWinAmount, getTotalBetWithFeatureTax());
