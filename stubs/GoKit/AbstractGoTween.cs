@@ -109,12 +109,14 @@ public abstract class AbstractGoTween
 
 	/// <summary>
 	/// Jumps to the end (the end of the current pass for an endless tween), fires the complete
-	/// handler and marks the tween complete.
+	/// handler and marks the tween complete. A destroyed tween, which Go no longer runs, is
+	/// completed the same way (a stopped reel completes its destroyed spin to start its landing).
 	/// </summary>
 	public void complete()
 	{
-		if (state == GoTweenState.Destroyed || state == GoTweenState.Complete)
+		if (state == GoTweenState.Complete)
 			return;
+		state = GoTweenState.Paused;
 		float end = totalDuration;
 		if (float.IsInfinity(end))
 		{
@@ -133,7 +135,7 @@ public abstract class AbstractGoTween
 		finish();
 	}
 
-	/// <summary>Kills the tween where it is: no more updates and no complete handler.</summary>
+	/// <summary>Kills the tween where it is: no more updates, and no complete handler unless completed.</summary>
 	public void destroy()
 	{
 		state = GoTweenState.Destroyed;

@@ -33,9 +33,11 @@ public class Go : MonoBehaviour
 			return;
 
 		float deltaTime = Time.deltaTime;
-		// Handlers may add, kill or complete tweens while this runs, so it walks a copy.
+		// Handlers may add, kill or complete tweens while this runs, so it walks a copy. The last
+		// added runs first, so where two tweens set one value the earlier one decides (a reel's
+		// zero-offset timer tween does not hold back the landing started before it).
 		AbstractGoTween[] running = _tweens.ToArray();
-		for (int i = 0; i < running.Length; i++)
+		for (int i = running.Length - 1; i >= 0; i--)
 		{
 			AbstractGoTween tween = running[i];
 			if (!tween.isInGo)

@@ -127,6 +127,8 @@ namespace MelriRia.Tests
                     for (int row = 0; row < 3; row++)
                     {
                         Symbol symbol = Child<Symbol>(reel.gameObject, "symbol" + row);
+                        // The reel's own symbols show the result; the spin strip is put back in the pool.
+                        symbol.tag = "resultSymbol";
                         symbol.sprite = Child<tk2dSprite>(symbol.gameObject, "sprite");
                         symbol.transform.localPosition = new Vector3(0, 2 - row, 0);
                         reel.symbolList.Add(symbol);
@@ -203,6 +205,32 @@ namespace MelriRia.Tests
             gui.spinButton.UIButton.SimulateClick();
             EngineLoop.Run(30, 0.1f);
             Assert.Equal("1,073 2x24 win 96", Shown(gui));
+            AssertNoExceptions();
+        }
+
+        [Fact]
+        public void AStopSpinPressLandsTheReelsOnTheResultAndPaysAsAFullSpin()
+        {
+            Managers();
+            SettingsPrefab(2);
+            StagePrefab();
+            Open();
+            MachineGUI gui = UnityEngine.Object.FindObjectOfType<MachineGUI>();
+
+            Transform firstSymbol = UnityEngine.Object.FindObjectOfType<Reel>().symbolList[0].transform;
+            Vector3 symbolAtRest = firstSymbol.position;
+
+            gui.spinButton.UIButton.SimulateClick();
+            EngineLoop.Run(3, 0.1f);
+            gui.spinButton.UIButton.SimulateClick();
+            EngineLoop.Run(20, 0.1f);
+            // The result symbols have landed in the window and the spin paid.
+            Assert.Equal(symbolAtRest, firstSymbol.position);
+            Assert.Equal("1,025 1x25 win 50", Shown(gui));
+            // The machine takes the next spin.
+            gui.spinButton.UIButton.SimulateClick();
+            EngineLoop.Run(30, 0.1f);
+            Assert.Equal("1,050 1x25 win 50", Shown(gui));
             AssertNoExceptions();
         }
 
