@@ -166,6 +166,14 @@ namespace MelriRia.Tests
             EngineLoop.Run(3);
         }
 
+        /// <summary>The stage prefab opened by AppEnvironment; its menu bar.</summary>
+        static MachineGUI OpenStage()
+        {
+            StagePrefab();
+            Open();
+            return UnityEngine.Object.FindObjectOfType<MachineGUI>();
+        }
+
         /// <summary>What the menu bar shows: balance, bet, lines and win.</summary>
         static string Shown(MachineGUI gui)
         {
@@ -213,9 +221,7 @@ namespace MelriRia.Tests
         {
             Managers();
             SettingsPrefab(2);
-            StagePrefab();
-            Open();
-            MachineGUI gui = UnityEngine.Object.FindObjectOfType<MachineGUI>();
+            MachineGUI gui = OpenStage();
 
             Transform firstSymbol = UnityEngine.Object.FindObjectOfType<Reel>().symbolList[0].transform;
             Vector3 symbolAtRest = firstSymbol.position;
@@ -231,6 +237,72 @@ namespace MelriRia.Tests
             gui.spinButton.UIButton.SimulateClick();
             EngineLoop.Run(30, 0.1f);
             Assert.Equal("1,050 1x25 win 50", Shown(gui));
+            AssertNoExceptions();
+        }
+
+        [Fact]
+        public void ChangingTheLinesShowsTheActiveLinesAWhile()
+        {
+            Managers();
+            SettingsPrefab(2);
+            MachineGUI gui = OpenStage();
+
+            gui.linesDownButton.SimulateClick();
+            Assert.NotNull(GameObject.Find("Line 24"));
+            Assert.Null(GameObject.Find("Line 25"));
+            EngineLoop.Run(25, 0.1f);
+            Assert.Null(GameObject.Find("Line 1"));
+            AssertNoExceptions();
+        }
+
+        [Fact]
+        public void AWinningSpinDrawsItsLinesWithTheirSymbolsAnimationsThenEachLineInTurn()
+        {
+            Managers();
+            MachineSettings settings = SettingsPrefab(2);
+            settings.data.symbolSpritesDefinitions.symbolsList.Find(s => s.symbol == OddsData.SYMBOLS.NORMAL_1).hasSpriteAnimation = true;
+            // The symbol's animation prefab: a long clip played on both line events.
+            tk2dSpriteAnimator animation = Prefab("NORMAL_1_symbol_spriteAnimationPrefab").AddComponent<tk2dSpriteAnimator>();
+            animation.Library = animation.gameObject.AddComponent<tk2dSpriteAnimation>();
+            animation.Library.clips = new[] { new tk2dSpriteAnimationClip { fps = 0.1f } };
+            animation.gameObject.AddComponent<SymbolAnimationConfigurations>().SymbolAnimationEventsList = new List<SymbolAnimationEvents> { SymbolAnimationEvents.ON_WINNING_LINE_DRAWING, SymbolAnimationEvents.ON_LINE_DISPLAY_WIN };
+            MachineGUI gui = OpenStage();
+            Func<int> playing = () => Array.FindAll(UnityEngine.Object.FindObjectsOfType<tk2dSpriteAnimator>(), a => a.Playing).Length;
+
+            gui.spinButton.UIButton.SimulateClick();
+            EngineLoop.Run(30, 0.1f);
+            // All 25 lines won: each is drawn and all 15 symbols animate.
+            Assert.Equal("1,025 1x25 win 50", Shown(gui));
+            Assert.NotNull(GameObject.Find("Line 25"));
+            Assert.Equal(15, playing());
+            foreach (tk2dSpriteAnimator animator in UnityEngine.Object.FindObjectsOfType<tk2dSpriteAnimator>()) animator.Stop();
+
+            // Then the lines one by one, each with its five symbols.
+            EngineLoop.Run(10, 0.1f);
+            Assert.NotNull(GameObject.Find("Line 1"));
+            Assert.Null(GameObject.Find("Line 2"));
+            Assert.Equal(5, playing());
+            AssertNoExceptions();
+        }
+
+        [Fact]
+        public void TheLineWinAmountRunsThroughThePrefabsLineWinScaleIntoTheWinText()
+        {
+            Managers();
+            SettingsPrefab(2).data.specialEffects.showLineWinAmount = true;
+            GameObject gain = Prefab(LineWinGainAnimator.PREFAB_NAME);
+            gain.AddComponent<TextMeshPro>();
+            gain.AddComponent<LineWinScaleUp>();
+            MachineGUI gui = OpenStage();
+
+            gui.spinButton.UIButton.SimulateClick();
+            EngineLoop.Run(29, 0.1f);
+            LineWinScaleUp scale = UnityEngine.Object.FindObjectOfType<LineWinScaleUp>();
+            Assert.Equal("50", scale.GetComponent<TextMeshPro>().text);
+            Assert.Equal("1,025 1x25 win ", Shown(gui));
+            EngineLoop.Run(10, 0.1f);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<LineWinScaleUp>());
+            Assert.Equal("1,025 1x25 win 50", Shown(gui));
             AssertNoExceptions();
         }
 

@@ -5,9 +5,10 @@ using Vectrosity;
 namespace MelriRia
 {
 	/// <summary>
-	/// Draws frames over the reels: a still square line (DrawSquare), and a fire prefab that runs
-	/// around a square a number of times (startSquareAnimation), as the scatter build-up does around
-	/// a reel. The prefabs load under the machine's resource tag.
+	/// Draws over the reels: a line through points (DrawLine, the machine's pay lines), a still
+	/// square line (DrawSquare), and a fire prefab that runs around a square a number of times
+	/// (startSquareAnimation), as the scatter build-up does around a reel. The prefabs load under
+	/// the machine's resource tag.
 	/// </summary>
 	public class LineDrawer
 	{
@@ -42,8 +43,14 @@ namespace MelriRia
 				points.Add(topLeft);
 			}
 
+			return DrawLine("Square", points.ToArray(), color, width);
+		}
+
+		/// <summary>Draws a line through the points; width is in line width units.</summary>
+		public VectorLine DrawLine(string name, Vector3[] points, Color color, float width)
+		{
 			float lineWidth = DEFAULT_LINE_WIDTH * width * (m_UseThickLines ? 2f : 1f);
-			VectorLine line = new VectorLine("Square", points.ToArray(), null, lineWidth, LineType.Continuous);
+			VectorLine line = new VectorLine(name, points, null, lineWidth, LineType.Continuous);
 			line.color = color;
 			line.Draw3D();
 			return line;

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using Vectrosity;
 
 namespace MelriRia
 {
@@ -14,10 +15,22 @@ namespace MelriRia
 	/// onPauseSpot at the big win, level up and scatter points. A listener that pauses the view holds
 	/// the show until it continues it (pauses are keyed, one Continue per key). When the wins are
 	/// shown, onNextSpinRequest may hand a follow-up spin, shown the same way; onSpinEnd ends it.
+	/// The pay lines (the machine table's LineDefinitions through the reels' symbols) are drawn
+	/// by the LineDrawer: all active lines when the player changes lines; at the line win every
+	/// winning line with its symbols' ON_WINNING_LINE_DRAWING animations; after the spin each
+	/// winning line in turn with its symbols' ON_LINE_DISPLAY_WIN animations, until the next spin,
+	/// unless a director disables the spin end lines or the spin was shown for auto spin (then
+	/// the show holds the winning lines a while at the line win).
 	/// </summary>
 	public class MachineView : MonoBehaviour, IMachineView
 	{
 		private const string DEFAULT_PAUSE_KEY = "MachineViewPause";
+		private const float WINNING_LINES_DISPLAY_SECONDS = 1f;
+		private const float SPIN_END_LINE_DISPLAY_SECONDS = 1f;
+		private const float ACTIVE_LINES_DISPLAY_SECONDS = 2f;
+		private const float LINE_WIDTH = 1f;
+		// Lines are drawn in front of the symbols.
+		private static readonly Vector3 LINE_DEPTH_OFFSET = new Vector3(0f, 0f, -1f);
 
 		public event MachineViewDefinitions.OnDisplayResult onDisplayResult;
 		public event MachineViewDefinitions.winCallback onWin;
@@ -46,7 +59,10 @@ namespace MelriRia
 		private bool m_IsScatterEffectOn;
 		private bool m_HasSpeedOverride;
 		private SPIN_SPEED_SETTINGS m_SpeedOverride;
-		private int m_ActiveLinesShown;
+		private LineDefinitions m_LineDefinitions;
+		private LineDrawer m_LineDrawer;
+		private List<VectorLine> m_ShownLines = new List<VectorLine>();
+		private Coroutine m_LinesCoroutine;
 
 		/// <summary>
 		/// Builds the view under parent: its reel system takes the machine's reels (the Reel
@@ -207,9 +223,141 @@ namespace MelriRia
 		{
 		}
 
+		/// <summary>Draws the first activeLines pay lines for a while.</summary>
 		public void ShowAllActiveLines(int activeLines)
 		{
-			m_ActiveLinesShown = activeLines;
+			stopLineDisplay();
+			for (int line = 0; line < Mathf.Min(activeLines, lineDefinitions.lines.Length); line++)
+			{
+				drawLine(line);
+			}
+			m_LinesCoroutine = StartCoroutine(clearLinesAfter(ACTIVE_LINES_DISPLAY_SECONDS));
+		}
+
+		private LineDefinitions lineDefinitions
+		{
+			get
+			{
+				if (m_LineDefinitions == null)
+				{
+					m_LineDefinitions = new LineDefinitions(m_MachineSettings.MACHINE_TABLE_TYPE);
+				}
+				return m_LineDefinitions;
+			}
+		}
+
+		private Symbol getSymbol(Vector2 cell)
+		{
+			return m_ReelSystem.reelsList[(int)cell.x].symbolList[(int)cell.y];
+		}
+
+		private void drawLine(int lineIndex)
+		{
+			if (m_LineDrawer == null)
+			{
+				m_LineDrawer = new LineDrawer(m_MachineSettings.MACHINE_TAG, false);
+			}
+			Vector2[] cells = lineDefinitions.lines[lineIndex];
+			Vector3[] points = new Vector3[cells.Length];
+			for (int i = 0; i < cells.Length; i++)
+			{
+				points[i] = getSymbol(cells[i]).getSymbolPosition() + LINE_DEPTH_OFFSET;
+			}
+			m_ShownLines.Add(m_LineDrawer.DrawLine("Line " + (lineIndex + 1), points, lineDefinitions.m_LineColors[lineIndex], LINE_WIDTH));
+		}
+
+		/// <summary>
+		/// Draws the pay line of each win (on a machine that pays by lines) and starts the
+		/// animation its symbols have for the event; the cells the win ignores on line drawing
+		/// are not animated.
+		/// </summary>
+		private void showWinningLines(List<WinningSymbolsCombination> wins, SymbolAnimationEvents animationEvent)
+		{
+			foreach (WinningSymbolsCombination win in wins)
+			{
+				if (m_MachineSettings.CALCULATION_TYPE == CalculationType.LINES && !win.doNotShowWinningLine && win.winningLine < lineDefinitions.lines.Length)
+				{
+					drawLine(win.winningLine);
+				}
+				foreach (Vector2 cell in win.winningSymbols)
+				{
+					if (win.winningSymbolsToIgnoreOnLineDrawing.Contains(cell))
+					{
+						continue;
+					}
+					IEnumerator animation = getSymbol(cell).getAnimationForEvent(animationEvent, (int)cell.x);
+					if (animation != null)
+					{
+						StartCoroutine(animation);
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Leaves the winning lines drawn at the line win a while, then shows them one after
+		/// another, over and over.
+		/// </summary>
+		private IEnumerator showSpinEndLines(List<WinningSymbolsCombination> wins)
+		{
+			yield return new WaitForSeconds(WINNING_LINES_DISPLAY_SECONDS);
+			while (true)
+			{
+				foreach (WinningSymbolsCombination win in wins)
+				{
+					clearLines();
+					showWinningLines(new List<WinningSymbolsCombination> { win }, SymbolAnimationEvents.ON_LINE_DISPLAY_WIN);
+					yield return new WaitForSeconds(SPIN_END_LINE_DISPLAY_SECONDS);
+				}
+			}
+		}
+
+		private bool shouldShowSpinEndLines(ISpinResult spinResult, bool isAutoSpinDisplay)
+		{
+			if (spinResult == null || spinResult.lineWinsList == null || spinResult.lineWinsList.Count == 0 || (isAutoSpinDisplay && m_IsAutoSpinOn))
+			{
+				return false;
+			}
+			foreach (ISideExperienceDirector director in m_Directors)
+			{
+				if (director.disableSpinEndLines(spinResult))
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		private IEnumerator clearLinesAfter(float seconds)
+		{
+			yield return new WaitForSeconds(seconds);
+			clearLines();
+			m_LinesCoroutine = null;
+		}
+
+		private void clearLines()
+		{
+			for (int i = 0; i < m_ShownLines.Count; i++)
+			{
+				VectorLine line = m_ShownLines[i];
+				VectorLine.Destroy(ref line);
+			}
+			m_ShownLines.Clear();
+		}
+
+		private void OnDestroy()
+		{
+			clearLines();
+		}
+
+		private void stopLineDisplay()
+		{
+			if (m_LinesCoroutine != null)
+			{
+				StopCoroutine(m_LinesCoroutine);
+				m_LinesCoroutine = null;
+			}
+			clearLines();
 		}
 
 		public bool IsSpinAnimationInProgress()
@@ -275,16 +423,18 @@ namespace MelriRia
 				m_SpinCoroutine = null;
 			}
 			m_IsDisplayingLineResults = false;
+			stopLineDisplay();
 		}
 
+		/// <summary>The auto-spin display shows no spin end lines while auto spin is on.</summary>
 		public void show(ISpinResult spinResult, DirectorDisplayBehaviour displayBehaviour, SPIN_SPEED_SETTINGS spinSpeed)
 		{
-			show(spinResult, spinSpeed);
+			m_SpinCoroutine = StartCoroutine(spinRoutine(spinResult, spinSpeed, displayBehaviour == DirectorDisplayBehaviour.AUTO_SPIN_DISPLAY));
 		}
 
 		public void show(ISpinResult spinResult, SPIN_SPEED_SETTINGS speed)
 		{
-			m_SpinCoroutine = StartCoroutine(spinRoutine(spinResult, speed));
+			m_SpinCoroutine = StartCoroutine(spinRoutine(spinResult, speed, false));
 		}
 
 		private void onReelsAnimationEnd()
@@ -292,10 +442,11 @@ namespace MelriRia
 			m_IsSpinAnimating = false;
 		}
 
-		private IEnumerator spinRoutine(ISpinResult spinResult, SPIN_SPEED_SETTINGS speed)
+		private IEnumerator spinRoutine(ISpinResult spinResult, SPIN_SPEED_SETTINGS speed, bool isAutoSpinDisplay)
 		{
 			while (spinResult != null)
 			{
+				stopLineDisplay();
 				m_CurrentSpinResult = spinResult;
 				SPIN_SPEED_SETTINGS speedThisSpin = m_HasSpeedOverride ? m_SpeedOverride : speed;
 				m_HasSpeedOverride = false;
@@ -325,20 +476,24 @@ namespace MelriRia
 					onDisplayResult(m_CurrentSpinResult);
 				}
 
-				yield return showWins();
+				yield return showWins(isAutoSpinDisplay);
 
 				spinResult = onNextSpinRequest != null ? onNextSpinRequest(this) : null;
 			}
 
 			m_IsDisplayingLineResults = false;
 			m_SpinCoroutine = null;
+			if (shouldShowSpinEndLines(m_CurrentSpinResult, isAutoSpinDisplay))
+			{
+				m_LinesCoroutine = StartCoroutine(showSpinEndLines(m_CurrentSpinResult.lineWinsList));
+			}
 			if (onSpinEnd != null)
 			{
 				onSpinEnd(this);
 			}
 		}
 
-		private IEnumerator showWins()
+		private IEnumerator showWins(bool isAutoSpinDisplay)
 		{
 			foreach (ISideExperienceDirector director in m_Directors)
 			{
@@ -349,7 +504,18 @@ namespace MelriRia
 			if (m_CurrentSpinResult.lineWinAmount > 0 || (m_CurrentSpinResult.lineWinsList != null && m_CurrentSpinResult.lineWinsList.Count > 0))
 			{
 				m_IsDisplayingLineResults = true;
+				bool hasLines = m_CurrentSpinResult.lineWinsList != null && m_CurrentSpinResult.lineWinsList.Count > 0;
+				if (hasLines)
+				{
+					showWinningLines(m_CurrentSpinResult.lineWinsList, SymbolAnimationEvents.ON_WINNING_LINE_DRAWING);
+				}
 				yield return showWin(new LineWin(m_CurrentSpinResult.lineWinAmount));
+				// Without spin end lines (auto spin) the show holds the winning lines here a while.
+				if (hasLines && !shouldShowSpinEndLines(m_CurrentSpinResult, isAutoSpinDisplay))
+				{
+					yield return new WaitForSeconds(WINNING_LINES_DISPLAY_SECONDS);
+					clearLines();
+				}
 			}
 
 			foreach (ISideExperienceDirector director in m_Directors)
