@@ -12,9 +12,17 @@ public abstract class AbstractSpinService
 	protected List<ISideExperience> sideExperiences = new List<ISideExperience>();
 	protected IPlayer player;
 
-	/// <summary>The player the spins charge and pay.</summary>
+	/// <summary>
+	/// The player the spins charge and pay. The lucky call is built with the service, before it
+	/// has a player: it gets the player here.
+	/// </summary>
 	public virtual void setPlayer(IPlayer player)
 	{
 		this.player = player;
+		foreach (ISideExperience sideExperience in sideExperiences)
+		{
+			LuckyCallExperience luckyCall = sideExperience as LuckyCallExperience;
+			if (luckyCall != null) luckyCall.setPlayer(player);
+		}
 	}
 }

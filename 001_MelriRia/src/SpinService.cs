@@ -75,15 +75,6 @@ public class SpinService : AbstractSpinService, ISpinService {
     }
 
     SpinServiceBalanceTierComponent balanceTierComponent;
-
-    /// <summary>The lucky call is built with the service, before it has a player: it gets the player here.</summary>
-    public override void setPlayer(IPlayer player) {
-        base.setPlayer(player);
-        foreach (ISideExperience sideExperience in sideExperiences) {
-            LuckyCallExperience luckyCall = sideExperience as LuckyCallExperience;
-            if (luckyCall != null) luckyCall.setPlayer(player);
-        }
-    }
     
     /**leels configuration - dependend side experinced added here**/
     private void AddSideExperiences() {

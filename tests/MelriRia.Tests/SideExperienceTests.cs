@@ -583,16 +583,25 @@ namespace MelriRia.Tests
             Assert.False(Data<ScatterToStickyWildSideExperienceResultData>(free).isLastFreeSpin);
         }
 
-        // Three JACKPOT symbols at or above the quick-hit minimum bet pay the pool; the jackpot side
-        // experience, sure to mark a losing spin, leaves this one as it is.
-        [Fact]
-        public void TheJackpotSideExperienceLeavesANaturalJackpotToPay()
+        // Three JACKPOT symbols at or above the quick-hit minimum bet pay the pool; the experiences
+        // that first score the reels on their own (the jackpot side experience, sure to mark a losing
+        // spin; the raccoon's lucky sword; a five-of-a-kind timed challenge) leave this one to pay.
+        [Theory]
+        [InlineData("Jackpot")]
+        [InlineData("RaccoonHood")]
+        [InlineData("TimedChallenge")]
+        public void ExperiencesThatScoreTheReelsFirstLeaveANaturalJackpotToPay(string experience)
         {
             MachineSettings settings = LoadSettings(s =>
             {
                 TurnedOn["Jackpot"](s.data.sideExperiencesConfiguration, s);
+                TurnedOn[experience](s.data.sideExperiencesConfiguration, s);
+                s.data.sideExperiencesConfiguration.jackpotSideExperienceConfiguration.hasJackpotSideExperience = experience == "Jackpot";
                 s.data.sideExperiencesConfiguration.jackpotSideExperienceConfiguration.jackpotSideExperienceProbability = 1;
                 s.data.sideExperiencesConfiguration.jackpotSideExperienceConfiguration.jackpotProbabilities = new[] { 1 };
+                s.data.sideExperiencesConfiguration.raccoonHoodConfiguration.luckySwordConfiguration.hasLuckySwordExperience = true;
+                s.data.sideExperiencesConfiguration.raccoonHoodConfiguration.luckySwordConfiguration.experienceOdds = 100;
+                foreach (TimeChallengeDefinition challenge in s.data.sideExperiencesConfiguration.timeChallengeConfiguration.definitions) challenge.challengeType = eTimedChallengeType.FIVE_OF_A_KIND;
                 s.data.jackpotConfiguration.hasQuickHitJackpot = true;
                 s.payTableData.data[11] = new SymbolPayData(OddsData.SYMBOLS.JACKPOT, new[] { 0, 0, 2, 2, 2, 0 }, PayTableValue.PayTableValueType.NUMOFMATCHES);
             });

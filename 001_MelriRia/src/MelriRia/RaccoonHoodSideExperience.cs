@@ -90,7 +90,7 @@ namespace MelriRia
             {
                 // Scores the unmodified reels first; the sword only plays on a spin with no win,
                 // bonus or scatter.
-                SpinResult spinResult = m_SpinResultsCalculator.calculate(resultSet, 1, m_NumberOfLines, 0, m_WinThresholdConfiguration, null, resultSet.SackWin);
+                SpinResult spinResult = m_SpinResultsCalculator.calculate(resultSet, 1, m_NumberOfLines, 0, m_WinThresholdConfiguration, new Jackpot(1), resultSet.SackWin);
 
                 if (spinResult.winAmount > 0 || spinResult.hasBonus || spinResult.hasScatter)
                 {
@@ -204,7 +204,7 @@ namespace MelriRia
                 {
                     // The calculator is only used in the non-wild path; the wild instance is built
                     // without one.
-                    spinResult = m_SpinResultsCalculator.calculate(resultSet, 1, m_NumberOfLines, 0, m_WinThresholdConfiguration, null, resultSet.SackWin);
+                    spinResult = m_SpinResultsCalculator.calculate(resultSet, 1, m_NumberOfLines, 0, m_WinThresholdConfiguration, new Jackpot(1), resultSet.SackWin);
                     hasLucky = !(spinResult.winAmount > 0 || spinResult.hasBonus || spinResult.hasScatter);
                 }
                 if (!hasLucky)

@@ -340,7 +340,7 @@ namespace MelriRia
             // The cast applies to totalBet before the division. The spin is recalculated only to
             // count line wins made up of exactly 5 symbols.
             int totalBetPerLine = (int)totalBet / m_NumOfLines;
-            SpinResult spinResult = m_SpinResultsCalcualtor.calculate(resultSet, totalBetPerLine, m_NumOfLines, 0, settings.data.winThresholdConfiguration, null, resultSet.SackWin);
+            SpinResult spinResult = m_SpinResultsCalcualtor.calculate(resultSet, totalBetPerLine, m_NumOfLines, 0, settings.data.winThresholdConfiguration, new Jackpot(1), resultSet.SackWin);
 
             foreach (WinningSymbolsCombination winningSymbolsCombination in spinResult.lineWinsList)
             {

@@ -62,7 +62,7 @@ namespace NodeCanvas.Framework{
 	}
 
 	[Serializable]
-	abstract public class Graph{
+	abstract public class Graph : UnityEngine.ScriptableObject{
 
 		private static readonly List<Graph> s_RunningGraphs = new List<Graph>();
 

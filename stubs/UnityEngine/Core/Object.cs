@@ -298,8 +298,7 @@ namespace UnityEngine
 			if (value == null) return null;
 			object mapped;
 			if (map.TryGetValue(value, out mapped)) return mapped;
-			// A NodeCanvas graph is an asset (a ScriptableObject in the plug-in): the clone refers to the same graph.
-			if (value is Object || value is string || value is NodeCanvas.Framework.Graph) return value;
+			if (value is Object || value is string) return value;
 			Type type = value.GetType();
 			if (type.IsValueType) return value;
 
