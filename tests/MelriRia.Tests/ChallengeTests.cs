@@ -723,10 +723,9 @@ namespace MelriRia.Tests
 	}
 
 	/// <summary>
-	/// A challenge on a cascading machine. The machine stage does not show a cascading machine's
-	/// spin (SpinAnimator lands only video, composite and classic reels), so the cascade is spun by
-	/// the machine's spin service and handed to the challenge as the machine hands its spin and its
-	/// follow-up spins to its side experience displayers.
+	/// A challenge on a cascading machine: the cascade is spun by the machine's spin service and
+	/// handed to the challenge as the machine hands its spin and its follow-up spins to its side
+	/// experience displayers.
 	/// </summary>
 	public class ChallengeCascadeTests : SpinTest
 	{

@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -129,8 +131,9 @@ namespace MelriRia.Tests
                     {
                         Symbol symbol = Child<Symbol>(reel.gameObject, "symbol" + row);
                         // The reel's own symbols show the result; the spin strip is put back in the pool.
+                        // Their sprite is their symbolSprite child, as in the scene (a cascade keeps only it).
                         symbol.tag = "resultSymbol";
-                        symbol.sprite = Child<tk2dSprite>(symbol.gameObject, "sprite");
+                        symbol.sprite = Child<tk2dSprite>(symbol.gameObject, "symbolSprite");
                         symbol.transform.localPosition = new Vector3(0, 2 - row, 0);
                         reel.symbolList.Add(symbol);
                     }
@@ -138,7 +141,7 @@ namespace MelriRia.Tests
             }
 
             GameObject symbolPrefab = Prefab("Symbol");
-            symbolPrefab.AddComponent<Symbol>().sprite = Child<tk2dSprite>(symbolPrefab, "sprite");
+            symbolPrefab.AddComponent<Symbol>().sprite = Child<tk2dSprite>(symbolPrefab, "symbolSprite");
             GameObject winScreen = Prefab("WinBig");
             winScreen.AddComponent<WinBigScreen>().m_CloseButton = Child<tk2dUIItem>(winScreen, "close");
         }
@@ -360,6 +363,51 @@ namespace MelriRia.Tests
             screen.m_CloseButton.SimulateClick();
             EngineLoop.Run(30, 0.1f);
             Assert.Equal("1,000 1x25 win 25", Shown(gui));
+            AssertNoExceptions();
+        }
+
+        /// <summary>
+        /// A cascading machine's spin (its machine's spin service, first grid queued) drops the grid
+        /// in; the winning middle row is cleared in a cascade step (a smoke puff per cell) and
+        /// NORMAL_2, which pays nothing, drops in; the win is paid and shown and the next spin lands.
+        /// </summary>
+        [Fact]
+        public void ACascadingMachineDropsItsGridInCollapsesTheWinningCellsAndPays()
+        {
+            Managers();
+            MachineSettings settings = SettingsPrefab(2);
+            settings.data.machineType = MachineType.CASCADE;
+            settings.symbolOddsTable.table = new[] { new SymbolOddsPerReel(OddsData.SYMBOLS.NORMAL_1) { odds = new int[6] }, new SymbolOddsPerReel(OddsData.SYMBOLS.NORMAL_2) { odds = new[] { 1, 1, 1, 1, 1, 1 } } };
+            StagePrefab();
+            Prefab("smokePuff");
+            Open();
+            // The machine's own cascading spin service, its first grid queued.
+            Machine machine = UnityEngine.Object.FindObjectOfType<Machine>();
+            Func<string, object> field = name => typeof(Machine).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(machine);
+            var spins = new CoreTests.QueuedGridCascadingSpinService((MachineSettings)field("machineSettings"), (MachineData)field("machineData"));
+            spins.setPlayer((Player)field("player"));
+            typeof(Machine).GetField("spinService", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(machine, spins);
+            spins.Grids.Enqueue(Enumerable.Repeat(new[] { "NORMAL_2", "NORMAL_1", "NORMAL_2" }, 5).ToArray());
+            MachineGUI gui = UnityEngine.Object.FindObjectOfType<MachineGUI>();
+            Symbol[] symbols = UnityEngine.Object.FindObjectsOfType<Reel>().SelectMany(r => r.symbolList).ToArray();
+            // What the 15 cells show: each shown symbol's sprite, or hidden.
+            Func<string> shownGrid = () => string.Join(" ", symbols.Select(s => s.gameObject.activeInHierarchy ? s.spriteName : "hidden").Distinct());
+            Func<int> puffs = () => UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == "smokePuff(Clone)");
+
+            gui.spinButton.UIButton.SimulateClick();
+            EngineLoop.Run(1, 0.1f);
+            // The cells wait hidden under the copies of the result falling in.
+            Assert.Equal("hidden", shownGrid());
+            EngineLoop.Run(30, 0.1f);
+            Assert.Equal(5, puffs());
+            Assert.Equal("NORMAL_2", shownGrid());
+            Assert.Equal("977 1x25 win 2", Shown(gui));
+
+            gui.spinButton.UIButton.SimulateClick();
+            EngineLoop.Run(30, 0.1f);
+            Assert.Equal("NORMAL_2", shownGrid());
+            Assert.Equal("952 1x25 win ", Shown(gui));
+            Assert.Equal(5, puffs());
             AssertNoExceptions();
         }
 

@@ -8,7 +8,8 @@ namespace MelriRia
 {
 	/// <summary>
 	/// The reels of a (non-composite) machine and the show of a spin on them. show() raises
-	/// onSpinStart, runs the reels to the result (ReelSystem and SpinAnimator), raises
+	/// onSpinStart, runs the reels to the result (ReelSystem and SpinAnimator; on a cascading machine
+	/// the cascade animator of its cascade type drops the grid in or collapses a cascade step), raises
 	/// onSpinAnimationEnd and onDisplayResult, then hands the spin's wins to onWin one by one in a
 	/// fixed order (side experience wins before the lines, the line win, side experience wins after
 	/// the lines, flying sack, mystery box, jackpot, big win, level up, scatter, bonus), asking
@@ -47,6 +48,7 @@ namespace MelriRia
 		private MachineSettings m_MachineSettings;
 		private ReelSystem m_ReelSystem;
 		private SpinAnimator m_SpinAnimator;
+		private ICascadingAnimatorComponent m_CascadingAnimator;
 		private List<ISideExperienceDirector> m_Directors = new List<ISideExperienceDirector>();
 		private List<string> m_PauseKeys = new List<string>();
 		private Vector3[] m_ReelTopPositions;
@@ -87,6 +89,11 @@ namespace MelriRia
 			view.m_SpinAnimator = viewObject.AddComponent<SpinAnimator>();
 			view.m_SpinAnimator.Construct(view.m_ReelSystem, machineSettings);
 			view.m_SpinAnimator.onAnimationEnd = view.onReelsAnimationEnd;
+			if (machineSettings.MACHINE_TYPE == MachineType.CASCADE)
+			{
+				view.m_CascadingAnimator = machineSettings.CASCADE_TYPE == CascadeType.MATCH_ANY ? (ICascadingAnimatorComponent)new CascadingMatchAnyAnimatorComponent() : new CascadingAnimatorComponent();
+				view.m_CascadingAnimator.setResourceRequestTag(machineSettings.MACHINE_TAG);
+			}
 			view.m_ReelTopPositions = new Vector3[view.m_ReelSystem.reelsList.Count];
 			for (int i = 0; i < view.m_ReelTopPositions.Length; i++)
 			{
@@ -450,6 +457,7 @@ namespace MelriRia
 			while (spinResult != null)
 			{
 				stopLineDisplay();
+				ISpinResult previousSpinResult = m_CurrentSpinResult;
 				m_CurrentSpinResult = spinResult;
 				SPIN_SPEED_SETTINGS speedThisSpin = m_HasSpeedOverride ? m_SpeedOverride : speed;
 				m_HasSpeedOverride = false;
@@ -461,7 +469,14 @@ namespace MelriRia
 				yield return showDirectorWins(SideExperienceWinPosition.AT_SPIN_START);
 
 				m_IsSpinAnimating = true;
-				m_SpinAnimator.animateSpin(spinResult, speedThisSpin);
+				if (m_CascadingAnimator != null)
+				{
+					animateCascade(previousSpinResult, spinResult, speedThisSpin);
+				}
+				else
+				{
+					m_SpinAnimator.animateSpin(spinResult, speedThisSpin);
+				}
 				if (onStopSpinAvailable != null)
 				{
 					onStopSpinAvailable();
@@ -493,6 +508,35 @@ namespace MelriRia
 			if (onSpinEnd != null)
 			{
 				onSpinEnd(this);
+			}
+		}
+
+		/// <summary>
+		/// A fresh spin drops the whole result grid in; a cascade step (one with cascaded symbols)
+		/// collapses the previous grid's cleared cells and drops the new symbols in. The reels then
+		/// show the result and every symbol is shown again.
+		/// </summary>
+		private void animateCascade(ISpinResult previousSpinResult, ISpinResult spinResult, SPIN_SPEED_SETTINGS speed)
+		{
+			m_CascadingAnimator.setDelayFactor = speed == SPIN_SPEED_SETTINGS.QUICK ? 0.5f : 1f;
+			Action onComplete = () =>
+			{
+				m_ReelSystem.showSymbols(spinResult.resultSet.actualSymbolsArray);
+				foreach (Reel reel in m_ReelSystem.reelsList)
+				{
+					reel.symbolList.ForEach(symbol => symbol.gameObject.SetActive(true));
+				}
+				onReelsAnimationEnd();
+			};
+			CascadingSpinResult step = spinResult as CascadingSpinResult;
+			if (step != null && step.cascadedSymbols != null && previousSpinResult != null)
+			{
+				m_CascadingAnimator.CascadeCollapsingSymbols(m_ReelSystem, m_MachineSettings, previousSpinResult, spinResult, null, onComplete);
+			}
+			else
+			{
+				m_ReelSystem.showSymbols(spinResult.resultSet.actualSymbolsArray);
+				m_CascadingAnimator.CascadeAllSymbols(m_ReelSystem, m_MachineSettings, spinResult, null, onComplete);
 			}
 		}
 
