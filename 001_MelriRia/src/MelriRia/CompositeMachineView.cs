@@ -368,17 +368,18 @@ namespace MelriRia
 			m_ViewsAnimating = 0;
 		}
 
+		/// <summary>The machines' views show the spin with the display behaviour (the auto-spin display).</summary>
 		public void show(ISpinResult spinResult, DirectorDisplayBehaviour displayBehaviour, SPIN_SPEED_SETTINGS spinSpeed)
 		{
-			show(spinResult, spinSpeed);
+			m_SpinCoroutine = StartCoroutine(spinRoutine(spinResult, spinSpeed, displayBehaviour));
 		}
 
 		public void show(ISpinResult spinResult, SPIN_SPEED_SETTINGS speed)
 		{
-			m_SpinCoroutine = StartCoroutine(spinRoutine(spinResult, speed));
+			m_SpinCoroutine = StartCoroutine(spinRoutine(spinResult, speed, null));
 		}
 
-		private IEnumerator spinRoutine(ISpinResult spinResult, SPIN_SPEED_SETTINGS speed)
+		private IEnumerator spinRoutine(ISpinResult spinResult, SPIN_SPEED_SETTINGS speed, DirectorDisplayBehaviour? displayBehaviour)
 		{
 			while (spinResult != null)
 			{
@@ -407,7 +408,15 @@ namespace MelriRia
 				m_ViewsAnimating = m_ShowingViews.Count;
 				foreach (MachineView machineView in m_ShowingViews.ToArray())
 				{
-					machineView.show(compositeSpinResult.getResultForID(machineView.machineViewID), speedThisSpin);
+					ISpinResult machineResult = compositeSpinResult.getResultForID(machineView.machineViewID);
+					if (displayBehaviour.HasValue)
+					{
+						machineView.show(machineResult, displayBehaviour.Value, speedThisSpin);
+					}
+					else
+					{
+						machineView.show(machineResult, speedThisSpin);
+					}
 				}
 				if (onStopSpinAvailable != null)
 				{
