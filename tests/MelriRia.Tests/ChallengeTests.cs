@@ -680,6 +680,50 @@ namespace MelriRia.Tests
 			Assert.True(exceptions.Count == 0, string.Join("\n", exceptions));
 		}
 
+		/// <summary>
+		/// On a cascading machine played on its middle line, a paid spin wins twice (the top row of
+		/// NORMAL_1 falls into the cleared middle row) and its three scatters give free spins, the
+		/// first of which wins once: every step's win counts (6), every paid and free spin once (3),
+		/// and only the paid spin's bet (1).
+		/// </summary>
+		[Theory]
+		[InlineData(eChallengeType.WIN_COINS, 6)]
+		[InlineData(eChallengeType.NUMBER_OF_SPINS, 3)]
+		[InlineData(eChallengeType.BET_COINS, 1)]
+		public void FreeSpinsAndCascadeStepsCountAsTheMachinePlaysThem(eChallengeType type, int counted)
+		{
+			MachineSettings settings = MachineTests.Settings(MachineTests.Prefab(MachineSettings.PREFAB_NAME), 2);
+			settings.data.machineType = MachineType.CASCADE;
+			settings.symbolOddsTable.table = new[] { new SymbolOddsPerReel(OddsData.SYMBOLS.NORMAL_1) { odds = new int[6] }, new SymbolOddsPerReel(OddsData.SYMBOLS.NORMAL_2) { odds = new[] { 1, 1, 1, 1, 1, 1 } } };
+			settings.payTableData.data[10] = new SymbolPayData(OddsData.SYMBOLS.SCATTER, new[] { 0, 0, 2, 2, 2, 0 }, PayTableValue.PayTableValueType.NUMOFMATCHES);
+			MachineTests.StagePrefab();
+			MachineTests.Prefab("smokePuff");
+			GameObject scatter = MachineTests.Prefab("WinScatterScreen");
+			scatter.AddComponent<Screen>();
+			scatter.AddComponent<WinScatterScreen>().m_CloseButton = MachineTests.Child<tk2dUIItem>(scatter, "close");
+			ChallengeDisplayer challenge = Open(type, 1000, 2000, 3000);
+			Machine machine = UnityEngine.Object.FindObjectOfType<Machine>();
+			Func<string, object> field = name => typeof(Machine).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(machine);
+			var spins = new CoreTests.QueuedGridCascadingSpinService((MachineSettings)field("machineSettings"), (MachineData)field("machineData"));
+			spins.setPlayer((Player)field("player"));
+			typeof(Machine).GetField("spinService", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(machine, spins);
+			string all1 = "NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1", all2 = "NORMAL_2 NORMAL_2 NORMAL_2 NORMAL_2 NORMAL_2";
+			spins.Grids.Enqueue(SpinTest.Grid(all1, all1, "SCATTER NORMAL_3 SCATTER NORMAL_3 SCATTER"));
+			spins.Grids.Enqueue(SpinTest.Grid(all2, all1, all2));
+			MachineGUI gui = UnityEngine.Object.FindObjectOfType<MachineGUI>();
+			for (int i = 0; i < 24; i++) gui.linesDownButton.SimulateClick();
+
+			Spin();
+			Press<WinScatterScreen>(screen => screen.m_CloseButton);
+			EngineLoop.Run(30, 0.1f);
+
+			// The paid spin's two steps won 2 each, the first free spin 2: 6 shown and paid.
+			Assert.Equal("1,005 1x1 win 6", MachineTests.Shown(gui));
+			Assert.Equal(0, spins.getCurrentFreeSpins());
+			Assert.Equal(counted, challenge.challengeManager.accumulated);
+			Assert.True(exceptions.Count == 0, string.Join("\n", exceptions));
+		}
+
 		[Fact]
 		public void TheWonChallengeOpensItsWinScreenWhoseExitLeavesTheMachine()
 		{

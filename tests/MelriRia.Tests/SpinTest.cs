@@ -81,7 +81,7 @@ namespace MelriRia.Tests
         }
 
         /// <summary>A 5-reel grid from its rows, each row the reels' symbol names apart by spaces.</summary>
-        protected static string[][] Grid(params string[] rows)
+        protected internal static string[][] Grid(params string[] rows)
         {
             var grid = new string[5][];
             for (int reel = 0; reel < 5; reel++)

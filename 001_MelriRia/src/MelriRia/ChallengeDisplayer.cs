@@ -5,10 +5,10 @@ using UnityEngine;
 namespace MelriRia
 {
 	/// <summary>
-	/// Runs a trail challenge on the machine it was opened with. Each spin is handed to the
-	/// challenge (ChallengeManager) when it starts; when the spin ends and the challenge is complete,
-	/// the challenge win screen is queued, and closing it with exit leaves the machine through the
-	/// given callback. Leaving the machine hands the challenge's response to the trail.
+	/// Runs a trail challenge on the machine it was opened with. Each spin and follow-up spin is
+	/// handed to the challenge (ChallengeManager) when it starts; when the spin ends and the
+	/// challenge is complete, the challenge win screen is queued, and closing it with exit leaves
+	/// the machine through the given callback. Leaving the machine hands the challenge's response to the trail.
 	/// </summary>
 	public class ChallengeDisplayer : MonoBehaviour, ISideExperienceDisplayer
 	{
@@ -69,13 +69,16 @@ namespace MelriRia
 		}
 
 		/// <summary>
-		/// A cascade step counts only the symbols that dropped into the cleared cells; any other
-		/// follow-up spin (a free spin) shows a whole new grid.
+		/// A cascade step counts only the symbols that dropped into the cleared cells, and its win:
+		/// it is part of the spin that started it, so it comes with no total bet of its own. Any other
+		/// follow-up spin (a free spin, a respin) shows a whole new grid and is a spin played that
+		/// spends nothing.
 		/// </summary>
 		public void DisplaySideExperienceOnFollowUpSpin(ISpinResult spinResult)
 		{
 			CascadingSpinResult cascade = spinResult as CascadingSpinResult;
-			if (cascade != null && cascade.cascadedSymbols != null)
+			bool isCascadeStep = cascade != null && cascade.cascadedSymbols != null;
+			if (isCascadeStep)
 			{
 				m_ChallengeManager.HandleSpinResultAfterCascade(spinResult.resultSet, cascade.cascadedSymbols);
 			}
@@ -83,6 +86,7 @@ namespace MelriRia
 			{
 				m_ChallengeManager.handleResultSet(spinResult.resultSet);
 			}
+			m_ChallengeManager.handleSpinAfterCalculation(spinResult.resultSet, 0, false, spinResult.lineWinAmount, isCascadeStep ? 0 : spinResult.getTotalBet());
 		}
 
 		/// <summary>Called by the machine with the spin result once the bonus game's win is added to it.</summary>

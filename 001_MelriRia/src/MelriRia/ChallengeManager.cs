@@ -130,14 +130,15 @@ namespace MelriRia
 		}
 
 		/// <summary>
-		/// Spins played, coins bet (free spins spend none) and coins won by the spin's lines.
+		/// Spins played, coins bet (free spins spend none) and coins won by the spin's lines. A cascade
+		/// step is no spin of its own and comes with no total bet: only its win counts.
 		/// </summary>
 		public void handleSpinAfterCalculation(ResultSet result, long spentTotalBet, bool stickyWilds, long winAmount, long totalBet)
 		{
 			switch (m_ChallengeData.type)
 			{
 				case eChallengeType.NUMBER_OF_SPINS:
-					addProgress(1);
+					addProgress(totalBet > 0 ? 1 : 0);
 					break;
 				case eChallengeType.BET_COINS:
 					addProgress(spentTotalBet);
