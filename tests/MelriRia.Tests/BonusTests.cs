@@ -120,6 +120,23 @@ namespace MelriRia.Tests
             Assert.True(lastNotBiggest > 0);
         }
 
+        // The levels generator trims rounded-up shares one denominator at a time until the values
+        // sum to the win, so a fortune-cookie bonus shows as its score the win it pays.
+        [Fact]
+        public void LevelsStripValuesSumToTheWin()
+        {
+            var generator = (LimitedLengthWithLevelsBonusResultsGenerator)BonusResultsGeneratorFactory.GetResultsGenerator(
+                BonusResultsGeneratorFactory.BonusResultsGeneratorType.LimitedLengthWithLevels);
+            foreach (var (win, maxStripLength, denominator) in new[] { (250, 11, 25), (900, 11, 25), (1500, 8, 50) })
+            {
+                for (int i = 0; i < 3000; i++)
+                {
+                    List<BonusResultEntry> strip = generator.GenerateBonusResults(win, maxStripLength, denominator);
+                    Assert.Equal(win, strip.Where(e => e.EntryType == BonusEntryType.DecimalValue).Sum(e => (int)e.EntryValue));
+                }
+            }
+        }
+
         private static VideoPokerHand Hand(params (eCardsSuit, eCardValue)[] cards)
         {
             return new VideoPokerHand(cards.Select(c => new VideoPokerCard(c.Item1, c.Item2)).ToArray());

@@ -52,9 +52,9 @@ namespace MelriRia
             }
 
             bonusWin *= lowestDenominator;
-            // One pass removes at most one denominator per entry and skips entries at one
-            // denominator, so a surplus can remain.
-            for (int index = 0; totalSum > bonusWin && index < elementsAmount; index++)
+            // Removes one denominator at a time from entries above one denominator, going round the
+            // entries until the values sum to the win.
+            for (int index = 0; totalSum > bonusWin; index = (index + 1) % elementsAmount)
             {
                 if (resultsSum[index] > lowestDenominator)
                 {
