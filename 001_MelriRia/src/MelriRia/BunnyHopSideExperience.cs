@@ -14,7 +14,6 @@ namespace MelriRia
 
 		private int m_NumberOfLines;
 		private int m_BunnyPosition;
-		private long m_Reward;
 
 		public BunnyHopSideExperience(SideExperiencesConfiguration.BunnyHopConfiguration configuration, int numberOfLines)
 		{
@@ -46,24 +45,5 @@ namespace MelriRia
 			resultSet.AddSideExperienceResultData(resultData);
 		}
 
-		public override bool canCompleteExperience()
-		{
-			return m_Reward > 0;
-		}
-
-		public override long getReward()
-		{
-			return m_Reward;
-		}
-
-		public override bool ShouldRecalculateBigWinsAfterCalculation(ResultSet resultSet)
-		{
-			return m_Reward > 0;
-		}
-
-		public override void Reset()
-		{
-			m_Reward = 0;
-		}
 	}
 }

@@ -15,7 +15,6 @@ namespace MelriRia
 		private CluedoSideExperienceConfiguration m_Configuration;
 		private SideExperienceValueOdds m_Odds;
 		private int m_SuspectsLeft;
-		private long m_Reward;
 
 		public CluedoSideExperience(CluedoSideExperienceConfiguration configuration)
 		{
@@ -56,26 +55,6 @@ namespace MelriRia
 				}
 			}
 			resultSet.AddSideExperienceResultData(resultData);
-		}
-
-		public override bool canCompleteExperience()
-		{
-			return m_Reward > 0;
-		}
-
-		public override long getReward()
-		{
-			return m_Reward;
-		}
-
-		public override bool ShouldRecalculateBigWinsAfterCalculation(ResultSet resultSet)
-		{
-			return m_Reward > 0;
-		}
-
-		public override void Reset()
-		{
-			m_Reward = 0;
 		}
 
 		public override ISideExperienceOdds getSideExperinceOddsParser()

@@ -12,7 +12,6 @@ namespace MelriRia
 
 		private int m_NumberOfLines;
 		private long m_ProgressiveValue = -1;
-		private long m_Reward;
 
 		public FrenzyProgressiveValuesSideExperience(int numberOfLines)
 		{
@@ -41,24 +40,5 @@ namespace MelriRia
 			}
 		}
 
-		public override bool canCompleteExperience()
-		{
-			return m_Reward > 0;
-		}
-
-		public override long getReward()
-		{
-			return m_Reward;
-		}
-
-		public override bool ShouldRecalculateBigWinsAfterCalculation(ResultSet resultSet)
-		{
-			return m_Reward > 0;
-		}
-
-		public override void Reset()
-		{
-			m_Reward = 0;
-		}
 	}
 }

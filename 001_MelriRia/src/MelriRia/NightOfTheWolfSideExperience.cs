@@ -16,7 +16,6 @@ namespace MelriRia
 
 		private int m_CollectedMoons;
 		private long m_CollectedValue;
-		private long m_Reward;
 
 		public NightOfTheWolfSideExperience(MachineSettings machineSettings, SpinResultsCalcualtor calculator)
 		{
@@ -50,24 +49,5 @@ namespace MelriRia
 			resultSet.AddSideExperienceResultData(resultData);
 		}
 
-		public override bool canCompleteExperience()
-		{
-			return m_Reward > 0;
-		}
-
-		public override long getReward()
-		{
-			return m_Reward;
-		}
-
-		public override bool ShouldRecalculateBigWinsAfterCalculation(ResultSet resultSet)
-		{
-			return m_Reward > 0;
-		}
-
-		public override void Reset()
-		{
-			m_Reward = 0;
-		}
 	}
 }

@@ -9,7 +9,6 @@ namespace MelriRia
 	public abstract class TotalBetRewardSideExperience : SideExperienceHooks
 	{
 		private SideExperienceValueOdds m_Odds;
-		private long m_Reward;
 
 		protected TotalBetRewardSideExperience(SideExperienceDataType type, float chance, float totalBetMultiplier)
 		{
@@ -23,26 +22,6 @@ namespace MelriRia
 			{
 				m_Reward = (long)(totalBet * m_Odds.get("totalBetMultiplier"));
 			}
-		}
-
-		public override bool canCompleteExperience()
-		{
-			return m_Reward > 0;
-		}
-
-		public override long getReward()
-		{
-			return m_Reward;
-		}
-
-		public override bool ShouldRecalculateBigWinsAfterCalculation(ResultSet resultSet)
-		{
-			return m_Reward > 0;
-		}
-
-		public override void Reset()
-		{
-			m_Reward = 0;
 		}
 
 		public override ISideExperienceOdds getSideExperinceOddsParser()
