@@ -66,7 +66,10 @@ public class AdSlider : MonoBehaviour
 			config.setEaseType(GoEaseType.ExpoOut);
 			GoTween tween = new GoTween(transform, duration, config , (AbstractGoTween tween2) => {
 				// The button is turned off only after the slide-out finishes.
-				btn_icon.gameObject.SetActive(false);
+				if (isHidden)
+				{
+					btn_icon.gameObject.SetActive(false);
+				}
 			});
 			Go.addTween(tween);
 		}
@@ -77,6 +80,7 @@ public class AdSlider : MonoBehaviour
 		if (isHidden)
 		{
 			isHidden = false;
+			btn_icon.gameObject.SetActive(true);
 			// Half a width inside the edge puts the banner's right side flush with the screen
 			// edge.
 			Vector3 nextPosition = new Vector3(o_rightEdgeOfView.x - o_BGBounds.extents.x, transform.position.y, transform.position.z);
