@@ -14,9 +14,9 @@ public class AddConstantForce : MonoBehaviour {
 		m_RigidBody = GetComponent<Rigidbody>();
 	}
 	
-	// Update is called once per frame
-	void Update () {
-		// Applied in Update, so the force each physics step gets depends on the frame rate.
+	// FixedUpdate is called once per physics step
+	void FixedUpdate () {
+		// Applied in FixedUpdate, so each physics step gets the same force whatever the frame rate.
 		m_RigidBody.AddForce(CONSTANT_FORCE);
 	}
 }
