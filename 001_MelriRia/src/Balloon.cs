@@ -45,7 +45,7 @@ public class Balloon : MonoBehaviour
 			Vector2 positionVector = new Vector2 (UnityEngine.Random.Range (0f, gameObject.GetComponent<Renderer> ().bounds.size.x), UnityEngine.Random.Range (0f, gameObject.GetComponent<Renderer> ().bounds.size.y));
 			// Int Range(-4, 4) excludes 4, giving a multiplier of -4 to 3. When it is 0 the
 			// balloon gets no spin.
-			BalloonBody.AddForceAtPosition (forceVector * 3 * UnityEngine.Random.Range (-4, 4), positionVector);
+			BalloonBody.AddForceAtPosition (forceVector * 3 * UnityEngine.Random.Range (-4, 4), (Vector2)gameObject.GetComponent<Renderer> ().bounds.min + positionVector);
 		}
 	}
 

@@ -40,7 +40,7 @@ public class GiantBalloon : MonoBehaviour
 		if (GiantBalloonCollider.enabled) {
 			Vector2 forceVector = new Vector2 (UnityEngine.Random.Range (0, 10), UnityEngine.Random.Range (0, 10));
 			Vector2 positionVector = new Vector2 (UnityEngine.Random.Range (0f, gameObject.GetComponent<Renderer> ().bounds.size.x), UnityEngine.Random.Range (0f, gameObject.GetComponent<Renderer> ().bounds.size.y));
-			GiantBalloonBody.AddForceAtPosition (forceVector * 3 * UnityEngine.Random.Range (-4, 4), positionVector);
+			GiantBalloonBody.AddForceAtPosition (forceVector * 3 * UnityEngine.Random.Range (-4, 4), (Vector2)gameObject.GetComponent<Renderer> ().bounds.min + positionVector);
 		}
 		// Always shows the opaque sprite, whatever GiantBalloonColor holds.
 		GiantBalloonSprite.SetSprite ("OpaqueBalloon");
