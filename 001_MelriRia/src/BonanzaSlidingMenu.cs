@@ -97,7 +97,7 @@ public class BonanzaSlidingMenu : MonoBehaviour
 
         scaleOut.setOnCompleteHandler(onFinish);
 
-        Go.addTween(scaleOut1);
+        Go.addTween(scaleOut);
         chain1.play();
     }
 
