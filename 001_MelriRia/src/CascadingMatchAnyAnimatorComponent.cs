@@ -120,9 +120,8 @@ public class CascadingMatchAnyAnimatorComponent : ICascadingAnimatorComponent
 		GoTweenFlow flow = new GoTweenFlow ();
 		int [] numberOfCollapsedSymbolsInReel = new int[reelSystem.reelsList.Count];
 
-		// Sized to 6, so a machine with more than six reels goes out of range at
-		// symbolsToMoveInReel[r].
-		List<Symbol>[] symbolsToMoveInReel =  new List<Symbol>[6];
+		// Sized to the number of reels, so symbolsToMoveInReel[r] exists for every reel.
+		List<Symbol>[] symbolsToMoveInReel =  new List<Symbol>[reelSystem.reelsList.Count];
 		for(int i = 0; i < symbolsToMoveInReel.Length; i++) 
 		{
 			symbolsToMoveInReel[i] =  new List<Symbol>();
