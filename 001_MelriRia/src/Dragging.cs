@@ -42,9 +42,9 @@ public class Dragging : MonoBehaviour
 
 		if (dragging && touch.phase == TouchPhase.Moved) 
 		{
-			// Reads the mouse position, not the touch, and z stays 0 here. The drag offset's y is
+			// Reads the touch position at the object's depth. The drag offset's y is
 			// zeroed so the object keeps its height.
-			v3 = new Vector3(Input.mousePosition.x, Input.mousePosition.y);
+			v3 = new Vector3(pos.x, pos.y, dist);
 			v3 = Camera.main.ScreenToWorldPoint(v3);
 			v3.y = toDrag.position.y;
 			offset.y = 0;
