@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using FlowCanvas;
 using NodeCanvas.Framework;
@@ -203,9 +204,9 @@ namespace FlowCanvas.Nodes
                                 }
                             }
 
-                            // Uses the current culture. A leading '-' is recorded as an operator,
+                            // Uses the invariant culture. A leading '-' is recorded as an operator,
                             // not as the sign of a number.
-                            vals.Add(double.Parse(expression.Substring(start, end - start)));
+                            vals.Add(double.Parse(expression.Substring(start, end - start), CultureInfo.InvariantCulture));
 
                             i = end - 1;
                         }
