@@ -9,6 +9,7 @@ namespace FlowCanvas.Nodes{
 		private FlowCanvas.FlowOutput onClick;
 		private FlowCanvas.FlowOutput onDown;
 		private FlowCanvas.FlowOutput onUp;
+		private tk2dUIItem hookedItem;
 		
 		protected override void RegisterPorts() {
 			onClick = AddFlowOutput("On Click");
@@ -20,21 +21,34 @@ namespace FlowCanvas.Nodes{
 		}
 		
 		public override void OnGraphStarted() {
+			if (hookedItem != null) {
+				hookedItem.OnClick -= ClickHandler;
+				hookedItem.OnDown -= DownHandler;
+				hookedItem.OnUp -= UpHandler;
+			}
+			hookedItem = null;
 			// Without a target, none of the click, down or up events are hooked for this run.
 			if (target.isNull) {
 				return;
 			}
 			// Each event starts a fresh Flow, so no parameters carry over from one click to the
 			// next.
-			target.value.OnClick += delegate {
-				onClick.Call(FlowCanvas.Flow.New);
-			};
-			target.value.OnDown += delegate {
-				onDown.Call(FlowCanvas.Flow.New);
-			};
-			target.value.OnUp += delegate {
-				onUp.Call(FlowCanvas.Flow.New);
-			};
+			hookedItem = target.value;
+			hookedItem.OnClick += ClickHandler;
+			hookedItem.OnDown += DownHandler;
+			hookedItem.OnUp += UpHandler;
+		}
+		
+		private void ClickHandler() {
+			onClick.Call(FlowCanvas.Flow.New);
+		}
+		
+		private void DownHandler() {
+			onDown.Call(FlowCanvas.Flow.New);
+		}
+		
+		private void UpHandler() {
+			onUp.Call(FlowCanvas.Flow.New);
 		}
 		
 		public override string name {
