@@ -293,7 +293,9 @@ public class LuckyRainbowsController : AbstractBonus
 		// score.
 		if(coinValue == -1) {
 			// No more coins
-			GameOver();
+			if(_currState != State.GameOver) {
+				GameOver();
+			}
 		} else {
 			SoundManager.sharedManager().playEffect(_coinCollected);
 			Vector3 coinScorePosition = _potObject.transform.position;
