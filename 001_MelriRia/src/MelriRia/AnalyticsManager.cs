@@ -21,6 +21,7 @@ public class AnalyticsManager
     /// isEditor is never set here, so it stays false and errors are always reported.
     /// </summary>
     private bool isEditor = false;
+    private bool isReportingFailure = false;
     private IPlayer player = null;
 
     private Dictionary<string, string> sharedParameters = new Dictionary<string, string>();
@@ -281,10 +282,21 @@ public class AnalyticsManager
             Dictionary<string, string> crashParameters = new Dictionary<string, string>();
             crashParameters.Add("message", e.Message);
             googleAnalytics.logEvent("reportEvent crash AnalyticsManager");
-            Debug.LogError(e.Message);
-            // A report that fails is sent again as ERROR_EVENT through the same path, so an error
-            // here can recur.
-            OnError(e, false);
+            // A report that fails is sent again as ERROR_EVENT through the same path; a failure
+            // while doing so is not reported again.
+            if (!isReportingFailure)
+            {
+                isReportingFailure = true;
+                try
+                {
+                    Debug.LogError(e.Message);
+                    OnError(e, false);
+                }
+                finally
+                {
+                    isReportingFailure = false;
+                }
+            }
         }
     }
 
