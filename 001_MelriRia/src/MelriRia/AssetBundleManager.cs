@@ -535,6 +535,7 @@ namespace MelriRia
 			else if(isAssetBundleLoaded(bundleName))
 			{
 				LogManager.sharedManager.Log("Bundle  Already Available");
+				HoldLoadedBundle(bundleName, HolderKey);
 				// Bundles already loaded complete synchronously, before this method returns.
 				reportProgress(bundleName, 1);
 
@@ -571,7 +572,7 @@ namespace MelriRia
 							
 												JSONObject jsonData = new JSONObject(www.text);
 												
-												if(jsonData)
+												if(jsonData && jsonData.GetField("url") != null)
 												{ 
 													string url = jsonData.GetField("url").str;
 													LogManager.sharedManager.Log("downloadURL=" + url);
@@ -584,8 +585,8 @@ namespace MelriRia
 												}
 												else
 												{
-													// A reply that does not parse as JSON fails the
-													// process, and the entry is removed so the bundle
+													// A reply that does not parse as JSON or has no url
+													// fails the process, and the entry is removed so the bundle
 													// can be requested again.
 													currentlyLoadingProcess[bundleName].reportFailure(false);
 													currentlyLoadingProcess.Remove(bundleName);
