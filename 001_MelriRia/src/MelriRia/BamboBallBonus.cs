@@ -107,7 +107,10 @@ namespace MelriRia
         }
 
         public override void StartBonus(int scoreAmount, Action<int> onBonusEnd) {
+            bool started = false;
             m_StartBtn.OnClick += () => {
+                if (started) return;
+                started = true;
                 Go.to(m_InstructionsSprite.transform, 0.5f, new GoTweenConfig().position(new Vector3(0f, 600f, 0f), true)
                     .onComplete((AbstractGoTween _t) => {
                         Destroy(m_InstructionsSprite);

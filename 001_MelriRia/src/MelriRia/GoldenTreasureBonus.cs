@@ -183,8 +183,7 @@ namespace MelriRia
 
             summaryScreen.GetComponent<NightOfTheWolfBonusSummary>().collect.OnClick += () =>
             {
-                summaryScreen.GetComponent<Screen>().Close();
-                onSummaryCollect();
+                summaryScreen.GetComponent<Screen>().Close(onSummaryCollect);
             };       
         }
 
