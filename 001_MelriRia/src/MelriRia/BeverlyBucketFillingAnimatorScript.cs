@@ -93,8 +93,8 @@ namespace MelriRia
 		/// </summary>
 		public void animateAction(BonusResultEntry result, ItemSelectionBonusItem item, Action onComplete) {
 			item.button.enabled = false;
-			// For a wild pick, onComplete is passed to every bucket animation, so it runs once per
-			// bucket.
+			// For a wild pick, onComplete is passed only to the first bucket animation, so it runs
+			// once.
 			item.sprite.SetSprite("ring-box_open");
 			int bucketNumber = (int)result.EntryValue;
 
@@ -112,7 +112,7 @@ namespace MelriRia
                     bucketNumber = i;
                     BucketPosition = buckets[bucketNumber].gameObject.transform.position;
                     itemPosition = item.gameObject.transform.position;
-                    animationActionForBucket(result, item, onComplete, bucketNumber, BucketPosition, itemPosition, true);
+                    animationActionForBucket(result, item, i == 0 ? onComplete : null, bucketNumber, BucketPosition, itemPosition, true);
                 }
                 
 
@@ -238,10 +238,13 @@ namespace MelriRia
 			tweenFlow.setOnBeginHandler(delegate(AbstractGoTween tween) {
                 SoundManager.sharedManager().playEffect(bonusEndSound);
                 SoundManager.sharedManager().playEffect(bonusScoreEndSound);
-                scaleForever.append(buckets[winningBucket].transform.scaleTo(0.4f,1.25f));
-                scaleForever.append(buckets[winningBucket].transform.scaleTo(0.8f, 0.75f));
-                scaleForever.append(buckets[winningBucket].transform.scaleTo(0.4f, 1f));
-                scaleForever.play();
+                if (winningBucket < buckets.Count)
+                {
+                    scaleForever.append(buckets[winningBucket].transform.scaleTo(0.4f,1.25f));
+                    scaleForever.append(buckets[winningBucket].transform.scaleTo(0.8f, 0.75f));
+                    scaleForever.append(buckets[winningBucket].transform.scaleTo(0.4f, 1f));
+                    scaleForever.play();
+                }
             });
             tweenFlow.insert (0f, scoreTextObject.transform.scaleTo(0.7f, MAX_SCALE_FOR_WIN_UI));
 
