@@ -37,7 +37,7 @@ namespace MelriRia
             if (Input.touches.Length > 0)
             {
                 m_CurrentSwipe = Input.GetTouch(0).position;
-                m_SwipeActive = (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(0).phase == TouchPhase.Began);
+                m_SwipeActive = (Input.GetTouch(0).phase == TouchPhase.Moved);
             }
             else
             {
