@@ -16,7 +16,8 @@ namespace MelriRia
         {
             // Index 0 is this transform itself, so with no object assigned the first child is
             // used; the pivot needs at least one child.
-            pivotContentObject = pivotContentObject ?? GetComponentsInChildren<Transform>()[1].gameObject;
+            if (pivotContentObject == null)
+                pivotContentObject = GetComponentsInChildren<Transform>()[1].gameObject;
         }
         void Start ()
         {
