@@ -117,6 +117,11 @@ namespace MelriRia.Bonuses
 
 		public void CollisionDetected()
 		{
+			if(!generateIngredients)
+			{
+				return;
+			}
+
 			// The cauldron sprite fills in steps. For example, with 20 results: "cauldron1" from
 			// the 5th catch, "cauldron2" from the 10th, "cauldron3" on the 20th. The stages use
 			// integer division.
@@ -138,8 +143,8 @@ namespace MelriRia.Bonuses
 			showPointsAnimation(scoreGotten);
 			score += scoreGotten;
 			
-			// resultsIndex stops at the last entry, so catches arriving before the falling items
-			// are destroyed reuse that last value.
+			// resultsIndex stops at the last entry; catches arriving after the game has ended
+			// are ignored.
 			if(resultsIndex + 1 == bonusResults.Count)
 			{
 				endGame();
