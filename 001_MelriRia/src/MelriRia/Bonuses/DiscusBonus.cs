@@ -109,9 +109,13 @@ namespace MelriRia.Bonuses
 
             if (Input.GetMouseButtonDown(0))
             {
-                // The mouse point is converted to Camera.main world coordinates and then used as a
-                // screen point for bonusCamera, which renders into the texture.
-                Ray ray = bonusCamera.ScreenPointToRay(new Vector2(Camera.main.ScreenToWorldPoint(new Vector2(Input.mousePosition.x, Input.mousePosition.y)).x, Camera.main.ScreenToWorldPoint(new Vector2(Input.mousePosition.x, Input.mousePosition.y)).y));
+                // The mouse point is converted to Camera.main world coordinates, mapped onto the screen
+                // mesh bounds, and scaled to pixels of the texture that bonusCamera renders into.
+                Vector3 worldPoint = Camera.main.ScreenToWorldPoint(new Vector2(Input.mousePosition.x, Input.mousePosition.y));
+                Bounds screenBounds = m_RenderScreen.bounds;
+                float u = (worldPoint.x - screenBounds.min.x) / screenBounds.size.x;
+                float v = (worldPoint.y - screenBounds.min.y) / screenBounds.size.y;
+                Ray ray = bonusCamera.ScreenPointToRay(new Vector2(u * m_TargetTexture.width, v * m_TargetTexture.height));
                 RaycastHit hit;
                 if (Physics.Raycast(ray, out hit) && hit.collider != null && hit.collider.gameObject != null)
                 {
