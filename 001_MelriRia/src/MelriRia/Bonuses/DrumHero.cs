@@ -269,6 +269,7 @@ namespace MelriRia.Bonuses
 
         public void fadeOutIntroScreen()
         {
+            startBtn.OnClick -= fadeOutIntroScreen;
             Tools.fadeOutRecursively(introductionScreen.transform, 0.5f, 0f, () =>
             {
                 Destroy(introductionScreen);
@@ -464,6 +465,7 @@ namespace MelriRia.Bonuses
 
         public void collectPressed()
         {
+            collectBtn.OnClick -= collectPressed;
             Tools.fadeOutRecursively(winScreen.transform, 0.5f, 0f, () =>
             {
                 Destroy(winScreen);
