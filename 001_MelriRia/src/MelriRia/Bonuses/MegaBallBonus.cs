@@ -128,12 +128,18 @@ namespace MelriRia.Bonuses
 			}
 			
 			// A ball that drops below y=0 without hitting a chest uses up the shot. Play goes back
-			// to input without checking the rounds, so reaching zero rounds here doesn't end the
-			// bonus.
-			if(m_Ball.transform.position.y < 0)
+			// to input, or the bonus ends when no rounds are left.
+			if(m_GameStage == MegaBallStage.BALL_DROP && m_Ball.transform.position.y < 0)
 			{
 				m_Ball.SetActive (false);
-				m_GameStage = MegaBallStage.USER_INPUT;
+				if(m_Rounds <= 0)
+				{
+					finishBonus();
+				}
+				else
+				{
+					m_GameStage = MegaBallStage.USER_INPUT;
+				}
 			}
 		}
 		
@@ -196,8 +202,8 @@ namespace MelriRia.Bonuses
 		{
 			m_Ball.SetActive (false);
 			
-			// An equality test, so rounds that are already negative never end the game.
-			if(m_Rounds == 0)
+			// The game ends when no rounds are left.
+			if(m_Rounds <= 0)
 			{
 				finishBonus();
 			}
