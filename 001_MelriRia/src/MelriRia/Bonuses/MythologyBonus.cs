@@ -378,8 +378,9 @@ namespace MelriRia.Bonuses {
                     return ;
                 }
 
-                // No entry remains, so this pick is struck by lightning. The flag is not cleared
-                // here.
+                // No entry remains, so this pick is struck by lightning. The flag is cleared
+                // here so later picks are ignored.
+                f_isCloudRowAnimationEnded = false;
                 animateCloudSelection( cloudRow, false, () => {
                     EndGame();
                 });
