@@ -234,7 +234,7 @@ namespace MelriRia
 				}
 				else
 				{
-					LogManager.instance.LogError("could not get image:" + imageURL +", message:" + request.Exception.Message);
+					LogManager.instance.LogError("could not get image:" + imageURL +", message:" + (request.Exception != null ? request.Exception.Message : request.State.ToString()));
 				}
 			}
 
