@@ -191,6 +191,7 @@ namespace MelriRia
                 if (spriteNames == null)
                 {
                     LogManager.sharedManager.LogError("Could not find sprite name for:" + symbol.ToString());
+                    return null;
                 }
 
                 return spriteNames.spriteNames;
@@ -209,6 +210,7 @@ namespace MelriRia
                     if (spriteNames == null)
                     {
                         LogManager.sharedManager.LogError("Could not find sprite name for:" + symbol.ToString());
+                        return null;
                     }
                 }
                 return spriteNames.spriteNames;
@@ -240,7 +242,7 @@ namespace MelriRia
             public List<string> GetTallSymbolSpriteNames(OddsData.SYMBOLS symbol)
             {
                 SymbolSpriteNames tallSpriteNames = symbolsList.Find(x => x.symbol == symbol);
-                return tallSpriteNames.tallSpriteNames;
+                return tallSpriteNames != null ? tallSpriteNames.tallSpriteNames : null;
             }
 
             public List<string> GetTallSymbolSpriteNames(string itemIdentifier)
@@ -277,6 +279,7 @@ namespace MelriRia
                     if (spriteNames == null)
                     {
                         LogManager.sharedManager.LogError("Could not find sprite name for:" + symbol.ToString());
+                        return null;
                     }
                 }
                 return spriteNames.tallSpriteNames;
@@ -345,6 +348,7 @@ namespace MelriRia
                 if (symboleStopData == null)
                 {
                     LogManager.sharedManager.LogError("Could not find sprite name for:" + symbol.ToString());
+                    return null;
                 }
 
                 // Get total number of sounds possible for that symbol for this game
