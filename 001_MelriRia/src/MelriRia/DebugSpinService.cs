@@ -80,6 +80,7 @@ namespace MelriRia
                 setWeightsToUniform();
             }
 
+            heightConfig = machineSettings.HEIGHT_CONFIGURATION;
             List<OddsData> symbolOddsConfig = oddsClone;
             // The debug boosts below write into these new OddsData objects, not into the entries
             // of oddsClone.
