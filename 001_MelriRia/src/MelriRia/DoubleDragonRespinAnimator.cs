@@ -90,6 +90,7 @@ namespace MelriRia
     public void OnSpinStart()
     {
       StopAllCoroutines();
+      m_DragonWinPlaying = false;
       if(m_DragonObject != null)
       {
         m_DragonObject.transform.localPosition = DRAGON_POSITION_ON_REEL;
@@ -352,8 +353,8 @@ namespace MelriRia
       {
         yield return null;
       }
-      // If this coroutine is stopped before it gets here, m_DragonWinPlaying stays true and later
-      // win events are ignored until another win routine finishes.
+      // If this coroutine is stopped before it gets here, m_DragonWinPlaying stays true until
+      // OnSpinStart clears it or another win routine finishes.
       if(m_DragonObject != null)
       {
         // Returns to the frame depth during the respin, or to the reel depth after it.
