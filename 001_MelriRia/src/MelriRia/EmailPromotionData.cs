@@ -96,7 +96,7 @@ namespace MelriRia
 
 		public void loadData(JSONObject data, string placement, Action<IPromotionData, string> onSuccess, Action onFailure)
 		{
-			bool valid = true;
+			bool valid = false;
 			if(data)
 			{
 				bool success = false;
@@ -133,6 +133,15 @@ namespace MelriRia
 						}
 						// The promo id stays "N/A" unless the pack carries one.
 						pack.GetStringSafe(out promoid, "promoid");
+					}
+					if(!data.hasFieldOfType("image", JSONObject.Type.STRING))
+					{
+						LogManager.instance.LogError("Email promotion: image does not exist");
+						if(onFailure != null)
+						{
+							onFailure();
+						}
+						return;
 					}
 					var image = data.GetField("image");
 					imageURL = image.str;
@@ -177,6 +186,10 @@ namespace MelriRia
 			if(valid)
 			{
 				LogManager.instance.Log("Succesfully got email promotion");
+			}
+			else if(onFailure != null)
+			{
+				onFailure();
 			}
 		}
 	}
