@@ -68,11 +68,10 @@ namespace MelriRia
     
         public void loadData(JSONObject data, string placement, Action<IPromotionData, string> onSuccess, Action onFailure)
         {
-            // This flag only controls the final log line; it is never passed to onSuccess or
+            // Set once the image load starts; otherwise onFailure is called at the end.
+            bool success = false;
+            // A null data object or a missing or false "success" field ends the load with
             // onFailure.
-            bool success = true;
-            // A null data object or a missing or false "success" field ends the load with no
-            // callback.
             if(data){
                 var successbool = false;
                 if (data.hasFieldOfType("success", JSONObject.Type.BOOL))
@@ -112,8 +111,17 @@ namespace MelriRia
                     if (data.hasFieldOfType("showCloseButton", JSONObject.Type.BOOL))
                         showCloseButton = data.GetField("showCloseButton").b;
 
-                    // The image URL is read even when "pack" or "image" failed the type check
-                    // above, so a missing image field reaches this line.
+                    // The image URL is read even when "pack" failed the type check above; a
+                    // missing image string ends the load here.
+                    if (!data.hasFieldOfType("image", JSONObject.Type.STRING))
+                    {
+                        LogManager.instance.LogError("Facebook connection promotion: image does not exist");
+                        if (onFailure != null)
+                        {
+                            onFailure();
+                        }
+                        return;
+                    }
                     var valJOImage = data.GetField("image");
                     imageURL = valJOImage.str;
                     // Overwrites any failure from missing coin fields, so those failures are
@@ -151,6 +159,10 @@ namespace MelriRia
             if(success)
             {
                 LogManager.instance.Log("Succesfully got facebook connection promotion");
+            }
+            else if (onFailure != null)
+            {
+                onFailure();
             }
         }
     }
