@@ -897,6 +897,11 @@ namespace MelriRia.Tests
             RunToAward(10);
             AssertAward(300);
             Assert.Equal(Tools.getNumericFormatString(300f), winText.text);
+
+            // A win of fewer 15s than the five poles gives fewer fish instead of merging forever.
+            var small = System.Threading.Tasks.Task.Run(() => generator.generate(30));
+            Assert.True(small.Wait(5000));
+            Assert.Equal(30, small.Result.Sum(e => (int)e.EntryValue));
         }
 
         // Bucket filling (rings in boxes): after the instructions each opened box shoots its ring

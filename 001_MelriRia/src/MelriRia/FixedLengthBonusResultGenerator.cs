@@ -38,7 +38,7 @@ namespace MelriRia
 
         /// <summary>
         /// Starts from bonusWin / smallest item copies of the smallest item, then merges pairs
-        /// until the strip has stripLength entries. Any remainder of that division is dropped from
+        /// until the strip has no more than stripLength entries. Any remainder of that division is dropped from
         /// the strip.
         /// </summary>
         public List<BonusResultEntry> GenerateBonusResults(int bonusWin, int stripLength, List<int> possibleRewardsPerItem)
@@ -62,12 +62,12 @@ namespace MelriRia
         }
 
         /// <summary>
-        /// Loops until the count equals size exactly; a size above the starting count, or one that
-        /// no chain of valid merges reaches, never ends.
+        /// Loops while the count is above size; a size above the starting count leaves the list as
+        /// it is, and one that no chain of valid merges reaches never ends.
         /// </summary>
         private void mergeUntilSizeIs(List<int> resultsAsIntegers, int size)
         {
-            while (resultsAsIntegers.Count != size)
+            while (resultsAsIntegers.Count > size)
             {
                 int firstIndex = Random.Range(0, resultsAsIntegers.Count);
                 int secondIndex = Random.Range(0, resultsAsIntegers.Count);
