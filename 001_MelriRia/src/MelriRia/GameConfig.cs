@@ -682,9 +682,9 @@ namespace MelriRia
 			CB_APP_SIGNATURE = android_chartboost_app_signature;
 			APPSFLYER_DEV_KEY = UNIVERSAL_APPSFLYER_SDK_KEY;
 			UNITY_ADS_GAME_ID = android_unity_ads_game_id;
-			// Only the Android placement list is loaded into its dictionary, so the iOS dictionary
-			// stays empty after Awake.
+			// Both the Android and the iOS placement lists are loaded into their dictionaries.
 			BuildFBAudienceAndroidConfiguration(FBAudienceAndroid_Configuration);
+			BuildFBAudienceIOSConfiguration(FBAudienceIOS_Configuration);
 			AnalyticsManager.sharedManager().reportEvent("App Started Loading", null);
 
 			////////////////////////////////////
