@@ -35,7 +35,7 @@ namespace MelriRia
 
         public Action<IAnimatedSymbol> onAnimatedSymbolSplit { get; set; }
 
-        public List<Symbol> underlyingSymbols { get; private set; }
+        public List<Symbol> underlyingSymbols { get { return _underlyingSymbols; } private set { _underlyingSymbols = value; } }
 
         public Transform getTransform {
             get {
