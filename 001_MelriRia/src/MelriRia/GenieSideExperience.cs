@@ -346,7 +346,7 @@ namespace MelriRia
 				LogManager.sharedManager.LogError("Could Not Parse Genie Odds!");
 				LoadDefaultOdds();	
 			}
-			else
+			else if (jsonObject.hasFieldOfType("type", JSONObject.Type.STRING) && string.Equals(jsonObject.GetField("type").str, getOddsUniqueName()))
 			{
 				m_experienceDisplayOdds = originalExperienceDisplayOdds;
 				m_spinsCoolDown = originalspinsCoolDown;
