@@ -344,6 +344,23 @@ namespace MelriRia.Tests
             Assert.Equal(360f - 35f, needle.transform.localEulerAngles.z, 1);
         }
 
+        [Fact]
+        public void AHotRoadBarSavedPastThisMachinesTargetCompletesOnTheNextScatter()
+        {
+            // The bar is kept for every machine; one with a higher target left it at 5.
+            PlayerPreferencesWriter.SetString("hotroadmachine", "{\"currentCollected\":\"5\"}");
+            var service = Service(c =>
+            {
+                c.HotRoadExperienceConfigutarions.HasHotRoadExperience = true;
+                c.HotRoadExperienceConfigutarions.BarCollectionTarget = 4;
+                c.HotRoadExperienceConfigutarions.rewards = new[] { new RewardFromSymbolSideExperience.RewardProperty { weight = 1, type = RewardFromSymbolSideExperience.RewardType.FREE_SPINS, Value = 2 } };
+            }, ScatterGivesFreeSpins);
+
+            ISpinResult result = service.Spin("SCATTER NORMAL_2 SCATTER NORMAL_3 SCATTER", Losing2, Losing3);
+
+            Assert.True(Data<HotRoadExperienceResultData>(result).ShouldResetNeedle);
+        }
+
         /// <summary>
         /// One NORMAL_1 (the whirlwind) starts the tornado: its follow-up spin is drawn from the
         /// TORNADO_FOLLOW_UP_ODDS table of the settings, then the last spin's symbols are shuffled over

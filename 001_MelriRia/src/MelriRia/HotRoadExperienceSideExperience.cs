@@ -149,9 +149,9 @@ public class HotRaodBonusSideExperience : ISideExperience
 					additionalFreeSpinsBonus = m_AdditionalFreeSpins;
 				}				
 				
-				// This checks for equality, not >=. A stored count already past the target would
-				// never trigger until it wrapped.
-				if(m_BarCollectionTarget == m_BarCurrentCollected)
+				// This checks for >=, so a stored count already past the target triggers on the
+				// next scatter.
+				if(m_BarCurrentCollected >= m_BarCollectionTarget)
 				{
 					m_IsSuperBonus = true;
 
