@@ -79,9 +79,8 @@ public class JackpotEligibilitySideExperience : ISideExperience
 		ResultSymbolData[][] symbolArray = resultSet.actualSymbols;
 		for (int reelID = 0; reelID < symbolArray.Length; reelID++)
 		{
-			// The inner loop uses the length of reel 0 for every reel, which assumes all reels
-			// have equal height.
-			for(int symbolIndex = 0; symbolIndex < symbolArray[0].Length; symbolIndex++)
+			// The inner loop uses each reel's own length, so reels may have different heights.
+			for(int symbolIndex = 0; symbolIndex < symbolArray[reelID].Length; symbolIndex++)
 			{
 				symbolArray[reelID][symbolIndex].AddSideExperienceData(new JackpotEligibilitySideExperienceSymbolData(isEligible));
 			}
