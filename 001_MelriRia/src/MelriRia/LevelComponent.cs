@@ -276,7 +276,7 @@ namespace MelriRia
             {
                 // The loop stops at the first entry that fails both the balance test and the
                 // minBet test.
-                if (item <= balance || item >= minBet)
+                if (item <= balance || item <= minBet)
                 {
                     bets.Add(item);
                 }
