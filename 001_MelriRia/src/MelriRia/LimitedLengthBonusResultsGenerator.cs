@@ -145,16 +145,16 @@ namespace MelriRia
                 }
                 else
                 {
-                    // Decrementing a negative difference moves it further from zero, so this loop
-                    // never reaches zero.
-                    while (difference != 0)
+                    // Each added unit moves a negative difference one step towards zero; an empty
+                    // strip has no entry to grow and is left as it is.
+                    while (difference != 0 && resultStripLength > 0)
                     {
                         for (int i = 0; i < resultStripLength; i++)
                         {
                             tempBonusResultEntry = new BonusResultEntry(BonusEntryType.DecimalValue, (int)(bonusResultEntries[i].EntryValue) + lowestDenominator);
                             bonusResultEntries.RemoveAt(i);
                             bonusResultEntries.Add(tempBonusResultEntry);
-                            difference--;
+                            difference++;
                             if (difference == 0)
                             {
                                 break;
