@@ -128,10 +128,20 @@ namespace MelriRia
         
         IEnumerator FadeOutCoroutine(System.Action onCompletion)
         {
-            // These flows exist only after the fade-in has completed, so finishing earlier throws
+            // These flows exist only after the fade-in has completed, so they may still be null
             // here.
-            _barsGroupsScaleTweenFlow.destroy();
-            _downloadingTextScaleTweenFlow.destroy();
+            if (_scaleOutTweenFlow != null)
+            {
+                _scaleOutTweenFlow.destroy();
+            }
+            if (_barsGroupsScaleTweenFlow != null)
+            {
+                _barsGroupsScaleTweenFlow.destroy();
+            }
+            if (_downloadingTextScaleTweenFlow != null)
+            {
+                _downloadingTextScaleTweenFlow.destroy();
+            }
             
             GoTween dimmedProgressBarScaleTween = GetScaleTween(_dimmedProgressBar.gameObject, _dimmedProgressBar.transform.localScale, Vector3.zero, 1f, GoEaseType.SineIn);
             GoTween downloadingTextScaleTween = GetScaleTween(_downloadingText.gameObject, _downloadingText.transform.localScale, Vector3.zero, 1f, GoEaseType.SineIn);
