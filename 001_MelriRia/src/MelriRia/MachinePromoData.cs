@@ -79,8 +79,8 @@ namespace MelriRia
         if (success)
         {
           dataValid = true;
-          // A missing pack object does not by itself fail validation; only a pack without a
-          // machines array or with an empty one does.
+          // A missing pack object, a pack without a machines array or a pack with an empty one
+          // fails validation.
           if (data.hasFieldOfType("pack", JSONObject.Type.OBJECT))
           {
             var pack = data.GetField("pack");
@@ -103,6 +103,10 @@ namespace MelriRia
             {
               dataValid = false;
             }
+          }
+          else
+          {
+            dataValid = false;
           }
           // Both strings are required; &= keeps any earlier failure, e.g. true & false gives
           // false.
@@ -148,6 +152,10 @@ namespace MelriRia
         );
         // Logged as soon as data validates, before the image finishes loading.
         LogManager.instance.Log("Succesfully got " + promotionName + " data");
+      }
+      else if (onFailure != null)
+      {
+        onFailure();
       }
     }
 
