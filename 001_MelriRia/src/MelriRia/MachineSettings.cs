@@ -406,9 +406,9 @@ namespace MelriRia
                     numOfColumns = 3,
                     reelLengths = new List<int>()
                     {
-                        3,
-                        3,
-                        3
+                        4,
+                        4,
+                        4
                     }
                 }
             },
