@@ -821,6 +821,7 @@ namespace MelriRia
 			}
 
 			m_ActiveRaceIndiciations.Clear ();
+			alreadyPlacedCompetitionMachines.Clear ();
 
 		}
 
