@@ -45,10 +45,10 @@ namespace MelriRia
 		public void SetPlayer(string name, int score, int leaderBoardPlace, bool isMe, bool isFBFriend, int numOfStars)
 		{
 			// Enable stars from 0- numofstars-1
-			for (int i=0; i<numOfStars; i++) {
-				// numOfStars must not exceed m_Stars.Length. Stars are only switched on here; the
-				// others keep their state.
-				m_Stars[i].SetActive(true);
+			for (int i=0; i<m_Stars.Length; i++) {
+				// numOfStars must not exceed m_Stars.Length. Stars from numOfStars on are switched
+				// off.
+				m_Stars[i].SetActive(i < numOfStars);
 			}
 
 			m_Score.text = score.ToString();
@@ -69,9 +69,11 @@ namespace MelriRia
 
 			}
 			else {
-				// A plain user keeps whatever sprite the indication already shows.
+				// A plain user gets the user indication.
 				if (isFBFriend)
 				m_indication.SetSprite(FB_FRIEND_INDICATION);
+				else
+				m_indication.SetSprite(USER_INDICATION);
 				m_Name.text = name;
 			}
 		}
