@@ -1394,6 +1394,7 @@ namespace MelriRia
                                                                     onTierUpComplete();
                                                                });
                         } else {
+                            hasChestTierUpDelay = false;
                             onTierUpComplete();
                         }
                 };
