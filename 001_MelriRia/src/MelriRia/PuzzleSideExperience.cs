@@ -140,10 +140,9 @@ namespace MelriRia
 		{
 			List<string> tempList = new List<string>(this.availablePuzzleAtlases);
 			// Drops the current atlas so a new puzzle always changes picture, unless it is the
-			// only one. With a single atlas the list becomes empty and Range(0, 0) returns 0, so
-			// indexing throws.
+			// only one. With a single atlas it is kept, so the same picture repeats.
 			int indexOfCurrentAtlas = tempList.IndexOf(this.currentPuzzleAtlas);
-			if (indexOfCurrentAtlas != -1)
+			if (indexOfCurrentAtlas != -1 && tempList.Count > 1)
 			{
 				tempList.RemoveAt(indexOfCurrentAtlas);
 			}
@@ -260,8 +259,8 @@ namespace MelriRia
 			sharedManager.reportEventWithStandardParameters(category, parameters);
 			this.currentTotalBets = 0;
 			this.resetAvailablePieces();
-			// Picked after the pieces reset; getRandomAtlas excludes the current atlas, so a
-			// different picture follows.
+			// Picked after the pieces reset; getRandomAtlas excludes the current atlas when
+			// there are others, so a different picture follows.
 			this.currentPuzzleAtlas = this.getRandomAtlas();
 		}
 
