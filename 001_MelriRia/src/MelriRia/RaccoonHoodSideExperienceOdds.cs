@@ -19,11 +19,11 @@ namespace MelriRia
         }
 
         /// <summary>
-        /// This returns CONSECUTIVE_WINS, while getOddsUniqueName returns RACCOONHOOD_DATA.
+        /// This returns RACCOONHOOD_DATA, matching getOddsUniqueName.
         /// </summary>
         public SideExperienceDataType getDataType()
         {
-            return SideExperienceDataType.CONSECUTIVE_WINS;
+            return SideExperienceDataType.RACCOONHOOD_DATA;
         }
 
         public string getOddsIdentifier()
