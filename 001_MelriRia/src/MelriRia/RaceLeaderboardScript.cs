@@ -302,6 +302,7 @@ namespace MelriRia
                 {
                     // currentActiveStateObject changes only after the call, because
                     // leaderboardLayersExpand still needs the outgoing panel.
+                    destroyList = leaderboardPlayersObjects;
                     leaderboardLayersExpand(minimizedState, currentActiveStateObject, true);
                     currentActiveStateObject = minimizedState;
                 }
@@ -1040,6 +1041,7 @@ namespace MelriRia
             {
                 yield return new WaitForEndOfFrame();
             }
+            destroyList = leaderboardPlayersObjects;
             leaderboardLayersExpand(minimizedState, currentActiveStateObject, true);
             currentActiveStateObject = minimizedState;
         }
