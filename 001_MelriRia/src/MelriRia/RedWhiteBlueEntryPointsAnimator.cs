@@ -63,8 +63,7 @@ namespace MelriRia
 
 		/// <summary>
 		/// Each light fades in to half alpha, and each one starts DELAY_BETWEEN_REEL later than the
-		/// one before. All fade-outs are inserted at FADE_IN_DURATION. For example, with 0.1 s
-		/// delays the fourth light starts at 0.3 s, after its fade-out has already been scheduled.
+		/// one before. Each fade-out starts FADE_IN_DURATION after that light's own fade-in starts.
 		/// </summary>
 		private AbstractGoTween pulseAnimation(Color fadeInColor)
 		{
@@ -75,7 +74,7 @@ namespace MelriRia
 				var reelLight = ReelsLights[i];
 
 				sequence.insert(i * DELAY_BETWEEN_REEL, getChangeLightTween(reelLight, fadeInColor, 0.5f, FADE_IN_DURATION));
-				sequence.insert(FADE_IN_DURATION, getChangeLightTween(reelLight, fadeInColor , 0 , FADE_OUT_DURATION));
+				sequence.insert(i * DELAY_BETWEEN_REEL + FADE_IN_DURATION, getChangeLightTween(reelLight, fadeInColor , 0 , FADE_OUT_DURATION));
 			}			
 
 			return sequence;
