@@ -153,7 +153,7 @@ public class AdditionalFreeSpinsFromSymbolSideExperience : ISideExperience
             ResultSymbolData[][] symbols = resultSet.actualSymbolsArray.getResultSymbolsWithinDimensions();
             for (int i = 0; i < symbols.Length; i++)
             {
-                for (int j = 0; j < symbols[i].Length; j++)
+                for (int j = 0; symbols[i] != null && j < symbols[i].Length; j++)
                 {
                     if (this.m_symbolsList.Contains((OddsData.SYMBOLS) symbols[i][j].symbolIdentifier))
                     {

@@ -109,8 +109,9 @@ namespace MelriRia
             {
                 for (int y = 0; y < this.actualSymbols[x].Length; y++)
                 {
-                    // Throws on a null cell, unlike getResultSymbolsIntRepresntation.
-                    this.actualSymbols[x][y].ClearSideExperienceData();
+                    // Skips a null cell, like getResultSymbolsIntRepresntation.
+                    if (this.actualSymbols[x][y] != null)
+                        this.actualSymbols[x][y].ClearSideExperienceData();
                 }
             }
         }
@@ -200,8 +201,8 @@ namespace MelriRia
                 nodesToClone[i] = new string[actualSymbols[i].Length];
                 for (int j = 0; j < actualSymbols[i].Length; j++)
                 {
-                    // Null cells stay null strings, and SymbolsArray will look them up by a null
-                    // ID.
+                    // Null cells stay null strings, and SymbolsArray keeps them as empty
+                    // cells.
                     if (actualSymbols[i][j] != null)
                     {
                         nodesToClone[i][j] = actualSymbols[i][j].itemIdentifier;
@@ -287,6 +288,8 @@ namespace MelriRia
                 this.resultSymbols[i] = new ResultSymbolData[identifiers[i].Length];
                 for (int j = 0; j < identifiers[i].Length; j++)
                 {
+                    if (identifiers[i][j] == null)
+                        continue;
                     SymbolDimensions symbolDimensions = symbolConfiguration.getSymbolDimensionByItemId(identifiers[i][j]);
                     if (symbolDimensions == null)
                     {
@@ -356,7 +359,7 @@ namespace MelriRia
             var arr = getResultSymbolsWithinDimensions();
             for (int i = 0; i < arr.Length; i++)
             {
-                for (int j = 0; j < arr[i].Length; j++)
+                for (int j = 0; arr[i] != null && j < arr[i].Length; j++)
                 {
                     result.Add(arr[i][j]);
                 }
