@@ -260,7 +260,8 @@ namespace MelriRia
                 symbolData.symbol.gameObject.SetActive(false);
                 m_WildSymbolsToRecreate.Add(symbolData.symbol);
 
-                GameObject wildAnimation = Instantiate(animationsDict[symbolData.resultSymbolData.itemIdentifier]) as GameObject;
+                GameObject animationPrefab;
+                GameObject wildAnimation = animationsDict.TryGetValue(symbolData.resultSymbolData.itemIdentifier, out animationPrefab) ? Instantiate(animationPrefab) as GameObject : null;
 				if(symbolData.isCollectible) {
                 	SoundManager.sharedManager().playEffectAndBlockForInterval(m_diamondSound, "SelectConstReelByItemSideExperienceAnimationController", 0.3f);
             	}
@@ -270,6 +271,7 @@ namespace MelriRia
                 if (wildAnimation == null)
                 {
                     LogManager.sharedManager.LogError("Couldn't find animation to instantiate");
+                    symbolData.symbol.gameObject.SetActive(true);
                     willAnimate = true;
                     return willAnimate;
                 }
