@@ -388,6 +388,10 @@ namespace MelriRia
                 {
                     ((SetConstantReels)allNodes[i]).symbolsGeneratorConstReel = (SymbolsGeneratorConstReel)symbolGenerator;
                 }
+                else if(allNodes[i] is ResetConstantReels)
+                {
+                    ((ResetConstantReels)allNodes[i]).symbolsGeneratorConstReel = (SymbolsGeneratorConstReel)symbolGenerator;
+                }
             }
 
 			// Each flag records whether the blackboard declares that variable, so the getters
