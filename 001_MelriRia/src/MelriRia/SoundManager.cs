@@ -244,7 +244,7 @@ public class SoundManager : MonoBehaviour
 
 	public void playEffect(string soundPath, string resourceRequestTag)
 	{
-		AudioClip soundEffect = (AudioClip)Resources.Load(soundPath);
+		AudioClip soundEffect = ResourceManager.sharedManager.LoadSound(soundPath, resourceRequestTag);
 		playEffectAndDestroy(soundEffect);
 	}
 
