@@ -18,13 +18,14 @@ namespace MelriRia{
 			this.position = position;
 			this.reelSystem = reelSystem;
 			this.winAmount = winAmount;
+			this.lineWin = line_win;
 			this.symbolsSideExperienceData = symbolsSideExperienceData;
 			resultData = result_data;
 		}
 
 		public SideExperienceWinPosition position{ get; private set; }
 		/// <summary>
-		/// lineWin is never assigned here, so it stays zero.
+		/// lineWin is set from the line win passed to the constructor.
 		/// </summary>
 		public long lineWin{ get; private set; }
 		public StickySymbolResultData resultData{ get; private set; }
