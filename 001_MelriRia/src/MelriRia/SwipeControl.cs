@@ -27,6 +27,10 @@ namespace MelriRia
             if (Input.touches.Length > 0)
             {
                 m_CurrentSwipe = Input.GetTouch(0).position;
+                if (Input.GetTouch(0).phase == TouchPhase.Began)
+                {
+                    m_LastSwipe = m_CurrentSwipe;
+                }
                 // Touch phases Stationary, Ended and Canceled count as inactive, so a finger that
                 // is held still sends no delta.
                 m_SwipeActive = (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(0).phase == TouchPhase.Began);
@@ -37,10 +41,9 @@ namespace MelriRia
                 m_SwipeActive = Input.GetMouseButton(0);
             }
 
-            if (m_SwipeActive)
+            if (m_SwipeActive && OnSwipeDelta != null)
             {
-                // Throws when no listener is subscribed, since the event is raised with no null
-                // check.
+                // Skipped when no listener is subscribed.
                 OnSwipeDelta(m_CurrentSwipe - m_LastSwipe);
             }
 
