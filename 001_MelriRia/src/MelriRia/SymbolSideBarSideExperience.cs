@@ -417,9 +417,9 @@ namespace MelriRia
 		{
 			if (m_CombinationSideBarConfig.HasAvgBetRewardPerSpin)
 			{
-				// The division is done on longs before the cast, so it truncates: 100 over 3 spins
-				// gives 33. With zero spins counted, this divides by zero.
-				long avgBetInCoins = (long)Mathf.Ceil((float)(m_CurrentTotalBets / m_CurrentNumberOfSpins));
+				// The average is rounded up: 100 over 3 spins gives 34. With zero spins counted,
+				// the average is 0.
+				long avgBetInCoins = m_CurrentNumberOfSpins > 0 ? (long)Math.Ceiling((double)m_CurrentTotalBets / m_CurrentNumberOfSpins) : 0;
 				m_CurrentBetsReward += (long)Mathf.Ceil(odds.totalBetModifier * previousTotalBet);
 				
 				// In average-bet mode the reward is recomputed each call as avgBet ×
