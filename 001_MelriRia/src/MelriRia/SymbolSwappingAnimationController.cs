@@ -109,8 +109,9 @@ public class SymbolSwappingAnimationController : MonoBehaviour
 		}
 		else if (swappingMethod.Equals(e_swappingMethod.SINGULAR))
 		{
-			// In singular mode each entry starts its own chain, and each one calls onCompletion.
-			// With more than one entry, the callback fires more than once.
+			// In singular mode each entry starts its own chain, and onCompletion is called once,
+			// after the last chain finishes.
+			int remainingSingularSwaps = symbolsList.Count;
 			foreach (SymbolSwappingSideExperienceSymbolData data in symbolsList)
 			{
 					if (singularTransitionSound != null)
@@ -140,7 +141,11 @@ public class SymbolSwappingAnimationController : MonoBehaviour
 
 					fadeTo100.setOnCompleteHandler( (tween) =>
 					{
-						StartCoroutine(delayGivingBackControlRoutine(onCompletion));
+						remainingSingularSwaps--;
+						if (remainingSingularSwaps == 0)
+						{
+							StartCoroutine(delayGivingBackControlRoutine(onCompletion));
+						}
 					});
 				
 					fadeAndChangeSprite.append(fadeTo0).append(fadeTo100);
