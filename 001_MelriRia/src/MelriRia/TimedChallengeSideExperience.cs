@@ -164,9 +164,9 @@ namespace MelriRia
             challenge.challengeType = def.challengeType;
             challenge.remainingDuration = def.timeToComplete;
 
-            // The challenge goal comes from a randomly picked symbol entry whenever the definition
-            // lists any, whatever the challenge type.
-            if (def.symbolsToCollect.Length > 0)
+            // For a symbol collection challenge, the goal comes from a randomly picked symbol entry
+            // whenever the definition lists any.
+            if (def.challengeType == eTimedChallengeType.COLLECT_SYMBOL && def.symbolsToCollect.Length > 0)
             {
                 m_ActiveChallengeDefinitionSymbolIndex = UnityEngine.Random.Range(0, def.symbolsToCollect.Length);
                 challenge.symbolToCollect = def.symbolsToCollect[m_ActiveChallengeDefinitionSymbolIndex].symbol;
