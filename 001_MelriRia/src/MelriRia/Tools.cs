@@ -117,7 +117,7 @@ namespace MelriRia
 				}
 				return value.ToString("0.00");
 			}
-			var digits = value.ToString().Length;
+			var digits = ((long)value).ToString().Length;
 			string ending = string.Empty;
 			var decimalPointCount = 0;
 
