@@ -305,6 +305,11 @@ namespace MelriRia
 
         private void onFirstTimeExperienceComplete()
         {
+            m_CurrentToolTip = null;
+            m_MachineGUI.spinButton.UIButton.OnClick -= onSpinClicked;
+            m_MachineGUI.reelsSpinButton.OnClick -= onSpinClicked;
+            m_MachineGUI.maxBetToggleButton.OnClick -= OnMaxBetPreesed;
+            m_MachineGUI.onBetUpPressed -= OnBetUpPreesed;
             if (m_OnComplete != null)
             {
                 m_OnComplete();
