@@ -152,6 +152,9 @@ namespace MelriRia.Tests
                 Hand((S, eCardValue.TEN), (S, eCardValue.JACK), (S, eCardValue.QUEEN), (S, eCardValue.KING), (S, eCardValue.ACE)).findPokerMatches());
             Assert.Equal(ePokerResult.POKER_RESULT_WILDROYALFLUSH,
                 Hand((S, eCardValue.TEN), (H, eCardValue.TWO_WILD), (S, eCardValue.QUEEN), (S, eCardValue.KING), (S, eCardValue.ACE)).findPokerMatches());
+            // The wild also fills the ace of a royal run rather than the nine of a lower straight.
+            Assert.Equal(ePokerResult.POKER_RESULT_WILDROYALFLUSH,
+                Hand((S, eCardValue.TEN), (S, eCardValue.JACK), (S, eCardValue.QUEEN), (S, eCardValue.KING), (H, eCardValue.TWO_WILD)).findPokerMatches());
             Assert.Equal(ePokerResult.POKER_RESULT_STRAIGHT,
                 Hand((S, eCardValue.ACE), (H, eCardValue.TWO), (S, eCardValue.THREE), (H, eCardValue.FOUR), (S, eCardValue.FIVE)).findPokerMatches());
             Assert.Equal(ePokerResult.POKER_RESULT_FOURDUCES,

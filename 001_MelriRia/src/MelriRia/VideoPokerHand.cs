@@ -443,8 +443,8 @@ namespace MelriRia
 						// Sets the found wild card to 1 and tries to match or
 						// create a 5 sized sequence.
 						newFoundCards[i] = 1;
-						returnValue = calcIsStraight(newFoundCards, 0);
-						if (returnValue > 0)
+						returnValue = Mathf.Max(returnValue, calcIsStraight(newFoundCards, 0));
+						if (returnValue == 2)
 						{
 							break;
 						}
@@ -468,8 +468,8 @@ namespace MelriRia
 						// Sets the found wild card to 1 and tries to match or
 						// create a 5 sized sequence.
 						newFoundCards[i] = 1;
-						returnValue = calcIsStraight(newFoundCards, 1);
-						if (returnValue > 0)
+						returnValue = Mathf.Max(returnValue, calcIsStraight(newFoundCards, 1));
+						if (returnValue == 2)
 						{
 							break;
 						}
@@ -493,8 +493,8 @@ namespace MelriRia
 						// Sets the found wild card to 1 and tries to match or
 						// create a 5 sized sequence.
 						newFoundCards[i] = 1;
-						returnValue = calcIsStraight(newFoundCards, 2);
-						if (returnValue > 0)
+						returnValue = Mathf.Max(returnValue, calcIsStraight(newFoundCards, 2));
+						if (returnValue == 2)
 						{
 							break;
 						}
