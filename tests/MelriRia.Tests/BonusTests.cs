@@ -1028,8 +1028,9 @@ namespace MelriRia.Tests
             screen.atmosphereParticleEffect.AddComponent<ParticleSystem>();
             screen.gameObject.SetActive(true);
             float? given = null;
+            int gives = 0;
             bool closed = false;
-            screen.registerGiveBonus(delay => given = delay);
+            screen.registerGiveBonus(delay => { given = delay; gives++; });
             screen.Construct(5, 1000, () => closed = true);
             EngineLoop.Run(40, 0.1f);
             Assert.Equal(Tools.getNumericFormatString(5), levelText.text);
@@ -1037,8 +1038,11 @@ namespace MelriRia.Tests
             Assert.Null(given);
             screen.closeButton.SimulateClick();
             Assert.Equal(1.5f, given);
+            // A tap on the screen while it closes pays nothing more.
+            screen.screenButton.SimulateClick();
             EngineLoop.Run(40, 0.1f);
             Assert.True(closed);
+            Assert.Equal(1, gives);
         }
 
         // Pay wheel (reward from symbol): the slices show bet x multiplier or free spins, the spin

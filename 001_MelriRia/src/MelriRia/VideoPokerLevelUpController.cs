@@ -50,6 +50,7 @@ namespace MelriRia
         private long displayedBonusAmount;
 
         private bool levelAnimationCompleted;
+        private bool closing;
         private GoTweenChain levelUpTween;
         private float baseTweenDuration = 0.75f;
 
@@ -70,8 +71,12 @@ namespace MelriRia
 
         private void onClose()
         {
-            // Only the close button is disabled; the full-screen button stays active, so a second
-            // tap can call onClose again and pay the bonus twice.
+            // Only the first tap on either button closes the screen and pays the bonus.
+            if (closing)
+            {
+                return;
+            }
+            closing = true;
             closeButton.enabled = false;
 
             float giveBonusDelay = 1.5f;
