@@ -35,11 +35,11 @@ namespace MelriRia{
 		}
 
 		/// <summary>
-		/// Claims every win without checking; DisplaySideExperience filters by type.
+		/// Claims only Wild Path side experience wins.
 		/// </summary>
 		public bool hasSideExperienceToDisplay(IWin win)
 		{
-			return true;
+			return win.getWinType () == WIN_TYPE.SIDE_EXPERIENCE && ((ISideExperienceWin)win).getSideWinType () == SIDE_WIN_TYPE.WILD_PATH_WIN;
 		}
 
 		public bool shouldPromptProgressLossOnExit()
