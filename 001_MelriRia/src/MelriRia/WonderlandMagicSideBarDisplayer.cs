@@ -407,7 +407,10 @@ namespace MelriRia
                     // vanishing with the item.
                     p.transform.parent = null;
                     p.Stop();
+                    Destroy(p.gameObject, p.duration + p.startLifetime);
                 }
+
+                Destroy(obj);
             });
 
             Vector3 targetScale = new Vector3(0.4f, 0.4f, 0.4f);
