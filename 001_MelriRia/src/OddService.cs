@@ -334,6 +334,9 @@ public class OddService : IOddsService
                         }
                     }
 
+                    // Local additional tables fill in the identifiers that the server did not send.
+                    loadAdditionalOdds();
+
                     // Throws if the server sent no RegularSpinsOdds, which triggers the default
                     // reload in the catch.
                     this.currentOddsData = _oddTypesDictionary[OddsType.RegularSpinsOdds];
@@ -501,9 +504,8 @@ public class OddService : IOddsService
             {
                 OddsTypeData oddsTypeData =
                     DefaultOddsData.getOddsByIdentifier(this.machineSettings, symbolOddsTable.symbolOddsIdentifier);
-                if (oddsTypeData != null)
+                if (oddsTypeData != null && !_additioanlOddTypesDictionary.ContainsKey(symbolOddsTable.symbolOddsIdentifier))
                 {
-                    // Add throws if two tables share an identifier.
                     _additioanlOddTypesDictionary.Add(
                         symbolOddsTable.symbolOddsIdentifier,
                         DefaultOddsData.getOddsByIdentifier(this.machineSettings, symbolOddsTable.symbolOddsIdentifier)
