@@ -83,7 +83,9 @@ public class OddsData
 			return "NORMAL_11";
 		case SYMBOLS.NORMAL_12:
 			return "NORMAL_12";
-		// MYSTERY_BOX and any unlisted value fall through to NORMAL_1.
+		case SYMBOLS.MYSTERY_BOX:
+			return "MYSTERY_BOX";
+		// Any unlisted value falls through to NORMAL_1.
 		default:
 			return "NORMAL_1";
 		}
