@@ -52,7 +52,7 @@ public class RainbowScript : MonoBehaviour
 	
 	void InstantiateCoin()
 	{
-		if(!_generateCoins) 
+		if(!_generateCoins || _slidingCoinObj != null) 
 			return;
 		
 		// The tag names Coin1 to Coin4 map from rainbow indices 0 to 3 and must exist in the
@@ -98,6 +98,7 @@ public class RainbowScript : MonoBehaviour
 		// instantiated
 		GameObject parent = spriteObj.transform.parent.gameObject;
 		Destroy(parent);
+		_slidingCoinObj = null;
 		InstantiateCoin();
 	}
 	
