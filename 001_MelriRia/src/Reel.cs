@@ -526,9 +526,8 @@ public class Reel : MonoBehaviour {
             {
                 height = symbolDimensions.height;
             }
-            // symbolDimensions is dereferenced here even when it was null above, so every visible
-            // item id must resolve to dimensions.
-            var tall = !symbolDimensions.isStack && 1 < height;
+            // A visible item id without dimensions keeps height 1 and is not treated as tall.
+            var tall = symbolDimensions != null && !symbolDimensions.isStack && 1 < height;
             if (tall)
             {
                 // If we're spinning on the next reel, we should use the width of the previous reel's symbol
@@ -934,7 +933,7 @@ public class Reel : MonoBehaviour {
 			Symbol symbol = (Symbol)transform.gameObject.GetComponent(typeof(Symbol));
 			if(symbol != null && symbol.tag != "resultSymbol")
 			{
-				Vector3 pos = transform.TransformPoint(transform.position);
+				Vector3 pos = transform.position;
 				// Non-result symbols below the origin or above the first visible symbol go back to
 				// the pool.
 				if(pos.y < 0 || transform.position.y > this.symbolList[0].transform.position.y)
