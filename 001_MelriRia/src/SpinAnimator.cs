@@ -66,7 +66,7 @@ public class SpinAnimator : MonoBehaviour, MelriRia.ISpinAnimator
 	private ISpinResult m_currentSpinResult;
 	private bool shouldUseBonanzaSpinAnimation = false;
 	/// <summary>
-	/// Bonanza per-reel state, fixed at five entries regardless of numOfColumns.
+	/// Bonanza per-reel state, resized to numOfColumns in Construct.
 	/// </summary>
 	private float[] distanceToCover = new float[5];
 	private float[] m_rSpeed = new float[5];
@@ -92,6 +92,10 @@ public class SpinAnimator : MonoBehaviour, MelriRia.ISpinAnimator
 		tweensForContinuousMovement = new GoTweenChain[numberOfReels];
 		tweensForEndMovement = new GoTweenChain[numberOfReels];
 		reelsEndMovementFlags = new bool[numberOfReels];
+		distanceToCover = new float[numberOfReels];
+		m_rSpeed = new float[numberOfReels];
+		m_StopIdx = new int[numberOfReels];
+		m_AddSpeed = new bool[numberOfReels];
 		this.reelSystem = reelSystem;		
 		
 		updateActualTopSymbolPosition ();
@@ -286,6 +290,10 @@ public class SpinAnimator : MonoBehaviour, MelriRia.ISpinAnimator
 		if ( !isAnyReelAnimated ) {
 			yield return null;
 			
+			if ( hasReelSpinSound ) {
+				MelriRia.SoundManager.sharedManager().StopEffectLooped(reelSpinSound);
+			}
+			
 			animationEnd();
 		}
 
@@ -400,7 +408,7 @@ public class SpinAnimator : MonoBehaviour, MelriRia.ISpinAnimator
 				for ( int i = 0; i < reelSystem.reelsList[c.id].stripList.Count; i++ ) {
 					// Motion blur tint and stretch from the begin handler are undone before the
 					// landing sequence starts.
-					reelSystem.reelsList[c.id].stripList[i].graphicsNode.color = new Color(0f, 0f, 1f, 1f);
+					reelSystem.reelsList[c.id].stripList[i].graphicsNode.color = new Color(1f, 1f, 1f, 1f);
 					reelSystem.reelsList[c.id].stripList[i].graphicsNode.scale = Vector3.one;
 				}
 				
@@ -693,13 +701,12 @@ public class SpinAnimator : MonoBehaviour, MelriRia.ISpinAnimator
     /// <param name="reelIndex">Reel index.</param>
 	private void onReelFinishAnimation ( int reelIndex )
 	{
-		// The looped spin sound is stopped when the second-to-last reel finishes, not the last
-		// one. With a single reel this index is -1 and the sound is never stopped here.
-		if ( reelIndex == reelSystem.reelsList.Count - 2 && hasReelSpinSound ) {
+		reelsEndMovementFlags[reelIndex] = true;
+
+		// The looped spin sound is stopped once every reel has finished.
+		if ( allReelsHaveFinishedAnimation () && hasReelSpinSound ) {
             MelriRia.SoundManager.sharedManager().StopEffectLooped(reelSpinSound);
 		}
-
-		reelsEndMovementFlags[reelIndex] = true;
 		
 		
 		// Reels that did not need to animate were already flagged true at spin start, so this can
