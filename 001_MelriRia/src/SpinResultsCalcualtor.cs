@@ -492,7 +492,7 @@ public class SpinResultsCalcualtor
                             {
                                 List<OddsData.SYMBOLS> symbolsCombinationsCollection =
                                     combinationCollection.symbolsCombinationsCollection;
-                                if (isCombinationWin(resultSet, tempSymbol, numOfSymbolsTakenByLineCombination,
+                                if (isCombinationWin(resultSet, tempSymbol, numofMaches,
                                     line,
                                     symbolsCombinationsCollection))
                                 {
@@ -509,7 +509,7 @@ public class SpinResultsCalcualtor
                                         List<Vector2> winSymbols = new List<Vector2>(10);
                                         int i;
                                         for (i = 0;
-                                            i <= numOfSymbolsTakenByLineCombination;
+                                            i <= numofMaches;
                                             i++)
                                         {
                                             winSymbols.Add(line[i]);
@@ -896,6 +896,8 @@ public class SpinResultsCalcualtor
         foreach (int combinationSymbol in combinationSymbols)
         {
             int tempSymbol = combinationSymbol;
+            ways = 1;
+            numOfMatches = 0;
 
             if (isSpecialSymbol(tempSymbol))
                 continue;

@@ -108,13 +108,23 @@ namespace MelriRia.Tests
         [Fact]
         public void AWaysMachinePaysTheProductOfTheMatchingCellsPerReel()
         {
-            var service = CreateSpinService(LoadSettings(s => s.data.calculationType = CalculationType.WAYS));
+            MachineSettings settings = LoadSettings(s => s.data.calculationType = CalculationType.WAYS);
+            var service = CreateSpinService(settings);
 
             // NORMAL_1 shows 2, 1 and 2 times on the first three reels: 4 ways of three, 5 times the bet each.
             service.Grids.Enqueue(Grid("NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_2 NORMAL_2", "NORMAL_1 NORMAL_4 NORMAL_1 NORMAL_7 NORMAL_8", "NORMAL_5 NORMAL_4 NORMAL_3 NORMAL_2 NORMAL_6"));
             ISpinResult result = service.spin(Bet, 25, new SpinOptions());
 
             Assert.Equal(4 * 5 * Bet, result.lineWinAmount);
+            Assert.Equal(result.lineWinAmount, result.winAmount);
+
+            // A cell that also stands for NORMAL_2 tries that symbol after its own, and the win
+            // of the first still counts.
+            settings.HEIGHT_CONFIGURATION.getSymbolDimensionByItemId("NORMAL_1").secondaryIdentifiers.Add(OddsData.SYMBOLS.NORMAL_2);
+            service.Grids.Enqueue(Grid("NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_3 NORMAL_4", "NORMAL_5 NORMAL_4 NORMAL_3 NORMAL_7 NORMAL_6", "NORMAL_6 NORMAL_7 NORMAL_8 NORMAL_3 NORMAL_5"));
+            result = service.spin(Bet, 25, new SpinOptions());
+
+            Assert.True(result.lineWinAmount >= 5 * Bet);
             Assert.Equal(result.lineWinAmount, result.winAmount);
         }
 
