@@ -361,14 +361,14 @@ public class SpinService : AbstractSpinService, ISpinService {
 
         if (machineSettings.data.sideExperiencesConfiguration.useSideExperienceOrders) {
             // Side experiences that are not orderable go before those that are. When both are not
-            // orderable, the first argument is still treated as smaller, so those can end up in
+            // orderable, they compare as equal, so those can end up in
             // any order. Orderable ones are sorted by ascending Order.
             sideExperiences.Sort(delegate(ISideExperience se1, ISideExperience se2) {
                 IOrderableSideExperience s1 = se1 as IOrderableSideExperience;
                 IOrderableSideExperience s2 = se2 as IOrderableSideExperience;
                 
                 if (s1 == null)
-                    return -1;
+                    return s2 == null ? 0 : -1;
                 if (s2 == null)
                     return 1;
 
