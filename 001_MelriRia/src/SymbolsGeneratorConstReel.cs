@@ -255,6 +255,7 @@ public class SymbolsGeneratorConstReel : ISymbolsGenerator
 		if (constantReel != null) {
 			currentReelsTag = null;
 			reelArray = constantReel.getConstantReelsDefinitions (null);
+			setWeightArrayUniform ();
 		} else {
 			SetConstantReelsDefinitionsByTag(machineTag);
 		}
