@@ -9,9 +9,9 @@ public class TransformAnimator : MonoBehaviour
 	
 	private void Start()
 	{
-		// Position is reset to m_InitialPosition, which is zero unless set elsewhere, so the
+		// The starting local position is captured as m_InitialPosition, so the
 		// curves act as offsets from that point.
-		var currentPosition = this.m_InitialPosition;
+		var currentPosition = this.transform.localPosition;
 		this.transform.localPosition = currentPosition;
 		this.m_InitialPosition = currentPosition;
 	}
