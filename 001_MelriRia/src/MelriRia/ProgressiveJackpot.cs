@@ -47,7 +47,7 @@ namespace MelriRia
 			// Jackpot value is returned unscaled.
 			if (m_progressiveJackpotConfiguration != null && m_progressiveJackpotConfiguration.hasProgressiveJackpot)
 			{
-				long num = 0L;
+				long jackpotWin = 0L;
 				m_jackpotType = eJackpotType.REGULAR;
 				foreach (ProgressiveJackpotParams progressiveJackpot in m_progressiveJackpotConfiguration.progressiveJackpots)
 				{
@@ -60,23 +60,23 @@ namespace MelriRia
 					switch (progressiveJackpot.jackpotType)
 					{
 					case eJackpotType.BRONZE:
-						if (1 > (int)m_jackpotType)
+						if (eJackpotType.BRONZE > m_jackpotType)
 						{
-							num = m_Player.getBronzeJackpot(m_machineSettings.MACHINE_TAG);
+							jackpotWin = m_Player.getBronzeJackpot(m_machineSettings.MACHINE_TAG);
 							m_jackpotType = eJackpotType.BRONZE;
 						}
 						break;
 					case eJackpotType.SILVER:
-						if (2 > (int)m_jackpotType)
+						if (eJackpotType.SILVER > m_jackpotType)
 						{
-							num = m_Player.getSilverJackpot(m_machineSettings.MACHINE_TAG);
+							jackpotWin = m_Player.getSilverJackpot(m_machineSettings.MACHINE_TAG);
 							m_jackpotType = eJackpotType.SILVER;
 						}
 						break;
 					case eJackpotType.GOLD:
-						if (3 > (int)m_jackpotType)
+						if (eJackpotType.GOLD > m_jackpotType)
 						{
-							num = m_Player.getGoldJackpot(m_machineSettings.MACHINE_TAG);
+							jackpotWin = m_Player.getGoldJackpot(m_machineSettings.MACHINE_TAG);
 							m_jackpotType = eJackpotType.GOLD;
 						}
 						break;
@@ -84,9 +84,9 @@ namespace MelriRia
 				}
 				if (m_progressiveJackpotConfiguration.hasBetMultiplier)
 				{
-					num *= GetJackpotMultiplierByBet(m_bet, m_progressiveJackpotConfiguration);
+					jackpotWin *= GetJackpotMultiplierByBet(m_bet, m_progressiveJackpotConfiguration);
 				}
-				return num;
+				return jackpotWin;
 			}
 			return m_Player.Jackpot;
 		}

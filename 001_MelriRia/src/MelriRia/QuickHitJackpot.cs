@@ -64,31 +64,30 @@ namespace MelriRia
 		{
 			if (m_QuickHitJackpotConfiguration != null && m_machineJackpotConfig.hasQuickHitJackpot)
 			{
-				long num = 0L;
+				long jackpotWin = 0L;
 				QuickHitJackpotParams quickHitJackpotParams = default(QuickHitJackpotParams);
 				m_jackpotType = eJackpotType.REGULAR;
 				// The bet ratio uses the machine config's first quick-hit entry, not the
 				// per-instance configuration. Bet 300 with minimum 100 gives 3, and a bet at or
 				// below the minimum gives 1.
 				int minimumBet = m_machineJackpotConfig.quickHitJackpotConfig.quickHitJackpots[0].minimumBet;
-				long num2 = 1L;
+				long betRatio = 1L;
 				if (m_bet > minimumBet)
 				{
-					num2 = m_bet / minimumBet;
+					betRatio = m_bet / minimumBet;
 				}
-				long num3 = 0L;
-				foreach (QuickHitJackpotParams quickHitJackpot in m_QuickHitJackpotConfiguration.quickHitJackpots)
+				long winningInitialJackpot = 0L;
+				foreach (QuickHitJackpotParams current in m_QuickHitJackpotConfiguration.quickHitJackpots)
 				{
-					QuickHitJackpotParams current = quickHitJackpot;
 					// Bet-multiplier entries pay betMultiplier × bet. Only a strictly larger
 					// amount replaces the current pick, so on a tie the earlier entry stays.
 					if (m_bet >= current.minimumBet && numOfMatches >= current.numOfMatches && current.QuickHitJackpotBetMultiplierConfig.hasBetMultiplier)
 					{
-						long num4 = current.QuickHitJackpotBetMultiplierConfig.betMultiplier * m_bet;
-						if (num4 > num)
+						long betMultiplierWin = current.QuickHitJackpotBetMultiplierConfig.betMultiplier * m_bet;
+						if (betMultiplierWin > jackpotWin)
 						{
-							num3 = current.initialJackpot;
-							num = num4;
+							winningInitialJackpot = current.initialJackpot;
+							jackpotWin = betMultiplierWin;
 							m_jackpotType = current.jackpotType;
 							quickHitJackpotParams = current;
 						}
@@ -104,64 +103,64 @@ namespace MelriRia
 						switch (current.jackpotType)
 						{
 						case eJackpotType.QUICK_HIT_JACKPOT_3:
-							if (4 > (int)m_jackpotType)
+							if (eJackpotType.QUICK_HIT_JACKPOT_3 > m_jackpotType)
 							{
-								num3 = current.initialJackpot;
-								num = m_Player.quickHitJackpotThree;
+								winningInitialJackpot = current.initialJackpot;
+								jackpotWin = m_Player.quickHitJackpotThree;
 								m_jackpotType = eJackpotType.QUICK_HIT_JACKPOT_3;
 								quickHitJackpotParams = current;
 							}
 							break;
 						case eJackpotType.QUICK_HIT_JACKPOT_4:
-							if (5 > (int)m_jackpotType)
+							if (eJackpotType.QUICK_HIT_JACKPOT_4 > m_jackpotType)
 							{
-								num3 = current.initialJackpot;
-								num = m_Player.quickHitJackpotFour;
+								winningInitialJackpot = current.initialJackpot;
+								jackpotWin = m_Player.quickHitJackpotFour;
 								m_jackpotType = eJackpotType.QUICK_HIT_JACKPOT_4;
 								quickHitJackpotParams = current;
 							}
 							break;
 						case eJackpotType.QUICK_HIT_JACKPOT_5:
-							if (6 > (int)m_jackpotType)
+							if (eJackpotType.QUICK_HIT_JACKPOT_5 > m_jackpotType)
 							{
-								num3 = current.initialJackpot;
-								num = m_Player.quickHitJackpotFive;
+								winningInitialJackpot = current.initialJackpot;
+								jackpotWin = m_Player.quickHitJackpotFive;
 								m_jackpotType = eJackpotType.QUICK_HIT_JACKPOT_5;
 								quickHitJackpotParams = current;
 							}
 							break;
 						case eJackpotType.QUICK_HIT_JACKPOT_6:
-							if (7 > (int)m_jackpotType)
+							if (eJackpotType.QUICK_HIT_JACKPOT_6 > m_jackpotType)
 							{
-								num3 = current.initialJackpot;
-								num = m_Player.quickHitJackpotSix;
+								winningInitialJackpot = current.initialJackpot;
+								jackpotWin = m_Player.quickHitJackpotSix;
 								m_jackpotType = eJackpotType.QUICK_HIT_JACKPOT_6;
 								quickHitJackpotParams = current;
 							}
 							break;
 						case eJackpotType.QUICK_HIT_JACKPOT_7:
-							if (8 > (int)m_jackpotType)
+							if (eJackpotType.QUICK_HIT_JACKPOT_7 > m_jackpotType)
 							{
-								num3 = current.initialJackpot;
-								num = m_Player.quickHitJackpotSeven;
+								winningInitialJackpot = current.initialJackpot;
+								jackpotWin = m_Player.quickHitJackpotSeven;
 								m_jackpotType = eJackpotType.QUICK_HIT_JACKPOT_7;
 								quickHitJackpotParams = current;
 							}
 							break;
 						case eJackpotType.QUICK_HIT_JACKPOT_8:
-							if (9 > (int)m_jackpotType)
+							if (eJackpotType.QUICK_HIT_JACKPOT_8 > m_jackpotType)
 							{
-								num3 = current.initialJackpot;
-								num = m_Player.quickHitJackpotEight;
+								winningInitialJackpot = current.initialJackpot;
+								jackpotWin = m_Player.quickHitJackpotEight;
 								m_jackpotType = eJackpotType.QUICK_HIT_JACKPOT_8;
 								quickHitJackpotParams = current;
 							}
 							break;
 						case eJackpotType.QUICK_HIT_JACKPOT_9:
-							if (10 > (int)m_jackpotType)
+							if (eJackpotType.QUICK_HIT_JACKPOT_9 > m_jackpotType)
 							{
-								num3 = current.initialJackpot;
-								num = m_Player.quickHitJackpotNine;
+								winningInitialJackpot = current.initialJackpot;
+								jackpotWin = m_Player.quickHitJackpotNine;
 								m_jackpotType = eJackpotType.QUICK_HIT_JACKPOT_9;
 								quickHitJackpotParams = current;
 							}
@@ -176,12 +175,12 @@ namespace MelriRia
 					m_ShouldDisplayJackpot = quickHitJackpotParams.QuickHitJackpotDisplayConfig.ShouldDisplayJackpotWinScreen;
 				}
 				// The pool is reset before returning, so the pool value must already be held in
-				// num at this point.
+				// jackpotWin at this point.
 				resetWinningJackpot(quickHitJackpotParams);
 				// Only the seeded initial part scales with the bet ratio, and the growth on top
 				// does not. A pool of 1500 with an initial 1000 at ratio 3 pays 1500 - 1000 + 3000
 				// = 3500.
-				return num - num3 + num3 * num2;
+				return jackpotWin - winningInitialJackpot + winningInitialJackpot * betRatio;
 			}
 			return m_Player.Jackpot;
 		}
@@ -222,8 +221,8 @@ namespace MelriRia
 		{
 			// Pools grow by 1% of the total stake, which is lines × bet. For example, 20 lines ×
 			// 50 = 1000 gives 10.
-			long num = (long)m_machineSettings.NUMBER_OF_LINES * m_bet;
-			long num2 = (long)((float)num * 0.01f);
+			long totalStake = (long)m_machineSettings.NUMBER_OF_LINES * m_bet;
+			long poolGrowth = (long)((float)totalStake * 0.01f);
 			// This loops over the machine's own pool list, so only pools configured there grow.
 			foreach (QuickHitJackpotParams quickHitJackpot in m_machineSettings.JACKPOT_CONFIGURATION.quickHitJackpotConfig.quickHitJackpots)
 			{
@@ -233,25 +232,25 @@ namespace MelriRia
 					// The share fractions are 1, 1, 1, 2, 3, 4 and 7 eighteenths for pools 3
 					// through 9, which sum to the whole 1%. Each share is floored, so small stakes
 					// can add 0. With 10, pool 9 gains floor(3.89) = 3.
-					m_Player.setQuickHitJackpot(eJackpotType.QUICK_HIT_JACKPOT_3, m_machineSettings.MACHINE_TAG, m_Player.quickHitJackpotThree + (long)Mathf.Floor(0.0555555559f * (float)num2));
+					m_Player.setQuickHitJackpot(eJackpotType.QUICK_HIT_JACKPOT_3, m_machineSettings.MACHINE_TAG, m_Player.quickHitJackpotThree + (long)Mathf.Floor(0.0555555559f * (float)poolGrowth));
 					break;
 				case eJackpotType.QUICK_HIT_JACKPOT_4:
-					m_Player.setQuickHitJackpot(eJackpotType.QUICK_HIT_JACKPOT_4, m_machineSettings.MACHINE_TAG, m_Player.quickHitJackpotFour + (long)Mathf.Floor(0.0555555559f * (float)num2));
+					m_Player.setQuickHitJackpot(eJackpotType.QUICK_HIT_JACKPOT_4, m_machineSettings.MACHINE_TAG, m_Player.quickHitJackpotFour + (long)Mathf.Floor(0.0555555559f * (float)poolGrowth));
 					break;
 				case eJackpotType.QUICK_HIT_JACKPOT_5:
-					m_Player.setQuickHitJackpot(eJackpotType.QUICK_HIT_JACKPOT_5, m_machineSettings.MACHINE_TAG, m_Player.quickHitJackpotFive + (long)Mathf.Floor(0.0555555559f * (float)num2));
+					m_Player.setQuickHitJackpot(eJackpotType.QUICK_HIT_JACKPOT_5, m_machineSettings.MACHINE_TAG, m_Player.quickHitJackpotFive + (long)Mathf.Floor(0.0555555559f * (float)poolGrowth));
 					break;
 				case eJackpotType.QUICK_HIT_JACKPOT_6:
-					m_Player.setQuickHitJackpot(eJackpotType.QUICK_HIT_JACKPOT_6, m_machineSettings.MACHINE_TAG, m_Player.quickHitJackpotSix + (long)Mathf.Floor(0.111111112f * (float)num2));
+					m_Player.setQuickHitJackpot(eJackpotType.QUICK_HIT_JACKPOT_6, m_machineSettings.MACHINE_TAG, m_Player.quickHitJackpotSix + (long)Mathf.Floor(0.111111112f * (float)poolGrowth));
 					break;
 				case eJackpotType.QUICK_HIT_JACKPOT_7:
-					m_Player.setQuickHitJackpot(eJackpotType.QUICK_HIT_JACKPOT_7, m_machineSettings.MACHINE_TAG, m_Player.quickHitJackpotSeven + (long)Mathf.Floor(0.166666672f * (float)num2));
+					m_Player.setQuickHitJackpot(eJackpotType.QUICK_HIT_JACKPOT_7, m_machineSettings.MACHINE_TAG, m_Player.quickHitJackpotSeven + (long)Mathf.Floor(0.166666672f * (float)poolGrowth));
 					break;
 				case eJackpotType.QUICK_HIT_JACKPOT_8:
-					m_Player.setQuickHitJackpot(eJackpotType.QUICK_HIT_JACKPOT_8, m_machineSettings.MACHINE_TAG, m_Player.quickHitJackpotEight + (long)Mathf.Floor(0.222222224f * (float)num2));
+					m_Player.setQuickHitJackpot(eJackpotType.QUICK_HIT_JACKPOT_8, m_machineSettings.MACHINE_TAG, m_Player.quickHitJackpotEight + (long)Mathf.Floor(0.222222224f * (float)poolGrowth));
 					break;
 				case eJackpotType.QUICK_HIT_JACKPOT_9:
-					m_Player.setQuickHitJackpot(eJackpotType.QUICK_HIT_JACKPOT_9, m_machineSettings.MACHINE_TAG, m_Player.quickHitJackpotNine + (long)Mathf.Floor(0.388888896f * (float)num2));
+					m_Player.setQuickHitJackpot(eJackpotType.QUICK_HIT_JACKPOT_9, m_machineSettings.MACHINE_TAG, m_Player.quickHitJackpotNine + (long)Mathf.Floor(0.388888896f * (float)poolGrowth));
 					break;
 				}
 			}
