@@ -180,7 +180,7 @@ namespace FlowCanvas{
 				return func;
 			}
 			if (targetType == typeof(string)){
-				return ()=> { var o = func(); return o != null? o.ToString() : null; };
+				return ()=> { var value = func(); return value != null? value.ToString() : null; };
 			}
 			if (typeof(IConvertible).IsAssignableFrom(sourceType) && typeof(IConvertible).IsAssignableFrom(targetType)){
 				if (targetType.IsEnum){
@@ -193,11 +193,11 @@ namespace FlowCanvas{
 					return ()=> { var go = func() as GameObject; return go != null? go.GetComponent(targetType) : null; };
 				}
 				if (typeof(Component).IsAssignableFrom(sourceType)){
-					return ()=> { var c = func() as Component; return c != null? c.GetComponent(targetType) : null; };
+					return ()=> { var component = func() as Component; return component != null? component.GetComponent(targetType) : null; };
 				}
 			}
 			if (targetType == typeof(GameObject) && typeof(Component).IsAssignableFrom(sourceType)){
-				return ()=> { var c = func() as Component; return c != null? c.gameObject : null; };
+				return ()=> { var component = func() as Component; return component != null? component.gameObject : null; };
 			}
 			throw new InvalidCastException("Can't convert " + sourceType.Name + " to " + targetType.Name);
 		}

@@ -15,8 +15,8 @@ namespace UnityPlayer
     public static class Program
     {
         // The boot scene: each GameObject with its components, in the order the scene creates them.
-        // Names are looked up in the game's assembly, so a script that is not in the build yet is
-        // reported and skipped, as Unity reports a missing script.
+        // Names are looked up in the game's assembly; a script missing from the build is reported and
+        // skipped, as Unity reports a missing script.
         public static readonly string[][] BootScene =
         {
             new[] { "GameConfig", "MelriRia.GameConfig" },
@@ -33,7 +33,7 @@ namespace UnityPlayer
 
         public static int Main(string[] args)
         {
-            int frames = args.Length > 0 && int.TryParse(args[0], out int n) ? n : 600;
+            int frames = args.Length > 0 && int.TryParse(args[0], out int requested) ? requested : 600;
             string prefs = Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
             Debug.Log("UnityPlayer: " + (File.Exists(prefs) ? "player preferences saved by an earlier start: " : "no player preferences saved yet: ") + prefs);
             Boot();

@@ -83,8 +83,8 @@ namespace FlowCanvas.Nodes{
 			if (eventData.name != eventName){
 				return;
 			}
-			var o = eventData.valueObject;
-			m_Value = o is T? (T)o : default(T);
+			var value = eventData.valueObject;
+			m_Value = value is T? (T)value : default(T);
 			m_Received.Call(Flow.New);
 		}
 	}

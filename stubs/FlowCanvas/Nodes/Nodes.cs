@@ -38,8 +38,8 @@ namespace FlowCanvas.Nodes{
 	abstract public class PureFunctionNode<TResult, T1> : FlowNode{
 		abstract public TResult Invoke(T1 a);
 		protected override void RegisterPorts(){
-			var p = InvokeParameters.Of(this);
-			var a = AddValueInput<T1>(InvokeParameters.PortName(p, 0));
+			var parameters = InvokeParameters.Of(this);
+			var a = AddValueInput<T1>(InvokeParameters.PortName(parameters, 0));
 			AddValueOutput<TResult>("Value", ()=> { return Invoke(a.value); });
 		}
 	}
@@ -47,9 +47,9 @@ namespace FlowCanvas.Nodes{
 	abstract public class PureFunctionNode<TResult, T1, T2> : FlowNode{
 		abstract public TResult Invoke(T1 a, T2 b);
 		protected override void RegisterPorts(){
-			var p = InvokeParameters.Of(this);
-			var a = AddValueInput<T1>(InvokeParameters.PortName(p, 0));
-			var b = AddValueInput<T2>(InvokeParameters.PortName(p, 1));
+			var parameters = InvokeParameters.Of(this);
+			var a = AddValueInput<T1>(InvokeParameters.PortName(parameters, 0));
+			var b = AddValueInput<T2>(InvokeParameters.PortName(parameters, 1));
 			AddValueOutput<TResult>("Value", ()=> { return Invoke(a.value, b.value); });
 		}
 	}
@@ -57,10 +57,10 @@ namespace FlowCanvas.Nodes{
 	abstract public class PureFunctionNode<TResult, T1, T2, T3> : FlowNode{
 		abstract public TResult Invoke(T1 a, T2 b, T3 c);
 		protected override void RegisterPorts(){
-			var p = InvokeParameters.Of(this);
-			var a = AddValueInput<T1>(InvokeParameters.PortName(p, 0));
-			var b = AddValueInput<T2>(InvokeParameters.PortName(p, 1));
-			var c = AddValueInput<T3>(InvokeParameters.PortName(p, 2));
+			var parameters = InvokeParameters.Of(this);
+			var a = AddValueInput<T1>(InvokeParameters.PortName(parameters, 0));
+			var b = AddValueInput<T2>(InvokeParameters.PortName(parameters, 1));
+			var c = AddValueInput<T3>(InvokeParameters.PortName(parameters, 2));
 			AddValueOutput<TResult>("Value", ()=> { return Invoke(a.value, b.value, c.value); });
 		}
 	}
@@ -70,33 +70,33 @@ namespace FlowCanvas.Nodes{
 	abstract public class CallableActionNode<T1> : FlowNode{
 		abstract public void Invoke(T1 a);
 		protected override void RegisterPorts(){
-			var p = InvokeParameters.Of(this);
-			var a = AddValueInput<T1>(InvokeParameters.PortName(p, 0));
-			var o = AddFlowOutput("Out");
-			AddFlowInput("In", (f)=> { Invoke(a.value); o.Call(f); });
+			var parameters = InvokeParameters.Of(this);
+			var a = AddValueInput<T1>(InvokeParameters.PortName(parameters, 0));
+			var outPort = AddFlowOutput("Out");
+			AddFlowInput("In", (f)=> { Invoke(a.value); outPort.Call(f); });
 		}
 	}
 
 	abstract public class CallableActionNode<T1, T2> : FlowNode{
 		abstract public void Invoke(T1 a, T2 b);
 		protected override void RegisterPorts(){
-			var p = InvokeParameters.Of(this);
-			var a = AddValueInput<T1>(InvokeParameters.PortName(p, 0));
-			var b = AddValueInput<T2>(InvokeParameters.PortName(p, 1));
-			var o = AddFlowOutput("Out");
-			AddFlowInput("In", (f)=> { Invoke(a.value, b.value); o.Call(f); });
+			var parameters = InvokeParameters.Of(this);
+			var a = AddValueInput<T1>(InvokeParameters.PortName(parameters, 0));
+			var b = AddValueInput<T2>(InvokeParameters.PortName(parameters, 1));
+			var outPort = AddFlowOutput("Out");
+			AddFlowInput("In", (f)=> { Invoke(a.value, b.value); outPort.Call(f); });
 		}
 	}
 
 	abstract public class CallableActionNode<T1, T2, T3> : FlowNode{
 		abstract public void Invoke(T1 a, T2 b, T3 c);
 		protected override void RegisterPorts(){
-			var p = InvokeParameters.Of(this);
-			var a = AddValueInput<T1>(InvokeParameters.PortName(p, 0));
-			var b = AddValueInput<T2>(InvokeParameters.PortName(p, 1));
-			var c = AddValueInput<T3>(InvokeParameters.PortName(p, 2));
-			var o = AddFlowOutput("Out");
-			AddFlowInput("In", (f)=> { Invoke(a.value, b.value, c.value); o.Call(f); });
+			var parameters = InvokeParameters.Of(this);
+			var a = AddValueInput<T1>(InvokeParameters.PortName(parameters, 0));
+			var b = AddValueInput<T2>(InvokeParameters.PortName(parameters, 1));
+			var c = AddValueInput<T3>(InvokeParameters.PortName(parameters, 2));
+			var outPort = AddFlowOutput("Out");
+			AddFlowInput("In", (f)=> { Invoke(a.value, b.value, c.value); outPort.Call(f); });
 		}
 	}
 
@@ -106,11 +106,11 @@ namespace FlowCanvas.Nodes{
 		private TResult m_Result;
 		abstract public TResult Invoke(T1 a);
 		protected override void RegisterPorts(){
-			var p = InvokeParameters.Of(this);
-			var a = AddValueInput<T1>(InvokeParameters.PortName(p, 0));
-			var o = AddFlowOutput("Out");
+			var parameters = InvokeParameters.Of(this);
+			var a = AddValueInput<T1>(InvokeParameters.PortName(parameters, 0));
+			var outPort = AddFlowOutput("Out");
 			AddValueOutput<TResult>("Value", ()=> { return m_Result; });
-			AddFlowInput("In", (f)=> { m_Result = Invoke(a.value); o.Call(f); });
+			AddFlowInput("In", (f)=> { m_Result = Invoke(a.value); outPort.Call(f); });
 		}
 	}
 
@@ -118,14 +118,14 @@ namespace FlowCanvas.Nodes{
 		private TResult m_Result;
 		abstract public TResult Invoke(T1 a, T2 b, T3 c, T4 d);
 		protected override void RegisterPorts(){
-			var p = InvokeParameters.Of(this);
-			var a = AddValueInput<T1>(InvokeParameters.PortName(p, 0));
-			var b = AddValueInput<T2>(InvokeParameters.PortName(p, 1));
-			var c = AddValueInput<T3>(InvokeParameters.PortName(p, 2));
-			var d = AddValueInput<T4>(InvokeParameters.PortName(p, 3));
-			var o = AddFlowOutput("Out");
+			var parameters = InvokeParameters.Of(this);
+			var a = AddValueInput<T1>(InvokeParameters.PortName(parameters, 0));
+			var b = AddValueInput<T2>(InvokeParameters.PortName(parameters, 1));
+			var c = AddValueInput<T3>(InvokeParameters.PortName(parameters, 2));
+			var d = AddValueInput<T4>(InvokeParameters.PortName(parameters, 3));
+			var outPort = AddFlowOutput("Out");
 			AddValueOutput<TResult>("Value", ()=> { return m_Result; });
-			AddFlowInput("In", (f)=> { m_Result = Invoke(a.value, b.value, c.value, d.value); o.Call(f); });
+			AddFlowInput("In", (f)=> { m_Result = Invoke(a.value, b.value, c.value, d.value); outPort.Call(f); });
 		}
 	}
 
@@ -134,10 +134,10 @@ namespace FlowCanvas.Nodes{
 	abstract public class ExtractorNode<TInstance, T1, T2> : FlowNode{
 		abstract public void Invoke(TInstance instance, out T1 a, out T2 b);
 		protected override void RegisterPorts(){
-			var p = InvokeParameters.Of(this);
-			var inst = AddValueInput<TInstance>(ReflectionTools.FriendlyName(typeof(TInstance)));
-			AddValueOutput<T1>(InvokeParameters.PortName(p, 1), ()=> { T1 a; T2 b; Invoke(inst.value, out a, out b); return a; });
-			AddValueOutput<T2>(InvokeParameters.PortName(p, 2), ()=> { T1 a; T2 b; Invoke(inst.value, out a, out b); return b; });
+			var parameters = InvokeParameters.Of(this);
+			var instanceInput = AddValueInput<TInstance>(ReflectionTools.FriendlyName(typeof(TInstance)));
+			AddValueOutput<T1>(InvokeParameters.PortName(parameters, 1), ()=> { T1 a; T2 b; Invoke(instanceInput.value, out a, out b); return a; });
+			AddValueOutput<T2>(InvokeParameters.PortName(parameters, 2), ()=> { T1 a; T2 b; Invoke(instanceInput.value, out a, out b); return b; });
 		}
 	}
 

@@ -57,46 +57,46 @@ namespace NodeCanvas.Framework{
 
 		///The variable's value, or default(T) when there is no such variable or its value is not a T.
 		public T GetValue<T>(string varName){
-			var v = Find(varName);
-			if (v == null){
+			var variable = Find(varName);
+			if (variable == null){
 				return default(T);
 			}
-			var typed = v as Variable<T>;
+			var typed = variable as Variable<T>;
 			if (typed != null){
 				return typed.value;
 			}
-			var o = v.objectValue;
-			return o is T? (T)o : default(T);
+			var value = variable.objectValue;
+			return value is T? (T)value : default(T);
 		}
 
 		///Writes a variable; a new one is typed after the value (object for null). Writing a value of another
 		///type into an existing variable throws InvalidCastException.
 		public Variable SetValue(string varName, object value){
-			var v = Find(varName);
-			if (v == null){
+			var variable = Find(varName);
+			if (variable == null){
 				var type = value != null? value.GetType() : typeof(object);
-				v = (Variable)Activator.CreateInstance(typeof(Variable<>).MakeGenericType(type));
-				v.name = varName;
-				m_Variables.Add(v);
+				variable = (Variable)Activator.CreateInstance(typeof(Variable<>).MakeGenericType(type));
+				variable.name = varName;
+				m_Variables.Add(variable);
 			}
-			v.objectValue = value;
-			return v;
+			variable.objectValue = value;
+			return variable;
 		}
 
 		public string[] GetVariableNames(){
-			return m_Variables.Select(v => v.name).ToArray();
+			return m_Variables.Select(variable => variable.name).ToArray();
 		}
 
 		///A blackboard with copies of these variables (the values are copied shallowly).
 		public Blackboard Clone(){
-			var bb = new Blackboard();
-			foreach (var v in m_Variables){
-				var copy = (Variable)Activator.CreateInstance(v.GetType());
-				copy.name = v.name;
-				copy.objectValue = v.objectValue;
-				bb.m_Variables.Add(copy);
+			var clone = new Blackboard();
+			foreach (var variable in m_Variables){
+				var copy = (Variable)Activator.CreateInstance(variable.GetType());
+				copy.name = variable.name;
+				copy.objectValue = variable.objectValue;
+				clone.m_Variables.Add(copy);
 			}
-			return bb;
+			return clone;
 		}
 	}
 
@@ -114,9 +114,9 @@ namespace NodeCanvas.Framework{
 		public bool isNull{
 			get
 			{
-				var o = value as UnityEngine.Object;
-				if (!ReferenceEquals(o, null)){
-					return o == null;
+				var unityObject = value as UnityEngine.Object;
+				if (!ReferenceEquals(unityObject, null)){
+					return unityObject == null;
 				}
 				return value == null;
 			}

@@ -45,9 +45,9 @@ namespace NodeCanvas.Framework{
 		public virtual string name{
 			get
 			{
-				var n = GetType().Name;
-				var tick = n.IndexOf('`');
-				return tick >= 0? n.Substring(0, tick) : n;
+				var typeName = GetType().Name;
+				var tick = typeName.IndexOf('`');
+				return tick >= 0? typeName.Substring(0, tick) : typeName;
 			}
 		}
 
@@ -161,12 +161,12 @@ namespace NodeCanvas.Framework{
 			var copy = (T)CopySerialized(graph);
 			copy.m_Nodes = new List<Node>(graph.m_Nodes.Count);
 			foreach (var node in graph.m_Nodes){
-				var n = (Node)CopySerialized(node);
-				n.graph = copy;
-				copy.m_Nodes.Add(n);
+				var nodeCopy = (Node)CopySerialized(node);
+				nodeCopy.graph = copy;
+				copy.m_Nodes.Add(nodeCopy);
 			}
-			var bb = graph.m_Blackboard as Blackboard;
-			copy.m_Blackboard = bb != null? bb.Clone() : new Blackboard();
+			var sourceBlackboard = graph.m_Blackboard as Blackboard;
+			copy.m_Blackboard = sourceBlackboard != null? sourceBlackboard.Clone() : new Blackboard();
 			copy.OnCloned(graph);
 			return copy;
 		}

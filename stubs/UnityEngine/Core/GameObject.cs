@@ -100,7 +100,7 @@ namespace UnityEngine
 				}
 			}
 			Component component = EngineLoop.CreateComponentInstance(componentType);
-			if (component is MonoBehaviour) Serialization.FillSerializedFields(component);
+			if (component is MonoBehaviour) SerializedFields.FillSerializedFields(component);
 			AttachComponent(component);
 			MonoBehaviour script = component as MonoBehaviour;
 			if ((object)script != null && activeInHierarchy) EngineLoop.Awaken(script);

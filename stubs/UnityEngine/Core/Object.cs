@@ -212,26 +212,26 @@ namespace UnityEngine
 				if ((object)from != null && !(from is Transform)) CopyFields(from, (Component)pair.Value, null, map);
 			}
 
-			Transform t = clone.m_Transform;
-			Transform src = sourceGo.m_Transform;
+			Transform cloneTransform = clone.m_Transform;
+			Transform sourceTransform = sourceGo.m_Transform;
 			if ((object)parent != null)
 			{
-				t.SetParentInternal(parent);
+				cloneTransform.SetParentInternal(parent);
 				if (placeInWorld)
 				{
-					t.position = position;
-					t.rotation = rotation;
+					cloneTransform.position = position;
+					cloneTransform.rotation = rotation;
 				}
 			}
 			else if (placeInWorld)
 			{
-				t.m_LocalPosition = position;
-				t.m_LocalRotation = rotation;
+				cloneTransform.m_LocalPosition = position;
+				cloneTransform.m_LocalRotation = rotation;
 			}
 			else
 			{
-				t.m_LocalPosition = src.position;
-				t.m_LocalRotation = src.rotation;
+				cloneTransform.m_LocalPosition = sourceTransform.position;
+				cloneTransform.m_LocalRotation = sourceTransform.rotation;
 			}
 
 			// The clone was built inactive so no script ran half-copied; now it wakes like the original would.

@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	internal static class Serialization
+	internal static class SerializedFields
 	{
 		const int MaxDepth = 7;
 

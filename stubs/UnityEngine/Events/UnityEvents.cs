@@ -1,7 +1,5 @@
-// Stand-in for Unity's UnityEngine.Events: the scripts import the namespace and use none of its types; UnityAction is the plain delegate Unity declares.
-using System;
+// Stand-in for Unity's UnityEngine.Events: the scripts import the namespace and use none of its types, so it holds no type.
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
 }

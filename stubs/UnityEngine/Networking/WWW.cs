@@ -14,7 +14,7 @@ namespace UnityEngine
 	/// known); when it ends, isDone turns true with text/bytes, or with error set as Unity does
 	/// ("404 Not Found" for an HTTP failure status, the exception's message when no answer came).
 	/// </summary>
-	public partial class WWW : CustomYieldInstruction, IDisposable
+	public class WWW : CustomYieldInstruction, IDisposable
 	{
 		// Unity's WWW has no time limit of its own.
 		private static readonly HttpClient s_Client = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
@@ -63,6 +63,12 @@ namespace UnityEngine
 		public static WWW LoadFromCacheOrDownload(string url, int version)
 		{
 			return new WWW(url, null, version);
+		}
+
+		/// <summary>The CRC is a check of the downloaded bundle's content; nothing here checks it, so this is the two-argument call.</summary>
+		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc)
+		{
+			return LoadFromCacheOrDownload(url, version);
 		}
 
 		public string url { get { return m_Url; } }

@@ -122,7 +122,7 @@ namespace UnityEngine
 			Vector2 arm = new Vector2(position.x - p.x, position.y - p.y);
 			float torque = arm.x * force.y - arm.y * force.x;
 			if (mode == ForceMode2D.Impulse)
-				angularVelocity += torque / m_Mass * (float)(180.0 / Math.PI);
+				angularVelocity += torque / m_Mass * Mathf.Rad2Deg;
 			else
 				totalTorque += torque;
 		}

@@ -332,44 +332,44 @@ namespace UnityEngine
 	/// <summary>Reads the pixel size from the header of a PNG, GIF or JPEG file.</summary>
 	internal static class ImageHeader
 	{
-		public static bool TryReadSize(byte[] d, out int width, out int height)
+		public static bool TryReadSize(byte[] data, out int width, out int height)
 		{
 			width = height = 0;
-			if (d == null || d.Length < 10)
+			if (data == null || data.Length < 10)
 				return false;
 
 			// PNG: signature, then the IHDR chunk holding big-endian width and height.
-			if (d.Length >= 24 && d[0] == 0x89 && d[1] == 0x50 && d[2] == 0x4E && d[3] == 0x47)
+			if (data.Length >= 24 && data[0] == 0x89 && data[1] == 0x50 && data[2] == 0x4E && data[3] == 0x47)
 			{
-				width = (d[16] << 24) | (d[17] << 16) | (d[18] << 8) | d[19];
-				height = (d[20] << 24) | (d[21] << 16) | (d[22] << 8) | d[23];
+				width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
+				height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
 				return width > 0 && height > 0;
 			}
 
 			// GIF: "GIF8", then little-endian width and height.
-			if (d[0] == 'G' && d[1] == 'I' && d[2] == 'F' && d[3] == '8')
+			if (data[0] == 'G' && data[1] == 'I' && data[2] == 'F' && data[3] == '8')
 			{
-				width = d[6] | (d[7] << 8);
-				height = d[8] | (d[9] << 8);
+				width = data[6] | (data[7] << 8);
+				height = data[8] | (data[9] << 8);
 				return width > 0 && height > 0;
 			}
 
 			// JPEG: walk the segments up to a start-of-frame marker.
-			if (d[0] == 0xFF && d[1] == 0xD8)
+			if (data[0] == 0xFF && data[1] == 0xD8)
 			{
 				int i = 2;
-				while (i + 9 < d.Length)
+				while (i + 9 < data.Length)
 				{
-					if (d[i] != 0xFF) { i++; continue; }
-					byte marker = d[i + 1];
+					if (data[i] != 0xFF) { i++; continue; }
+					byte marker = data[i + 1];
 					if (marker == 0xFF) { i++; continue; }
 					if (marker == 0xD8 || marker == 0x01 || (marker >= 0xD0 && marker <= 0xD7)) { i += 2; continue; }
-					int length = (d[i + 2] << 8) | d[i + 3];
+					int length = (data[i + 2] << 8) | data[i + 3];
 					bool startOfFrame = marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC;
 					if (startOfFrame)
 					{
-						height = (d[i + 5] << 8) | d[i + 6];
-						width = (d[i + 7] << 8) | d[i + 8];
+						height = (data[i + 5] << 8) | data[i + 6];
+						width = (data[i + 7] << 8) | data[i + 8];
 						return width > 0 && height > 0;
 					}
 					i += 2 + length;
