@@ -151,7 +151,7 @@ namespace MelriRia.Tests
 			collect.setComponentType(eCollectComponentType.REGULAR_COLLECT);
 			string label = null;
 			bool open = true;
-			collect.onCollectChange += (l, c) => { label = l; open = c; };
+			collect.onCollectChange += (text, canCollect) => { label = text; open = canCollect; };
 
 			collect.setNextCollectDate(collect.makeNextCollectDate());
 			Assert.False(open);

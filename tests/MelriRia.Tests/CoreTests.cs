@@ -25,7 +25,7 @@ namespace MelriRia.Tests
             for (int spin = 0; spin < 10; spin++)
             {
                 long before = player.getBalance();
-                ISpinResult result = service.spin(Bet, 25, new SpinOptions());
+                ISpinResult result = service.spin(Bet, Lines, new SpinOptions());
 
                 ResultSymbolData[][] grid = result.resultSet.actualSymbols;
                 Assert.Equal(5, grid.Length);
@@ -49,11 +49,11 @@ namespace MelriRia.Tests
                 long lineWins = 0;
                 foreach (WinningSymbolsCombination line in result.lineWinsList)
                 {
-                    Assert.InRange(line.winningLine, 0, 24);
+                    Assert.InRange(line.winningLine, 0, Lines - 1);
                     lineWins += line.winAmount;
                 }
                 Assert.Equal(lineWins, result.lineWinAmount);
-                Assert.Equal(before - Bet * 25 + result.winAmount, player.getBalance());
+                Assert.Equal(before - Bet * Lines + result.winAmount, player.getBalance());
             }
         }
 
@@ -63,7 +63,7 @@ namespace MelriRia.Tests
             MachineSettings settings = LoadSettings(s => s.data.useConstantReel = false);
             var service = CreateSpinService(settings);
 
-            ISpinResult result = service.spin(Bet, 25, new SpinOptions());
+            ISpinResult result = service.spin(Bet, Lines, new SpinOptions());
 
             foreach (ResultSymbolData[] reel in result.resultSet.actualSymbols)
             {
@@ -80,7 +80,7 @@ namespace MelriRia.Tests
             var service = CreateSpinService(LoadSettings());
 
             service.Grids.Enqueue(AllOf("NORMAL_1"));
-            Assert.Equal(25 * 100 * Bet, service.spin(Bet, 25, new SpinOptions()).lineWinAmount);
+            Assert.Equal(Lines * 100 * Bet, service.spin(Bet, Lines, new SpinOptions()).lineWinAmount);
 
             service.Grids.Enqueue(AllOf("NORMAL_1"));
             ISpinResult tenLines = service.spin(Bet, 10, new SpinOptions());
@@ -89,7 +89,7 @@ namespace MelriRia.Tests
 
             // A winning run must start on the first reel.
             service.Grids.Enqueue(Grid("NORMAL_2 NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1", "NORMAL_2 NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1", "NORMAL_2 NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1"));
-            Assert.Equal(0, service.spin(Bet, 25, new SpinOptions()).lineWinAmount);
+            Assert.Equal(0, service.spin(Bet, Lines, new SpinOptions()).lineWinAmount);
         }
 
         [Fact]
@@ -99,7 +99,7 @@ namespace MelriRia.Tests
 
             // The fourth row is a straight line of the 4x5 line set (line 3); a 3x5 set never reaches it.
             service.Grids.Enqueue(Grid("NORMAL_4 NORMAL_5 NORMAL_6 NORMAL_7 NORMAL_8", "NORMAL_5 NORMAL_4 NORMAL_3 NORMAL_2 NORMAL_6", "NORMAL_6 NORMAL_7 NORMAL_8 NORMAL_3 NORMAL_2", "NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_1"));
-            ISpinResult result = service.spin(Bet, 25, new SpinOptions());
+            ISpinResult result = service.spin(Bet, Lines, new SpinOptions());
 
             Assert.Equal(100 * Bet, result.lineWinAmount);
             Assert.Equal(3, Assert.Single(result.lineWinsList).winningLine);
@@ -113,7 +113,7 @@ namespace MelriRia.Tests
 
             // NORMAL_1 shows 2, 1 and 2 times on the first three reels: 4 ways of three, 5 times the bet each.
             service.Grids.Enqueue(Grid("NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_2 NORMAL_2", "NORMAL_1 NORMAL_4 NORMAL_1 NORMAL_7 NORMAL_8", "NORMAL_5 NORMAL_4 NORMAL_3 NORMAL_2 NORMAL_6"));
-            ISpinResult result = service.spin(Bet, 25, new SpinOptions());
+            ISpinResult result = service.spin(Bet, Lines, new SpinOptions());
 
             Assert.Equal(4 * 5 * Bet, result.lineWinAmount);
             Assert.Equal(result.lineWinAmount, result.winAmount);
@@ -122,7 +122,7 @@ namespace MelriRia.Tests
             // of the first still counts.
             settings.HEIGHT_CONFIGURATION.getSymbolDimensionByItemId("NORMAL_1").secondaryIdentifiers.Add(OddsData.SYMBOLS.NORMAL_2);
             service.Grids.Enqueue(Grid("NORMAL_1 NORMAL_1 NORMAL_1 NORMAL_3 NORMAL_4", "NORMAL_5 NORMAL_4 NORMAL_3 NORMAL_7 NORMAL_6", "NORMAL_6 NORMAL_7 NORMAL_8 NORMAL_3 NORMAL_5"));
-            result = service.spin(Bet, 25, new SpinOptions());
+            result = service.spin(Bet, Lines, new SpinOptions());
 
             Assert.True(result.lineWinAmount >= 5 * Bet);
             Assert.Equal(result.lineWinAmount, result.winAmount);
@@ -151,12 +151,12 @@ namespace MelriRia.Tests
             string rows = "NORMAL_4 NORMAL_5 NORMAL_6 NORMAL_7 NORMAL_8";
 
             service.Grids.Enqueue(Grid("JACKPOT NORMAL_2 JACKPOT NORMAL_3 JACKPOT", rows, rows));
-            ISpinResult three = service.spin(Bet, 25, new SpinOptions());
+            ISpinResult three = service.spin(Bet, Lines, new SpinOptions());
             Assert.Equal(eJackpotType.BRONZE, three.jackpotType);
             Assert.Equal(1000, three.jackpotWin);
 
             service.Grids.Enqueue(Grid("JACKPOT JACKPOT JACKPOT NORMAL_3 JACKPOT", rows, rows));
-            ISpinResult four = service.spin(Bet, 25, new SpinOptions());
+            ISpinResult four = service.spin(Bet, Lines, new SpinOptions());
             Assert.Equal(eJackpotType.SILVER, four.jackpotType);
             Assert.Equal(5000, four.jackpotWin);
         }
@@ -175,30 +175,30 @@ namespace MelriRia.Tests
 
             service.Grids.Enqueue(Grid("SCATTER NORMAL_2 SCATTER NORMAL_3 SCATTER", "NORMAL_4 NORMAL_5 NORMAL_6 NORMAL_7 NORMAL_8", "NORMAL_5 NORMAL_4 NORMAL_3 NORMAL_2 NORMAL_6"));
             long before = player.getBalance();
-            ISpinResult trigger = service.spin(Bet, 25, new SpinOptions());
+            ISpinResult trigger = service.spin(Bet, Lines, new SpinOptions());
             Assert.True(trigger.hasScatter);
             Assert.Equal(10, trigger.freeSpins);
             Assert.Equal(10, service.getCurrentFreeSpins());
-            Assert.Equal(before - Bet * 25 + trigger.winAmount, player.getBalance());
+            Assert.Equal(before - Bet * Lines + trigger.winAmount, player.getBalance());
 
             service.Grids.Enqueue(AllOf("NORMAL_1"));
             for (int left = 9; left >= 0; left--)
             {
                 before = player.getBalance();
-                ISpinResult free = service.spin(Bet, 25, new SpinOptions());
+                ISpinResult free = service.spin(Bet, Lines, new SpinOptions());
                 Assert.True(free.isFreeSpin);
                 Assert.Equal(left, service.getCurrentFreeSpins());
                 Assert.Equal(before + free.winAmount, player.getBalance());
                 if (left == 9)
                 {
-                    Assert.Equal(25 * 200 * Bet, free.lineWinAmount);
+                    Assert.Equal(Lines * 200 * Bet, free.lineWinAmount);
                 }
             }
 
             before = player.getBalance();
-            ISpinResult paid = service.spin(Bet, 25, new SpinOptions());
+            ISpinResult paid = service.spin(Bet, Lines, new SpinOptions());
             Assert.False(paid.isFreeSpin);
-            Assert.Equal(before - Bet * 25 + paid.winAmount, player.getBalance());
+            Assert.Equal(before - Bet * Lines + paid.winAmount, player.getBalance());
         }
 
         /// <summary>The machine's cascading spin service; the first grid is queued.</summary>
@@ -228,21 +228,21 @@ namespace MelriRia.Tests
             service.Grids.Enqueue(AllOf("NORMAL_1"));
             long before = player.getBalance();
 
-            var first = (CascadingSpinResult)service.spin(Bet, 25, new SpinOptions());
+            var first = (CascadingSpinResult)service.spin(Bet, Lines, new SpinOptions());
             Assert.True(first.hasCascade);
-            Assert.Equal(25 * 100 * Bet, first.winAmount);
-            Assert.Equal(before - Bet * 25 + first.winAmount, player.getBalance());
+            Assert.Equal(Lines * 100 * Bet, first.winAmount);
+            Assert.Equal(before - Bet * Lines + first.winAmount, player.getBalance());
 
             // Every cell won, so the next step draws a whole new grid; steps go on while they win.
             CascadingSpinResult last = first;
             for (int step = 0; step < 50 && service.hasFollowUpSpin() != FOLLOW_UP_SPIN_TYPE.NONE; step++)
             {
-                last = (CascadingSpinResult)service.spin(Bet, 25, new SpinOptions());
+                last = (CascadingSpinResult)service.spin(Bet, Lines, new SpinOptions());
             }
             Assert.False(last.hasCascade);
             // The last step reports the whole cascade's win, and the bet was taken once.
             Assert.True(last.winAmount >= first.winAmount);
-            Assert.Equal(before - Bet * 25 + last.winAmount, player.getBalance());
+            Assert.Equal(before - Bet * Lines + last.winAmount, player.getBalance());
         }
 
         [Fact]
@@ -260,11 +260,11 @@ namespace MelriRia.Tests
             service.setPlayer(player);
             long before = player.getBalance();
 
-            var result = (CompositeSpinResult)service.spin(Bet, 25, new SpinOptions());
+            var result = (CompositeSpinResult)service.spin(Bet, Lines, new SpinOptions());
 
             // Without a composite side experience only the first machine is active.
-            Assert.Equal(Bet * 25, result.getTotalBet());
-            Assert.Equal(before - Bet * 25 + result.winAmount, player.getBalance());
+            Assert.Equal(Bet * Lines, result.getTotalBet());
+            Assert.Equal(before - Bet * Lines + result.winAmount, player.getBalance());
         }
 
         [Fact]
@@ -286,16 +286,16 @@ namespace MelriRia.Tests
 
             // A stake of 25 lines x 720 adds 1% (180) to the pools, an eighteenth of it (10) to the three-symbol pool.
             service.Grids.Enqueue(AllOf("NORMAL_2"));
-            service.spin(720, 25, new SpinOptions());
+            service.spin(720, Lines, new SpinOptions());
             Assert.Equal(1010, player.quickHitJackpotThree);
 
             service.Grids.Enqueue(Grid("JACKPOT NORMAL_2 JACKPOT NORMAL_3 JACKPOT", "NORMAL_4 NORMAL_5 NORMAL_6 NORMAL_7 NORMAL_8", "NORMAL_5 NORMAL_4 NORMAL_3 NORMAL_2 NORMAL_6"));
             long before = player.getBalance();
-            ISpinResult won = service.spin(720, 25, new SpinOptions());
+            ISpinResult won = service.spin(720, Lines, new SpinOptions());
             Assert.True(won.hasJackpot);
             Assert.Equal(eJackpotType.QUICK_HIT_JACKPOT_3, won.jackpotType);
             Assert.Equal(1020, won.jackpotWin);
-            Assert.Equal(before - 720 * 25 + won.winAmount, player.getBalance());
+            Assert.Equal(before - 720 * Lines + won.winAmount, player.getBalance());
             Assert.Equal(1000, player.quickHitJackpotThree);
 
             // The pool is saved for the machine: a new session finds it.

@@ -218,7 +218,7 @@ namespace MelriRia.Tests
 			Prefab("stage", machine + "/stage").AddComponent<MachineStage>().stageName = machine;
 		}
 
-		// ---- job 1: opening a stage and replacing it ----
+		// ---- opening a stage and replacing it ----
 
 		[Fact]
 		public void FacebookLoginStageLaterReplacesItWithTheLobby()
@@ -281,7 +281,7 @@ namespace MelriRia.Tests
 			AssertNoExceptions();
 		}
 
-		// ---- job 2: the lobby ----
+		// ---- the lobby ----
 
 		[Fact]
 		public void LobbyShowsTheMachinesWithTheirLocksAndAButtonOpensItsMachine()
@@ -429,31 +429,31 @@ namespace MelriRia.Tests
 		static void MakePandaLobbyPrefab()
 		{
 			PandaSlotsLobbyGUI gui = MakeLobbyStage<PandaSlotsLobbyGUI>();
-			GameObject g = gui.gameObject;
-			gui.scrollArea = Child<tk2dUIScrollableArea>(g, "scroll");
-			gui.machineButtonsContainer = Child(g, "machines");
+			GameObject guiObject = gui.gameObject;
+			gui.scrollArea = Child<tk2dUIScrollableArea>(guiObject, "scroll");
+			gui.machineButtonsContainer = Child(guiObject, "machines");
 			gui.machineInstantiationPoint = Child(gui.machineButtonsContainer, "point");
 			gui.machineInstantiationPoint.transform.localPosition = new Vector3(100, 0, 0);
-			gui.balanceTextObject = Child<tk2dTextMesh>(g, "balance").gameObject;
-			gui.premiumBalanceTextObject = Child<tk2dTextMesh>(g, "premiumBalance").gameObject;
-			gui.levelLabelObject = Child<tk2dTextMesh>(g, "level").gameObject;
-			gui.levelProgressLabelObject = Child<tk2dTextMesh>(g, "levelProgressLabel").gameObject;
-			gui.levelProgress = Child<tk2dUIProgressBar>(g, "levelProgress");
-			gui.inboxMessageCountText = Child<tk2dTextMesh>(g, "inboxCount").gameObject;
-			gui.inboxButton = Child<tk2dUIItem>(g, "inbox");
-			gui.competitionInfoButtonObject = Child<tk2dUIItem>(g, "race").gameObject;
+			gui.balanceTextObject = Child<tk2dTextMesh>(guiObject, "balance").gameObject;
+			gui.premiumBalanceTextObject = Child<tk2dTextMesh>(guiObject, "premiumBalance").gameObject;
+			gui.levelLabelObject = Child<tk2dTextMesh>(guiObject, "level").gameObject;
+			gui.levelProgressLabelObject = Child<tk2dTextMesh>(guiObject, "levelProgressLabel").gameObject;
+			gui.levelProgress = Child<tk2dUIProgressBar>(guiObject, "levelProgress");
+			gui.inboxMessageCountText = Child<tk2dTextMesh>(guiObject, "inboxCount").gameObject;
+			gui.inboxButton = Child<tk2dUIItem>(guiObject, "inbox");
+			gui.competitionInfoButtonObject = Child<tk2dUIItem>(guiObject, "race").gameObject;
 			Child<tk2dTextMesh>(gui.competitionInfoButtonObject, "raceTime");
-			gui.openStoreButton = Child<tk2dUIItem>(g, "store");
+			gui.openStoreButton = Child<tk2dUIItem>(guiObject, "store");
 			Child<tk2dSprite>(gui.openStoreButton.gameObject, "storeGraphic");
-			gui.openPremiumStoreButton = Child<tk2dUIItem>(g, "premiumStore");
-			gui.settingsButton = Child<tk2dUIItem>(g, "settings");
-			gui.collectButton = Child<tk2dUIItem>(g, "collect").gameObject.AddComponent<PandaSlotsLobbyCollectButton>();
+			gui.openPremiumStoreButton = Child<tk2dUIItem>(guiObject, "premiumStore");
+			gui.settingsButton = Child<tk2dUIItem>(guiObject, "settings");
+			gui.collectButton = Child<tk2dUIItem>(guiObject, "collect").gameObject.AddComponent<PandaSlotsLobbyCollectButton>();
 			foreach (string tab in new[] { "popularTabButton", "allTabButton", "recentTabButton", "raceTabButton", "favoritesTabButton", "homeAllButton", "m_VideoPromotionBtn" })
 			{
-				ServicesTests.Set(gui, tab, Tab(g, tab));
+				ServicesTests.Set(gui, tab, Tab(guiObject, tab));
 			}
 			TabButton(gui, "homeAllButton").gameObject.AddComponent<BoxCollider>();
-			ServicesTests.Set(gui, "raceTabDisableLayer", Child(g, "raceTabDisabled"));
+			ServicesTests.Set(gui, "raceTabDisableLayer", Child(guiObject, "raceTabDisabled"));
 			foreach (string machine in new[] { "machine1", "machine2" })
 			{
 				GameObject button = Prefab(machine, "lobby/" + machine);
@@ -511,7 +511,7 @@ namespace MelriRia.Tests
 			}
 		}
 
-		// ---- job 3: screens, popups, dialogs, the loading screen ----
+		// ---- screens, popups, dialogs, the loading screen ----
 
 		class BackListener : MonoBehaviour, IBackButtonListener
 		{
@@ -628,7 +628,7 @@ namespace MelriRia.Tests
 			AssertNoExceptions();
 		}
 
-		// ---- job 4: settings ----
+		// ---- settings ----
 
 		// The sound switch is kept in the player's preferences and applied to the volume
 		// when the settings are read again.
