@@ -19,13 +19,13 @@ namespace FlowCanvas{
 		}
 
 		public T ReadParameter<T>(string name){
-			object o = default(T);
+			object storedValue = default(T);
 			if (parameters != null){
-				parameters.TryGetValue(name, out o);
+				parameters.TryGetValue(name, out storedValue);
 			}
 			// A missing key and a wrong type both give default(T); e.g. an int read of a stored
 			// long gives 0.
-			return o is T? (T)o : default(T);
+			return storedValue is T? (T)storedValue : default(T);
 		}
 
 		public void WriteParameter<T>(string name, T value){

@@ -70,7 +70,7 @@ namespace FlowCanvas.Nodes
             // "a^2" as "a2".
             set
             {
-                //only alphanumeric characters (and the characters -+/*()). are excepted
+                //only letters, digits and the characters -+/*().% are kept
                 var chars = value.ToCharArray();
                 chars = Array.FindAll(chars, c => (char.IsLetterOrDigit(c) || c == '-' || c == '+' || c == '/' || c == '*' || c == ')' || c == '(' || c == '.' || c == '%'));
 
@@ -90,10 +90,10 @@ namespace FlowCanvas.Nodes
             var math = new DoubleExpression(_expression, variables);
             values.Clear();
             valueInputs.Clear();
-            foreach (var str in variables)
+            foreach (var variableName in variables)
             {
-                valueInputs.Add(str, AddValueInput<double>(str));
-                values.Add(str, 0);
+                valueInputs.Add(variableName, AddValueInput<double>(variableName));
+                values.Add(variableName, 0);
             }
 
             // Every input is pulled each time the output is read, and the formula is worked out on
@@ -180,13 +180,13 @@ namespace FlowCanvas.Nodes
                                     break;
                                 }
                             }
-                            var val = expression.Substring(start, end - start);
-                            if (!inputs.Contains(val))
+                            var variableName = expression.Substring(start, end - start);
+                            if (!inputs.Contains(variableName))
                             {
-                                inputs.Add(val);
+                                inputs.Add(variableName);
                             }
 
-                            vals.Add(val);
+                            vals.Add(variableName);
                             // Set to end - 1 so the loop's i++ lands on the operator itself.
                             i = end - 1;
                         }
@@ -223,7 +223,7 @@ namespace FlowCanvas.Nodes
                 int opIndex = 0;
 
                 // An empty expression has no operands, so this indexing throws.
-                double r = GetValue(vals[index], values);
+                double result = GetValue(vals[index], values);
                 index += 1;
                 while (opIndex < ops.Count)
                 {
@@ -232,49 +232,49 @@ namespace FlowCanvas.Nodes
                     if (c.Equals('+'))
                     {
                         // Addition and multiplication are written with the operand first, but both
-                        // are commutative, so the result is the same as r + v or r * v.
-                        r = GetValue(vals[index], values) + r;
+                        // are commutative, so this is the same as result + operand or result * operand.
+                        result = GetValue(vals[index], values) + result;
                     }
                     else if (c.Equals('-'))
                     {
-                        r -= GetValue(vals[index], values);
+                        result -= GetValue(vals[index], values);
                     }
                     else if (c.Equals('*'))
                     {
-                        r = GetValue(vals[index], values) * r;
+                        result = GetValue(vals[index], values) * result;
                     }
                     else if (c.Equals('/'))
                     {
                         // Dividing a double by zero gives infinity or NaN rather than an
                         // exception.
-                        r /= GetValue(vals[index], values);
+                        result /= GetValue(vals[index], values);
                     }
                     else if (c.Equals('%'))
                     {
-                        r %= GetValue(vals[index], values);
+                        result %= GetValue(vals[index], values);
                     }
                     index += 1;
                 }
 
-                return r;
+                return result;
             }
 
-            double GetValue(object val, Dictionary<string, double> values)
+            double GetValue(object operand, Dictionary<string, double> values)
             {
-                if (val is DoubleExpression)
-                    return ((DoubleExpression)val).Evaluate(values);
+                if (operand is DoubleExpression)
+                    return ((DoubleExpression)operand).Evaluate(values);
 
-                if (val is double)
+                if (operand is double)
                 {
-                    return (double)val;
+                    return (double)operand;
                 }
 
-                if (val is string)
+                if (operand is string)
                 {
 
                     // Throws if the name has no entry. RegisterPorts adds an entry for every name
                     // found in the parse.
-                    return values[(string)val];
+                    return values[(string)operand];
                 }
 
                 throw new Exception("Invalid value type in math expression");
@@ -301,7 +301,7 @@ namespace FlowCanvas.Nodes
             // with them any negation.
             set
             {
-                //only alphanumeric characters (and the characters !&|()). are excepted
+                //only letters and the characters &|() are kept
                 var chars = value.ToCharArray();
                 chars = Array.FindAll(chars,
                     c => (char.IsLetter(c) || c == '|' || c == '&' || c == ')' || c == '(')
@@ -317,10 +317,10 @@ namespace FlowCanvas.Nodes
             var logic = new BooleanExpression(_expression, variables);
             values.Clear();
             valueInputs.Clear();
-            foreach (var str in variables)
+            foreach (var variableName in variables)
             {
-                valueInputs.Add(str, AddValueInput<bool>(str));
-                values.Add(str, false);
+                valueInputs.Add(variableName, AddValueInput<bool>(variableName));
+                values.Add(variableName, false);
             }
 
             AddValueOutput<bool>("Value", () =>
@@ -412,12 +412,12 @@ namespace FlowCanvas.Nodes
                                     }
                                 }
                             }
-                            var val = expression.Substring(start, end - start);
-                            if (!boolInputs.Contains(val))
+                            var variableName = expression.Substring(start, end - start);
+                            if (!boolInputs.Contains(variableName))
                             {
-                                boolInputs.Add(val);
+                                boolInputs.Add(variableName);
                             }
-                            vals.Add(val);
+                            vals.Add(variableName);
 
                             i = end - 1;
                         }
@@ -433,7 +433,7 @@ namespace FlowCanvas.Nodes
                 int index = 0;
                 int opIndex = 0;
 
-                bool r = GetValue(vals[index], values);
+                bool result = GetValue(vals[index], values);
                 index += 1;
                 while (opIndex < ops.Count)
                 {
@@ -443,31 +443,31 @@ namespace FlowCanvas.Nodes
                     // decided.
                     if (c.Equals('|'))
                     {
-                        r = r || GetValue(vals[index], values);
+                        result = result || GetValue(vals[index], values);
                     }
                     else if (c.Equals('&'))
                     {
-                        r = r && GetValue(vals[index], values);
+                        result = result && GetValue(vals[index], values);
                     }
                     index += 1;
                 }
 
-                return r;
+                return result;
             }
 
-            bool GetValue(object val, Dictionary<string, bool> values)
+            bool GetValue(object operand, Dictionary<string, bool> values)
             {
-                if (val is BooleanExpression)
-                    return ((BooleanExpression)val).Evaluate(values);
+                if (operand is BooleanExpression)
+                    return ((BooleanExpression)operand).Evaluate(values);
 
-                if (val is bool)
+                if (operand is bool)
                 {
-                    return (bool)val;
+                    return (bool)operand;
                 }
 
-                if (val is string)
+                if (operand is string)
                 {
-                    return values[(string)val];
+                    return values[(string)operand];
                 }
 
                 throw new Exception("Invalid value type in math expression");

@@ -26,18 +26,18 @@ namespace FlowCanvas.Nodes{
 		
 		protected override void RegisterPorts(){
 			
-			var ins = new List<ValueInput<T>>();
+			var inputs = new List<ValueInput<T>>();
 			// Ports are named Element0, Element1 and so on; a new portCount needs the ports to be
 			// registered again.
 			for (int i = 0; i < portCount; i++)
 			{
-				ins.Add( AddValueInput<T>("Element" + i) );
+				inputs.Add( AddValueInput<T>("Element" + i) );
 			}
 
 			AddValueOutput<T[]>("Collection", ()=>{
 				// Builds a new array on each read, in port order; the default 4 ports give four
 				// elements.
-				return ins.Select(p => p.value).ToArray();
+				return inputs.Select(input => input.value).ToArray();
 			});
 		}
 	}

@@ -17,13 +17,13 @@ namespace FlowCanvas.Nodes{
 
 		protected override void RegisterPorts(){
 
-			var bb = AddValueInput<Blackboard>("Blackboard");
+			var blackboardInput = AddValueInput<Blackboard>("Blackboard");
 			var varName = AddValueInput<string>("Variable");
 
 			AddValueOutput<T>("Value", ()=>{
 				// Reads by name from the Blackboard that is wired in, not from the one this
 				// flowscript uses.
-				return bb.value.GetValue<T>(varName.value);
+				return blackboardInput.value.GetValue<T>(varName.value);
 			});
 		}
 

@@ -29,14 +29,14 @@ namespace FlowCanvas.Nodes
 		public abstract void Invoke(TInstance instance, T1 a);
 
 		protected override void RegisterPorts () {
-			var inst = AddValueInput<TInstance>( ParadoxNotion.ReflectionTools.FriendlyName(typeof(TInstance)) );
+			var instanceInput = AddValueInput<TInstance>( ParadoxNotion.ReflectionTools.FriendlyName(typeof(TInstance)) );
 			// Port names come from Invoke's parameter names. Index 0 is the instance.
 			var a = AddValueInput<T1>( ParadoxNotion.StringUtils.SplitCamelCase(parameters[1].Name) );
 			var next = AddFlowOutput("Out");
 
 			AddFlowInput("In", delegate(Flow f) {
 				// Reads the values, runs Invoke, and then always continues to "Out".
-				Invoke(inst.value, a.value);
+				Invoke(instanceInput.value, a.value);
 				next.Call(f);
 			});
 		}
@@ -53,13 +53,13 @@ namespace FlowCanvas.Nodes
 		public abstract void Invoke(TInstance instance, T1 a, T2 b);
 
 		protected override void RegisterPorts () {
-			var inst = AddValueInput<TInstance>( ParadoxNotion.ReflectionTools.FriendlyName(typeof(TInstance)) );
+			var instanceInput = AddValueInput<TInstance>( ParadoxNotion.ReflectionTools.FriendlyName(typeof(TInstance)) );
 			a = AddValueInput<T1>( ParadoxNotion.StringUtils.SplitCamelCase(parameters[1].Name) );
 			b = AddValueInput<T2>( ParadoxNotion.StringUtils.SplitCamelCase(parameters[2].Name) );
 			var next = AddFlowOutput("Out");
 
 			AddFlowInput("In", delegate(Flow f) {
-				Invoke(inst.value, a.value, b.value);
+				Invoke(instanceInput.value, a.value, b.value);
 				next.Call(f);
 			});
 		}
@@ -91,14 +91,14 @@ namespace FlowCanvas.Nodes
 
 		protected override void RegisterPorts()
 		{
-			var inst = AddValueInput<TInstance>( ParadoxNotion.ReflectionTools.FriendlyName(typeof(TInstance)) );
+			var instanceInput = AddValueInput<TInstance>( ParadoxNotion.ReflectionTools.FriendlyName(typeof(TInstance)) );
 			a = AddValueInput<T1>( ParadoxNotion.StringUtils.SplitCamelCase(parameters[1].Name) );
 			b = AddValueInput<T2>( ParadoxNotion.StringUtils.SplitCamelCase(parameters[2].Name) );
 			c = AddValueInput<T3>( ParadoxNotion.StringUtils.SplitCamelCase(parameters[3].Name) );
 			var next = AddFlowOutput("Out");
 
 			AddFlowInput("In", delegate(Flow f) {
-				Invoke(inst.value, a.value, b.value, c.value);
+				Invoke(instanceInput.value, a.value, b.value, c.value);
 				next.Call(f);
 			});
 		}
