@@ -112,11 +112,11 @@ public class BalanceTierSystemPopup : MonoBehaviour
 		// keep-playing state instead of claim.
 		fullPremiumCurrencyAmount = (long)premiumCurrencyCollected;
 		premiumCurrencyText.text = Tools.getNumericFormatString(fullPremiumCurrencyAmount);
-		PandaBalanceTierComponentUI component = tierObject.GetComponent<PandaBalanceTierComponentUI>();
-		component.tierGemSlider.SetActive(false);
-		component.crown.gameObject.SetActive(false);
-		component.progBar.gameObject.transform.parent.gameObject.SetActive(false);
-		component.maskObject.gameObject.SetActive(false);
+		PandaBalanceTierComponentUI tierUI = tierObject.GetComponent<PandaBalanceTierComponentUI>();
+		tierUI.tierGemSlider.SetActive(false);
+		tierUI.crown.gameObject.SetActive(false);
+		tierUI.progBar.gameObject.transform.parent.gameObject.SetActive(false);
+		tierUI.maskObject.gameObject.SetActive(false);
 		colorText.text = dynamicColorText;
 		colorText.transform.position = tierObject.transform.position + new Vector3(0f, 0f, -1f);
 		if (fullPremiumCurrencyAmount > 0)
@@ -241,11 +241,11 @@ public class BalanceTierSystemPopup : MonoBehaviour
 
 	private void onInfoClick()
 	{
-		GameObject obj = UnityEngine.Object.Instantiate(infoScreenPrefab);
-		TextMeshPro componentInChildren = obj.GetComponentInChildren<TextMeshPro>();
+		GameObject infoScreen = UnityEngine.Object.Instantiate(infoScreenPrefab);
+		TextMeshPro infoText = infoScreen.GetComponentInChildren<TextMeshPro>();
 		// The info text is a format string whose {0} is filled with the number of configured
 		// balance tiers.
-		componentInChildren.text = string.Format(componentInChildren.text, AppSettingsManager.Instance.BalanceTiersDefinitionsList.Count.ToString());
+		infoText.text = string.Format(infoText.text, AppSettingsManager.Instance.BalanceTiersDefinitionsList.Count.ToString());
 		onExit();
 	}
 }

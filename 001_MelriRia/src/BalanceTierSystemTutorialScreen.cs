@@ -134,18 +134,18 @@ public class BalanceTierSystemTutorialScreen : MonoBehaviour
 	{
 		// HUD buttons under the highlighted objects are disabled for the tutorial's length and
 		// re-enabled only in closeScreen.
-		tk2dUIItem[] array = tierObject.GetComponentsInChildren<tk2dUIItem>();
-		foreach (tk2dUIItem item in array)
+		tk2dUIItem[] hudButtons = tierObject.GetComponentsInChildren<tk2dUIItem>();
+		foreach (tk2dUIItem item in hudButtons)
 		{
 			item.enabled = false;
 		}
-		array = premiumBalanceObject.GetComponentsInChildren<tk2dUIItem>();
-		foreach (tk2dUIItem item in array)
+		hudButtons = premiumBalanceObject.GetComponentsInChildren<tk2dUIItem>();
+		foreach (tk2dUIItem item in hudButtons)
 		{
 			item.enabled = false;
 		}
-		array = balanceObject.GetComponentsInChildren<tk2dUIItem>();
-		foreach (tk2dUIItem item in array)
+		hudButtons = balanceObject.GetComponentsInChildren<tk2dUIItem>();
+		foreach (tk2dUIItem item in hudButtons)
 		{
 			item.enabled = false;
 		}
@@ -321,18 +321,18 @@ public class BalanceTierSystemTutorialScreen : MonoBehaviour
 	/// </summary>
 	private void closeScreen()
 	{
-		tk2dUIItem[] componentsInChildren = m_TierObject.GetComponentsInChildren<tk2dUIItem>();
-		foreach (tk2dUIItem item in componentsInChildren)
+		tk2dUIItem[] hudButtons = m_TierObject.GetComponentsInChildren<tk2dUIItem>();
+		foreach (tk2dUIItem item in hudButtons)
 		{
 			item.enabled = true;
 		}
-		componentsInChildren = m_PremiumBalanceObject.GetComponentsInChildren<tk2dUIItem>();
-		foreach (tk2dUIItem item in componentsInChildren)
+		hudButtons = m_PremiumBalanceObject.GetComponentsInChildren<tk2dUIItem>();
+		foreach (tk2dUIItem item in hudButtons)
 		{
 			item.enabled = true;
 		}
-		componentsInChildren = m_BalanceObject.GetComponentsInChildren<tk2dUIItem>();
-		foreach (tk2dUIItem item in componentsInChildren)
+		hudButtons = m_BalanceObject.GetComponentsInChildren<tk2dUIItem>();
+		foreach (tk2dUIItem item in hudButtons)
 		{
 			item.enabled = true;
 		}

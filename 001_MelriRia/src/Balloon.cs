@@ -37,9 +37,9 @@ public class Balloon : MonoBehaviour
 
 		//Balloon Random Animation
 		if (BalloonCollider.enabled) {
-			Vector2 movementVectorLeft = new Vector2 (0, 10.0f);
+			Vector2 upwardForce = new Vector2 (0, 10.0f);
 			// Upward force of (0, 10) * 1000 = (0, 10000) in a single call, applied once at start.
-			BalloonBody.AddForce (movementVectorLeft * 1000.0f);
+			BalloonBody.AddForce (upwardForce * 1000.0f);
 
 			Vector2 forceVector = new Vector2 (UnityEngine.Random.Range (0, 10), UnityEngine.Random.Range (0, 10));
 			Vector2 positionVector = new Vector2 (UnityEngine.Random.Range (0f, gameObject.GetComponent<Renderer> ().bounds.size.x), UnityEngine.Random.Range (0f, gameObject.GetComponent<Renderer> ().bounds.size.y));

@@ -57,24 +57,24 @@ public class BonanzaSlidingMenu : MonoBehaviour
 
         arrowSprite.GetComponent<BonanzaTrailBottomMenuScaleAnimation>().enabled = false;
 
-        GoTweenChain chain1 = new GoTweenChain();
+        GoTweenChain arrowFlip = new GoTweenChain();
 
         // The arrow shrinks to zero, flips 180 degrees while invisible, then grows back, so it
         // points the other way without showing the rotation.
-        GoTween scaleOut1 = arrowSprite.transform.scaleTo(0.12f, Vector3.zero)
+        GoTween arrowShrink = arrowSprite.transform.scaleTo(0.12f, Vector3.zero)
             .setOnCompleteHandler(t => {
                 arrowSprite.transform.Rotate(new Vector3(0f, 0f, 180f));
             });
 
-        GoTween scaleIn1 = arrowSprite.transform.scaleTo(0.12f, Vector3.one);
+        GoTween arrowGrow = arrowSprite.transform.scaleTo(0.12f, Vector3.one);
 
-        chain1.append(scaleOut1).append(scaleIn1);
+        arrowFlip.append(arrowShrink).append(arrowGrow);
 
         // Only the content tween reports completion; the arrow chain is not awaited.
         scaleIn.setOnCompleteHandler(onFinish);
 
         Go.addTween(scaleIn);
-        chain1.play();
+        arrowFlip.play();
     }
 
     private void animateClose(System.Action<AbstractGoTween> onFinish)
@@ -85,20 +85,20 @@ public class BonanzaSlidingMenu : MonoBehaviour
 
         arrowSprite.GetComponent<BonanzaTrailBottomMenuScaleAnimation>().enabled = false;
         
-        GoTweenChain chain1 = new GoTweenChain();
+        GoTweenChain arrowFlip = new GoTweenChain();
 
-        GoTween scaleOut1 = arrowSprite.transform.scaleTo(0.12f, Vector3.zero)
+        GoTween arrowShrink = arrowSprite.transform.scaleTo(0.12f, Vector3.zero)
             .setOnCompleteHandler(t => {
                 arrowSprite.transform.Rotate(new Vector3(0f, 0f, 180f));
             });
-        GoTween scaleIn1 = arrowSprite.transform.scaleTo(0.12f, Vector3.one);
+        GoTween arrowGrow = arrowSprite.transform.scaleTo(0.12f, Vector3.one);
 
-        chain1.append(scaleOut1).append(scaleIn1);
+        arrowFlip.append(arrowShrink).append(arrowGrow);
 
         scaleOut.setOnCompleteHandler(onFinish);
 
         Go.addTween(scaleOut);
-        chain1.play();
+        arrowFlip.play();
     }
 
     private void onOpen(AbstractGoTween tween)

@@ -57,20 +57,21 @@ public class CascadingAnimatorComponent : ICascadingAnimatorComponent
 			reelSystem.reelsList[r].removeNonResultReelObjects();
 
 			Reel reel = reelSystem.reelsList[r];
-			for (int s = reel.symbolList.Count, i = 0; i < s; i++) 
+			for (int symbolCount = reel.symbolList.Count, i = 0; i < symbolCount; i++) 
 			{
 				Symbol symbol = reel.symbolList [i];
-				Symbol returnSymbol = reelSystem.InstantiateSymbol(resourceRequestTag);
+				Symbol fallingCopy = reelSystem.InstantiateSymbol(resourceRequestTag);
 				List<string> spriteNames = new List<string> {symbol.spriteName};
-				returnSymbol.setSymbol((int)symbol.symbolIndex, spriteNames, machineSettings.HEIGHT_CONFIGURATION);
-				reel.setCascadeSymbolWithSideExperiences(returnSymbol,null, spriteNames, machineSettings);
+				fallingCopy.setSymbol((int)symbol.symbolIndex, spriteNames, machineSettings.HEIGHT_CONFIGURATION);
+				reel.setCascadeSymbolWithSideExperiences(fallingCopy,null, spriteNames, machineSettings);
 				// Counts from the bottom starting at 1: with 3 symbols, index 0 gives 3 and index
 				// 2 gives 1.
-				int indexFromBottom = s - i;
-				// Starts each copy s rows above its resting row. With 3 symbols at a spacing of
-				// 100, the top one (index 0) starts at 500 and lands at 200 after moving down 300.
-				returnSymbol.transform.position = reel.positionToAdd + new Vector3 (0, reel.yDistanceBetweenSymbols * (indexFromBottom + (s - 1)), 0);
-				float symbolMoveDistance = -1 * (reel.yDistanceBetweenSymbols * s);
+				int indexFromBottom = symbolCount - i;
+				// Starts each copy symbolCount rows above its resting row. With 3 symbols at a
+				// spacing of 100, the top one (index 0) starts at 500 and lands at 200 after moving
+				// down 300.
+				fallingCopy.transform.position = reel.positionToAdd + new Vector3 (0, reel.yDistanceBetweenSymbols * (indexFromBottom + (symbolCount - 1)), 0);
+				float symbolMoveDistance = -1 * (reel.yDistanceBetweenSymbols * symbolCount);
 				// Lower symbols start first and each reel to the right starts later. With
 				// delayPerRow 0.02 and delayPerColumn 0.1, the bottom symbol of reel 2 waits 0.02
 				// + 0.2 = 0.22 before scaling.
@@ -78,7 +79,7 @@ public class CascadingAnimatorComponent : ICascadingAnimatorComponent
 				symbolDelay *= speedFactor;
 				// The copy is moved, but the original symbol is what gets passed to
 				// onSymbolStopped.
-				flow.insert(symbolDelay, tweenSymbolDownBy(returnSymbol, symbolMoveDistance, symbol, 
+				flow.insert(symbolDelay, tweenSymbolDownBy(fallingCopy, symbolMoveDistance, symbol, 
 				    (returningSymbol) => 
 				    {
 						playCascadeHit();
@@ -89,7 +90,7 @@ public class CascadingAnimatorComponent : ICascadingAnimatorComponent
 						}
 					})
 				);
-				animationSymbols.Add(returnSymbol);
+				animationSymbols.Add(fallingCopy);
 			}
 		}
 		flow.setOnCompleteHandler(
@@ -214,10 +215,10 @@ public class CascadingAnimatorComponent : ICascadingAnimatorComponent
 					int moveRowsFactor = 1;
 					Symbol symbol = reelSystem.InstantiateSymbol(resourceRequestTag);
 					List<string> spriteNames = machineSettings.SYMBOL_SPRITES_DEFINITIONS.GetSymbolSpriteNames((OddsData.SYMBOLS)symbolId, nextSpinResult.resultSet.actualSymbols[r][s].itemIdentifier);
-					MelriRia.ResultSymbolData dimensions = nextSpinResult.resultSet.actualSymbols[r][s];
+					MelriRia.ResultSymbolData resultSymbolData = nextSpinResult.resultSet.actualSymbols[r][s];
 					symbol.setSymbol(symbolId, spriteNames, machineSettings.HEIGHT_CONFIGURATION);
 
-					reel.setCascadeSymbolWithSideExperiences(symbol, dimensions, spriteNames, machineSettings);
+					reel.setCascadeSymbolWithSideExperiences(symbol, resultSymbolData, spriteNames, machineSettings);
 					// Positions are measured from the current top symbol, so the new symbols stack
 					// upward in order: s = 0 sits cascadingSymbols rows above it and lands on the
 					// top row.
@@ -283,11 +284,11 @@ public class CascadingAnimatorComponent : ICascadingAnimatorComponent
 			lastHitSoundTime = Time.time;
 			// Random.Range with ints excludes the maximum, so a setting of N gives 0..N-1, and 0
 			// selects the plain "cascade_hit" sound. A setting of 0 or 1 always gives 0.
-			int numberOfCascadeHitSounds = UnityEngine.Random.Range(0, machineSettings.data.cascadeAnimationSettings.numberOfCascadeHitSounds);
+			int cascadeHitSoundIndex = UnityEngine.Random.Range(0, machineSettings.data.cascadeAnimationSettings.numberOfCascadeHitSounds);
 			
-			if(0 < numberOfCascadeHitSounds)
+			if(0 < cascadeHitSoundIndex)
 			{
-				string cascadeHitSoundName = string.Format("cascade_hit_{0}", numberOfCascadeHitSounds);
+				string cascadeHitSoundName = string.Format("cascade_hit_{0}", cascadeHitSoundIndex);
 				SoundManager.sharedManager().playEffectAndDestroy(ResourceManager.sharedManager.LoadSound(cascadeHitSoundName, resourceRequestTag));
 			}
 		else

@@ -56,7 +56,7 @@ public class CascadingMatchAnyAnimatorComponent : ICascadingAnimatorComponent
 		for (int r = 0; r < reelSystem.reelsList.Count; r++) 
 		{
 			Reel reel = reelSystem.reelsList[r];
-			for (int s = reel.symbolList.Count, i = 0; i < s; i++) 
+			for (int symbolCount = reel.symbolList.Count, i = 0; i < symbolCount; i++) 
 			{
 				Symbol symbol = reel.symbolList [i];
 
@@ -64,9 +64,9 @@ public class CascadingMatchAnyAnimatorComponent : ICascadingAnimatorComponent
 				// already shows.
 				List<string> spriteNames = machineSettings.SYMBOL_SPRITES_DEFINITIONS.GetSymbolSpriteNames((OddsData.SYMBOLS)symbol.symbolIndex, symbol.dimensions.itemIdentifier);
 		
-				int indexFromBottom = s - i;
-				symbol.transform.position = reel.positionToAdd + new Vector3 (0, reel.yDistanceBetweenSymbols * (indexFromBottom + (s - 1)), 0);
-				float symbolMoveDistance = -1 * (reel.yDistanceBetweenSymbols * s);
+				int indexFromBottom = symbolCount - i;
+				symbol.transform.position = reel.positionToAdd + new Vector3 (0, reel.yDistanceBetweenSymbols * (indexFromBottom + (symbolCount - 1)), 0);
+				float symbolMoveDistance = -1 * (reel.yDistanceBetweenSymbols * symbolCount);
 				float symbolDelay = indexFromBottom * delayStepPerRow + r * delayStepPerColumn;
 				flow.insert(symbolDelay * delayFactor, tweenSymbolDownBy(symbol, symbolMoveDistance, symbol, 
 				    (returningSymbol) => 
@@ -270,11 +270,11 @@ public class CascadingMatchAnyAnimatorComponent : ICascadingAnimatorComponent
 		if(minBetweenHitSounds < Time.time - lastHitSoundTime)
 		{
 			lastHitSoundTime = Time.time;
-			int numberOfCascadeHitSounds = UnityEngine.Random.Range(0, machineSettings.data.cascadeAnimationSettings.numberOfCascadeHitSounds);
+			int cascadeHitSoundIndex = UnityEngine.Random.Range(0, machineSettings.data.cascadeAnimationSettings.numberOfCascadeHitSounds);
 			
-			if(0 < numberOfCascadeHitSounds)
+			if(0 < cascadeHitSoundIndex)
 			{
-				string cascadeHitSoundName = string.Format("cascade_hit_{0}", numberOfCascadeHitSounds);
+				string cascadeHitSoundName = string.Format("cascade_hit_{0}", cascadeHitSoundIndex);
 				SoundManager.sharedManager().playEffectAndDestroy(ResourceManager.sharedManager.LoadSound(cascadeHitSoundName, resourceRequestTag));
 			}
 		else

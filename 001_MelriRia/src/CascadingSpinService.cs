@@ -183,9 +183,9 @@ public class CascadingSpinService : AbstractSpinService, ISpinService
         }
         if (machineSettings.data.sideExperiencesConfiguration.hasEnforceReelStateExperience)
         {
-            EnforceReelStateSideExperience respinSideExperience = new EnforceReelStateSideExperience(machineSettings);
-            sideExperiences.Add(respinSideExperience);
-            oddService.addSideExperienceParser(respinSideExperience.getSideExperinceOddsParser());
+            EnforceReelStateSideExperience enforceReelStateSideExperience = new EnforceReelStateSideExperience(machineSettings);
+            sideExperiences.Add(enforceReelStateSideExperience);
+            oddService.addSideExperienceParser(enforceReelStateSideExperience.getSideExperinceOddsParser());
         }
         if(machineSettings.data.sideExperiencesConfiguration.hasDragonChiliSideExperience)
         {
@@ -279,28 +279,28 @@ public class CascadingSpinService : AbstractSpinService, ISpinService
 
     public IGambleResult gamble(float odds, long bet)
     {
-        IGambleResult gr = new GambleResult();
+        IGambleResult gambleResult = new GambleResult();
         // The payout multiplier is the inverse of the win chance, so the expected return is
         // CONSTANT_GAMBLE_PAYOUT times the bet. For example, a constant of 1 with odds of 0.5
         // gives a multiplier of 2, and a bet of 100 then pays 200.
         double reward = machineSettings.CONSTANT_GAMBLE_PAYOUT / odds;
-        gr.bet = bet;
+        gambleResult.bet = bet;
         // The stake is always taken, and it is paid back only as part of a win.
-        player.addBalance(-gr.bet);
+        player.addBalance(-gambleResult.bet);
         float random = UnityEngine.Random.value;
         // Random.value lies in the range 0 to 1, so the win chance equals odds.
         if (random < odds)
         {
-            gr.winAmount = (long)(reward * bet);
-            player.addBalance(gr.winAmount);
+            gambleResult.winAmount = (long)(reward * bet);
+            player.addBalance(gambleResult.winAmount);
         }
 
         foreach (ISideExperience sideExperience in sideExperiences)
         {
-            sideExperience.onGambleEnd(gr.winAmount,bet);
+            sideExperience.onGambleEnd(gambleResult.winAmount,bet);
         }
-        AnalyticsManager.sharedManager().ReportSpin(gr.winAmount, 1, gr.bet, "N/A", "gamble", player.getBalanceTier(), 0f, "N/A",0);
-        return gr;
+        AnalyticsManager.sharedManager().ReportSpin(gambleResult.winAmount, 1, gambleResult.bet, "N/A", "gamble", player.getBalanceTier(), 0f, "N/A",0);
+        return gambleResult;
     }
 
     /// <summary>
@@ -731,23 +731,23 @@ public class CascadingSpinService : AbstractSpinService, ISpinService
             OddsData newOddsData = new OddsData(oddsData);
             newOdds.Add(newOddsData);
 
-            SymbolOddsData NORMAL_8 = newOddsData.getOddForSymbol(OddsData.SYMBOLS.NORMAL_8.ToString());
-            if (NORMAL_8 != null)
+            SymbolOddsData normal8Odds = newOddsData.getOddForSymbol(OddsData.SYMBOLS.NORMAL_8.ToString());
+            if (normal8Odds != null)
             {
-                int totalProbability = newOddsData.getOddForSymbol(OddsData.SYMBOLS.NORMAL_8.ToString()).probability;
+                int normal8Prob = newOddsData.getOddForSymbol(OddsData.SYMBOLS.NORMAL_8.ToString()).probability;
                 int scatterProb = newOddsData.getOddForSymbol(OddsData.SYMBOLS.SCATTER.ToString()).probability;
                 newOddsData.setOddForSymbol(OddsData.SYMBOLS.SCATTER, 0);
-                newOddsData.setOddForSymbol(OddsData.SYMBOLS.NORMAL_8, totalProbability + scatterProb);
+                newOddsData.setOddForSymbol(OddsData.SYMBOLS.NORMAL_8, normal8Prob + scatterProb);
 
-                int NORMAL_7 = newOddsData.getOddForSymbol(OddsData.SYMBOLS.NORMAL_7.ToString()).probability;
+                int normal7Prob = newOddsData.getOddForSymbol(OddsData.SYMBOLS.NORMAL_7.ToString()).probability;
                 int bonusProb = newOddsData.getOddForSymbol(OddsData.SYMBOLS.BONUS.ToString()).probability;
                 newOddsData.setOddForSymbol(OddsData.SYMBOLS.BONUS, 0);
-                newOddsData.setOddForSymbol(OddsData.SYMBOLS.NORMAL_7, NORMAL_7 + bonusProb);
+                newOddsData.setOddForSymbol(OddsData.SYMBOLS.NORMAL_7, normal7Prob + bonusProb);
 
-                int NORMAL_6 = newOddsData.getOddForSymbol(OddsData.SYMBOLS.NORMAL_6.ToString()).probability;
+                int normal6Prob = newOddsData.getOddForSymbol(OddsData.SYMBOLS.NORMAL_6.ToString()).probability;
                 int jackpotProb = newOddsData.getOddForSymbol(OddsData.SYMBOLS.JACKPOT.ToString()).probability;
                 newOddsData.setOddForSymbol(OddsData.SYMBOLS.JACKPOT, 0);
-                newOddsData.setOddForSymbol(OddsData.SYMBOLS.NORMAL_6, NORMAL_6 + jackpotProb);
+                newOddsData.setOddForSymbol(OddsData.SYMBOLS.NORMAL_6, normal6Prob + jackpotProb);
             }
 
         }

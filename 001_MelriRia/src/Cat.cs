@@ -52,14 +52,14 @@ public class Cat : MonoBehaviour {
 		scoreText.gameObject.SetActive(true);
 		scoreText.text = "+" + amount;
 
-		GoTweenConfig scoreTextTween = new GoTweenConfig();
-		scoreTextTween.setEaseType(GoEaseType.ExpoInOut);
+		GoTweenConfig scoreTextConfig = new GoTweenConfig();
+		scoreTextConfig.setEaseType(GoEaseType.ExpoInOut);
 		// Moves the text 100 units up, relative to where it starts, over 2 s, then hides it.
 		PositionTweenProperty prop = new PositionTweenProperty( new Vector3(0, 100, 0), true, true);
-		scoreTextTween.addTweenProperty(prop);
+		scoreTextConfig.addTweenProperty(prop);
 		// This second ease type replaces the ExpoInOut set earlier, so the float is linear.
-		scoreTextTween.setEaseType(GoEaseType.Linear);
-		GoTween tween = new GoTween(scoreText.transform, 2f, scoreTextTween, (AbstractGoTween onComplete) => {
+		scoreTextConfig.setEaseType(GoEaseType.Linear);
+		GoTween tween = new GoTween(scoreText.transform, 2f, scoreTextConfig, (AbstractGoTween onComplete) => {
 			scoreText.gameObject.SetActive(false);
 		});
 		Go.addTween(tween);

@@ -22,14 +22,14 @@ public sealed class ColorTween : ValueTween<Color> {
 	
 	protected override object GetValueTarget(System.Action<Color> onValueChanged) {
 		targetIsComponent = true;
-		Transform t = target.value;
-		tk2dSprite sprite = t.GetComponent<tk2dSprite>();
+		Transform targetTransform = target.value;
+		tk2dSprite sprite = targetTransform.GetComponent<tk2dSprite>();
 		if (sprite) {
 			return sprite;
 		}
-		var old = t.GetComponent<SpriteRenderer>();
-		if (old) {
-			return old;
+		var spriteRenderer = targetTransform.GetComponent<SpriteRenderer>();
+		if (spriteRenderer) {
+			return spriteRenderer;
 		}
 		// With no tk2dSprite or SpriteRenderer, a detached colour is tweened instead and reported
 		// through On Value.

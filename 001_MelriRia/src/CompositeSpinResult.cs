@@ -121,12 +121,12 @@ public class CompositeSpinResult : ISpinResult
     public long getTotalBet()
     {
         // Sums bet times lines per child, e.g. 10 x 20 plus 5 x 10 gives 250.
-        long bet = 0;
+        long totalBet = 0;
         foreach (ISpinResult spinResult in serviceToResultDict.Values)
         {
-            bet += spinResult.bet * spinResult.lines;
+            totalBet += spinResult.bet * spinResult.lines;
         }
-        return bet;
+        return totalBet;
     }
     /// <summary>
     /// Gets the total bet that we should report to hall of fame.

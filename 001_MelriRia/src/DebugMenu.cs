@@ -112,9 +112,9 @@ public class DebugMenu : MonoBehaviour
             machineGUI.setPremiumBalance(player.getPremiumBalance());
         };
 
-        luckyCallToggle.OnToggle += (tk2dUIToggleButton _obj) =>
+        luckyCallToggle.OnToggle += (tk2dUIToggleButton toggle) =>
         {
-            spinService.setLuckyCallDebug(_obj.IsOn);
+            spinService.setLuckyCallDebug(toggle.IsOn);
         };
         
         if (maxLevelBtn != null)
@@ -131,7 +131,7 @@ public class DebugMenu : MonoBehaviour
         buttons = transform.Find("ScrollableArea_Vertical").gameObject;
     }
 
-    private void UseDebugHost_OnToggle(tk2dUIToggleButton obj)
+    private void UseDebugHost_OnToggle(tk2dUIToggleButton toggle)
     {
 
     }
@@ -193,85 +193,85 @@ public class DebugMenu : MonoBehaviour
     private void onLevelUpPress()
     {
         // Tops the score up to exactly the threshold for the current level.
-        double newDouble = MelriRia.LevelComponent.getLevelUpNeededScore(player.getLevel()); 
+        double levelUpScore = MelriRia.LevelComponent.getLevelUpNeededScore(player.getLevel()); 
         // The cast to int truncates the threshold and overflows past int range before the
         // subtraction.
-        long amountNeeded = (int)newDouble - player.getScore();
+        long amountNeeded = (int)levelUpScore - player.getScore();
         player.addScore(amountNeeded);
     }
 
-    private void onJackpotToggle(tk2dUIToggleButton obj)
+    private void onJackpotToggle(tk2dUIToggleButton toggle)
     {
-        spinService.setJackpotDebug(obj.IsOn);
+        spinService.setJackpotDebug(toggle.IsOn);
     }
 
-    private void onMysteryBoxToggle(tk2dUIToggleButton obj)
+    private void onMysteryBoxToggle(tk2dUIToggleButton toggle)
     {
-        spinService.setMysteryBoxDebug(obj.IsOn);
+        spinService.setMysteryBoxDebug(toggle.IsOn);
     }
 
-    private void onWildtoggle(tk2dUIToggleButton obj)
+    private void onWildtoggle(tk2dUIToggleButton toggle)
     {
-        spinService.setWildDebug(obj.IsOn);
+        spinService.setWildDebug(toggle.IsOn);
     }
 
-    private void onBonusToggle(tk2dUIToggleButton obj)
+    private void onBonusToggle(tk2dUIToggleButton toggle)
     {
-        spinService.setBonusDebug(obj.IsOn);
+        spinService.setBonusDebug(toggle.IsOn);
     }
 
-    private void onScatterToggle(tk2dUIToggleButton obj)
+    private void onScatterToggle(tk2dUIToggleButton toggle)
     {
-        spinService.setScatterDebug(obj.IsOn);
+        spinService.setScatterDebug(toggle.IsOn);
     }
 
-	private void onSackToggle(tk2dUIToggleButton obj){
-		spinService.setSackDebug(obj.IsOn);
+	private void onSackToggle(tk2dUIToggleButton toggle){
+		spinService.setSackDebug(toggle.IsOn);
 	}
 
-	private void onDragonToggle(tk2dUIToggleButton obj){
-		spinService.setDragonDebug(obj.IsOn);
+	private void onDragonToggle(tk2dUIToggleButton toggle){
+		spinService.setDragonDebug(toggle.IsOn);
 	}
     
     
-    private void onPuzzleToggle(tk2dUIToggleButton obj)
+    private void onPuzzleToggle(tk2dUIToggleButton toggle)
     {
-        spinService.setPuzzleDebug(obj.IsOn);
+        spinService.setPuzzleDebug(toggle.IsOn);
     }
     
-    private void onSideBarToggle(tk2dUIToggleButton obj)
+    private void onSideBarToggle(tk2dUIToggleButton toggle)
     {
-        spinService.setSideBarDebug(obj.IsOn);
+        spinService.setSideBarDebug(toggle.IsOn);
     }
 
-    private void onCoinRainToggle(tk2dUIToggleButton obj)
+    private void onCoinRainToggle(tk2dUIToggleButton toggle)
     {
-        spinService.setCoinRainDebug(obj.IsOn);
+        spinService.setCoinRainDebug(toggle.IsOn);
     }
 
-    private void onGenieToggle(tk2dUIToggleButton obj)
+    private void onGenieToggle(tk2dUIToggleButton toggle)
     {
-        spinService.setGenieDebug(obj.IsOn);
+        spinService.setGenieDebug(toggle.IsOn);
     }
 
-    private void onMatchAnyGenieToggle(tk2dUIToggleButton obj)
+    private void onMatchAnyGenieToggle(tk2dUIToggleButton toggle)
     {
-        spinService.setMatchAnyGenieDebug(obj.IsOn);
+        spinService.setMatchAnyGenieDebug(toggle.IsOn);
     }
 
-    private void onMatchAnyWildToggle(tk2dUIToggleButton obj)
+    private void onMatchAnyWildToggle(tk2dUIToggleButton toggle)
     {
-        spinService.setMatchAnyWildDebug(obj.IsOn);
+        spinService.setMatchAnyWildDebug(toggle.IsOn);
     }
     
-    private void onRespinToggle(tk2dUIToggleButton obj)
+    private void onRespinToggle(tk2dUIToggleButton toggle)
     {
-        spinService.setRespinDebug(obj.IsOn);
+        spinService.setRespinDebug(toggle.IsOn);
     }
 
-    private void onChallengeToggle(tk2dUIToggleButton obj)
+    private void onChallengeToggle(tk2dUIToggleButton toggle)
     {
-        spinService.setChallengeDebug(obj.IsOn);
+        spinService.setChallengeDebug(toggle.IsOn);
     }
     
 	public DebugMenu Construct(IDebugSpinService spinService, MelriRia.Player player, System.Action BonusSkip, MachineGUI machineGUI)
@@ -297,10 +297,10 @@ public class DebugMenu : MonoBehaviour
 	/// </summary>
 	public static DebugMenu Create(IDebugSpinService spinService, MelriRia.Player player, System.Action BonusSkip, MelriRia.MachineSettings settings, MachineGUI machineGUI)
     {
-		GameObject resource = ResourceManager.sharedManager.LoadPrefab("DebugMenu", settings.MACHINE_TAG);
-        GameObject manager = (GameObject)GameObject.Instantiate(resource);
-		DebugMenu me = manager.GetComponent<DebugMenu>();
-        DebugMenu result = me.Construct(spinService, player, BonusSkip, machineGUI);
+		GameObject prefab = ResourceManager.sharedManager.LoadPrefab("DebugMenu", settings.MACHINE_TAG);
+        GameObject menuObject = (GameObject)GameObject.Instantiate(prefab);
+		DebugMenu debugMenu = menuObject.GetComponent<DebugMenu>();
+        DebugMenu result = debugMenu.Construct(spinService, player, BonusSkip, machineGUI);
         result.setManualResultSets(settings);
         return result;
     }
@@ -318,22 +318,22 @@ public class DebugMenu : MonoBehaviour
             resultSetButtons[j] = new ResultSetButton[rows];
         }
 
-        System.Collections.Generic.List<string> resultSet = new System.Collections.Generic.List<string>();
+        System.Collections.Generic.List<string> optionIdentifiers = new System.Collections.Generic.List<string>();
         // Collects each distinct symbol identifier once, in dictionary order, as the choices for a
         // cell.
         foreach (string key in settings.HEIGHT_CONFIGURATION.getFullSymbolDimensionList().Keys)
         {
             string itemIndentifier = settings.HEIGHT_CONFIGURATION.getFullSymbolDimensionList()[key].itemIdentifier;
 
-            if (!resultSet.Contains(itemIndentifier))
+            if (!optionIdentifiers.Contains(itemIndentifier))
             {
                 // The bonus symbol is offered only when the machine has a bonus configured.
                 if (itemIndentifier == OddsData.SYMBOLS.BONUS.ToString() && !settings.BONUS_CONFIGURATION.hasBonus)
                     continue;
-                resultSet.Add(itemIndentifier);
+                optionIdentifiers.Add(itemIndentifier);
             }
         }
-        possibleResults = new ResultSetButton[resultSet.Count];
+        possibleResults = new ResultSetButton[optionIdentifiers.Count];
         int xPosMultiple = 0;
         //Creates the option Buttons
         for (int q = 0; q < possibleResults.Length; q++)
@@ -346,8 +346,8 @@ public class DebugMenu : MonoBehaviour
             possibleResults[q].button = ((GameObject)current).GetComponent<tk2dUIItem>();
             possibleResults[q].button.OnClickUIItem += onResultSetOptionClick;
             possibleResults[q].buttonText = (ITextComponent)current.GetComponentInChildren(typeof(ITextComponent));
-            possibleResults[q].buttonText.text = resultSet[q];
-            possibleResults[q].itemIdentifier = resultSet[q];
+            possibleResults[q].buttonText.text = optionIdentifiers[q];
+            possibleResults[q].itemIdentifier = optionIdentifiers[q];
             // Each new column moves 125 right and 600 up to undo twelve rows of -50; e.g. q=13
             // sits at x 125, y -50.
             current.transform.position = initialInstantiationPoint.transform.position + new Vector3(xPosMultiple * 125, (q*-50) + (xPosMultiple*600), -6);
@@ -386,9 +386,9 @@ public class DebugMenu : MonoBehaviour
         resultSetButtonsLayer.SetActive(!resultSetButtonsLayer.activeSelf);
     }
 
-    private void onResultSetToggle(tk2dUIToggleButton obj)
+    private void onResultSetToggle(tk2dUIToggleButton toggle)
     {
-        spinService.setResultSet(obj.IsOn);
+        spinService.setResultSet(toggle.IsOn);
     }
 
     private void onResultSetButtonArrayClick(tk2dUIItem sender)

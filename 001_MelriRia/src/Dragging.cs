@@ -19,7 +19,7 @@ public class Dragging : MonoBehaviour
             return;
         }
 		
-        Vector3 v3;
+        Vector3 touchWorldPoint;
 		Touch touch = Input.touches[0];
 		Vector3 pos = touch.position;
 
@@ -32,9 +32,9 @@ public class Dragging : MonoBehaviour
 			{
 				toDrag = hit.transform;
 				dist = hit.transform.position.z - Camera.main.transform.position.z;
-				v3 = new Vector3(pos.x, pos.y,  dist);
-				v3 = Camera.main.ScreenToWorldPoint(v3);
-				offset = toDrag.position - v3;
+				touchWorldPoint = new Vector3(pos.x, pos.y,  dist);
+				touchWorldPoint = Camera.main.ScreenToWorldPoint(touchWorldPoint);
+				offset = toDrag.position - touchWorldPoint;
 				dragging = true;
 			} 
 			
@@ -44,24 +44,24 @@ public class Dragging : MonoBehaviour
 		{
 			// Reads the touch position at the object's depth. The drag offset's y is
 			// zeroed so the object keeps its height.
-			v3 = new Vector3(pos.x, pos.y, dist);
-			v3 = Camera.main.ScreenToWorldPoint(v3);
-			v3.y = toDrag.position.y;
+			touchWorldPoint = new Vector3(pos.x, pos.y, dist);
+			touchWorldPoint = Camera.main.ScreenToWorldPoint(touchWorldPoint);
+			touchWorldPoint.y = toDrag.position.y;
 			offset.y = 0;
-			Vector3 temp = v3 + offset;
+			Vector3 targetPosition = touchWorldPoint + offset;
 
             // Clamps the target to the bounds' world x before moving it through the Rigidbody.
-            if(temp.x > rightBound.transform.position.x)
+            if(targetPosition.x > rightBound.transform.position.x)
             {
-                temp.x = rightBound.transform.position.x;
+                targetPosition.x = rightBound.transform.position.x;
             }
 
-            if(temp.x < leftBound.transform.position.x)
+            if(targetPosition.x < leftBound.transform.position.x)
             {
-                temp.x = leftBound.transform.position.x;
+                targetPosition.x = leftBound.transform.position.x;
             }
 
-            toDrag.GetComponent<Rigidbody>().MovePosition(temp);
+            toDrag.GetComponent<Rigidbody>().MovePosition(targetPosition);
 		}
 
 		if(dragging)

@@ -8,7 +8,7 @@ public class FrameShineAnimation : MonoBehaviour {
     private Renderer m_Renderer;
     private const string FxLayer = "_FXLayer1";
 
-    private Vector2 vector;
+    private Vector2 textureOffset;
     private Vector2 target = new Vector2(-1, -1);
     private Vector2 startPos = new Vector2(0, 0);
     private float DELAY = 5;
@@ -26,10 +26,10 @@ public class FrameShineAnimation : MonoBehaviour {
     /// </summary>
     public Vector2 VectorProp
     {
-        get { return vector; }
+        get { return textureOffset; }
         set
         {
-            vector = value;
+            textureOffset = value;
             m_Renderer.material.SetTextureOffset(FxLayer, VectorProp);
         }
     }
@@ -41,21 +41,21 @@ public class FrameShineAnimation : MonoBehaviour {
 
     void animateShine()
     {
-        GoTweenConfig widthConfig = new GoTweenConfig();
-        widthConfig.delay = DELAY;
-        widthConfig.setEaseType(GoEaseType.Linear);
-        Vector2TweenProperty floatProp = new Vector2TweenProperty("VectorProp", target);
-        widthConfig.addTweenProperty(floatProp);
+        GoTweenConfig shineConfig = new GoTweenConfig();
+        shineConfig.delay = DELAY;
+        shineConfig.setEaseType(GoEaseType.Linear);
+        Vector2TweenProperty offsetProp = new Vector2TweenProperty("VectorProp", target);
+        shineConfig.addTweenProperty(offsetProp);
 
         // Each completion schedules a fresh tween, giving an endless loop that includes the delay
         // every cycle.
-        GoTween widthTween = new GoTween(this, 3f, widthConfig, (AbstractGoTween tween) =>
+        GoTween shineTween = new GoTween(this, 3f, shineConfig, (AbstractGoTween tween) =>
         {
             VectorProp = startPos;
             animateShine();
         });
 
-        Go.addTween(widthTween);
+        Go.addTween(shineTween);
     }
 
     void OnDestroy()

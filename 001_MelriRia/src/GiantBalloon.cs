@@ -32,9 +32,9 @@ public class GiantBalloon : MonoBehaviour
 
 
 		//Balloon Random Animation
-		Vector2 movementVectorLeft = new Vector2 (0, 10.0f);
+		Vector2 upwardForce = new Vector2 (0, 10.0f);
 		// Unlike Balloon, the upward force is applied even when the collider is disabled.
-		GiantBalloonBody.AddForce (movementVectorLeft * 1000.0f);
+		GiantBalloonBody.AddForce (upwardForce * 1000.0f);
 
 
 		if (GiantBalloonCollider.enabled) {

@@ -10,7 +10,7 @@ public class LobbyBannersHandler
     public static Action onComplete;
 	public static bool canBannersBePlaced;
 
-	static ServerRequest.OnCompletion efp;
+	static ServerRequest.OnCompletion onBannersResponse;
 
     /// <summary>
     /// The completion handler is built once and reused for every request; onComplete runs only when
@@ -19,20 +19,19 @@ public class LobbyBannersHandler
     public static void getBannersPath(IPlayer player)
     {
         ServerRequest serverRequest = Reporter.getStandardServerRequest(player);
-        ServerRequest serverRequest1 = serverRequest;
-        string str = "getlobbybanners.php";
-        if (efp == null)
+        string scriptName = "getlobbybanners.php";
+        if (onBannersResponse == null)
         {
-            efp = (ServerResponse www) =>
+            onBannersResponse = (ServerResponse response) =>
 			{
-				MelriRia.LogManager.sharedManager.Log("getlobbybanners:" + www.text);
-				JSONObject jSONObject = new JSONObject(www.text, false);
-				if (jSONObject)
+				MelriRia.LogManager.sharedManager.Log("getlobbybanners:" + response.text);
+				JSONObject json = new JSONObject(response.text, false);
+				if (json)
 				{
-					JSONObject fields = jSONObject.GetField("bannerAddress");
-					if (fields)
+					JSONObject bannerAddress = json.GetField("bannerAddress");
+					if (bannerAddress)
 					{
-						bannersPath = fields.str;
+						bannersPath = bannerAddress.str;
 						canBannersBePlaced = true;
 						if (onComplete != null)
 						{
@@ -42,7 +41,7 @@ public class LobbyBannersHandler
 				}
 			};
         }
-        serverRequest1.sendRequest(str, efp);
+        serverRequest.sendRequest(scriptName, onBannersResponse);
     }
 
     /// <summary>

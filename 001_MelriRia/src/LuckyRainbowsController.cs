@@ -127,21 +127,21 @@ public class LuckyRainbowsController : AbstractBonus
 	/// then grown to enclose every child renderer. Each child, and a childless object itself, must
 	/// have a Renderer.
 	/// </summary>
-	Bounds GetGameObjectBounds(GameObject obj)
+	Bounds GetGameObjectBounds(GameObject target)
 	{
-		Vector3 objCenterVerti = Vector3.zero;
+		Vector3 childrenCenter = Vector3.zero;
 		
-		if(obj.transform.childCount == 0) {
-			return obj.GetComponent<Renderer>().bounds;
+		if(target.transform.childCount == 0) {
+			return target.GetComponent<Renderer>().bounds;
 		}
 		
-		foreach(Transform child in obj.transform) {
-			objCenterVerti += child.gameObject.GetComponent<Renderer>().bounds.center;
+		foreach(Transform child in target.transform) {
+			childrenCenter += child.gameObject.GetComponent<Renderer>().bounds.center;
 		}
-		objCenterVerti /= obj.transform.childCount;
+		childrenCenter /= target.transform.childCount;
 		
-		Bounds transformedBounds = new Bounds(objCenterVerti, Vector3.zero);
-		foreach(Transform child in obj.transform) {
+		Bounds transformedBounds = new Bounds(childrenCenter, Vector3.zero);
+		foreach(Transform child in target.transform) {
 			transformedBounds.Encapsulate(child.gameObject.GetComponent<Renderer>().bounds);
 		}
 		return transformedBounds;

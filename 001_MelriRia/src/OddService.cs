@@ -130,16 +130,16 @@ public class OddService : IOddsService
     /// </summary>
     private string getSideExperiencePhpArray(List<ISideExperienceOdds> list)
     {
-        string val = string.Empty;
+        string joinedNames = string.Empty;
         if (0 < list.Count)
         {
-            val += list[0].getOddsUniqueName();
+            joinedNames += list[0].getOddsUniqueName();
         }
         for (int i = 1; i < list.Count; i++)
         {
-            val = val + "," + list[i].getOddsUniqueName();
+            joinedNames = joinedNames + "," + list[i].getOddsUniqueName();
         }
-        return val;
+        return joinedNames;
     }
 
     /// <summary>
@@ -218,11 +218,11 @@ public class OddService : IOddsService
                         JSONObject addedSymbols = jObject.GetField("addedsymbols");
                         List<OddsData> oddsDataList = new List<OddsData>();
                         OddsTypeData oddsData = new OddsTypeData((IFlyingSackOdds)machineSettings.data.flyingSackOdds);
-                        FlyingSackData fbData = new FlyingSackData((IFlyingSackOdds)machineSettings.data.flyingSackOdds);
+                        FlyingSackData sackData = new FlyingSackData((IFlyingSackOdds)machineSettings.data.flyingSackOdds);
                         oddsData.Type = oddsType;
                         oddsData.Odds = oddsDataList;
                         oddsData.MaxSpinsDuration = maxSpinsDuration;
-                        oddsData.FlyingSackOdds = fbData;
+                        oddsData.FlyingSackOdds = sackData;
 
                         // AdditionalOdds go to the string-keyed dictionary; a repeated identifier
                         // or type throws on Add and falls back to defaults.
@@ -243,22 +243,22 @@ public class OddService : IOddsService
                         // has one.
                         for (int j = 0; j < odds.Count; j++)
                         {
-                            JSONObject item = odds[j];
+                            JSONObject reelOdds = odds[j];
                             OddsData odd = new OddsData();
                             
-                            odd.setOddForSymbol(OddsData.SYMBOLS.NORMAL_1, ((int)item[0].f));
-                            odd.setOddForSymbol(OddsData.SYMBOLS.NORMAL_2, ((int)item[1].f));
-                            odd.setOddForSymbol(OddsData.SYMBOLS.NORMAL_3, ((int)item[2].f));
-                            odd.setOddForSymbol(OddsData.SYMBOLS.NORMAL_4, ((int)item[3].f));
-                            odd.setOddForSymbol(OddsData.SYMBOLS.NORMAL_5, ((int)item[4].f));
-                            odd.setOddForSymbol(OddsData.SYMBOLS.NORMAL_6, ((int)item[5].f));
-                            odd.setOddForSymbol(OddsData.SYMBOLS.NORMAL_7, ((int)item[6].f));
-                            odd.setOddForSymbol(OddsData.SYMBOLS.NORMAL_8, ((int)item[7].f));
-                            odd.setOddForSymbol(OddsData.SYMBOLS.SCATTER, ((int)item[8].f));
-                            odd.setOddForSymbol(OddsData.SYMBOLS.BONUS, ((int)item[9].f));
-                            odd.setOddForSymbol(OddsData.SYMBOLS.WILD, ((int)item[10].f));
+                            odd.setOddForSymbol(OddsData.SYMBOLS.NORMAL_1, ((int)reelOdds[0].f));
+                            odd.setOddForSymbol(OddsData.SYMBOLS.NORMAL_2, ((int)reelOdds[1].f));
+                            odd.setOddForSymbol(OddsData.SYMBOLS.NORMAL_3, ((int)reelOdds[2].f));
+                            odd.setOddForSymbol(OddsData.SYMBOLS.NORMAL_4, ((int)reelOdds[3].f));
+                            odd.setOddForSymbol(OddsData.SYMBOLS.NORMAL_5, ((int)reelOdds[4].f));
+                            odd.setOddForSymbol(OddsData.SYMBOLS.NORMAL_6, ((int)reelOdds[5].f));
+                            odd.setOddForSymbol(OddsData.SYMBOLS.NORMAL_7, ((int)reelOdds[6].f));
+                            odd.setOddForSymbol(OddsData.SYMBOLS.NORMAL_8, ((int)reelOdds[7].f));
+                            odd.setOddForSymbol(OddsData.SYMBOLS.SCATTER, ((int)reelOdds[8].f));
+                            odd.setOddForSymbol(OddsData.SYMBOLS.BONUS, ((int)reelOdds[9].f));
+                            odd.setOddForSymbol(OddsData.SYMBOLS.WILD, ((int)reelOdds[10].f));
                             if (this.hasJackpot) {
-                                odd.setOddForSymbol(OddsData.SYMBOLS.JACKPOT, ((int)item[11].f));
+                                odd.setOddForSymbol(OddsData.SYMBOLS.JACKPOT, ((int)reelOdds[11].f));
                             } else {
                                 // Without a jackpot, index 11 is not read and jackpot weight is
                                 // forced to zero.
@@ -269,16 +269,16 @@ public class OddService : IOddsService
                             // configuration does not know are skipped.
                             if (addedSymbols[j] != null)
                             {
-                                var currentOdds = addedSymbols[j];
-                                if (currentOdds.keys != null)
+                                var reelAddedSymbols = addedSymbols[j];
+                                if (reelAddedSymbols.keys != null)
                                 {
-                                    foreach (string item2 in currentOdds.keys)
+                                    foreach (string itemId in reelAddedSymbols.keys)
                                     {
-                                        if (heightConfiguration.hasItemID(item2))
+                                        if (heightConfiguration.hasItemID(itemId))
                                         {
-                                            SymbolDimensions dim = this.heightConfiguration.getSymbolDimensionByItemId(item2);
-                                            int probability = (int)currentOdds[item2].f;
-                                            odd.setOddsForSymbol(dim.symbolIdentifier, item2, probability);
+                                            SymbolDimensions dim = this.heightConfiguration.getSymbolDimensionByItemId(itemId);
+                                            int probability = (int)reelAddedSymbols[itemId].f;
+                                            odd.setOddsForSymbol(dim.symbolIdentifier, itemId, probability);
                                         }
                                     }
                                 }
@@ -298,19 +298,19 @@ public class OddService : IOddsService
                             // rather than leaving it half-filled.
                             try
                             {
-                                fbData.probability = (int)sackprob.GetField("prob").f;
-                                fbData.minIntervalBetweenSacks = (int)sackprob.GetField("interval").f;
-                                fbData.minWinAmount = (int)sackprob.GetField("minwin").f;
-                                fbData.maxWinAmount = (int)sackprob.GetField("maxwin").f;
-                                fbData.diamond_probability = (int)sackprob.GetField("diamond_prob").f;
-                                fbData.diamond_minIntervalBetweenSacks = (int)sackprob.GetField("diamond_interval").f;
-                                fbData.diamond_minWinAmount = (int)sackprob.GetField("diamond_minwin").f;
-                                fbData.diamond_maxWinAmount = (int)sackprob.GetField("diamond_maxwin").f;
+                                sackData.probability = (int)sackprob.GetField("prob").f;
+                                sackData.minIntervalBetweenSacks = (int)sackprob.GetField("interval").f;
+                                sackData.minWinAmount = (int)sackprob.GetField("minwin").f;
+                                sackData.maxWinAmount = (int)sackprob.GetField("maxwin").f;
+                                sackData.diamond_probability = (int)sackprob.GetField("diamond_prob").f;
+                                sackData.diamond_minIntervalBetweenSacks = (int)sackprob.GetField("diamond_interval").f;
+                                sackData.diamond_minWinAmount = (int)sackprob.GetField("diamond_minwin").f;
+                                sackData.diamond_maxWinAmount = (int)sackprob.GetField("diamond_maxwin").f;
                             }
                             catch (Exception)
                             {
                                 LogManager.sharedManager.LogError("flying sack failed getting odds");
-                                fbData.LoadDefaults();
+                                sackData.LoadDefaults();
                             }
                         } else
                         {
@@ -324,11 +324,11 @@ public class OddService : IOddsService
                     {
                         foreach (var experienceData in sideExperiencesArray.list)
                         {
-                            foreach (ISideExperienceOdds item in sideExperienceOddsList)
+                            foreach (ISideExperienceOdds parser in sideExperienceOddsList)
                             {
-                                if (experienceData.hasFieldOfType("type", JSONObject.Type.STRING) && string.Equals(experienceData.GetField("type").str, item.getOddsUniqueName()))
+                                if (experienceData.hasFieldOfType("type", JSONObject.Type.STRING) && string.Equals(experienceData.GetField("type").str, parser.getOddsUniqueName()))
                                 {
-                                    item.Parse(experienceData);
+                                    parser.Parse(experienceData);
                                 }
                             }
                         }

@@ -84,8 +84,8 @@ public class OneClickCoinPackButton : MonoBehaviour {
     }
 
 
-    private ITextComponent getTextComponent(GameObject gameObject) {
-        return ((ITextComponent)(gameObject.GetComponent(typeof(ITextComponent))));
+    private ITextComponent getTextComponent(GameObject textObject) {
+        return ((ITextComponent)(textObject.GetComponent(typeof(ITextComponent))));
     }
 
     public IEnumerator updatePremiumAmountAnimation(string newAmount) {

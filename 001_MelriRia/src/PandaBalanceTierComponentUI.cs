@@ -111,18 +111,18 @@ public class PandaBalanceTierComponentUI : MonoBehaviour
 	            chain = new GoTweenChain();
 
 
-	            var part1 = new GoTweenFlow();
-	            var part2 = new GoTweenFlow();
+	            var slideOut = new GoTweenFlow();
+	            var slideBack = new GoTweenFlow();
 
-	            part1.insert(0f, sliderTweenLeftA)
+	            slideOut.insert(0f, sliderTweenLeftA)
                      .insert(0.125f,moveLeft)
                      .insert(0.125f, sliderTweenLeftB);
 
-	            part2.insert(0f, sliderTweenRightA)
+	            slideBack.insert(0f, sliderTweenRightA)
 	                 .insert(0f, moveRight)
                      .insert(0.375f, sliderTweenRightB);
 
-                chain.append(part1).appendDelay(3f).append(part2);
+                chain.append(slideOut).appendDelay(3f).append(slideBack);
 	            chain.play();
 
 	        }
@@ -153,9 +153,9 @@ public class PandaBalanceTierComponentUI : MonoBehaviour
                 currentTier = tier;
 
                 GoTweenFlow fadeOutFlow = new GoTweenFlow();
-                GoTween fadeOutTier0 = leftTier.Fade(0.2f,0f);
-                GoTween fadeOutTier2 = rightTier.Fade(0.2f,0f);
-                GoTween fadeOutTier1 = midTier.Fade(0.2f,0f);
+                GoTween fadeOutLeftTier = leftTier.Fade(0.2f,0f);
+                GoTween fadeOutRightTier = rightTier.Fade(0.2f,0f);
+                GoTween fadeOutMidTier = midTier.Fade(0.2f,0f);
                 GoTween fadeOutBg = midTierBg.Fade(0.2f,0f);
                 GoTween fadeOutProg = progBar.Fade(0.2f,0f);
                 GoTween fadeOutProgBG = progBarBG.Fade(0.2f,0f);
@@ -164,9 +164,9 @@ public class PandaBalanceTierComponentUI : MonoBehaviour
                 
                 // The fade is staggered: left at 0s, middle, background, bar and gem items at
                 // 0.1s, right at 0.2s. The whole flow lasts 0.4s.
-                fadeOutFlow.insert(0f, fadeOutTier0)
-                           .insert(0.1f, fadeOutTier1)
-                           .insert(0.2f, fadeOutTier2)
+                fadeOutFlow.insert(0f, fadeOutLeftTier)
+                           .insert(0.1f, fadeOutMidTier)
+                           .insert(0.2f, fadeOutRightTier)
                            .insert(0.1f, fadeOutBg)
                            .insert(0.1f, fadeOutProg)
                            .insert(0.1f, fadeOutProgBG)
@@ -181,29 +181,28 @@ public class PandaBalanceTierComponentUI : MonoBehaviour
                 });
 
                 GoTweenFlow fadeInFlow = new GoTweenFlow();
-                GoTween fadeInTier0 = leftTier.Fade(0.2f, 1f);
-                GoTween fadeInTier2 = rightTier.Fade(0.2f, 1f);
-                GoTween fadeInTier1 = midTier.Fade(0.2f, 1f);
+                GoTween fadeInLeftTier = leftTier.Fade(0.2f, 1f);
+                GoTween fadeInRightTier = rightTier.Fade(0.2f, 1f);
+                GoTween fadeInMidTier = midTier.Fade(0.2f, 1f);
                 GoTween fadeInBg = midTierBg.Fade(0.2f, 1f);
                 GoTween fadeInProg = progBar.Fade(0.2f, 1f);
                 GoTween fadeInProgBG = progBarBG.Fade(0.2f, 1f);
                 GoTween fadeInGemCount = collectedValue.Fade(0.2f, 1f);
                 GoTween fadeInGemSlider = tierGemSlider.GetComponent<SpriteRenderer>().Fade(0.2f, 1f);
 
-                fadeInFlow.insert(0f, fadeInTier0)
-                           .insert(0.1f, fadeInTier1)
-                           .insert(0.2f, fadeInTier2)
+                fadeInFlow.insert(0f, fadeInLeftTier)
+                           .insert(0.1f, fadeInMidTier)
+                           .insert(0.2f, fadeInRightTier)
                            .insert(0.1f, fadeInBg)
                            .insert(0.1f, fadeInProg)
                            .insert(0.1f, fadeInProgBG)
                            .insert(0.1f, fadeInGemCount)
                            .insert(0.1f, fadeInGemSlider);
 
-                // This local chain is separate from the chain field used by the gem wiggle.
-                GoTweenChain chain = new GoTweenChain();
+                GoTweenChain tierChangeChain = new GoTweenChain();
 
-                chain.append(fadeOutFlow).appendDelay(0.1f).append(fadeInFlow);
-                chain.play();
+                tierChangeChain.append(fadeOutFlow).appendDelay(0.1f).append(fadeInFlow);
+                tierChangeChain.play();
             }
             else
             {

@@ -70,18 +70,18 @@ public class PhoenixSymbolSideBarWinScreen : MonoBehaviour {
     public void init(MelriRia.SymbolSideBarSideExperienceWin win) {
         m_WinData = win;
 
-        int StartIndex = 0;
+        int winningBucketIndex = 0;
         // Multiplier 20, 10 and 5 map to buckets 0, 1 and 2; any other value falls back to bucket
         // 0.
         switch (win.data.multiplier) {
             case 20:
-                StartIndex = 0;
+                winningBucketIndex = 0;
                 break;
             case 10:
-                StartIndex = 1;
+                winningBucketIndex = 1;
                 break;
             case 5:
-                StartIndex = 2;
+                winningBucketIndex = 2;
                 break;
         }
 
@@ -90,7 +90,7 @@ public class PhoenixSymbolSideBarWinScreen : MonoBehaviour {
             // The winning bucket always gets three entries; every other bucket gets 0 to 3, since
             // the integer overload of Random.Range excludes its upper bound.
             int selectedTimes = 3;
-            if (i != StartIndex)
+            if (i != winningBucketIndex)
             {
                 selectedTimes = Random.Range(0, 4);
             }
@@ -104,14 +104,14 @@ public class PhoenixSymbolSideBarWinScreen : MonoBehaviour {
         // Only the first m_PhoenixBuckets.Length positions are swapped with random ones, so this
         // is a partial shuffle and a short list can still keep much of its grouped order.
         for(int i = 0; i < m_PhoenixBuckets.Length; ++i) {
-            int r = Random.Range(0, count);
-            int res = m_SelectionIndexes[r];
-            m_SelectionIndexes[r] = m_SelectionIndexes[i];
-            m_SelectionIndexes[i] = res;
+            int swapIndex = Random.Range(0, count);
+            int swapped = m_SelectionIndexes[swapIndex];
+            m_SelectionIndexes[swapIndex] = m_SelectionIndexes[i];
+            m_SelectionIndexes[i] = swapped;
         }
         // The winning bucket is appended last, giving it four entries, so the final reveal always
         // lands in it.
-        m_SelectionIndexes.Add(StartIndex);
+        m_SelectionIndexes.Add(winningBucketIndex);
     }
 
 	
@@ -121,11 +121,11 @@ public class PhoenixSymbolSideBarWinScreen : MonoBehaviour {
     /// </summary>
     IEnumerator phoenixPickRoutine(int index, int selectionIndexesCounter) {
         MelriRia.SoundManager.sharedManager().playEffect(m_RevealSound);
-        GameObject particle = Instantiate(m_PickParticlePrefab);
-        particle.transform.parent = m_SelectionItems[index].transform;
+        GameObject pickParticle = Instantiate(m_PickParticlePrefab);
+        pickParticle.transform.parent = m_SelectionItems[index].transform;
         // Negative z puts the particle and the revealed sprite in front of the item they are
         // parented to.
-        particle.transform.localPosition = -4 * Vector3.forward;
+        pickParticle.transform.localPosition = -4 * Vector3.forward;
 
         tk2dSprite numberSprite = Instantiate(m_SymbolRevealSprites[m_SelectionIndexes[selectionIndexesCounter]]);
         numberSprite.transform.parent = m_SelectionItems[index].transform;
@@ -135,20 +135,20 @@ public class PhoenixSymbolSideBarWinScreen : MonoBehaviour {
         yield return StartCoroutine(revealTween.waitForCompletion());
         m_SelectionItems[index].GetComponent<Renderer>().enabled = false;
 
-        MelriRia.OneTimeParticleTrail particle2 = Instantiate(m_ShootParticles[m_SelectionIndexes[selectionIndexesCounter]]);
-        particle2.transform.localScale = Vector3.zero;
+        MelriRia.OneTimeParticleTrail shootParticle = Instantiate(m_ShootParticles[m_SelectionIndexes[selectionIndexesCounter]]);
+        shootParticle.transform.localScale = Vector3.zero;
         // Moved 3 units toward the camera so the trail draws above the items while it flies.
-        particle2.transform.position = m_SelectionItems[index].transform.position + -3 * Vector3.forward;
+        shootParticle.transform.position = m_SelectionItems[index].transform.position + -3 * Vector3.forward;
         Vector3 target = m_PhoenixBuckets[m_SelectionIndexes[selectionIndexesCounter]].transform.position;
-        target.z = particle2.transform.position.z;
+        target.z = shootParticle.transform.position.z;
         // The middle node sits 200 units left or right of the start, chosen at random, so the path
         // bows sideways before reaching the bucket.
-        var nodes = new Vector3[] { particle2.transform.position, particle2.transform.position + ((Random.value < 0.5f) ? Vector3.left : Vector3.right) * 200, target };
-        GoTween tween = Go.to(particle2.transform, 0.5f, new GoTweenConfig().
+        var nodes = new Vector3[] { shootParticle.transform.position, shootParticle.transform.position + ((Random.value < 0.5f) ? Vector3.left : Vector3.right) * 200, target };
+        GoTween tween = Go.to(shootParticle.transform, 0.5f, new GoTweenConfig().
             positionPath(new GoSpline(nodes), false, false, GoLookAtType.None, null).
             onComplete(delegate(AbstractGoTween _t) {
             m_PhoenixBuckets[m_SelectionIndexes[selectionIndexesCounter]].addItemToBucket();
-            particle2.DestroyParticles();
+            shootParticle.DestroyParticles();
             tk2dSprite barSprite = m_PhoenixBuckets[m_SelectionIndexes[selectionIndexesCounter]].transform.Find("sprite").GetComponent<tk2dSprite>();
             // Older flashes on the same bar are killed first so repeated hits restart the
             // grey-to-white ping-pong from a known colour.

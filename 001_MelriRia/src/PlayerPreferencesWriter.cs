@@ -62,8 +62,8 @@ public static class PlayerPreferencesWriter
 	private static void remember(string key, string kind)
 	{
 		Dictionary<string, string> known = kinds;
-		string was;
-		if (!known.TryGetValue(key, out was) || was != kind)
+		string storedKind;
+		if (!known.TryGetValue(key, out storedKind) || storedKind != kind)
 		{
 			known[key] = kind;
 			List<string> lines = new List<string>();
@@ -181,19 +181,19 @@ public static class PlayerPreferencesWriter
 		switch (kind)
 		{
 			case KIND_INT:
-				int i;
-				if (!int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) return false;
-				SetInt(key, i);
+				int intValue;
+				if (!int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out intValue)) return false;
+				SetInt(key, intValue);
 				return true;
 			case KIND_LONG:
-				long l;
-				if (!long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out l)) return false;
-				SetLong(key, l);
+				long longValue;
+				if (!long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out longValue)) return false;
+				SetLong(key, longValue);
 				return true;
 			case KIND_FLOAT:
-				float f;
-				if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) return false;
-				SetFloat(key, f);
+				float floatValue;
+				if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue)) return false;
+				SetFloat(key, floatValue);
 				return true;
 			case KIND_BOOL:
 				SetBool(key, text == "1" || string.Equals(text, "true", StringComparison.OrdinalIgnoreCase));

@@ -25,12 +25,12 @@ public class PulseAnimation : MonoBehaviour
 	/// </summary>
 	void runPulseAnimation() {
 		tweenChain = new GoTweenChain (new GoTweenCollectionConfig().setIterations (-1));
-		GoTween tween = gameObject.transform.scaleTo (scaleUpDuration, new Vector3 (maxScale, maxScale, 1), false);
-		tween.easeType = scaleUpEaseType;
-		tweenChain.append (tween);
-		GoTween tween2 = gameObject.transform.scaleTo (ScaleDownDuration, new Vector3 (minScale, minScale, 1), false);
-		tween2.easeType = scaleDownEaseType;
-		tweenChain.append (tween2);
+		GoTween scaleUp = gameObject.transform.scaleTo (scaleUpDuration, new Vector3 (maxScale, maxScale, 1), false);
+		scaleUp.easeType = scaleUpEaseType;
+		tweenChain.append (scaleUp);
+		GoTween scaleDown = gameObject.transform.scaleTo (ScaleDownDuration, new Vector3 (minScale, minScale, 1), false);
+		scaleDown.easeType = scaleDownEaseType;
+		tweenChain.append (scaleDown);
 		tweenChain.play ();
 	}
 

@@ -894,13 +894,13 @@ public class Reel : MonoBehaviour {
 	//Need to change this to be not constant, but issues with tall symbols destroying has arisen, so leaving it for now. This has a better system for child objects
 	public void resetStrip()
 	{
-		Transform[] WO = this.gameObject.GetComponentsInChildren<Transform>();
-		foreach (Transform transform in WO)
+		Transform[] children = this.gameObject.GetComponentsInChildren<Transform>();
+		foreach (Transform child in children)
 		{
             // Symbols kept above the strip for the next spin survive the reset.
             Symbol symbolAboveStrip = symbolsAboveStrip.Find(delegate (Symbol symbol)
             {
-                return symbol.gameObject.transform == transform;
+                return symbol.gameObject.transform == child;
             });
             if(symbolAboveStrip != null)
 			{
@@ -908,13 +908,13 @@ public class Reel : MonoBehaviour {
 			}
 
 			// Children tagged tallSymbol or tallResultSymbol are left for their own removal paths.
-			if((transform.tag == null || transform.tag.Substring(0,4) != "tall"))
+			if((child.tag == null || child.tag.Substring(0,4) != "tall"))
 			{
-				Symbol symbol = (Symbol)transform.gameObject.GetComponent(typeof(Symbol));
+				Symbol symbol = (Symbol)child.gameObject.GetComponent(typeof(Symbol));
 				// Visible result symbols are never returned to the pool here.
 				if(symbol != null && symbol.tag != "resultSymbol")
 				{
-					 symbolsPool.DestroySymbol(transform.gameObject);
+					 symbolsPool.DestroySymbol(child.gameObject);
 				}
 			}
 		}
@@ -927,18 +927,18 @@ public class Reel : MonoBehaviour {
 	
 	public void removeSymbolsBelowFinal()
 	{
-		Transform[] WO = this.gameObject.GetComponentsInChildren<Transform>();
-		foreach (Transform transform in WO)
+		Transform[] children = this.gameObject.GetComponentsInChildren<Transform>();
+		foreach (Transform child in children)
 		{
-			Symbol symbol = (Symbol)transform.gameObject.GetComponent(typeof(Symbol));
+			Symbol symbol = (Symbol)child.gameObject.GetComponent(typeof(Symbol));
 			if(symbol != null && symbol.tag != "resultSymbol")
 			{
-				Vector3 pos = transform.position;
+				Vector3 pos = child.position;
 				// Non-result symbols below the origin or above the first visible symbol go back to
 				// the pool.
-				if(pos.y < 0 || transform.position.y > this.symbolList[0].transform.position.y)
+				if(pos.y < 0 || child.position.y > this.symbolList[0].transform.position.y)
 				{
-					symbolsPool.DestroySymbol(transform.gameObject);
+					symbolsPool.DestroySymbol(child.gameObject);
 				}
 			}
 		}

@@ -149,15 +149,15 @@ public class ResourceManager : MonoBehaviour
                     File.Delete(savePath);
                 }
 
-                var movieBundle = bundle.LoadAsset<TextAsset>(assetName);
+                var videoAsset = bundle.LoadAsset<TextAsset>(assetName);
                 // The per-bundle folder may not exist yet. CreateDirectory does nothing if it is
                 // already there.
                 Directory.CreateDirectory(GetMediaDirectoryPath(bundleName));
-                File.WriteAllBytes(savePath, movieBundle.bytes);
+                File.WriteAllBytes(savePath, videoAsset.bytes);
 
                 // This releases the TextAsset's bytes once they are written, so large videos do
                 // not stay in memory.
-                Resources.UnloadAsset(movieBundle);
+                Resources.UnloadAsset(videoAsset);
             }
         }
     }

@@ -18,12 +18,12 @@ public class SNCoroutineRunner : MonoBehaviour
 
 		// The host object is destroyed only after the action returns, so if the action throws, the
 		// object stays in the scene.
-		System.Action _pActionToRun=()=>{
+		System.Action runThenDestroy=()=>{
 			actionToRun();
 			Destroy(this.gameObject);
 		};
 			
-		this.StartCoroutine(MelriRia.Tools.waitRoutine(duration,_pActionToRun));
+		this.StartCoroutine(MelriRia.Tools.waitRoutine(duration,runThenDestroy));
 	}
 	
 }

@@ -9,7 +9,7 @@ public class ShineAnimationController : MonoBehaviour
     /// </summary>
     Renderer m_Renderer;
 
-    const string _FadeOut = "_ScrollX";
+    const string ScrollX = "_ScrollX";
 
     public float speedMult = 1;
     public float animationTime = 6;
@@ -23,6 +23,6 @@ public class ShineAnimationController : MonoBehaviour
     {
         // The scroll value runs from 1 down to 1 - animationTime and then jumps back; with the
         // defaults that is 1 to -5 every 6 seconds.
-        m_Renderer.material.SetFloat(_FadeOut, -((Time.time * speedMult) % animationTime - 1));
+        m_Renderer.material.SetFloat(ScrollX, -((Time.time * speedMult) % animationTime - 1));
     }
 }

@@ -592,16 +592,16 @@ public class SpinAnimator : MonoBehaviour, MelriRia.ISpinAnimator
 		// Zero-offset tween on the same reel transform, timed to the whole end chain's duration.
 		// Its completion handler resets the strip and raises onReelAnimationEnded, so both run
 		// only once the landing sequence has had time to finish.
-		GoTweenConfig deadTweenConfigForFuckersWhoUnderstandImperceptibleMovement = new GoTweenConfig ();
-		deadTweenConfigForFuckersWhoUnderstandImperceptibleMovement.addTweenProperty( tweenCompletePosPro );
-		deadTweenConfigForFuckersWhoUnderstandImperceptibleMovement.id = reelIndex;
+		GoTweenConfig failSafeConfig = new GoTweenConfig ();
+		failSafeConfig.addTweenProperty( tweenCompletePosPro );
+		failSafeConfig.id = reelIndex;
 		
 		// Duration is read after every landing step (and the optional shake) has been appended, so
 		// it covers the full chain. Appending another step after this line would let the reset
 		// fire before that step ends.
 		GoTween tweenFailSafe = new GoTween( reelTransform,
 		                                    tweensForEndMovement[reelIndex].duration,
-		                                    deadTweenConfigForFuckersWhoUnderstandImperceptibleMovement,
+		                                    failSafeConfig,
 		                                    ( c ) => {
 													reelSystem.reelsList[c.id].resetStrip();
 													if (onReelAnimationEnded != null) {
@@ -628,26 +628,26 @@ public class SpinAnimator : MonoBehaviour, MelriRia.ISpinAnimator
 		// tween0 is only a zero-movement timer covering the drop plus the 0.2 second shake. It
 		// ends the reel once the drop and shake chain has run out.
 		float endingTimeOfReel = n_TimeToCoverSingleSymbolLengthInContinuousMovement * tableDimensions.numOfRows +  shakeDurationInSecs  ;
-		//reel movement to end
-		PositionTweenProperty tweenGoDownPosPro0 = new PositionTweenProperty (
+		//zero-movement timer until the reel ends
+		PositionTweenProperty timerPosPro = new PositionTweenProperty (
 			new Vector3 ( 0f, 0f, 0f ),
 			true, true
 		);
-		GoTweenConfig configGoDown = new GoTweenConfig ();
-		configGoDown.addTweenProperty( tweenGoDownPosPro0 );
-		configGoDown.id = reelIndex;
+		GoTweenConfig timerConfig = new GoTweenConfig ();
+		timerConfig.addTweenProperty( timerPosPro );
+		timerConfig.id = reelIndex;
 		GoTween tween0 = new GoTween( reelSystem.reelsList[reelIndex].transform,
 		                              endingTimeOfReel,
-		                              configGoDown,
+		                              timerConfig,
 		                              ( c ) => {
 										onReelFinishAnimation ( c.id );
 										reelSystem.reelsList[c.id].resetStrip ();
 		                               });
 
-		//reel movement
+		//zero-movement timer that plays the stop sound when the drop ends
 		GoTween tween1 = new GoTween( reelSystem.reelsList[reelIndex].transform,
 		                               n_TimeToCoverSingleSymbolLengthInContinuousMovement * tableDimensions.numOfRows,
-									  configGoDown,
+									  timerConfig,
 									  ( c ) => {
 											playReelStopSound();
 									    });
@@ -655,19 +655,19 @@ public class SpinAnimator : MonoBehaviour, MelriRia.ISpinAnimator
 
 
 		
-		PositionTweenProperty tweenGoDownPosPro = new PositionTweenProperty (
+		PositionTweenProperty dropPosPro = new PositionTweenProperty (
 			new Vector3 ( 0f, -reelSystem.symbolHeight*tableDimensions.numOfRows, 0f ),
 			true, true
 		);
-		GoTweenConfig configGoDown0 = new GoTweenConfig ();
-		configGoDown0.addTweenProperty( tweenGoDownPosPro );
-		configGoDown0.id = reelIndex;
+		GoTweenConfig dropConfig = new GoTweenConfig ();
+		dropConfig.addTweenProperty( dropPosPro );
+		dropConfig.id = reelIndex;
 
 
 
 		GoTween tween2 = new GoTween( reelSystem.reelsList[reelIndex].transform,
 		                            n_TimeToCoverSingleSymbolLengthInContinuousMovement * tableDimensions.numOfRows,
-		                            configGoDown0, ( c ) => {});
+		                            dropConfig, ( c ) => {});
 		
 
 

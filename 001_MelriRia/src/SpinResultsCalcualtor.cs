@@ -411,11 +411,11 @@ public class SpinResultsCalcualtor
 
                 foreach (int combinationSymbol in combinationSymbols)
                 {
-                    int tempSymbol = combinationSymbol;
+                    int lineSymbol = combinationSymbol;
                     // A candidate that starts as wild takes on the first non-wild, non-special
                     // symbol after it. From then on, later cells must match that symbol or be
                     // wild.
-                    bool symbolContainsWild = tempSymbol ==
+                    bool symbolContainsWild = lineSymbol ==
                                               (int)
                                               OddsData.SYMBOLS.WILD; // evaluate wild symbol, start with wild and change when other symbol finded
                     int numofMaches = 0;
@@ -426,7 +426,7 @@ public class SpinResultsCalcualtor
                         ResultSymbolData currentSymbolData =
                             resultSet.actualSymbols[(int) line[symbolIndex].x][(int) line[symbolIndex].y];
                         bool symbolMatchOrWild =
-                            currentSymbolData.IsOfType((OddsData.SYMBOLS) tempSymbol); // symbol match or wild
+                            currentSymbolData.IsOfType((OddsData.SYMBOLS) lineSymbol); // symbol match or wild
                         bool symbolIsWild =
                             currentSymbolData.IsOfType(OddsData.SYMBOLS.WILD); // current symbol is wild
                         bool isSpecialSymbols = isSpecialSymbol(currentSymbolData.symbolIdentifier);
@@ -442,7 +442,7 @@ public class SpinResultsCalcualtor
                                     symbolsCombinationsCollection.Contains(
                                         (OddsData.SYMBOLS) currentSymbolData.symbolIdentifier);
                                 bool symbalCombinationContainsTempSymbol =
-                                    symbolsCombinationsCollection.Contains((OddsData.SYMBOLS) tempSymbol);
+                                    symbolsCombinationsCollection.Contains((OddsData.SYMBOLS) lineSymbol);
 
                                 if (symbalCombinationContainsCurrentSymbol == true &&
                                     symbalCombinationContainsTempSymbol == true)
@@ -470,7 +470,7 @@ public class SpinResultsCalcualtor
                             numofMaches++;
                             if (symbolContainsWild == true && symbolIsWild == false)
                             {
-                                tempSymbol = currentSymbolData.symbolIdentifier;
+                                lineSymbol = currentSymbolData.symbolIdentifier;
                                 symbolContainsWild = false;
                             }
                         }
@@ -480,9 +480,9 @@ public class SpinResultsCalcualtor
                         }
                     }
 
-                    if (!isSpecialSymbol(tempSymbol))
+                    if (!isSpecialSymbol(lineSymbol))
                     {
-                        long winningAmount = payTable.getBetMultiplierWin((OddsData.SYMBOLS) tempSymbol, bet,
+                        long winningAmount = payTable.getBetMultiplierWin((OddsData.SYMBOLS) lineSymbol, bet,
                             numOfSymbolsTakenByLineCombination);
                         bool hasSymbolCombination = payTable.combinationConfiguration.hasSymbolCombination;
                         if (hasSymbolCombination)
@@ -492,7 +492,7 @@ public class SpinResultsCalcualtor
                             {
                                 List<OddsData.SYMBOLS> symbolsCombinationsCollection =
                                     combinationCollection.symbolsCombinationsCollection;
-                                if (isCombinationWin(resultSet, tempSymbol, numofMaches,
+                                if (isCombinationWin(resultSet, lineSymbol, numofMaches,
                                     line,
                                     symbolsCombinationsCollection))
                                 {
@@ -518,7 +518,7 @@ public class SpinResultsCalcualtor
 
                                         WinningSymbolsCombination combination = new WinningSymbolsCombination(
                                             linesIndex,
-                                            winSymbols, winningAmount, (OddsData.SYMBOLS) tempSymbol);
+                                            winSymbols, winningAmount, (OddsData.SYMBOLS) lineSymbol);
                                         winPossibilities.Add(combination);
                                     }
                                 }
@@ -536,7 +536,7 @@ public class SpinResultsCalcualtor
                             }
 
                             WinningSymbolsCombination combination = new WinningSymbolsCombination(linesIndex,
-                                winningSymbols, winningAmount, (OddsData.SYMBOLS) tempSymbol);
+                                winningSymbols, winningAmount, (OddsData.SYMBOLS) lineSymbol);
 
                             winPossibilities.Add(combination);
                         }
@@ -561,10 +561,10 @@ public class SpinResultsCalcualtor
                         }
                     }
 
-                    WinningSymbolsCombination winningSymbols = winPossibilities[highestListIndexForWin];
-                    spinResult.addLineWin(winningSymbols);
-                    spinResult.winAmount += winningSymbols.winAmount;
-                    spinResult.lineWinAmount += winningSymbols.winAmount;
+                    WinningSymbolsCombination bestWin = winPossibilities[highestListIndexForWin];
+                    spinResult.addLineWin(bestWin);
+                    spinResult.winAmount += bestWin.winAmount;
+                    spinResult.lineWinAmount += bestWin.winAmount;
                 }
             }
         }
@@ -665,19 +665,19 @@ public class SpinResultsCalcualtor
             // This turns the ratio back into an amount against bet×lines, without tax; lines pay
             // big, mega or ultra at 10, 15 or 25 times that stake. The line branch checks
             // lineWinAmount > 0 only to decide whether to rate, but uses the whole ratio.
-            long lineWinAmount = (long)(winRatio * betAmount);
+            long winAmount = (long)(winRatio * betAmount);
             if (spinResult.lineWinAmount > 0)
             {
-                if (lineWinAmount >= betAmount * 25)
+                if (winAmount >= betAmount * 25)
                 {
                     spinResult.bigWinType = BIG_WIN_TYPE.ULTRA_WIN;
                 }
-                else if (lineWinAmount >= betAmount * 15)
+                else if (winAmount >= betAmount * 15)
                 {
                     if (spinResult.bigWinType != BIG_WIN_TYPE.ULTRA_WIN)
                         spinResult.bigWinType = BIG_WIN_TYPE.MEGA_WIN;
                 }
-                else if (lineWinAmount >= betAmount * 10)
+                else if (winAmount >= betAmount * 10)
                 {
                     if (spinResult.bigWinType != BIG_WIN_TYPE.ULTRA_WIN &&
                         spinResult.bigWinType != BIG_WIN_TYPE.MEGA_WIN)
@@ -895,11 +895,11 @@ public class SpinResultsCalcualtor
 
         foreach (int combinationSymbol in combinationSymbols)
         {
-            int tempSymbol = combinationSymbol;
+            int candidateSymbol = combinationSymbol;
             ways = 1;
             numOfMatches = 0;
 
-            if (isSpecialSymbol(tempSymbol))
+            if (isSpecialSymbol(candidateSymbol))
                 continue;
 
             //check symbols in start columns
@@ -913,7 +913,7 @@ public class SpinResultsCalcualtor
                     for (int row = 0; row < machineDimensions.numOfRows; row++)
                     {
                         ResultSymbolData currentSymbol = resultSet.actualSymbols[col][row];
-                        if (currentSymbol.IsOfType(OddsData.SYMBOLS.WILD) || currentSymbol.symbolIdentifier == tempSymbol)
+                        if (currentSymbol.IsOfType(OddsData.SYMBOLS.WILD) || currentSymbol.symbolIdentifier == candidateSymbol)
                         {
                             winningSymbols.Add(new Vector2(col, row));
                             int numberOfSymbolsTakenBySlotMachineReel =
@@ -943,20 +943,20 @@ public class SpinResultsCalcualtor
             //calc sym match columns after startColumn
             for (int column = startColumn; column < machineDimensions.numOfColumns; column++)
             {
-                int ret = getNumOfSymbolMatch(tempSymbol, resultSet, column, winningSymbols);
-                if (ret > 0)
+                int columnMatches = getNumOfSymbolMatch(candidateSymbol, resultSet, column, winningSymbols);
+                if (columnMatches > 0)
                 {
                     numOfMatches++;
-                    ways *= ret;
+                    ways *= columnMatches;
                     if (numOfMatches == machineDimensions.numOfColumns && 0 < ways)
                     {
-                        long win = payTable.getBetMultiplierWin((OddsData.SYMBOLS) tempSymbol, bet, numOfMatches - 1) *
+                        long win = payTable.getBetMultiplierWin((OddsData.SYMBOLS) candidateSymbol, bet, numOfMatches - 1) *
                                    ways;
                         if (win > 0)
                         {
                             WinningSymbolsCombination combination =
                                 new WinningSymbolsCombination(0, winningSymbols, win,
-                                    (OddsData.SYMBOLS) tempSymbol);
+                                    (OddsData.SYMBOLS) candidateSymbol);
                             spinResult.addLineWin(combination);
                             spinResult.lineWinAmount += win;
                             waysWinningAmount += win;
@@ -967,13 +967,13 @@ public class SpinResultsCalcualtor
                 {
                     if (0 < ways)
                     {
-                        long win = payTable.getBetMultiplierWin((OddsData.SYMBOLS) tempSymbol, bet, numOfMatches - 1) *
+                        long win = payTable.getBetMultiplierWin((OddsData.SYMBOLS) candidateSymbol, bet, numOfMatches - 1) *
                                    ways;
                         if (win > 0)
                         {
                             WinningSymbolsCombination combination =
                                 new WinningSymbolsCombination(0, winningSymbols, win,
-                                    (OddsData.SYMBOLS) tempSymbol);
+                                    (OddsData.SYMBOLS) candidateSymbol);
                             spinResult.addLineWin(combination);
                             spinResult.lineWinAmount += win;
                             waysWinningAmount += win;
@@ -1095,9 +1095,9 @@ public class SpinResultsCalcualtor
                     int numOfMatches = symbolIndex - actualStart;
                     if (!specailSymbols.Contains(prevSymbol) && prevSymbol != EMPTY)
                     {
-                        long val = payTable.getPayTableValue((OddsData.SYMBOLS) prevSymbol,
+                        long minMatch = payTable.getPayTableValue((OddsData.SYMBOLS) prevSymbol,
                             PayTableValue.PayTableValueType.MIN_MATCH, 0);
-                        if (val <= numOfMatches && 0 < val)
+                        if (minMatch <= numOfMatches && 0 < minMatch)
                         {
                             List<Vector2> winningSymbols = new List<Vector2>(10);
                             for (int i = 0; i < numOfMatches; i++)

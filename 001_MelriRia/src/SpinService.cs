@@ -422,8 +422,8 @@ public class SpinService : AbstractSpinService, ISpinService {
         if(machineSettings.ENABLE_STICKY_WILDS && stickWilds && lastResultForStickyWilds != null) {
             for(int y = 0; y < lastResultForStickyWilds.actualSymbols.Length; y++) {
                 for(int x = 0; x < lastResultForStickyWilds.actualSymbols[y].Length; x++) {
-                    if(lastResultForStickyWilds.actualSymbols[y][x].symbolIdentifier == 10) {
-                        result.actualSymbols[y][x].symbolIdentifier = 10;
+                    if(lastResultForStickyWilds.actualSymbols[y][x].symbolIdentifier == (int)OddsData.SYMBOLS.WILD) {
+                        result.actualSymbols[y][x].symbolIdentifier = (int)OddsData.SYMBOLS.WILD;
                         result.actualSymbols[y][x].itemIdentifier = OddsData.SYMBOLS.WILD.ToString();
                     }
                 }
@@ -833,13 +833,13 @@ public class SpinService : AbstractSpinService, ISpinService {
     /// </summary>
     public IGambleResult gamble(float odds, long bet) {
         IGambleResult gambleResult = new GambleResult();
-        var constantPayout = machineSettings.CONSTANT_GAMBLE_PAYOUT/odds;
+        var winMultiplier = machineSettings.CONSTANT_GAMBLE_PAYOUT/odds;
         gambleResult.bet = bet;
 
         player.addBalance(-gambleResult.bet);
         var prob = UnityEngine.Random.value;
         if(prob < odds) {
-            gambleResult.winAmount = (long)(constantPayout*bet);
+            gambleResult.winAmount = (long)(winMultiplier*bet);
             player.addBalance(gambleResult.winAmount);
         }
         
@@ -861,9 +861,9 @@ public class SpinService : AbstractSpinService, ISpinService {
     /// </summary>
     private bool didSpinEnd() {
         if(lastSpinResult != null ) {
-            bool haveSpecialBonusWheelEnded = lastSpinResult.sackWinType == SackWinType.NONE;
+            bool didSackEnd = lastSpinResult.sackWinType == SackWinType.NONE;
             bool haveBonusGameEnded = !hasBonus;
-            return haveSpecialBonusWheelEnded && haveBonusGameEnded;
+            return didSackEnd && haveBonusGameEnded;
         }
 
         return true;

@@ -157,7 +157,7 @@ public class Symbol : MonoBehaviour
     /// </summary>
     public static int getRandomSymbolWithMaxSize(bool hasJackpot, MachineType machineType, int maxSize, List<int> symbolOdds, HeightConfiguration heightConfiguration)
     {
-        int randNumberSize = 0;
+        int sizeIndex = 0;
 
      
         if(symbolOdds != null && symbolOdds.Count > 0){
@@ -173,7 +173,7 @@ public class Symbol : MonoBehaviour
             for (int j = 0; j < symbolOdds.Count; j++) {
                 aggSum += symbolOdds[j];
                 if (randSym < aggSum){
-                    randNumberSize = j;
+                    sizeIndex = j;
                     break;
                 }
             }
@@ -193,24 +193,24 @@ public class Symbol : MonoBehaviour
                 if (hasJackpot) {
                     // Range excludes the upper bound, so a jackpot allows indexes 0 to 10 and
                     // otherwise 0 to 9.
-                    randNumberSize = UnityEngine.Random.Range(0, 11);
+                    sizeIndex = UnityEngine.Random.Range(0, 11);
                 } else {
-                    randNumberSize = UnityEngine.Random.Range(0, 10);
+                    sizeIndex = UnityEngine.Random.Range(0, 10);
 
                 }
                 /// if it's a classic (3 rows) machine, then only allow values of rows less than 3.
                 if (machineType == MachineType.CLASSIC) {
                     // This replaces the roll above, so a classic machine only ever gets indexes 0
                     // to 3.
-                    randNumberSize = UnityEngine.Random.Range(0, 4);
+                    sizeIndex = UnityEngine.Random.Range(0, 4);
                 }
 
             }
-            while (maxSize < sizes[randNumberSize]);
+            while (maxSize < sizes[sizeIndex]);
 
         }
 
-        return randNumberSize;
+        return sizeIndex;
     }
 
 
@@ -299,8 +299,8 @@ public class Symbol : MonoBehaviour
 
         var spriteName = symbolSpriteNames[index];
         dimensions = heightConfiguration.getSymbolDimensionByItemId(OddsData.getItemIdentifierString((OddsData.SYMBOLS)symbolIndex));
-        // Index 15 is drawn by the height configuration, but only when it has a mystery box.
-        if (heightConfiguration.hasMysteryBox && symbolIndex == 15) {
+        // The mystery box symbol is drawn by the height configuration, but only when it has one.
+        if (heightConfiguration.hasMysteryBox && symbolIndex == (int)OddsData.SYMBOLS.MYSTERY_BOX) {
             heightConfiguration.setMysteryBoxSprite(sprite, spriteName);
 
         } else {

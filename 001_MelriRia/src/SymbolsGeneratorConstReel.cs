@@ -77,24 +77,24 @@ public class SymbolsGeneratorConstReel : ISymbolsGenerator
 		
 		string[][] generatedReels = new string[columns][];
 		
-		int symbolToAssign = 0;
+		int stopPosition = 0;
 		
 		for (int i = 0; i < columns; i++)
 		{
 			generatedReels[i] = new string[rows];
-			symbolToAssign = getReelPositionAccordingToWeight(i);
+			stopPosition = getReelPositionAccordingToWeight(i);
 			
 			// Wraparound: when j+pos runs past the strip end, the index is j+pos-len. With len
 			// 120, pos 118 and rows 3, rows 0..2 read 118, 119, 0.
 			for (int j = rows-1; j >= 0; j--)
 			{
-				if (j+symbolToAssign < reelArray[i].Length)
+				if (j+stopPosition < reelArray[i].Length)
 				{
-					generatedReels[i][j] = reelArray[i][j+symbolToAssign];
+					generatedReels[i][j] = reelArray[i][j+stopPosition];
 				}
 				else
 				{
-					generatedReels[i][j] = reelArray[i][j-1-(reelArray[i].Length - symbolToAssign-1)];
+					generatedReels[i][j] = reelArray[i][j-1-(reelArray[i].Length - stopPosition-1)];
 				}
 			}
 		}
@@ -109,8 +109,8 @@ public class SymbolsGeneratorConstReel : ISymbolsGenerator
 	
 	private string getSymbolForVariable(string machineTag, int[] reelVariablesWeights){
 		
-		String[] winnerValues = ConstantReelsDefinitions.getReelItems(machineTag);
-		if (winnerValues == null)
+		String[] reelItems = ConstantReelsDefinitions.getReelItems(machineTag);
+		if (reelItems == null)
 			return null;
 		if (reelVariablesWeights == null)
 			return null;
@@ -133,10 +133,10 @@ public class SymbolsGeneratorConstReel : ISymbolsGenerator
 			
 			if (randomNumber <= 0)
 			{
-				return winnerValues[i];
+				return reelItems[i];
 			}
 		}
-		return winnerValues[0];
+		return reelItems[0];
 	}
 	
 	private void assignVariableSymbols(string [][] reelArray, string machineTag, bool isFreeSpin)
@@ -180,7 +180,7 @@ public class SymbolsGeneratorConstReel : ISymbolsGenerator
 		
 		for (int reel=0; reel<reelArray.Length; reel++) {
 			for(int sym=0; sym<reelArray[reel].Length; sym++) {
-				if (reelArray [reel] [sym].Equals ("VARIABLE")) {
+				if (reelArray [reel] [sym].Equals (ConstantReelsDefinitions.VARIABLE)) {
 					if (perReelSymbols.Count > 0 && perReelSymbols.ContainsKey (reel)) {
 						reelArray[reel][sym] = perReelSymbols[reel];
 					} else {
