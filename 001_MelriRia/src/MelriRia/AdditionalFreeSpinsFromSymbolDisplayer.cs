@@ -52,17 +52,17 @@ namespace MelriRia
             ISideExperienceWin sideExperienceWin = win as ISideExperienceWin;
             if (sideExperienceWin.getSideWinType() == SIDE_WIN_TYPE.ADDITIONAL_FREE_SPINS_FROM_SYMBOL_WIN)
             {
-                AdditionalFreeSpinsFromSymbolWin asdWin = win as AdditionalFreeSpinsFromSymbolWin;
-                var m_symbolsSideExperienceData = asdWin.getSymbolsSideExperienceData();
+                AdditionalFreeSpinsFromSymbolWin freeSpinsWin = win as AdditionalFreeSpinsFromSymbolWin;
+                var symbolsData = freeSpinsWin.getSymbolsSideExperienceData();
 
                     // The animation gets its own list rather than the one held by the win.
                     List<AdditionalFreeSpinsSymbolDataSideExperience> symbolsWithNumberOfSpins = new List<AdditionalFreeSpinsSymbolDataSideExperience>();
-                    foreach (var symbol in m_symbolsSideExperienceData)
+                    foreach (var symbol in symbolsData)
                 {
                         symbolsWithNumberOfSpins.Add(symbol);
                     }
 
-                    Action onSideExperienceWinEnd = () => onWinEnd(asdWin.getWinAmount());
+                    Action onSideExperienceWinEnd = () => onWinEnd(freeSpinsWin.getWinAmount());
 
                 if (animationController != null)
                 {

@@ -273,8 +273,8 @@ namespace MelriRia
                 });
 
 
-            GameObject co = new GameObject("OneSignalHelper");
-            OneSignalHelper oneSignalHelper = co.AddComponent<OneSignalHelper>();
+            GameObject oneSignalObject = new GameObject("OneSignalHelper");
+            OneSignalHelper oneSignalHelper = oneSignalObject.AddComponent<OneSignalHelper>();
             oneSignalHelper.setDeviceID(player.getDeviceId());
 
             if (player.getNotificationState())

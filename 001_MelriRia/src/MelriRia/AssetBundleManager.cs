@@ -178,8 +178,8 @@ namespace MelriRia
 		static AssetBundleManager Create()
 		{
 			GameObject go = new GameObject("AssetBundleManager");
-			AssetBundleManager appStateManager = go.AddComponent<AssetBundleManager>();
-			return appStateManager;
+			AssetBundleManager assetBundleManager = go.AddComponent<AssetBundleManager>();
+			return assetBundleManager;
 		}
 		
 		

@@ -91,9 +91,9 @@ namespace MelriRia
                 m_ShotClicked = true;
             };
 
-            List<Vector3> list = GoSpline.bytesToVector3List(m_PathBytes.bytes);
-            m_CircleCenter = list[0];
-            m_SplinePath = new GoSpline(list, false);
+            List<Vector3> pathPoints = GoSpline.bytesToVector3List(m_PathBytes.bytes);
+            m_CircleCenter = pathPoints[0];
+            m_SplinePath = new GoSpline(pathPoints, false);
             m_SplinePath.buildPath();
 
             m_BallSprite.gameObject.SetActive(false);
@@ -254,9 +254,9 @@ namespace MelriRia
             m_Win += m_Scores[hole_index];
 
             Vector3 pos = m_HoleLocations[hole_index].position;
-            GameObject prefab = Instantiate(m_WinParticlePrefab) as GameObject;
-            prefab.transform.parent = transform.parent;
-            prefab.transform.position = pos;
+            GameObject winParticles = Instantiate(m_WinParticlePrefab) as GameObject;
+            winParticles.transform.parent = transform.parent;
+            winParticles.transform.position = pos;
 
             AudioSource tickSound = SoundManager.sharedManager().PlayEffectLooped(m_Sounds[6]);
             // The tween drives the public displayWin property by name, so renaming the property
@@ -274,11 +274,11 @@ namespace MelriRia
         }
 
         /// <summary>
-        /// Open window of ±0.0006 around the centre r. For example, r = 0.4740 accepts values
+        /// Open window of ±0.0006 around holeCenter. For example, holeCenter = 0.4740 accepts values
         /// strictly between 0.4734 and 0.4746.
         /// </summary>
-        bool inRange(float ball, float r) {
-            return ball < r + 0.0006f && ball > r - 0.0006f;
+        bool inRange(float ballPathLocation, float holeCenter) {
+            return ballPathLocation < holeCenter + 0.0006f && ballPathLocation > holeCenter - 0.0006f;
         }
     }
 }

@@ -201,7 +201,7 @@ public class BeatleFlyingSack : MonoBehaviour, IFlyingSackScreen
 
         float duration = 3f;
 
-        GoTween sequwncer = new GoTween(
+        GoTween riseTween = new GoTween(
             scoreText.transform,
             duration,
             tweenConfig,
@@ -215,7 +215,7 @@ public class BeatleFlyingSack : MonoBehaviour, IFlyingSackScreen
         {
             Go.addTween(scoreTMPro.Fade(duration, 0f));
         }
-        Go.addTween(sequwncer);
+        Go.addTween(riseTween);
     }
 
     private IEnumerator shootingRoutine(
@@ -239,8 +239,8 @@ public class BeatleFlyingSack : MonoBehaviour, IFlyingSackScreen
             shootTween.setOnCompleteHandler(delegate (AbstractGoTween returningTween)
             {
                 SoundManager.sharedManager().playEffect("Sounds/coin_hit_balance_tune");
-                var transform = (Transform)((GoTween)returningTween).target;
-                GameObject coinObject = transform.gameObject;
+                var coinTransform = (Transform)((GoTween)returningTween).target;
+                GameObject coinObject = coinTransform.gameObject;
                 // Hidden at once and destroyed a moment later.
                 coinObject.SetActive(false);
                 Destroy(coinObject, 0.1f);

@@ -70,10 +70,10 @@ namespace MelriRia
 				GoTween instructionScaleTween = GoKitTweenExtensions.scaleTo(instructions.transform,INSTRUCTIONS_SCALE_DURATION,new Vector3(0f,0f,1f),false);
 				instructionScaleTween.setOnCompleteHandler(delegate(AbstractGoTween tween) {
 					instructions.SetActive(false);
-					List<ItemSelectionBonusItem> itemSelectionBonusItems1 = GetComponentsInChildren<ItemSelectionBonusItem>(true).ToList();
+					List<ItemSelectionBonusItem> items = GetComponentsInChildren<ItemSelectionBonusItem>(true).ToList();
 
-					foreach (ItemSelectionBonusItem itemSelection1 in itemSelectionBonusItems1) {
-						itemSelection1.enabled = true;
+					foreach (ItemSelectionBonusItem item in items) {
+						item.enabled = true;
 					}
 
 					if(onComplete != null) {
@@ -222,9 +222,9 @@ namespace MelriRia
 
 		public void playGameOverAnimation(Action onComplete) {
 			// Scales the parent of the score text so the whole win panel pops in from zero.
-			GameObject scoreTextObject = this.scoreTextObject.transform.parent.gameObject;
-			scoreTextObject.transform.localScale = new Vector3 (0f, 0f, 1f);
-			scoreTextObject.SetActive (true);
+			GameObject winPanel = this.scoreTextObject.transform.parent.gameObject;
+			winPanel.transform.localScale = new Vector3 (0f, 0f, 1f);
+			winPanel.SetActive (true);
 
 			ItemSelectionBonus itemSelection = GetComponent<ItemSelectionBonus> ();
             // The last result entry decides which bucket pulses, so resultsAsList must not be
@@ -246,13 +246,13 @@ namespace MelriRia
                     scaleForever.play();
                 }
             });
-            tweenFlow.insert (0f, scoreTextObject.transform.scaleTo(0.7f, MAX_SCALE_FOR_WIN_UI));
+            tweenFlow.insert (0f, winPanel.transform.scaleTo(0.7f, MAX_SCALE_FOR_WIN_UI));
 
-            GoTweenConfig scoreRaisingTween = new GoTweenConfig ();
-			scoreRaisingTween.setEaseType (GoEaseType.ExpoOut);
+            GoTweenConfig scoreRaisingConfig = new GoTweenConfig ();
+			scoreRaisingConfig.setEaseType (GoEaseType.ExpoOut);
 			IntTweenProperty tweenScoreProperty = new IntTweenProperty ("displayedScoreProp", score, false); //to get the displayed number animate
-			scoreRaisingTween.addTweenProperty(tweenScoreProperty);
-			GoTween rasingScoreTween = new GoTween (this, SCORE_RAISING_DURATION, scoreRaisingTween, delegate (AbstractGoTween tween) {
+			scoreRaisingConfig.addTweenProperty(tweenScoreProperty);
+			GoTween rasingScoreTween = new GoTween (this, SCORE_RAISING_DURATION, scoreRaisingConfig, delegate (AbstractGoTween tween) {
             });
 			tweenFlow.insert (0f, rasingScoreTween);
             GoTweenChain tweenChain = new GoTweenChain ();

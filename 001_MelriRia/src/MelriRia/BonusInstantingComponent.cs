@@ -14,10 +14,10 @@ namespace MelriRia
         {
             // Loads the bonus prefab under machineTag, so the tag must name a machine whose bundle
             // holds a "bonus" prefab.
-            var obj = ResourceManager.sharedManager.LoadPrefab("bonus", machineTag);
-            var game = GameObject.Instantiate(obj);
-            var bonusGame = game.GetComponent<AbstractBonus>();
-            var bonusComponentUIScreen = game.GetComponent<Screen>();
+            var bonusPrefab = ResourceManager.sharedManager.LoadPrefab("bonus", machineTag);
+            var bonusObject = GameObject.Instantiate(bonusPrefab);
+            var bonusGame = bonusObject.GetComponent<AbstractBonus>();
+            var bonusComponentUIScreen = bonusObject.GetComponent<Screen>();
             // Instructions are skipped so the round starts at once; the denominator must be set
             // before StartBonus.
             bonusGame.ShouldShowInstructions = false;

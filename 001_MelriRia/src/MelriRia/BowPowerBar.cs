@@ -23,18 +23,18 @@ namespace MelriRia
 			}
 
 			//Check yellow area
-			foreach (BoxCollider yellowArea in yellowArea)
+			foreach (BoxCollider area in yellowArea)
 			{
-				if (isInArea(powerBarNiddle.position, yellowArea))
+				if (isInArea(powerBarNiddle.position, area))
 				{    
 					return BowAndArrowBonus.HitArea.YELLOW;
 				}
 			}
 
 			//Check green area
-			foreach (BoxCollider greenArea in greenArea)
+			foreach (BoxCollider area in greenArea)
 			{
-				if (isInArea(powerBarNiddle.position, greenArea))
+				if (isInArea(powerBarNiddle.position, area))
 				{
 					return BowAndArrowBonus.HitArea.GREEN;
 				}

@@ -49,27 +49,27 @@ namespace MelriRia
 		}
 
 		/// <summary>
-		/// Uses the first hitAreas entry for the ring; if none match, temp stays null and the
+		/// Uses the first hitAreas entry for the ring; if none match, targetArea stays null and the
 		/// radius read throws.
 		/// </summary>
 		public void AnimateHit(BowAndArrowBonus.HitArea hitArea)
 		{
-			TargetHitArea temp = null;
+			TargetHitArea targetArea = null;
 			//Select only the first relevant selection.
 			foreach (TargetHitArea area in hitAreas)
 			{
 				if (area.hitArea == hitArea)
 				{
-					temp = area;
+					targetArea = area;
 					break;
 				}
 			}
 
 			// Picks a random angle and a radius inside the ring band, e.g. 90 degrees and radius
 			// 1.5 gives center plus (0, 1.5).
-			Vector2 xy = Vector2FromAngle(Random.Range(0, 360));
-			Vector3 rotatedArea = new Vector3(xy.x, xy.y);
-			float distanceFromCenter = Random.Range(temp.radiousStart, temp.radiousEnd);
+			Vector2 direction = Vector2FromAngle(Random.Range(0, 360));
+			Vector3 rotatedArea = new Vector3(direction.x, direction.y);
+			float distanceFromCenter = Random.Range(targetArea.radiousStart, targetArea.radiousEnd);
 			Vector3 spawnPosition = targetCenter.position + rotatedArea * distanceFromCenter;
 
 			//Spawn the hit object 

@@ -74,11 +74,11 @@ namespace MelriRia
         /// </summary>
         public void DisplayInitialState(ResultSet spinResult)
         {
-            var bonusResultData = spinResult.GetSideExperiencesResultData().Find(x => x.type == SideExperienceDataType.BUNNY_HOP_DATA) as BunnyHopSideExperienceResultData;
-            if (bonusResultData != null)
+            var bunnyHopResultData = spinResult.GetSideExperiencesResultData().Find(x => x.type == SideExperienceDataType.BUNNY_HOP_DATA) as BunnyHopSideExperienceResultData;
+            if (bunnyHopResultData != null)
             {
-                m_AnimationController.SetBunnyAtIndex(bonusResultData.m_BunnyPosition);
-                m_AnimationController.DisplayBoard(bonusResultData.m_Board);
+                m_AnimationController.SetBunnyAtIndex(bunnyHopResultData.m_BunnyPosition);
+                m_AnimationController.DisplayBoard(bunnyHopResultData.m_Board);
             }
         }
 

@@ -34,11 +34,11 @@ namespace MelriRia
 
         public void SaveChallengeState(string id, bool complete, int accumulated)
         {
-            ChallengeState v = new ChallengeState();
-            v.accumulated = accumulated;
-            v.complete = complete;
+            ChallengeState state = new ChallengeState();
+            state.accumulated = accumulated;
+            state.complete = complete;
 
-            SaveChallengeState(id, v);
+            SaveChallengeState(id, state);
         }
 
         /// <summary>

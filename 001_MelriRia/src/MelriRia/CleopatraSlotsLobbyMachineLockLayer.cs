@@ -77,23 +77,23 @@ namespace MelriRia
 				// This standalone tween runs alongside the flow's own darken tween on the same
 				// sprite and color.
 				Go.to(m_ThemeSprite, 0.7f, new GoTweenConfig().colorProp("color",Color.gray));
-				GoTween m_LockDarkenTween = new GoTween(m_ThemeSprite, 0.7f, new GoTweenConfig().colorProp("color",Color.gray) );
-				GoTween m_ToolTipFadeTween = m_lockedToolTipText.Fade(0.7f, 1.0f);
-				GoTween m_ToolTipFadeTweenNumber = m_lockedToolTipTextNumber.Fade(0.7f, 1.0f);
+				GoTween lockDarkenTween = new GoTween(m_ThemeSprite, 0.7f, new GoTweenConfig().colorProp("color",Color.gray) );
+				GoTween toolTipFadeTween = m_lockedToolTipText.Fade(0.7f, 1.0f);
+				GoTween toolTipFadeTweenNumber = m_lockedToolTipTextNumber.Fade(0.7f, 1.0f);
 			
-				GoTween m_LockLightUpTween = new GoTween(m_ThemeSprite, 0.5f, new GoTweenConfig().colorProp("color",m_OriginalSpriteColor));
-				GoTween m_ToolTipFadeTweenOut = m_lockedToolTipText.Fade(0.5f, 0.0f);
-				GoTween m_ToolTipFadeTweenOutNumber = m_lockedToolTipTextNumber.Fade(0.5f, 0.0f);
+				GoTween lockLightUpTween = new GoTween(m_ThemeSprite, 0.5f, new GoTweenConfig().colorProp("color",m_OriginalSpriteColor));
+				GoTween toolTipFadeTweenOut = m_lockedToolTipText.Fade(0.5f, 0.0f);
+				GoTween toolTipFadeTweenOutNumber = m_lockedToolTipTextNumber.Fade(0.5f, 0.0f);
 
 				// Setup tweens
-				tweenFlow.insert(0.0f, m_LockDarkenTween);
-				tweenFlow.insert(0.0f, m_ToolTipFadeTween);
-				tweenFlow.insert(0.0f, m_ToolTipFadeTweenNumber);
+				tweenFlow.insert(0.0f, lockDarkenTween);
+				tweenFlow.insert(0.0f, toolTipFadeTween);
+				tweenFlow.insert(0.0f, toolTipFadeTweenNumber);
 				// Both texts stay fully visible from 0.7s to 2.0s, then everything restores over
 				// 0.5s, so the whole sequence lasts 2.5s.
-				tweenFlow.insert(2.0f, m_LockLightUpTween);
-				tweenFlow.insert(2.0f, m_ToolTipFadeTweenOut);
-				tweenFlow.insert(2.0f, m_ToolTipFadeTweenOutNumber);
+				tweenFlow.insert(2.0f, lockLightUpTween);
+				tweenFlow.insert(2.0f, toolTipFadeTweenOut);
+				tweenFlow.insert(2.0f, toolTipFadeTweenOutNumber);
 
 				// Clears the flag so the next Show can run; the texts are only deactivated if they
 				// are still active in the hierarchy.
@@ -120,20 +120,20 @@ namespace MelriRia
 			{
 				if( m_ActiveTimedUnlockIndication == null) 
 				{
-					GameObject resource = ResourceManager.sharedManager.LoadPrefab("TimedUnlockIndication");
-					m_ActiveTimedUnlockIndication = Instantiate(resource) as GameObject;
+					GameObject indicationPrefab = ResourceManager.sharedManager.LoadPrefab("TimedUnlockIndication");
+					m_ActiveTimedUnlockIndication = Instantiate(indicationPrefab) as GameObject;
 					// Passing false keeps the prefab's local layout under the lock layer's parent
 					// instead of preserving its world position.
 					m_ActiveTimedUnlockIndication.transform.SetParent(transform.parent, false);
 				}
 
-				System.TimeSpan req = System.TimeSpan.FromSeconds (timeLeft);
+				System.TimeSpan timeLeftSpan = System.TimeSpan.FromSeconds (timeLeft);
 
-				string str = string.Empty;
+				string timeText = string.Empty;
 
 				// From one full day up, the days sprite and label replace the plain sprite; for
 				// example, 90000 seconds shows "1 Day" and 1:00:00.
-				if ((req.Days) >= 1) 
+				if ((timeLeftSpan.Days) >= 1) 
 				{
 					m_ActiveTimedUnlockIndication.transform.Find("sprite").gameObject.SetActive(false);
 
@@ -143,7 +143,7 @@ namespace MelriRia
 					m_ActiveTimedUnlockIndication.transform.Find("days").gameObject.SetActive(true);
 
 					/// Set the Number of Days left
-					m_ActiveTimedUnlockIndication.transform.Find("days").GetComponent<ITextComponent>().text = (req.Days) + ((req.Days) != 1 ? " Days" : " Day");
+					m_ActiveTimedUnlockIndication.transform.Find("days").GetComponent<ITextComponent>().text = (timeLeftSpan.Days) + ((timeLeftSpan.Days) != 1 ? " Days" : " Day");
 
 				} 
 				else 
@@ -157,8 +157,8 @@ namespace MelriRia
 				}
 
 				// Hours are not padded and exclude whole days, so 3725 seconds reads 1:02:05.
-				str = string.Format("{0}:{1}:{2}", req.Hours, req.Minutes >= 10 ? req.Minutes.ToString () : "0" + req.Minutes, req.Seconds >= 10 ? req.Seconds.ToString () : "0" + req.Seconds);
-				m_ActiveTimedUnlockIndication.transform.Find("time").GetComponent<ITextComponent>().text = str;
+				timeText = string.Format("{0}:{1}:{2}", timeLeftSpan.Hours, timeLeftSpan.Minutes >= 10 ? timeLeftSpan.Minutes.ToString () : "0" + timeLeftSpan.Minutes, timeLeftSpan.Seconds >= 10 ? timeLeftSpan.Seconds.ToString () : "0" + timeLeftSpan.Seconds);
+				m_ActiveTimedUnlockIndication.transform.Find("time").GetComponent<ITextComponent>().text = timeText;
 			} 
 			else 
 			{

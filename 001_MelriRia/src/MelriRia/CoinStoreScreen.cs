@@ -37,17 +37,17 @@ namespace MelriRia
         public static CoinStoreScreen Create(string resourceRequestTag, GameObject parent)
         {
             AnalyticsManager.sharedManager().reportEvent("Opened Regular Coin Store", null);
-            GameObject store = ResourceManager.sharedManager.LoadPrefab("CoinStoreScreen", resourceRequestTag);
+            GameObject storePrefab = ResourceManager.sharedManager.LoadPrefab("CoinStoreScreen", resourceRequestTag);
 
-            GameObject storeObj = GameObject.Instantiate(store) as GameObject;
-            CoinStoreScreen CoinSToreScript = storeObj.GetComponent<CoinStoreScreen>();
+            GameObject storeObj = GameObject.Instantiate(storePrefab) as GameObject;
+            CoinStoreScreen storeScreen = storeObj.GetComponent<CoinStoreScreen>();
             // Both values are set right after Instantiate and before Start runs on the next frame,
             // which Start relies on.
-            CoinSToreScript.coinPacks = CoinStoreManager.instance.getCoinPacks();
-            CoinSToreScript.defaultCoinPack = CoinStoreManager.instance.getDefaultCoinPack();
+            storeScreen.coinPacks = CoinStoreManager.instance.getCoinPacks();
+            storeScreen.defaultCoinPack = CoinStoreManager.instance.getDefaultCoinPack();
             storeObj.transform.parent = parent.transform;
-            CoinSToreScript.resourceRequestTag = resourceRequestTag;
-            return CoinSToreScript;
+            storeScreen.resourceRequestTag = resourceRequestTag;
+            return storeScreen;
         }
 
         void Start()

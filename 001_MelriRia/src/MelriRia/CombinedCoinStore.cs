@@ -33,21 +33,21 @@ namespace MelriRia
         public static CombinedCoinStore Create(string resourceRequestTag, Dictionary<string, Texture2D> displayOptions, StoreCurrencyType currencyType)
         {
 
-            GameObject store = ResourceManager.sharedManager.LoadPrefab("CombinedStore", resourceRequestTag);
-            GameObject storeObj = GameObject.Instantiate(store) as GameObject;
-            CombinedCoinStore CoinStoreScript = storeObj.GetComponent<CombinedCoinStore>();
+            GameObject storePrefab = ResourceManager.sharedManager.LoadPrefab("CombinedStore", resourceRequestTag);
+            GameObject storeObj = GameObject.Instantiate(storePrefab) as GameObject;
+            CombinedCoinStore combinedStore = storeObj.GetComponent<CombinedCoinStore>();
 
-            CoinStoreScript.resourceRequestTag = resourceRequestTag;
+            combinedStore.resourceRequestTag = resourceRequestTag;
             // Construct must run before ChangeState so the tab click handlers exist; the first
             // ChangeState from UNSET does not call them.
-            CoinStoreScript.Construct(displayOptions);
+            combinedStore.Construct(displayOptions);
 
             if (currencyType == StoreCurrencyType.COINS)
-                CoinStoreScript.ChangeState(TABState.HORIZONTAL);
+                combinedStore.ChangeState(TABState.HORIZONTAL);
             else
-                CoinStoreScript.ChangeState(TABState.ONECLICK);
+                combinedStore.ChangeState(TABState.ONECLICK);
 
-            return CoinStoreScript;
+            return combinedStore;
         }
 
         void Construct(Dictionary<string, Texture2D> displayOptions)

@@ -130,22 +130,22 @@ namespace MelriRia {
         /// errors and dropped, and null means no displayer supplied any.
         /// </summary>
         public IStageData handleExitStageData () {
-            IStageData response = null;
-            IStageData temp = null;
+            IStageData displayerResponse = null;
+            IStageData firstResponse = null;
             foreach (var key in viewToExperiencesListDict.Keys) {
 
                 foreach (ISideExperienceDisplayer displayer in viewToExperiencesListDict[key]) {
-                    response = displayer.getStageDataByContext (MachineStageDataContext.EXIT_MACHINE);
-                    if (response != null) {
-                        if (temp == null) {
-                            temp = response;
+                    displayerResponse = displayer.getStageDataByContext (MachineStageDataContext.EXIT_MACHINE);
+                    if (displayerResponse != null) {
+                        if (firstResponse == null) {
+                            firstResponse = displayerResponse;
                         } else {
                             LogManager.sharedManager.LogError ("Stage Response is already taken by a different SideExperience, we currently only support singular response");
                         }
                     }
                 }
             }
-            return temp;
+            return firstResponse;
         }
         public void handleSpinStart (ISpinResult spinResult) {
             runActionOnDict (delegate (List<ISideExperienceDisplayer> displayers) {

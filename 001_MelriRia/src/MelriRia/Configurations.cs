@@ -351,11 +351,11 @@ namespace MelriRia
                     return null;
                 }
 
-                // Get total number of sounds possible for that symbol for this game
-                int numOfSounds = Mathf.Min(stopCount, symboleStopData.numberOfStopSounds);
+                // The stop count, capped at the number of stop sounds for this symbol, picks the sound.
+                int soundNumber = Mathf.Min(stopCount, symboleStopData.numberOfStopSounds);
                 // The enum name is lower-cased to build the resource name, so sound assets must
                 // use lower-case symbol names.
-                string soundName = string.Format("{0}_stopped_sound_{1}", symbol.ToString().ToLower(), numOfSounds.ToString());
+                string soundName = string.Format("{0}_stopped_sound_{1}", symbol.ToString().ToLower(), soundNumber.ToString());
 
                 return ResourceManager.sharedManager.LoadSound(soundName, resourceRequestTag);
             }
@@ -625,11 +625,11 @@ namespace MelriRia
             {
                 List<SymbolDimensions> result = new List<SymbolDimensions>();
 
-                foreach (var j in symbolDimensionDictionary.Values)
+                foreach (var dimensions in symbolDimensionDictionary.Values)
                 {
-                    if (j.IsOfType(type))
+                    if (dimensions.IsOfType(type))
                     {
-                        result.Add(j);
+                        result.Add(dimensions);
                     }
                 }
 
@@ -663,9 +663,9 @@ namespace MelriRia
             public bool isStackedSymbols()
             {
                 bool result = true;
-                foreach (SymbolDimensions ii in regularSymbols)
+                foreach (SymbolDimensions dimensions in regularSymbols)
                 {
-                    if (ii.height <= 1)
+                    if (dimensions.height <= 1)
                     {
                         result = false;
                     }
@@ -810,11 +810,11 @@ namespace MelriRia
             /// </summary>
             public string getDefaultIdentifierForType(OddsData.SYMBOLS type)
             {
-                foreach (SymbolDimensions ii in getFullSymbolDimensionList().Values)
+                foreach (SymbolDimensions dimensions in getFullSymbolDimensionList().Values)
                 {
-                    if (ii.symbolIdentifier == type)
+                    if (dimensions.symbolIdentifier == type)
                     {
-                        return ii.itemIdentifier;
+                        return dimensions.itemIdentifier;
                     }
                 }
 
@@ -829,11 +829,11 @@ namespace MelriRia
             {
                 int max = 0;
 
-                foreach (SymbolDimensions ii in getFullSymbolDimensionList().Values)
+                foreach (SymbolDimensions dimensions in getFullSymbolDimensionList().Values)
                 {
-                    if (max < ii.height)
+                    if (max < dimensions.height)
                     {
-                        max = ii.height;
+                        max = dimensions.height;
                     }
                 }
 

@@ -154,9 +154,9 @@ namespace MelriRia
 		{
 			var prefab = ResourceManager.sharedManager.LoadPrefab("ContactUs", resourceRequestTag);
 			var instance = Instantiate(prefab);
-			var screen = instance.GetComponent<ContactUsScreen>();
-			screen.resourceTag = resourceRequestTag;
-			screen.setSupportFormData(player);
+			var contactUsScreen = instance.GetComponent<ContactUsScreen>();
+			contactUsScreen.resourceTag = resourceRequestTag;
+			contactUsScreen.setSupportFormData(player);
 			AnalyticsManager.sharedManager().reportEvent("Opened Contact Us");
 		}
 

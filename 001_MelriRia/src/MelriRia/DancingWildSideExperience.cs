@@ -85,7 +85,7 @@ namespace MelriRia
             // ModifyResultSetAfterCalculation has already started.
             if (m_Triggered)
             {
-                ResultSymbolData[][] rsdata = resultSet.actualSymbols;
+                ResultSymbolData[][] symbols = resultSet.actualSymbols;
 
                 for (int i = 0; i < m_ActiveDancingWildsIndexes.Count; i++)
                 {
@@ -97,28 +97,28 @@ namespace MelriRia
                     // Ignore reels that no longer had wilds dancing
                     if (m_ActiveDancingWildsIndexes [i] >= 0)
                     {
-                        for (int j = 0; j < rsdata[m_ActiveDancingWildsIndexes [i]].Length; j++)
+                        for (int j = 0; j < symbols[m_ActiveDancingWildsIndexes [i]].Length; j++)
                         {
-                            ResultSymbolData sData = rsdata[m_ActiveDancingWildsIndexes [i]][j];
+                            ResultSymbolData symbol = symbols[m_ActiveDancingWildsIndexes [i]][j];
 
                             // The whole target reel is overwritten with symbol 10. This is the
                             // same identifier that the last-reel check in
                             // ModifyResultSetAfterCalculation treats as a dancer.
-                            sData.symbolIdentifier = 10;
+                            symbol.symbolIdentifier = (int)OddsData.SYMBOLS.WILD;
 
                             // hard coded from Float on Air     - if we want more info we should move this to a config
-                            if (sData.itemIdentifier == "SCATTER")
+                            if (symbol.itemIdentifier == "SCATTER")
                             {
                                 // A scatter under a dancing wild takes the item of the symbol
                                 // above it on the same reel. If it is in the top row, it becomes
                                 // WILD instead.
                                 if (j > 0)
                                 {
-                                    sData.itemIdentifier = rsdata[m_ActiveDancingWildsIndexes[i]][j - 1].itemIdentifier;
+                                    symbol.itemIdentifier = symbols[m_ActiveDancingWildsIndexes[i]][j - 1].itemIdentifier;
                                 }
                                 else
                                 {
-                                    sData.itemIdentifier = "WILD";
+                                    symbol.itemIdentifier = "WILD";
                                 }
                             }
                         }
@@ -126,11 +126,11 @@ namespace MelriRia
                 }
 
                 // Remove indexes of reels that are already expired
-                m_ActiveDancingWildsIndexes.RemoveAll ((num) =>
+                m_ActiveDancingWildsIndexes.RemoveAll ((reelIndex) =>
                 {
                     // Reel 0 has just received its wilds on this spin, so an index that reaches 0
                     // is dropped here. Values below 0 were already skipped above.
-                    return num <= 0;
+                    return reelIndex <= 0;
                 });
 
 
@@ -147,14 +147,14 @@ namespace MelriRia
         {
             // This assumes at least one reel. It checks whether every row of the last reel shows
             // symbol 10.
-            ResultSymbolData[][] rsdata = resultSet.actualSymbols;
+            ResultSymbolData[][] symbols = resultSet.actualSymbols;
 
             bool allDancers = true;
-            int lastReelIndex = rsdata.Length - 1;
-            for (int i = 0; i < rsdata[lastReelIndex].Length; i++)
+            int lastReelIndex = symbols.Length - 1;
+            for (int i = 0; i < symbols[lastReelIndex].Length; i++)
             {
 
-                if (rsdata[lastReelIndex][i].symbolIdentifier != 10)
+                if (symbols[lastReelIndex][i].symbolIdentifier != (int)OddsData.SYMBOLS.WILD)
                 {
                     allDancers = false;
                 }

@@ -210,9 +210,9 @@ namespace MelriRia
                 {
                     for (int rowIndex = 0; rowIndex < lastResultForStickyWilds.actualSymbols[columnIndex].Length; rowIndex++)
                     {
-                        if (lastResultForStickyWilds.actualSymbols[columnIndex][rowIndex].symbolIdentifier == 10)
+                        if (lastResultForStickyWilds.actualSymbols[columnIndex][rowIndex].symbolIdentifier == (int)OddsData.SYMBOLS.WILD)
                         {
-                            resultSet.actualSymbols[columnIndex][rowIndex].symbolIdentifier = 10;
+                            resultSet.actualSymbols[columnIndex][rowIndex].symbolIdentifier = (int)OddsData.SYMBOLS.WILD;
                             resultSet.actualSymbols[columnIndex][rowIndex].itemIdentifier = OddsData.SYMBOLS.WILD.ToString();
                         }
                     }

@@ -215,16 +215,16 @@ public class DragonMatchSideExperienceAnimationRunner : MonoBehaviour, ISideExpe
                     tween.id = id;
                     fireBallsForSetting.Add(fireBalls[i]);
 
-                    tween.setOnBeginHandler((tween1) =>
+                    tween.setOnBeginHandler((shotTween) =>
                     {
                         SoundManager.sharedManager().playEffectAndBlockForInterval(fireBallShootSound, "shootSound", 0.2f);
-                        fireBallsForSetting[tween1.id].gameObject.SetActive(true);
+                        fireBallsForSetting[shotTween.id].gameObject.SetActive(true);
                     });
 
-                    tween.setOnCompleteHandler((tween1) =>
+                    tween.setOnCompleteHandler((shotTween) =>
                     {
                         SoundManager.sharedManager().playEffectAndBlockForInterval(dragonSpawnAnimationSound, "wildReveal", 0.2f);
-                        runFireHitAnimation(symbolDataArray[tween1.id], fireBallsForSetting[tween1.id]);
+                        runFireHitAnimation(symbolDataArray[shotTween.id], fireBallsForSetting[shotTween.id]);
                     });
 
                     id++;

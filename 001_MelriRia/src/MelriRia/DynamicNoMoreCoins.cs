@@ -83,12 +83,12 @@ namespace MelriRia
 						// string; anything else leaves the previous offer untouched.
 						if(success && json.hasFieldOfType("packs", JSONObject.Type.ARRAY) && json.hasFieldOfType("image", JSONObject.Type.STRING))
 						{
-							var packs = json.GetField("packs");
+							var packsJson = json.GetField("packs");
 							bool packValid = false;
-							List<CoinPackData> packs_ = new List<CoinPackData>();
-							for(int i = 0; i < packs.Count; i ++)
+							List<CoinPackData> validPacks = new List<CoinPackData>();
+							for(int i = 0; i < packsJson.Count; i ++)
 							{
-								var pack = packs[i];
+								var pack = packsJson[i];
 
 								string coinPackTag = string.Empty;
 								if(pack.hasFieldOfType("coinPackTag", JSONObject.Type.STRING))
@@ -154,11 +154,11 @@ namespace MelriRia
 									LogManager.instance.LogError("DynamicNoMoreCoins:premiumCoins does not exist");
 								}
 								CoinPackData packData = new CoinPackData(coinPackTag, dollars, coins, free_coins, premium_coins);
-								packs_.Add(packData);
+								validPacks.Add(packData);
 							}
 							// Every pack must survive; if the server sends 3 packs and one is
 							// skipped, 2 != 3 and the offer is rejected.
-							if(packs_.Count == packs.Count)
+							if(validPacks.Count == packsJson.Count)
 							{
 								packValid = true;
 							}
@@ -166,7 +166,7 @@ namespace MelriRia
 							{
 								// Packs are replaced only after full validation, so a bad response
 								// never leaves a partial list.
-								coinPacks = packs_;
+								coinPacks = validPacks;
 								var image = json.GetField("image");
 								if(json.hasFieldOfType("showCoinsAmountText", JSONObject.Type.BOOL))
 								{

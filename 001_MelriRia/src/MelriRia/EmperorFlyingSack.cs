@@ -196,7 +196,7 @@ namespace MelriRia
 
 			float duration = 3f;
 
-			var tween = new GoTween(scoreText.transform, duration, scoreMove, (response) => {
+			var tween = new GoTween(scoreText.transform, duration, scoreMove, (completedTween) => {
 				scoreTextObj.SetActive(false);
 			});
 

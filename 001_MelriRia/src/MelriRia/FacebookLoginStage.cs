@@ -219,15 +219,15 @@ public class FacebookLoginStage : AbstractStage
     {
         // The reward is stored as pending data for the next stage's bundle before the replace, so
         // that stage can read it when it opens.
-        string k_Bundle = GameConfig.data.ASSET_BUNDLE_CONFIGURATIONS[m_AssetBundleIndex].name;
+        string nextStageBundle = GameConfig.data.ASSET_BUNDLE_CONFIGURATIONS[m_AssetBundleIndex].name;
         FacebookStageData facebookStageData = new FacebookStageData(reward);
         
         AppEnvironment.instance.setPendingStageData(
-            k_Bundle, 
+            nextStageBundle, 
             facebookStageData
             );
 
-        AppEnvironment.instance.ReplaceStage(k_Bundle, StageOpenTriggerType.OnApplicationLaunch);
+        AppEnvironment.instance.ReplaceStage(nextStageBundle, StageOpenTriggerType.OnApplicationLaunch);
     }
 
 

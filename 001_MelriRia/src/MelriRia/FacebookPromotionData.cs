@@ -73,13 +73,13 @@ namespace MelriRia
             // A null data object or a missing or false "success" field ends the load with
             // onFailure.
             if(data){
-                var successbool = false;
+                var isSuccess = false;
                 if (data.hasFieldOfType("success", JSONObject.Type.BOOL))
                 {
-                    var valJOStatus = data.GetField("success");
-                    successbool = valJOStatus.b;
+                    var successField = data.GetField("success");
+                    isSuccess = successField.b;
                 }
-                if(successbool)
+                if(isSuccess)
                 {
                     if (data.hasFieldOfType("pack", JSONObject.Type.OBJECT) &&
                         data.hasFieldOfType("image", JSONObject.Type.STRING))

@@ -16,7 +16,7 @@ namespace MelriRia
         public tk2dUIItem button;
         public GameObject closeButtonObject;
         public GameObject closeColliderObject;
-        const string permissions = "email";
+        const string EMAIL_PERMISSION = "email";
         private Player m_Player;
         private IFacebookData facebookData;
         private long coinsAmount;
@@ -85,7 +85,7 @@ namespace MelriRia
             };
             AnalyticsManager.sharedManager().reportEventWithStandardParameters(Reporter.REPORT_FACEBOOK_CONNECT_REWARD_PRESSED, parameters);
             var permissions = new List<string>();
-            permissions.Add(FacebookPromotionScreen.permissions);
+            permissions.Add(FacebookPromotionScreen.EMAIL_PERMISSION);
             permissions.Add("user_friends");
             FacebookManager.instance.login(facebookData, permissions, onFacebookLoginSuccess, (result) =>
             {

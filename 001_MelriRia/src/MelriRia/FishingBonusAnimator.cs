@@ -85,16 +85,16 @@ namespace MelriRia
         {
 			float scoreUpDuration = 0.3f;   
 
-            GoTweenConfig scoreTween = new GoTweenConfig();
-            scoreTween.setEaseType(GoEaseType.Linear);
+            GoTweenConfig scoreTweenConfig = new GoTweenConfig();
+            scoreTweenConfig.setEaseType(GoEaseType.Linear);
             FloatTweenProperty prop = new FloatTweenProperty("displayedWinProp", winAmount);
-            scoreTween.addTweenProperty(prop);
-            GoTween goTween = new GoTween(this, scoreUpDuration, scoreTween, tween => 
+            scoreTweenConfig.addTweenProperty(prop);
+            GoTween scoreTween = new GoTween(this, scoreUpDuration, scoreTweenConfig, tween => 
             {
             	onScoreUpFinish();
             });
             
-            Go.addTween(goTween);
+            Go.addTween(scoreTween);
 
         }
 

@@ -43,13 +43,13 @@ namespace MelriRia
         /// </summary>
         public List<BonusResultEntry> GenerateBonusResults(int bonusWin, int stripLength, List<int> possibleRewardsPerItem)
         {
-            int finalRewardedAmount = possibleRewardsPerItem[0];
+            int smallestReward = possibleRewardsPerItem[0];
             this.possibleRewardsPerItem = possibleRewardsPerItem;
             var results = new List<int>();
             int i;
-            for (i = 0; i < bonusWin / finalRewardedAmount; i++)
+            for (i = 0; i < bonusWin / smallestReward; i++)
             {
-                results.Add(finalRewardedAmount);
+                results.Add(smallestReward);
             }
             mergeUntilSizeIs(results, stripLength);
 

@@ -17,9 +17,9 @@ namespace MelriRia
         /// A type not handled by the switch leaves m_ScoreGenerator null, so every later call
         /// throws.
         /// </summary>
-        public FixedOptionBonusScoreGenerator(FixedOptionBonusType fobgtype)
+        public FixedOptionBonusScoreGenerator(FixedOptionBonusType bonusType)
         {
-            switch (fobgtype)
+            switch (bonusType)
             {
                 case FixedOptionBonusType.Roullette:
                 {
