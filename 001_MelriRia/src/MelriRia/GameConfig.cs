@@ -700,8 +700,8 @@ namespace MelriRia
 			// create stage requirements dictionary for faster performance
 			stageRequrementsDictionary = new Dictionary<string, StageRequirements>();
 			// Stage names must also be unique, because Add throws on a repeated stageName.
-			foreach (StageRequirements IStageRequirements in stageRequirements) {
-				stageRequrementsDictionary.Add(IStageRequirements.stageName, IStageRequirements);
+			foreach (StageRequirements requirement in stageRequirements) {
+				stageRequrementsDictionary.Add(requirement.stageName, requirement);
 			}
 		}
 

@@ -59,8 +59,8 @@ namespace MelriRia
             // With no matching settings the prefab stays null, so every event request for this
             // object returns null.
             if(m_AnimationSettings != null){
-                string m_AnimationPrefabKey = currentSpriteName +"_SymbolEventAnimation";
-                m_AnimationPrefab = ResourceManager.sharedManager.LoadPrefab(m_AnimationPrefabKey, _resourceRequestString);
+                string animationPrefabKey = currentSpriteName + SymbolLineAnimationsConfig.PREFAB_NAME_SUFFIX;
+                m_AnimationPrefab = ResourceManager.sharedManager.LoadPrefab(animationPrefabKey, _resourceRequestString);
             }
         }
 

@@ -166,8 +166,8 @@ namespace MelriRia
 		void Start()
 		{
 
-			GameObject genieAnimationController = ResourceManager.sharedManager.LoadPrefab("GenieSideExperience", m_machineSettings.MACHINE_TAG);
-			GameObject genie = (GameObject)Instantiate(genieAnimationController);
+			GameObject geniePrefab = ResourceManager.sharedManager.LoadPrefab("GenieSideExperience", m_machineSettings.MACHINE_TAG);
+			GameObject genie = (GameObject)Instantiate(geniePrefab);
 			genie.transform.parent = transform;
 			m_genieAnimationController = (IGenieAnimationController)genie.GetComponent(typeof(IGenieAnimationController));
 			m_genieAnimationController.SetupGenie(m_machineSettings);

@@ -12,7 +12,7 @@ namespace MelriRia
 		public int m_origSymbolIdentifier;
 
 		/// <summary>
-		/// Not set anywhere in these files. The displayer reads it to animate the symbol.
+		/// Set through Symbol by ReelGenieSideExperience when the reel shows the symbol; the displayer reads it to animate the symbol.
 		/// </summary>
 		public Symbol m_symbol;
 

@@ -333,18 +333,18 @@ namespace MelriRia
                     // 0 for two.
                     if (targetIndex > 0)
                     {
-                        long temp = payTableDefinition[matchingSymbol.type][targetIndex];
+                        long lineWinAmount = payTableDefinition[matchingSymbol.type][targetIndex];
 
-                        if (temp > 0)
+                        if (lineWinAmount > 0)
                         {
-                            temp *= symbolMultiplier;
+                            lineWinAmount *= symbolMultiplier;
                             // Integer division: a totalBet under 25 makes this factor 0 and the
                             // line pays nothing.
-                            temp *= (totalBet / 25);
+                            lineWinAmount *= (totalBet / 25);
 
-                            winsList.Add(new LineWin(lineDefinitions[lineIndex], symbolsList.ToArray(), matchingSymbol.type, temp, symbolMultiplier));
+                            winsList.Add(new LineWin(lineDefinitions[lineIndex], symbolsList.ToArray(), matchingSymbol.type, lineWinAmount, symbolMultiplier));
 
-                            win += temp;
+                            win += lineWinAmount;
                         }
                     }
                 }
@@ -360,11 +360,11 @@ namespace MelriRia
                         {
                             bool hasMatch = false;
 
-                            foreach (LineWin lw in winsList)
+                            foreach (LineWin lineWin in winsList)
                             {
                                 // Reference comparison; symbols are matched by object, not by
                                 // type, so only the exact wilds on a winning line reset.
-                                if (Array.Exists(lw.symbols, match => match == symbol))
+                                if (Array.Exists(lineWin.symbols, match => match == symbol))
                                 {
                                     hasMatch = true;
                                     break;

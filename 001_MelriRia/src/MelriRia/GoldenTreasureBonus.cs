@@ -72,16 +72,16 @@ namespace MelriRia
 
             // The start click handler is only attached after the pulse animation finishes, so it
             // cannot be pressed during it.
-            GoTweenChain t = new GoTweenChain()
+            GoTweenChain pulseChain = new GoTweenChain()
                 .append(startButton.gameObject.transform.scaleTo(0.3f, new Vector3(1.1f, 1.1f, 1), false))
                 .append(startButton.gameObject.transform.scaleTo(0.05f, Vector3.one, false));
 
-            t.setOnCompleteHandler((AbstractGoTween tween) =>
+            pulseChain.setOnCompleteHandler((AbstractGoTween tween) =>
             {
                 startButton.OnClick += onStartClick;
             });
 
-            t.play();
+            pulseChain.play();
         }
 
         public void setTitle(bool hasMultiplier)

@@ -82,34 +82,34 @@ public class JackpotSideExperience : ISideExperience
         {
             QuickHitJackpotConfiguration quickhit = jackpotMachineSettings.data.jackpotConfiguration.quickHitJackpotConfig;
             QuickHitJackpotParams[] quickHitJP = quickhit.quickHitJackpots;
-            List<eJackpotType> m_availibelJackpot = new List<eJackpotType>();
+            List<eJackpotType> availableJackpots = new List<eJackpotType>();
             foreach (QuickHitJackpotParams jp in quickHitJP)
             {
                 // Keeps jackpots whose minimum is within the bet. The weights are then taken by
                 // position, which assumes the eligible jackpots come first in the array.
                 if (jp.minimumBet <= betInCoins)
                 {
-                    m_availibelJackpot.Add(jp.jackpotType);
+                    availableJackpots.Add(jp.jackpotType);
                 }
             }
             int[] weights = jackpotMachineSettings.data.sideExperiencesConfiguration.jackpotSideExperienceConfiguration.jackpotProbabilities;
-            int[] weightsTemp = new int[m_availibelJackpot.Count];
-            for (int i = 0; i < m_availibelJackpot.Count; i++)
+            int[] eligibleWeights = new int[availableJackpots.Count];
+            for (int i = 0; i < availableJackpots.Count; i++)
             {
-                weightsTemp[i] = weights[i];
+                eligibleWeights[i] = weights[i];
             }
 
-            int index = Tools.getRandomIndexFromWeightsArray(weightsTemp);
+            int index = Tools.getRandomIndexFromWeightsArray(eligibleWeights);
             if (index == -1)
             {
                 LogManager.sharedManager.LogError("FROM JACKPOTSIDEEXPERIENCE ---- SENT EMPTY WEIGHTS ARRAY WHEN CHOOSING JACKPOT");
                 return;
             }
-            else if (index >= weightsTemp.Length)
+            else if (index >= eligibleWeights.Length)
             {
                 // Clamps an index that falls outside the trimmed weights to the last eligible
                 // jackpot.
-                index = weightsTemp.Length - 1;
+                index = eligibleWeights.Length - 1;
             }
             // The chosen jackpot's match count sets how many symbols get the jackpot mark.
             int numberOfJackpots = quickHitJP[index].numOfMatches;

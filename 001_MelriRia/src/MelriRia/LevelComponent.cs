@@ -33,15 +33,15 @@ namespace MelriRia
         {
             if (!(GameConfig.data.useVegasCasinoLevelCalculations))
             {
-                int BASE_NEEDED_SCORE = AppSettingsManager.Instance.LevelUpBaseNeededScoreFactor;
-                int MULTIPLIER = AppSettingsManager.Instance.MultiplierOfBaseScoreFactorForLeveling;
-                int NEEDED_SCORE_POW = AppSettingsManager.Instance.LevelUpNeededScorePow;
+                int baseNeededScoreFactor = AppSettingsManager.Instance.LevelUpBaseNeededScoreFactor;
+                int multiplier = AppSettingsManager.Instance.MultiplierOfBaseScoreFactorForLeveling;
+                int neededScorePow = AppSettingsManager.Instance.LevelUpNeededScorePow;
                 // Needed score is the step between consecutive powers times the multiplier, e.g.
                 // base 10, power 2, multiplier 1 at level 3 gives 10·9 − 10·4 = 50.
-                double needEdScore = BASE_NEEDED_SCORE * (Math.Pow(currentLevel, NEEDED_SCORE_POW));
-                double needEdScore1 = BASE_NEEDED_SCORE * (Math.Pow(currentLevel - 1, NEEDED_SCORE_POW));
-                double needToAdd = needEdScore - needEdScore1;
-                return needToAdd * MULTIPLIER;
+                double scoreToLevel = baseNeededScoreFactor * (Math.Pow(currentLevel, neededScorePow));
+                double scoreToPreviousLevel = baseNeededScoreFactor * (Math.Pow(currentLevel - 1, neededScorePow));
+                double needToAdd = scoreToLevel - scoreToPreviousLevel;
+                return needToAdd * multiplier;
             }
             else
             {
@@ -142,18 +142,18 @@ namespace MelriRia
             {
                 if (level < 15)
                 {
-                    int LEVEL_UP_BASE_REWARD = AppSettingsManager.Instance.LevelUpBaseReward;
+                    int levelUpBaseReward = AppSettingsManager.Instance.LevelUpBaseReward;
                     int levelUpRewardRise = AppSettingsManager.Instance.LevelUpRewardRise;
-                    return LEVEL_UP_BASE_REWARD + levelUpRewardRise * level;
+                    return levelUpBaseReward + levelUpRewardRise * level;
                 }
                 else
                 {
                     int levelUpRewardDivider = AppSettingsManager.Instance.LevelUpRewardDivider;
                     double currentLevelNeededScore = getLevelUpNeededScore(level);
-                    double devivedDouble = currentLevelNeededScore / levelUpRewardDivider;
+                    double rewardBeforeRounding = currentLevelNeededScore / levelUpRewardDivider;
                     // Rounded down to a multiple of 50, e.g. 1234 becomes 1200.
-                    long devivedLong = Convert.ToInt64(Math.Floor(devivedDouble / 50) * 50);
-                    return devivedLong;
+                    long roundedReward = Convert.ToInt64(Math.Floor(rewardBeforeRounding / 50) * 50);
+                    return roundedReward;
                 }
             }
             else

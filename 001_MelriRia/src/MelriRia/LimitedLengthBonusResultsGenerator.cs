@@ -62,35 +62,35 @@ namespace MelriRia
             {
                 // Each raw weight is in [1, actualResult]; they are scaled down to shares of the
                 // win below.
-                int tempInt = random.Next() % (actualResult) + 1;
-                relativeResults.Add(tempInt);
-                sumOfRatios += tempInt;
+                int weight = random.Next() % (actualResult) + 1;
+                relativeResults.Add(weight);
+                sumOfRatios += weight;
             }
 
             //change the results according to a ratio between [1,actualResult] and L.
-            int toCheckActualResult = (actualResult);
+            int unitsLeft = (actualResult);
             int currentActualResult = 0;
             for (int i = 0; i < resultStripLength; i++)
             {
                 // Example: weights 3 and 1 of 4 units give shares 3 and 1; truncation can
                 // undershoot, and the 1-unit floor can overshoot.
                 float ratio = (float)relativeResults[i] / (float)sumOfRatios;
-                int tempInt = (int)(actualResult * ratio);
-                if (tempInt == 0)
+                int entryUnits = (int)(actualResult * ratio);
+                if (entryUnits == 0)
                 {
-                    tempInt = 1;
+                    entryUnits = 1;
                 }
-                toCheckActualResult -= tempInt;
+                unitsLeft -= entryUnits;
 
-                //if we are in the last run of the loop and the toCheckActualResult is above 0
+                //if we are in the last run of the loop and the unitsLeft is above 0
                 //meaning: weve subtracted too few numbers
-                // we close the tempInt to fit in with ratio to actual result
-                if ((i == resultStripLength - 1) && (toCheckActualResult > 0))
+                // we close the entryUnits to fit in with ratio to actual result
+                if ((i == resultStripLength - 1) && (unitsLeft > 0))
                 {
-                    tempInt += toCheckActualResult;
+                    entryUnits += unitsLeft;
                 }
 
-                int integerResult = tempInt * lowestDenominator;
+                int integerResult = entryUnits * lowestDenominator;
                 //a list that is sorted ascending will not look good or bad for gameplay.
                 //thus we will randomaize the result.
                 int insertIndex = (bonusResultEntries.Count > 0) ? random.Next() % bonusResultEntries.Count : 0;
@@ -113,7 +113,7 @@ namespace MelriRia
                 // Caps the passes that remove units so entries already at one unit cannot loop
                 // forever; on hitting it the strip may still exceed the win.
                 int breakLimit = resultStripLength * resultStripLength;
-                BonusResultEntry tempBonusResultEntry = null;
+                BonusResultEntry adjustedEntry = null;
                 if (difference >= 0)
                 {
                     while (difference != 0)
@@ -129,11 +129,11 @@ namespace MelriRia
                             // at least one unit.
                             if (((int)(bonusResultEntries[i].EntryValue) - lowestDenominator) >= lowestDenominator)
                             {
-                                tempBonusResultEntry = new BonusResultEntry(BonusEntryType.DecimalValue, (int)(bonusResultEntries[i].EntryValue) - lowestDenominator);
+                                adjustedEntry = new BonusResultEntry(BonusEntryType.DecimalValue, (int)(bonusResultEntries[i].EntryValue) - lowestDenominator);
                                 // Moving the changed entry to the end shifts the rest left, so the
                                 // next index holds a not yet visited entry.
                                 bonusResultEntries.RemoveAt(i);
-                                bonusResultEntries.Add(tempBonusResultEntry);
+                                bonusResultEntries.Add(adjustedEntry);
                                 difference--;
                                 if (difference == 0)
                                 {
@@ -151,9 +151,9 @@ namespace MelriRia
                     {
                         for (int i = 0; i < resultStripLength; i++)
                         {
-                            tempBonusResultEntry = new BonusResultEntry(BonusEntryType.DecimalValue, (int)(bonusResultEntries[i].EntryValue) + lowestDenominator);
+                            adjustedEntry = new BonusResultEntry(BonusEntryType.DecimalValue, (int)(bonusResultEntries[i].EntryValue) + lowestDenominator);
                             bonusResultEntries.RemoveAt(i);
-                            bonusResultEntries.Add(tempBonusResultEntry);
+                            bonusResultEntries.Add(adjustedEntry);
                             difference++;
                             if (difference == 0)
                             {

@@ -121,20 +121,20 @@ namespace MelriRia
             // for the winning bucket, or the winning bucket is used up.
             while (otherBucketsEntries < maxStripLength - bucketsSizesList[scoreBucket] && bucketsSizes[scoreBucket] != 0)
             {
-                int rand = bucketsAreasToSaveSpotFrom[Random.Range(0, bucketsAreasToSaveSpotFrom.Count)];
+                int bucket = bucketsAreasToSaveSpotFrom[Random.Range(0, bucketsAreasToSaveSpotFrom.Count)];
 
-                if (scoreBucket != rand)
+                if (scoreBucket != bucket)
                 {
                     // A bucket at one remaining slot is dropped so it can never reach its full
                     // capacity and look like a win.
-                    if (bucketsSizes[rand] <= 1)
+                    if (bucketsSizes[bucket] <= 1)
                     {
-                        bucketsAreasToSaveSpotFrom.Remove(rand);
+                        bucketsAreasToSaveSpotFrom.Remove(bucket);
                     }
                     else
                     {
-                        bucketsSizes[rand]--;
-                        results.Add(new BonusResultEntry(BonusEntryType.DecimalValue, rand));
+                        bucketsSizes[bucket]--;
+                        results.Add(new BonusResultEntry(BonusEntryType.DecimalValue, bucket));
                         otherBucketsEntries++;
                     }
 
@@ -142,9 +142,9 @@ namespace MelriRia
                 else
                 {
                     bucketsSizes[scoreBucket]--;
-                    // Here rand equals scoreBucket, so this draws the winning bucket early and
+                    // Here bucket equals scoreBucket, so this draws the winning bucket early and
                     // interleaves it with the others.
-                    results.Add(new BonusResultEntry(BonusEntryType.DecimalValue, rand));
+                    results.Add(new BonusResultEntry(BonusEntryType.DecimalValue, bucket));
                 }
             }
             // Appends the rest of the winning bucket so it always reaches full capacity.

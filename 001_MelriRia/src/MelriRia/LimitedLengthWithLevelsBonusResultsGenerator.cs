@@ -27,28 +27,28 @@ namespace MelriRia
             // Range(int,int) excludes the upper bound, so counts run 1..maxStripLength-2; a max
             // under 3 gives an empty or odd range.
             int elementsAmount = UnityEngine.Random.Range(1, maxStripLength - 1);
-            List<float> resultsSum = new List<float>();
+            List<float> entryValues = new List<float>();
             float totalSum = 0;
             for (int index = 0; index < elementsAmount; index++)
             {
                 // Weights in [1, bonusWin) with the integer overload; a win of one unit yields
                 // only 1.
-                resultsSum.Insert(index, UnityEngine.Random.Range(1, bonusWin));
-                totalSum += resultsSum[index];
+                entryValues.Insert(index, UnityEngine.Random.Range(1, bonusWin));
+                totalSum += entryValues[index];
             }
 
             for (int index = 0; index < elementsAmount; index++)
             {
                 // Rounding shares up makes the total at least the win, so the next pass only ever
                 // subtracts.
-                resultsSum[index] = Mathf.CeilToInt(resultsSum[index] / totalSum * bonusWin);
+                entryValues[index] = Mathf.CeilToInt(entryValues[index] / totalSum * bonusWin);
             }
 
             totalSum = 0;
             for (int index = 0; index < elementsAmount; index++)
             {
-                resultsSum[index] = resultsSum[index] * lowestDenominator;
-                totalSum += resultsSum[index];
+                entryValues[index] = entryValues[index] * lowestDenominator;
+                totalSum += entryValues[index];
             }
 
             bonusWin *= lowestDenominator;
@@ -56,10 +56,10 @@ namespace MelriRia
             // entries until the values sum to the win.
             for (int index = 0; totalSum > bonusWin; index = (index + 1) % elementsAmount)
             {
-                if (resultsSum[index] > lowestDenominator)
+                if (entryValues[index] > lowestDenominator)
                 {
                     totalSum -= lowestDenominator;
-                    resultsSum[index] = resultsSum[index] - lowestDenominator;
+                    entryValues[index] = entryValues[index] - lowestDenominator;
                 }
             }
 
@@ -80,12 +80,12 @@ namespace MelriRia
             if (addLevelUp)
             {
                 // Sorting ascending puts low values before the level-up and high values after it.
-                resultsSum.Sort();
+                entryValues.Sort();
             }
 
             for (int index = 0; index < elementsAmount; index++)
             {
-                BonusResultEntry entry = new BonusResultEntry(BonusEntryType.DecimalValue, Mathf.CeilToInt(resultsSum[index]));
+                BonusResultEntry entry = new BonusResultEntry(BonusEntryType.DecimalValue, Mathf.CeilToInt(entryValues[index]));
                 bonusResults.Add(entry);
             }
 

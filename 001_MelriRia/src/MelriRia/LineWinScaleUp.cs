@@ -29,16 +29,14 @@ namespace MelriRia
 
 			GoTweenFlow _flowFirst = new GoTweenFlow();
 
-			// The names here do not match what the tweens do. This one scales, and the next one
-			// moves.
-			GoTween _tweenMoveTo = gameObject.transform.scaleTo(0.3f, Vector3.one * 0.4f);
+			GoTween _tweenScaleUp = gameObject.transform.scaleTo(0.3f, Vector3.one * 0.4f);
 			_flowFirst.setOnBeginHandler((tween) =>
 			                             {
 				                             if (OnPlayLineWinSound != null) {
 					                             OnPlayLineWinSound();
 				                             }
 			                             });
-			GoTween _tweenScaleUpToNormal = gameObject.transform.positionTo(0.2f, winTextPosition + new Vector3(0, 0, -1));
+			GoTween _tweenMoveToTarget = gameObject.transform.positionTo(0.2f, winTextPosition + new Vector3(0, 0, -1));
 			GoTween _tweenScaleDownToSmaller = gameObject.transform.scaleTo(0.2f, Vector3.one * 0.3f);
 
 			_goTweenChain.setOnCompleteHandler((tween) =>
@@ -54,9 +52,9 @@ namespace MelriRia
 
 			GoTweenFlow _flowSecond = new GoTweenFlow();
 
-			_flowFirst.insert(0, _tweenMoveTo);
+			_flowFirst.insert(0, _tweenScaleUp);
 
-			_flowSecond.insert(0, _tweenScaleUpToNormal);
+			_flowSecond.insert(0, _tweenMoveToTarget);
 			_flowSecond.insert(0, _tweenScaleDownToSmaller);
 
 			_goTweenChain.append(_flowFirst);

@@ -40,10 +40,10 @@ namespace MelriRia
             int timesRotate = (int) (timeout / duration);
 
             GoTweenConfig rotationTweenConfig = new GoTweenConfig();
-            RotationTweenProperty vec = new RotationTweenProperty (new Vector3(0,0,360), true, true);
+            RotationTweenProperty rotationProperty = new RotationTweenProperty (new Vector3(0,0,360), true, true);
             rotationTweenConfig.loopType = GoLoopType.RestartFromBeginning;
             rotationTweenConfig.setIterations (timesRotate);
-            rotationTweenConfig.addTweenProperty (vec);
+            rotationTweenConfig.addTweenProperty (rotationProperty);
             // The tween's completion callback is the timeout: it fires once all turns have played.
             GoTween rotationTween = new GoTween(this.loadingBarSprite.transform, duration, rotationTweenConfig, (tween) => this.onTimeoutReached());
             Go.addTween(rotationTween);

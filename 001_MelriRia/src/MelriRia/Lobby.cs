@@ -344,19 +344,19 @@ namespace MelriRia
         /// </summary>
         private void showDailyBonus()
         {
-            bool timePassed;
+            bool playedYesterday;
             DateTime lastPlayedDate = player.getLastPlayedDate();
 
             // Compares dates only, so any time on the previous calendar day counts. For example, a
             // last play at 23:59 on day 1 continues the streak at 00:01 on day 2.
-            timePassed = lastPlayedDate.Date == DateTime.Now.AddDays(-1).Date;
+            playedYesterday = lastPlayedDate.Date == DateTime.Now.AddDays(-1).Date;
             if (player.getConcurrentDaysPlayed() == 0)
             {
                 player.setConcurrentDaysPlayed(1);
                 player.setLastPlayedDate(DateTime.Now);
                 ShowDailyBonus();
             }
-            else if (timePassed)
+            else if (playedYesterday)
             {
                 player.setConcurrentDaysPlayed(player.getConcurrentDaysPlayed() + 1);
                 player.setLastPlayedDate(DateTime.Now);
@@ -1159,7 +1159,7 @@ namespace MelriRia
                 // open, so unloadOtherLoadedBundles cannot drop assets the preview uses. Both
                 // close paths, play and dismiss, release the hold under the same key.
                 AssetBundleManager.instance.HoldLoadedBundle(stageName, PREVIEW_SCREEN_HOLDER_KEY);
-                GameObject settingsObject = ResourceManager.sharedManager.LoadPrefab("machineSettingsPrefab", stageName);
+                GameObject settingsObject = ResourceManager.sharedManager.LoadPrefab(MachineSettings.PREFAB_NAME, stageName);
                 MachineSettings settings = settingsObject.GetComponent<MachineSettings>();
                 AbstractPreviewScreen screen = AbstractPreviewScreen.Create(this.gameObject, lobbyStageSettings.lobbyTag, player, () =>
                 {
@@ -1498,8 +1498,8 @@ namespace MelriRia
 
         private void displayWhatsNewScreen()
         {
-            GameObject playerSavingScreenPrefab = ResourceManager.sharedManager.LoadPrefab("WhatsNewScreen", lobbyStageSettings.lobbyTag);
-            addPauseLauncherWithPrefab(playerSavingScreenPrefab, (screen) => { });
+            GameObject whatsNewScreenPrefab = ResourceManager.sharedManager.LoadPrefab("WhatsNewScreen", lobbyStageSettings.lobbyTag);
+            addPauseLauncherWithPrefab(whatsNewScreenPrefab, (screen) => { });
         }
 
         private void displayCompetitionWinScreen(string title, string text, string reward)
@@ -1551,9 +1551,9 @@ namespace MelriRia
                 }
                 bool isDownloadedStageDependant = downloadedStageRequirements != null && downloadedStageRequirements.requiredAssetBundles.Contains(bundleKey);
                 bool isLoadingStageDependant = currentLoadingStageRequirements != null && currentLoadingStageRequirements.requiredAssetBundles.Contains(bundleKey);
-                bool imAWatchDog = isDownloadedStageDependant || isLoadingStageDependant;
+                bool isBundleNeeded = isDownloadedStageDependant || isLoadingStageDependant;
 
-                if (!imAWatchDog)
+                if (!isBundleNeeded)
                 {
                     AssetBundleManager.instance.UnloadAssetBundle(bundleKey, "DEFAULT");
                 }
@@ -1964,7 +1964,7 @@ namespace MelriRia
         /// </summary>
         private void ShowRateWindow()
         {
-            ScreenLauncher promotionLauncher = addPauseLauncher("RateWindow", (Screen screen) =>
+            ScreenLauncher rateWindowLauncher = addPauseLauncher("RateWindow", (Screen screen) =>
             {
                 IRateUsWindow rateUsWindow = screen.gameObject.GetComponent(typeof(IRateUsWindow)) as IRateUsWindow;
                 if (rateUsWindow != null)

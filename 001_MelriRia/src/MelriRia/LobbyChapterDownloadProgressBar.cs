@@ -18,7 +18,7 @@ namespace MelriRia
         public TextMeshPro _downloadingText;
         
         Screen _screen;
-        GoTweenFlow _scaleOutTweenFlow;
+        GoTweenFlow _scaleInTweenFlow;
         GoTweenFlow _barsGroupsScaleTweenFlow;
         GoTweenFlow _downloadingTextScaleTweenFlow;
         
@@ -35,11 +35,11 @@ namespace MelriRia
 
         public void SetProgress(float progress)
         {
-            Rect r = _progressBar.ClipRect;
+            Rect clipRect = _progressBar.ClipRect;
             // Progress is clamped to 0..1 and written into the clip rect height, so the fill grows
             // vertically.
-            r.height = Mathf.Clamp(progress, 0, 1);
-            _progressBar.ClipRect = r;
+            clipRect.height = Mathf.Clamp(progress, 0, 1);
+            _progressBar.ClipRect = clipRect;
         }
 
         void OnDestroy()
@@ -52,9 +52,9 @@ namespace MelriRia
             {
                 _downloadingTextScaleTweenFlow.destroy();
             }
-            if (_scaleOutTweenFlow != null)
+            if (_scaleInTweenFlow != null)
             {
-                _scaleOutTweenFlow.destroy();
+                _scaleInTweenFlow.destroy();
             }
             // Scale tweens made by GetScaleTween target the transform and not the game object, so
             // they may not be covered by these calls.
@@ -83,15 +83,15 @@ namespace MelriRia
         void FadeIn()
         {
             SetProgress(0f);
-            GoTween scale1 =  GetScaleTween(_dimmedProgressBar.gameObject, Vector3.zero, Vector3.one, 1f, GoEaseType.BounceOut);
-            GoTween scale2 = GetScaleTween(_downloadingText.gameObject, Vector3.zero, Vector3.one, 1f, GoEaseType.BounceOut);
-            _scaleOutTweenFlow = new GoTweenFlow();
-            _scaleOutTweenFlow.insert(0, scale1);
+            GoTween barScaleTween =  GetScaleTween(_dimmedProgressBar.gameObject, Vector3.zero, Vector3.one, 1f, GoEaseType.BounceOut);
+            GoTween textScaleTween = GetScaleTween(_downloadingText.gameObject, Vector3.zero, Vector3.one, 1f, GoEaseType.BounceOut);
+            _scaleInTweenFlow = new GoTweenFlow();
+            _scaleInTweenFlow.insert(0, barScaleTween);
             // The text pops in 0.5s after the bar; the pulsing starts only after both have
             // finished.
-            _scaleOutTweenFlow.insert(0.5f, scale2);
-            _scaleOutTweenFlow.play();
-            _scaleOutTweenFlow.setOnCompleteHandler(t =>
+            _scaleInTweenFlow.insert(0.5f, textScaleTween);
+            _scaleInTweenFlow.play();
+            _scaleInTweenFlow.setOnCompleteHandler(t =>
             {
                 // Repeats without end (-1) until FadeOutCoroutine or OnDestroy destroys it.
                 _barsGroupsScaleTweenFlow = new GoTweenFlow(new GoTweenCollectionConfig().setIterations(-1));
@@ -130,9 +130,9 @@ namespace MelriRia
         {
             // These flows exist only after the fade-in has completed, so they may still be null
             // here.
-            if (_scaleOutTweenFlow != null)
+            if (_scaleInTweenFlow != null)
             {
-                _scaleOutTweenFlow.destroy();
+                _scaleInTweenFlow.destroy();
             }
             if (_barsGroupsScaleTweenFlow != null)
             {

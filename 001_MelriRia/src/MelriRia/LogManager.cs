@@ -79,18 +79,18 @@ namespace MelriRia
         }
         #endregion
 
-        private void logHandler(string name, string stack, UnityEngine.LogType type)
+        private void logHandler(string message, string stack, UnityEngine.LogType type)
         {
             // Unity's own stack argument is discarded and replaced by the managed trace captured
             // here, which includes this handler's frames.
-            System.Diagnostics.StackTrace t = new System.Diagnostics.StackTrace();
+            System.Diagnostics.StackTrace stackTrace = new System.Diagnostics.StackTrace();
             // Never null here because the constructor always subscribes addLogToListOfLogs.
-            onMessageLogged(name, t.ToString(), type);
+            onMessageLogged(message, stackTrace.ToString(), type);
         }
 
-        private void addLogToListOfLogs(string name, string stack, UnityEngine.LogType type)
+        private void addLogToListOfLogs(string message, string stack, UnityEngine.LogType type)
         {
-            this.recentLogs.Add(new LogData(name, stack, type));
+            this.recentLogs.Add(new LogData(message, stack, type));
             // Drops the oldest entry, so the list holds at most 200 items, e.g. the 201st log
             // evicts the first.
             if (this.recentLogs.Count > MAX_NUMBER_OF_LOGS)

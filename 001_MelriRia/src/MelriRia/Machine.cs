@@ -243,9 +243,9 @@ namespace MelriRia
 
 			}
 			else if (win.getWinType () == WIN_TYPE.FLYING_SACK) {
-				FlyingSackWin fsw = (FlyingSackWin)win;
+				FlyingSackWin flyingSackWin = (FlyingSackWin)win;
 				machineView.Pause (FLYING_SACK_PAUSE_KEY );
-				StartCoroutine (DisplayFlyingSack (win.getWinAmount (), fsw.getSackWinType()));
+				StartCoroutine (DisplayFlyingSack (win.getWinAmount (), flyingSackWin.getSackWinType()));
 				
 				Dictionary<string, string> parameters = new Dictionary<string, string>
 				{
@@ -433,13 +433,13 @@ namespace MelriRia
             {
                 m_IsDisplayingSmallPopUp = true;
                 GameObject prefab = ResourceManager.sharedManager.LoadPrefab(prefabName, machineSettings.MACHINE_TAG);
-                GameObject smallFiveOfAKind = GameObject.Instantiate(prefab);
-                AbstractXOfAKindScreen sFiveOfAKind = smallFiveOfAKind.GetComponent(typeof(AbstractXOfAKindScreen)) as AbstractXOfAKindScreen;
-                sFiveOfAKind.onComplete += () =>
+                GameObject xOfAKindObject = GameObject.Instantiate(prefab);
+                AbstractXOfAKindScreen xOfAKindScreen = xOfAKindObject.GetComponent(typeof(AbstractXOfAKindScreen)) as AbstractXOfAKindScreen;
+                xOfAKindScreen.onComplete += () =>
                 {
                     m_IsDisplayingSmallPopUp = false;
                 };
-                smallFiveOfAKind.transform.parent = gameObject.transform;
+                xOfAKindObject.transform.parent = gameObject.transform;
             }
 		}
 
@@ -1215,7 +1215,7 @@ namespace MelriRia
 
 			// From here on, machineSettings refers to the settings in the instantiated per-machine
 			// prefab. The component on this object was only used for the tag and GUI setup above.
-			GameObject machineSettingsPrefab = ResourceManager.sharedManager.LoadPrefab("machineSettingsPrefab", machineSettings.MACHINE_TAG);
+			GameObject machineSettingsPrefab = ResourceManager.sharedManager.LoadPrefab(MachineSettings.PREFAB_NAME, machineSettings.MACHINE_TAG);
 			machineSettingsPrefab = GameObject.Instantiate(machineSettingsPrefab);
 			machineSettings = machineSettingsPrefab.GetComponent<MachineSettings>();
 			machineSettingsPrefab.transform.parent = this.transform;
@@ -1885,7 +1885,7 @@ namespace MelriRia
 		private void setStickyWildEffects ()
 		{
 			
-			bool smplayedStickyWildSound = false;
+			bool hasLoadedStickySound = false;
 			if (machineSettings.MACHINE_TYPE == MachineType.SIMPLE && 
                 machineSettings.ENABLE_STICKY_WILDS && 
                 StickyWildSymbols != null)
@@ -1912,10 +1912,10 @@ namespace MelriRia
                                 AudioClip stickySound = null;
 								// The sticky sound is loaded for the first new wild only. Later
 								// wilds in the same pass play a null clip.
-								if(!smplayedStickyWildSound)
+								if(!hasLoadedStickySound)
 								{
 									stickySound = ResourceManager.sharedManager.LoadSound("sticky_wild_sound", machineSettings.MACHINE_TAG);
-									smplayedStickyWildSound = true;
+									hasLoadedStickySound = true;
 								}
 									
 								Symbol symbol = machineView.getReelSystem().InstantiateSymbol(machineSettings.MACHINE_TAG);
@@ -2214,13 +2214,13 @@ namespace MelriRia
             }
             else
             {
-                int maxLoc = getPossibleBetsForMachine(player.getLevel(), minimumBetForMachine).Count - 1;
+                int maxIndex = getPossibleBetsForMachine(player.getLevel(), minimumBetForMachine).Count - 1;
                 if (balanceTierComponent != null && !isHighRoller)
                 {
-                    maxLoc = balanceTierComponent.getTierMaxBetIndex();
+                    maxIndex = balanceTierComponent.getTierMaxBetIndex();
                 }
 
-                if (currentBetIndex < maxLoc)
+                if (currentBetIndex < maxIndex)
                 {
                     currentBetIndex++;
                 }
@@ -3443,7 +3443,7 @@ namespace MelriRia
 
 		private void onVideoPromoAction(VideoPromoScreen screen, long coinsReward, int gemsReward)
 		{
-			AdManager.VideoAdRequest ra = new AdManager.VideoAdRequest(coinsReward, gemsReward, (AdManager.VideoAdRequest request) =>
+			AdManager.VideoAdRequest videoAdRequest = new AdManager.VideoAdRequest(coinsReward, gemsReward, (AdManager.VideoAdRequest request) =>
 			{
 				SoundManager.sharedManager().playEffect(ResourceManager.sharedManager.LoadSound("collect_sound", machineSettings.MACHINE_TAG), null);
 
@@ -3466,7 +3466,7 @@ namespace MelriRia
 			(AdManager.VideoAdRequest request) => {
 				screen.Close();
 			});
-			AdManager.instance.showVideoAd(ra);
+			AdManager.instance.showVideoAd(videoAdRequest);
 		}
 
 		private void onFacebookConnectFBPromotionScreen(long coins, long premiumCoins, string placement = "machine")
@@ -3988,13 +3988,13 @@ namespace MelriRia
 
 		private void updateTierBetsGUI(bool forcePopUp = false)
 		{
-			int tierMinBet = balanceTierComponent.getTierMinBetIndex();
-			if(isHighRoller && tierMinBet < LevelComponent.getMinimumIndexbyAmount(minimumBetForMachine))
+			int tierMinBetIndex = balanceTierComponent.getTierMinBetIndex();
+			if(isHighRoller && tierMinBetIndex < LevelComponent.getMinimumIndexbyAmount(minimumBetForMachine))
 			{
-				tierMinBet = LevelComponent.getMinimumIndexbyAmount(minimumBetForMachine);
+				tierMinBetIndex = LevelComponent.getMinimumIndexbyAmount(minimumBetForMachine);
 			}
 
-			int lowBetInTier = getPossibleBetsForMachine(player.getLevel(), minimumBetForMachine)[tierMinBet];
+			int lowBetInTier = getPossibleBetsForMachine(player.getLevel(), minimumBetForMachine)[tierMinBetIndex];
 			// The tier tooltip shows the bets at the tier minimum and the player's maximal index.
 			int highBetInTier = getPossibleBetsForMachine(player.getLevel(), minimumBetForMachine)[getMaximalBetIndex()];
 			if(machineSettings.CURRENCY_TYPE == CurrencyType.COINS)

@@ -26,8 +26,8 @@ namespace MelriRia
 			{
 				testRunner.onLogCallbackCalled += LogCallbackHandler;
 			}
-			GameObject delegatedObject = new GameObject("AIPlayer");
-			this._aiPlayer = delegatedObject.AddComponent<AIPlayer>();
+			GameObject aiPlayerObject = new GameObject("AIPlayer");
+			this._aiPlayer = aiPlayerObject.AddComponent<AIPlayer>();
 			this._aiPlayer.spinEnded += OnSpinEnded;
 		}
 

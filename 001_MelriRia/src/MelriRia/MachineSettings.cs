@@ -613,10 +613,10 @@ namespace MelriRia
         {
             if (0 < data.symbolGeneratorConfiguration.symbolLimits.Count)
             {
-                SymbolLimitConfiguration limits = data.symbolGeneratorConfiguration.symbolLimits.Find(symbolLimit => symbolLimit.symbol == symbolType);
-                if (limits != null)
+                SymbolLimitConfiguration limit = data.symbolGeneratorConfiguration.symbolLimits.Find(symbolLimit => symbolLimit.symbol == symbolType);
+                if (limit != null)
                 {
-                    return limits.limitToOnePerReel;
+                    return limit.limitToOnePerReel;
                 }
             }
             return data.limitToOneSpecialSymbolPerReel;
@@ -639,17 +639,17 @@ namespace MelriRia
             int limit = 0;
             if (0 < data.symbolGeneratorConfiguration.symbolLimits.Count)
             {
-                SymbolLimitConfiguration limits = null;
-                foreach (SymbolLimitConfiguration temp in data.symbolGeneratorConfiguration.symbolLimits)
+                SymbolLimitConfiguration matchingLimit = null;
+                foreach (SymbolLimitConfiguration symbolLimit in data.symbolGeneratorConfiguration.symbolLimits)
                 {
-                    if (temp.symbol == symbolType)
+                    if (symbolLimit.symbol == symbolType)
                     {
-                        limits = temp;
+                        matchingLimit = symbolLimit;
                     }
                 }
-                if (limits != null && 0 < limits.maxQuantity)
+                if (matchingLimit != null && 0 < matchingLimit.maxQuantity)
                 {
-                    return limits.maxQuantity;
+                    return matchingLimit.maxQuantity;
                 }
             }
             if (!LIMIT_NUMBER_OF_SPECIAL_SYMBOLS)
@@ -704,30 +704,30 @@ namespace MelriRia
             // new rows get default odds for their symbol index.
             if (OddsData.SYMBOLS_NUM != symbolOddsTable.table.Length)
             {
-                SymbolOddsPerReel[] temp = new SymbolOddsPerReel[OddsData.SYMBOLS_NUM];
+                SymbolOddsPerReel[] resizedTable = new SymbolOddsPerReel[OddsData.SYMBOLS_NUM];
                 // Copies the smaller of the two lengths, e.g. 10 stored rows and 12 symbols copies
                 // 10 and creates 2.
-                Array.Copy(symbolOddsTable.table, temp, symbolOddsTable.table.Length <= OddsData.SYMBOLS_NUM ? symbolOddsTable.table.Length : OddsData.SYMBOLS_NUM);
+                Array.Copy(symbolOddsTable.table, resizedTable, symbolOddsTable.table.Length <= OddsData.SYMBOLS_NUM ? symbolOddsTable.table.Length : OddsData.SYMBOLS_NUM);
                 // When the stored table is longer, the loop does not run and the extra rows are
                 // dropped.
                 for (int i = symbolOddsTable.table.Length; i < OddsData.SYMBOLS_NUM; ++i)
                 {
-                    temp[i] = new SymbolOddsPerReel((OddsData.SYMBOLS)i);
+                    resizedTable[i] = new SymbolOddsPerReel((OddsData.SYMBOLS)i);
                 }
-                symbolOddsTable.table = temp;
+                symbolOddsTable.table = resizedTable;
             }
 
             // The free-spin table gets the same resize so both tables index by the same symbol
             // values.
             if (OddsData.SYMBOLS_NUM != freeSpinSymbolOddsTable.table.Length)
             {
-                SymbolOddsPerReel[] temp = new SymbolOddsPerReel[OddsData.SYMBOLS_NUM];
-                Array.Copy(freeSpinSymbolOddsTable.table, temp, freeSpinSymbolOddsTable.table.Length <= OddsData.SYMBOLS_NUM ? freeSpinSymbolOddsTable.table.Length : OddsData.SYMBOLS_NUM);
+                SymbolOddsPerReel[] resizedTable = new SymbolOddsPerReel[OddsData.SYMBOLS_NUM];
+                Array.Copy(freeSpinSymbolOddsTable.table, resizedTable, freeSpinSymbolOddsTable.table.Length <= OddsData.SYMBOLS_NUM ? freeSpinSymbolOddsTable.table.Length : OddsData.SYMBOLS_NUM);
                 for (int i = freeSpinSymbolOddsTable.table.Length; i < OddsData.SYMBOLS_NUM; ++i)
                 {
-                    temp[i] = new SymbolOddsPerReel((OddsData.SYMBOLS)i);
+                    resizedTable[i] = new SymbolOddsPerReel((OddsData.SYMBOLS)i);
                 }
-                freeSpinSymbolOddsTable.table = temp;
+                freeSpinSymbolOddsTable.table = resizedTable;
             }
         }
 

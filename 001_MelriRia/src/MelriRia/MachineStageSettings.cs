@@ -178,7 +178,7 @@ namespace MelriRia
 
 				if(ms.data.specialEffects.showLineWinAmount)
 				{
-					requiredPrefabs.Add("LineWinAmountText");
+					requiredPrefabs.Add(LineWinGainAnimator.PREFAB_NAME);
 				}
 			
 				if(ms.data.sideExperiencesConfiguration.hasWildMultiplierSideExperience)
@@ -359,7 +359,7 @@ namespace MelriRia
 				if (ms.HEIGHT_CONFIGURATION.hasMysteryBox)
 				{
 					requiredPrefabs.Add("mysteryBoxSpritePrefab");
-					requiredPrefabs.Add("MysteryBoxWinScreen");
+					requiredPrefabs.Add(MysteryBoxWinScreen.PREFAB_NAME);
 				}
 
 				
@@ -422,7 +422,7 @@ namespace MelriRia
 				{
 					foreach(SymbolLineAnimationSettings setting in ms.data.specialEffects.symbolLineAnimationsConfig.animations)
 					{
-						requiredPrefabs.Add(setting.itemIdentifier + "_SymbolEventAnimation");
+						requiredPrefabs.Add(setting.itemIdentifier + SymbolLineAnimationsConfig.PREFAB_NAME_SUFFIX);
 					}
 				}
 

@@ -163,13 +163,13 @@ namespace MelriRia
             }
             else
             {
-                string str = challenge.challengeGoal.ToString();
-                int length = str.Length;
-                if (length == 2)
+                string goalText = challenge.challengeGoal.ToString();
+                int goalDigitCount = goalText.Length;
+                if (goalDigitCount == 2)
                 {
                     this.symbolCollectionSprite.gameObject.transform.localPosition = this.twoDigitAnchorPoint.transform.localPosition;
                 }
-                else if (length == 3)
+                else if (goalDigitCount == 3)
                 {
                     this.symbolCollectionSprite.gameObject.transform.localPosition = this.threeDigitAnchorPoint.transform.localPosition;
                 }
@@ -179,36 +179,36 @@ namespace MelriRia
 
         private string getChallengeDescriptionByType(eTimedChallengeType challengeType, int challengeGoal, bool isTimeUp)
         {
-            string str = string.Empty;
+            string description = string.Empty;
             switch (challengeType)
             {
                 case eTimedChallengeType.COLLECT_SYMBOL:
                     // The run of spaces leaves room for the symbol sprite to sit inside the
                     // sentence.
-                    str = "collect <color=yellow>" + challengeGoal + "</color>           symbols";
+                    description = "collect <color=yellow>" + challengeGoal + "</color>           symbols";
                     break;
 
                 case eTimedChallengeType.NUMBER_OF_SPINS:
-                    str = "reach <color=yellow>" + challengeGoal + "</color> spins";
+                    description = "reach <color=yellow>" + challengeGoal + "</color> spins";
                     break;
 
                 case eTimedChallengeType.FIVE_OF_A_KIND:
-                    str = "reach <color=yellow>" + challengeGoal + "</color> five of a kind wins";
+                    description = "reach <color=yellow>" + challengeGoal + "</color> five of a kind wins";
                     break;
 
                 case eTimedChallengeType.BLACKOUT:
-                    str = "reach A full screen win";
+                    description = "reach A full screen win";
                     break;
 
                 default:
-                    str = "default";
+                    description = "default";
                     break;
             }
             if (!isTimeUp)
             {
-                str = str + " before the time is up";
+                description = description + " before the time is up";
             }
-            return str;
+            return description;
         }
 
         public IEnumerator setBarProgression(int barProgression, int goal)
@@ -289,13 +289,13 @@ namespace MelriRia
         public void onChallengeComplete(TimedChallengeResultData data, System.Action onWinScreenClose)
         {
             GameObject winScreenObject = UnityEngine.Object.Instantiate<GameObject>(this.winScreenPrefab);
-            Screen component = winScreenObject.GetComponent<Screen>();
-            MermaidsTaleChallengeWinScreen componentInChildren = component.GetComponent<MermaidsTaleChallengeWinScreen>();
-            componentInChildren.runWinAnimation(data);
+            Screen winScreen = winScreenObject.GetComponent<Screen>();
+            MermaidsTaleChallengeWinScreen winScreenContent = winScreen.GetComponent<MermaidsTaleChallengeWinScreen>();
+            winScreenContent.runWinAnimation(data);
 
             SoundManager.sharedManager().playEffect(this.m_BarCompleteSound, null);
             // The caller's callback runs only when the win screen closes, not when it opens.
-            component.onClose+= (Screen s) => onWinScreenClose();
+            winScreen.onClose+= (Screen s) => onWinScreenClose();
         }
 
         public void setSymbolCollectionSprite(string spriteName, int numberOfDigits, int remainingDuration)

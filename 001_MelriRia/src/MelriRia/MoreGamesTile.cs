@@ -18,10 +18,10 @@ namespace MelriRia
 			
 		public void initialize(Texture2D texture, MoreGamesTileData data){
 			SpriteRenderer renderer = backgroundSprite.GetComponent<SpriteRenderer> ();
-			Rect temp = new Rect(0,0, texture.width, texture.height);
+			Rect textureRect = new Rect(0,0, texture.width, texture.height);
 			// Pivot at the centre and 1 pixel per unit, so the sprite's world size equals the
 			// texture size in pixels, e.g. 256x128 becomes 256x128 units.
-			renderer.sprite = Sprite.Create (texture, temp, new Vector2(0.5f,0.5f), 1.0f);
+			renderer.sprite = Sprite.Create (texture, textureRect, new Vector2(0.5f,0.5f), 1.0f);
 			tileData = data;
 		}
 		
@@ -31,8 +31,8 @@ namespace MelriRia
 		/// </summary>
 		public void initialize(Texture2D texture){
 			SpriteRenderer renderer = backgroundSprite.GetComponent<SpriteRenderer> ();
-			Rect temp = new Rect(0,0, texture.width, texture.height);
-			renderer.sprite = Sprite.Create (texture, temp, new Vector2(0.5f,0.5f), 1.0f);
+			Rect textureRect = new Rect(0,0, texture.width, texture.height);
+			renderer.sprite = Sprite.Create (texture, textureRect, new Vector2(0.5f,0.5f), 1.0f);
 		}
 			
 		public void setPosition(Vector3 newPosition){

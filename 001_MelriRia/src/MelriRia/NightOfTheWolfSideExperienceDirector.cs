@@ -29,7 +29,7 @@ namespace MelriRia
             if(winPosition == SideExperienceWinPosition.BEFORE_SPIN_END || winPosition == SideExperienceWinPosition.BEFORE_LINE_DISPLAY)
             {
                 var symbols = spinResult.resultSet.actualSymbolsArray.getResultSymbolsList();
-                var sideExperienceDataArray = new List<NightOfTheWolfSideExperienceSymbolData>();
+                var moonSymbolData = new List<NightOfTheWolfSideExperienceSymbolData>();
 
                 foreach (var symbol in symbols)
                 {
@@ -38,18 +38,18 @@ namespace MelriRia
                         if(data.type == SideExperienceDataType.NIGHT_OF_THE_WOLF)
                         {
                             var moonData = (NightOfTheWolfSideExperienceSymbolData)data;
-                            sideExperienceDataArray.Add(moonData);
+                            moonSymbolData.Add(moonData);
                         }
                     }
                 }
 
                 //Collect result data
                 NightOfTheWolfSideExperienceResultData resultData = new NightOfTheWolfSideExperienceResultData();
-                foreach (var resultData_i in spinResult.resultSet.GetSideExperiencesResultData())
+                foreach (var sideResultData in spinResult.resultSet.GetSideExperiencesResultData())
                 {
-                    if (resultData_i.type == SideExperienceDataType.NIGHT_OF_THE_WOLF)
+                    if (sideResultData.type == SideExperienceDataType.NIGHT_OF_THE_WOLF)
                     {
-                        resultData = (NightOfTheWolfSideExperienceResultData)resultData_i;
+                        resultData = (NightOfTheWolfSideExperienceResultData)sideResultData;
                         // Only the first matching entry is used.
                         break;
                     }
@@ -57,7 +57,7 @@ namespace MelriRia
 
                 // A win is built even when no symbols match, so callers receive a non-null win for
                 // these positions.
-                var resultWin = new NightOfTheWolfSideExperienceWin(sideExperienceDataArray, resultData, winPosition);
+                var resultWin = new NightOfTheWolfSideExperienceWin(moonSymbolData, resultData, winPosition);
                 return resultWin;
             }
 

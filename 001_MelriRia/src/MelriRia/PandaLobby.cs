@@ -256,7 +256,7 @@ public class PandaLobby : MonoBehaviour, ILobbyExtension {
     void FixedUpdate() {
         foreach (PandaSlotsLobbyMachineButton button in m_GUI.getMachineSettingsForProgressiveJackpotMachines()){
             button.progJackpotTickCounter += Time.deltaTime;
-            int tickerOptimizer = 4;
+            int ticksPerRiseInterval = 4;
             MachineSettings machineSetting = button.getMachineSettings();
             
             if (machineSetting != null){
@@ -264,7 +264,7 @@ public class PandaLobby : MonoBehaviour, ILobbyExtension {
 
                 // Subtracting the interval, rather than zeroing the counter, keeps the leftover
                 // time. Only one tick fires per call.
-                jackpotRiseIntervalSeconds = jackpotRiseIntervalSeconds / tickerOptimizer;
+                jackpotRiseIntervalSeconds = jackpotRiseIntervalSeconds / ticksPerRiseInterval;
 
                 if (button.progJackpotTickCounter > jackpotRiseIntervalSeconds) {
 
@@ -287,7 +287,7 @@ public class PandaLobby : MonoBehaviour, ILobbyExtension {
                             // Only GOLD jackpots rise; other types are ignored.
                             case eJackpotType.GOLD:
                                 int jackpotRise = progressiveJackpotParams.jackpotRisePerTick;
-                                jackpotRise = jackpotRise/tickerOptimizer;
+                                jackpotRise = jackpotRise/ticksPerRiseInterval;
                                 m_Player.setGoldProgressiveJackpot(machineSetting.MACHINE_TAG, m_Player.getGoldJackpot(machineSetting.MACHINE_TAG) + jackpotRise);
                                 button.onGoldenJackpotChanged( m_Player.getGoldJackpot(machineSetting.MACHINE_TAG) * jackpotMultiplier);
                                 break;

@@ -501,8 +501,8 @@ namespace MelriRia
 
 				if (shouldInstantiate) {
 					
-					GameObject tempMachineButton = ResourceManager.sharedManager.LoadPrefab (machine, LobbyTag);
-					GameObject machineButtonObject = Instantiate (tempMachineButton) as GameObject;
+					GameObject machineButtonPrefab = ResourceManager.sharedManager.LoadPrefab (machine, LobbyTag);
+					GameObject machineButtonObject = Instantiate (machineButtonPrefab) as GameObject;
 
 					// This match is on the instantiated object's name, so the more-games button is
 					// found by naming alone. Only the last one created is kept in moreGamesButton.
@@ -709,7 +709,7 @@ namespace MelriRia
 
 					// Only claimed timed-unlock machines show the indicator, and only while their
 					// stage is still closed. All other buttons get it switched off with zero time.
-					if (Array.Exists(AppEnvironment.instance.featuredMachineManager.unlockedClaimedMachines, (string machinename) => machinename == machineName))
+					if (Array.Exists(AppEnvironment.instance.featuredMachineManager.unlockedClaimedMachines, (string unlockedMachine) => unlockedMachine == machineName))
 					{
 						if (LobbyPersistentData.instance.IsStageOpen(machineName))
 						{
@@ -779,11 +779,11 @@ namespace MelriRia
 		public override void destroyBonusCollectIndiciation()
 		{
 			if (m_BonusCollectIndicationObject != null) {
-				SpriteRenderer tempRenderer = m_BonusCollectIndicationObject.GetComponentInChildren<SpriteRenderer>();
-				GoTween temp = tempRenderer.Fade(0.5f, 0);
+				SpriteRenderer indicationRenderer = m_BonusCollectIndicationObject.GetComponentInChildren<SpriteRenderer>();
+				GoTween fadeOutTween = indicationRenderer.Fade(0.5f, 0);
 
-				temp.setOnCompleteHandler(t => {Destroy(m_BonusCollectIndicationObject);});
-				Go.addTween(temp);
+				fadeOutTween.setOnCompleteHandler(t => {Destroy(m_BonusCollectIndicationObject);});
+				Go.addTween(fadeOutTween);
 			}
 				
 		}
@@ -974,12 +974,11 @@ namespace MelriRia
 			guiLevelComponent.setLevel(level);
 		}
 		
-		Dictionary<string, bool> stageUnlockState = new Dictionary<string, bool>();
+		Dictionary<string, bool> stageLockState = new Dictionary<string, bool>();
 
 		public override void setStageLockState (string stageName, bool isLocked)
 		{
-			// The stored value is the locked flag, despite the dictionary's name.
-			stageUnlockState [stageName] = isLocked;
+			stageLockState [stageName] = isLocked;
 			UpdateLockStates ();
 		}
 
@@ -988,8 +987,8 @@ namespace MelriRia
 			foreach (string machineName in machineButtonsDictionary.Keys) {
 				foreach (PandaSlotsLobbyMachineButton machineButton in machineButtonsDictionary[machineName]) {
 
-					if (stageUnlockState.ContainsKey (machineName)) {
-						machineButton.updateLockState (stageUnlockState[machineName]);
+					if (stageLockState.ContainsKey (machineName)) {
+						machineButton.updateLockState (stageLockState[machineName]);
 					}
 				}
 			}
@@ -1001,7 +1000,7 @@ namespace MelriRia
 		{
 			// A stage with no reported state counts as locked; only an explicit false means
 			// unlocked.
-			return (!stageUnlockState.ContainsKey (stageName) || stageUnlockState [stageName]);
+			return (!stageLockState.ContainsKey (stageName) || stageLockState [stageName]);
 		}
 		
 		public override  void setCollectState (bool canCollect, string collectTimeString)
@@ -1241,8 +1240,8 @@ namespace MelriRia
 			popupPosition.z = popupPosition.z - 10f;
 			downloadFailedPopup.transform.position = popupPosition;
 			
-			IDownloadFailedPopup downloadFailedPopUp = (IDownloadFailedPopup)downloadFailedPopup.GetComponent(typeof(IDownloadFailedPopup));
-			downloadFailedPopUp.Show(()=> {if(onClose != null){onClose();}});
+			IDownloadFailedPopup popupScript = (IDownloadFailedPopup)downloadFailedPopup.GetComponent(typeof(IDownloadFailedPopup));
+			popupScript.Show(()=> {if(onClose != null){onClose();}});
 		}
 		
 		public override void runStageLaunchAnimationSequence (string stageName, System.Action onComplete)

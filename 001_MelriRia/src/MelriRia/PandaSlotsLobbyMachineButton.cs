@@ -11,7 +11,7 @@ namespace MelriRia
 	/// </summary>
 	public class PandaSlotsLobbyMachineButton : MonoBehaviour
 	{
-		private const string MACHINE_SETTINGS_PREFAB_NAME = "machineSettingsPrefab";
+		private const string MACHINE_SETTINGS_PREFAB_NAME = MachineSettings.PREFAB_NAME;
 
 		/// <summary>
 		/// The stage name of the machine, as named in the game configuration.

@@ -53,9 +53,9 @@ namespace MelriRia
                     if (PlayerPreferencesWriter.HasKey(Lobby.STAGE_UNLOCKED_STRING + stageRequirements.stageName, null))
                     {
 
-                        string isSet = PlayerPreferencesWriter.GetString(Lobby.STAGE_UNLOCKED_STRING + stageRequirements.stageName, null);
+                        string unlockedValue = PlayerPreferencesWriter.GetString(Lobby.STAGE_UNLOCKED_STRING + stageRequirements.stageName, null);
                         // Lock if not unlocked
-                        if (!isSet.Equals("yes"))
+                        if (!unlockedValue.Equals("yes"))
                         {
                             disableMachine(false, string.Format(LOCK_LAYER_BALANCE, stageRequirements.requiredBalance));
                             isLocked = true;

@@ -456,9 +456,9 @@ namespace MelriRia
                             {
                                 image = friend.GetField("image").str;
                                 getSpriteFromLink(image, counter,(Texture texture)=>{
-                                    TrailFriend friendFriend = new TrailFriend(texture, name, highestChallenge);
-                                    trailFriendsList.Add(friendFriend);
-                                    positionFriendInTrail(friendFriend);
+                                    TrailFriend trailFriend = new TrailFriend(texture, name, highestChallenge);
+                                    trailFriendsList.Add(trailFriend);
+                                    positionFriendInTrail(trailFriend);
                                 });
                             }
 
@@ -1143,15 +1143,15 @@ namespace MelriRia
 
                     PandaTrailChapter previousChapterCode = previousChapterObject.GetComponent<PandaTrailChapter>();
 
-                    foreach (PandaTrailNode playerNodes in previousChapterCode.chapterNodes) {
+                    foreach (PandaTrailNode chapterNode in previousChapterCode.chapterNodes) {
                         
                         if (previousNode == null) {
                             
-                            previousNode = playerNodes;
+                            previousNode = chapterNode;
                         }
-                        else if (previousNode.getNodeID() < playerNodes.getNodeID()){
+                        else if (previousNode.getNodeID() < chapterNode.getNodeID()){
                             
-                            previousNode = playerNodes;
+                            previousNode = chapterNode;
                         }
                     }
                 }
@@ -1329,11 +1329,11 @@ namespace MelriRia
                         Action onTierUpComplete = () => {
                             playerMarker.GetComponent<PandaTrailMarkerScript>().stopHoverAnimation();
 
-                            foreach (PandaTrailChallengesData challengeResDat in trailData.challenges)
+                            foreach (PandaTrailChallengesData challenge in trailData.challenges)
                             {
-                                if (challengeResDat.id.Equals(CHALLENGE_PREFIX + challengeID))
+                                if (challenge.id.Equals(CHALLENGE_PREFIX + challengeID))
                                 {
-                                    challengeResDat.dataPack.wasCollected = true;
+                                    challenge.dataPack.wasCollected = true;
                                 }
                             }
 

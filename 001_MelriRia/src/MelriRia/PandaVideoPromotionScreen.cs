@@ -10,12 +10,12 @@ namespace MelriRia{
 		/// The request must be set before Start runs, since Start reads its coin and gem rewards;
 		/// Instantiate runs Awake at once but Start only on a later frame.
 		/// </summary>
-		public static PandaVideoPromotionScreen Create(AdManager.VideoAdRequest pending_video_ad_request, string request_tag){
-			GameObject _pPrefab=ResourceManager.sharedManager.LoadPrefab(PandaVideoPromotionScreen.PREFAB_NAME,request_tag);
-			GameObject _pgo=GameObject.Instantiate(_pPrefab) as GameObject;
-			PandaVideoPromotionScreen _pPandaVideoPromotionScreen=_pgo.GetComponent<PandaVideoPromotionScreen>();
-			_pPandaVideoPromotionScreen.m_PendingVideoAdRequest=pending_video_ad_request;
-			return _pPandaVideoPromotionScreen;
+		public static PandaVideoPromotionScreen Create(AdManager.VideoAdRequest pendingVideoAdRequest, string requestTag){
+			GameObject prefab=ResourceManager.sharedManager.LoadPrefab(PandaVideoPromotionScreen.PREFAB_NAME,requestTag);
+			GameObject screenObject=GameObject.Instantiate(prefab) as GameObject;
+			PandaVideoPromotionScreen screen=screenObject.GetComponent<PandaVideoPromotionScreen>();
+			screen.m_PendingVideoAdRequest=pendingVideoAdRequest;
+			return screen;
 		}
 
 		public const string PREFAB_NAME="PandaVideoScreen";

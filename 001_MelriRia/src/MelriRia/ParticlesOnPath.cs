@@ -25,8 +25,8 @@ namespace MelriRia
 		/// </summary>
 		void Start ()
 		{
-			var particles = Instantiate(_particlesPrefab, _motionPathNodes[0], Quaternion.identity) as GameObject;
-			_particles = particles.GetComponent<ParticleSystem>();
+			var particlesObject = Instantiate(_particlesPrefab, _motionPathNodes[0], Quaternion.identity) as GameObject;
+			_particles = particlesObject.GetComponent<ParticleSystem>();
 			_particles.transform.parent = gameObject.transform;
 			// Zeroing local z keeps the particles on the parent's plane even when the path nodes
 			// carry a different depth.

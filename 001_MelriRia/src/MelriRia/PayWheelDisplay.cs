@@ -41,9 +41,9 @@ namespace MelriRia
 			tween.setOnCompleteHandler(t =>
 			{
 				float currentRotation = transform.rotation.eulerAngles.z;
-				GoTween tween2 = transform.localRotationTo(0.5f, new Vector3(0, 0, currentRotation + randomOffset));
-				tween2.easeType = GoEaseType.QuadOut;
-				Go.addTween(tween2);
+				GoTween settleTween = transform.localRotationTo(0.5f, new Vector3(0, 0, currentRotation + randomOffset));
+				settleTween.easeType = GoEaseType.QuadOut;
+				Go.addTween(settleTween);
 				return;
 			});
 			

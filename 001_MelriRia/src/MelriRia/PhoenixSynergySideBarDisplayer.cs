@@ -177,7 +177,7 @@ namespace MelriRia
             // the bar visibility and the callback run.
             if (m_CurrentScore < newScore)
             {
-                GoTweenFlow particles_tweens = new GoTweenFlow();
+                GoTweenFlow particleTweens = new GoTweenFlow();
                 int counter = 0;
                 foreach (SymbolSideBarSideExperienceData symbolData in win.getSymbolsSideExperienceData())
                 {
@@ -186,21 +186,21 @@ namespace MelriRia
                     particle.transform.position = new Vector3(symbolData.symbol.transform.position.x, symbolData.symbol.transform.position.y, 0);
                     // Each particle flies to the local origin of m_ShootParticlesTarget; all start
                     // together because every tween is inserted at time 0.
-                    var half_time = particle.transform.localPositionTo(0.15f, Vector3.zero);
-                    half_time.easeType = GoEaseType.SineIn;
+                    var flyTween = particle.transform.localPositionTo(0.15f, Vector3.zero);
+                    flyTween.easeType = GoEaseType.SineIn;
 
-                    half_time.setOnCompleteHandler(t =>
+                    flyTween.setOnCompleteHandler(t =>
                     {
                         ((Transform)((GoTween)t).target).GetComponent<OneTimeParticleTrail>().DestroyParticles();
                     });
 
-                    particles_tweens.insert(0, half_time);
+                    particleTweens.insert(0, flyTween);
                     ++counter;
                 }
-                particles_tweens.play();
+                particleTweens.play();
                 MelriRia.SoundManager.sharedManager().playEffect(m_PhoenixShowSound);
 
-                yield return StartCoroutine(particles_tweens.waitForCompletion());
+                yield return StartCoroutine(particleTweens.waitForCompletion());
 
                 // show phoenix
                 StartCoroutine(phoenixAnimation());

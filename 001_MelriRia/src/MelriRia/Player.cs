@@ -308,10 +308,10 @@ namespace MelriRia
         /// </summary>
         public bool hasProgressiveJackpotBeenSet(MachineSettings machineSettings)
         {
-            string machineTag = "_" + machineSettings.MACHINE_TAG;
-            if (   PlayerPreferencesWriter.HasKey (ProgressiveJackpotPersistentData.BRONZE_JACKPOT_ENTRY_TAG + machineTag) 
-                && PlayerPreferencesWriter.HasKey (ProgressiveJackpotPersistentData.SILVER_JACKPOT_ENTRY_TAG + machineTag)
-                && PlayerPreferencesWriter.HasKey (ProgressiveJackpotPersistentData.GOLD_JACKPOT_ENTRY_TAG + machineTag))
+            string keySuffix = "_" + machineSettings.MACHINE_TAG;
+            if (   PlayerPreferencesWriter.HasKey (ProgressiveJackpotPersistentData.BRONZE_JACKPOT_ENTRY_TAG + keySuffix) 
+                && PlayerPreferencesWriter.HasKey (ProgressiveJackpotPersistentData.SILVER_JACKPOT_ENTRY_TAG + keySuffix)
+                && PlayerPreferencesWriter.HasKey (ProgressiveJackpotPersistentData.GOLD_JACKPOT_ENTRY_TAG + keySuffix))
             {
                 return true;
             }
@@ -325,13 +325,13 @@ namespace MelriRia
         /// </summary>
         public bool hasQuickJackpotBeenSet (MachineSettings machineSettings)
         {
-            string machineTag = "_" + machineSettings.MACHINE_TAG;
-            if (    PlayerPreferencesWriter.HasKey (QuickHitJackpotPersistentData.QUICK_HIT_JACKPOT_4_ENTRY_TAG + machineTag)
-                && PlayerPreferencesWriter.HasKey (QuickHitJackpotPersistentData.QUICK_HIT_JACKPOT_5_ENTRY_TAG + machineTag)
-                && PlayerPreferencesWriter.HasKey (QuickHitJackpotPersistentData.QUICK_HIT_JACKPOT_6_ENTRY_TAG + machineTag)
-                && PlayerPreferencesWriter.HasKey (QuickHitJackpotPersistentData.QUICK_HIT_JACKPOT_7_ENTRY_TAG + machineTag)
-                && PlayerPreferencesWriter.HasKey (QuickHitJackpotPersistentData.QUICK_HIT_JACKPOT_8_ENTRY_TAG + machineTag)
-                && PlayerPreferencesWriter.HasKey (QuickHitJackpotPersistentData.QUICK_HIT_JACKPOT_9_ENTRY_TAG + machineTag))
+            string keySuffix = "_" + machineSettings.MACHINE_TAG;
+            if (    PlayerPreferencesWriter.HasKey (QuickHitJackpotPersistentData.QUICK_HIT_JACKPOT_4_ENTRY_TAG + keySuffix)
+                && PlayerPreferencesWriter.HasKey (QuickHitJackpotPersistentData.QUICK_HIT_JACKPOT_5_ENTRY_TAG + keySuffix)
+                && PlayerPreferencesWriter.HasKey (QuickHitJackpotPersistentData.QUICK_HIT_JACKPOT_6_ENTRY_TAG + keySuffix)
+                && PlayerPreferencesWriter.HasKey (QuickHitJackpotPersistentData.QUICK_HIT_JACKPOT_7_ENTRY_TAG + keySuffix)
+                && PlayerPreferencesWriter.HasKey (QuickHitJackpotPersistentData.QUICK_HIT_JACKPOT_8_ENTRY_TAG + keySuffix)
+                && PlayerPreferencesWriter.HasKey (QuickHitJackpotPersistentData.QUICK_HIT_JACKPOT_9_ENTRY_TAG + keySuffix))
             {
                 return true;
             }

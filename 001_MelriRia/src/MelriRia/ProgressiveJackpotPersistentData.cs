@@ -72,20 +72,20 @@ namespace MelriRia
 
         private void runBackwardsCompatibility(MachineSettings machineSettings)
         {
-            string machineTag = "_" + machineSettings.MACHINE_TAG;
+            string keySuffix = "_" + machineSettings.MACHINE_TAG;
             if (machineSettings.MACHINE_TAG == BACKWARDS_COMPATIBILITY_PANDA_ARABIAN_SLOTS) 
             {
                 // Copies the untagged value only when no tagged value exists, so a later tagged
                 // save is never overwritten.
-                if (!PlayerPreferencesWriter.HasKey (BRONZE_JACKPOT_ENTRY_TAG + machineTag) && PlayerPreferencesWriter.HasKey (BRONZE_JACKPOT_ENTRY_TAG)) 
+                if (!PlayerPreferencesWriter.HasKey (BRONZE_JACKPOT_ENTRY_TAG + keySuffix) && PlayerPreferencesWriter.HasKey (BRONZE_JACKPOT_ENTRY_TAG)) 
                 {
                     saveBronzeJackpot (machineSettings.MACHINE_TAG, PlayerPreferencesWriter.GetLong (BRONZE_JACKPOT_ENTRY_TAG));
                 }
-                if (!PlayerPreferencesWriter.HasKey (SILVER_JACKPOT_ENTRY_TAG + machineTag) && PlayerPreferencesWriter.HasKey (SILVER_JACKPOT_ENTRY_TAG)) 
+                if (!PlayerPreferencesWriter.HasKey (SILVER_JACKPOT_ENTRY_TAG + keySuffix) && PlayerPreferencesWriter.HasKey (SILVER_JACKPOT_ENTRY_TAG)) 
                 {
                     saveSilverJackpot (machineSettings.MACHINE_TAG, PlayerPreferencesWriter.GetLong (SILVER_JACKPOT_ENTRY_TAG));
                 }
-                if (!PlayerPreferencesWriter.HasKey (GOLD_JACKPOT_ENTRY_TAG + machineTag) && PlayerPreferencesWriter.HasKey (GOLD_JACKPOT_ENTRY_TAG)) 
+                if (!PlayerPreferencesWriter.HasKey (GOLD_JACKPOT_ENTRY_TAG + keySuffix) && PlayerPreferencesWriter.HasKey (GOLD_JACKPOT_ENTRY_TAG)) 
                 {
                     saveGoldJackpot (machineSettings.MACHINE_TAG, PlayerPreferencesWriter.GetLong (GOLD_JACKPOT_ENTRY_TAG));
                 }
@@ -94,10 +94,10 @@ namespace MelriRia
 				
         public long loadBronzeJackpot(string machineTag)
         {
-            string machineTagModified = "_" + machineTag;
-            if (PlayerPreferencesWriter.HasKey (BRONZE_JACKPOT_ENTRY_TAG + machineTagModified)) 
+            string keySuffix = "_" + machineTag;
+            if (PlayerPreferencesWriter.HasKey (BRONZE_JACKPOT_ENTRY_TAG + keySuffix)) 
             {
-                return PlayerPreferencesWriter.GetLong (BRONZE_JACKPOT_ENTRY_TAG + machineTagModified);
+                return PlayerPreferencesWriter.GetLong (BRONZE_JACKPOT_ENTRY_TAG + keySuffix);
             }
 
             // Throws KeyNotFoundException if initJackpots has not run for this machine and nothing
@@ -107,10 +107,10 @@ namespace MelriRia
 
         public long loadSilverJackpot(string machineTag)
         {
-            string machineTagModified = "_" + machineTag;
-            if (PlayerPreferencesWriter.HasKey (SILVER_JACKPOT_ENTRY_TAG + machineTagModified)) 
+            string keySuffix = "_" + machineTag;
+            if (PlayerPreferencesWriter.HasKey (SILVER_JACKPOT_ENTRY_TAG + keySuffix)) 
             {
-                return PlayerPreferencesWriter.GetLong (SILVER_JACKPOT_ENTRY_TAG + machineTagModified);
+                return PlayerPreferencesWriter.GetLong (SILVER_JACKPOT_ENTRY_TAG + keySuffix);
             }
 
             return initialSilverJackpots [machineTag];
@@ -118,10 +118,10 @@ namespace MelriRia
 
         public long loadGoldJackpot(string machineTag)
         {
-            string machineTagModified = "_" + machineTag;
-            if (PlayerPreferencesWriter.HasKey (GOLD_JACKPOT_ENTRY_TAG + machineTagModified)) 
+            string keySuffix = "_" + machineTag;
+            if (PlayerPreferencesWriter.HasKey (GOLD_JACKPOT_ENTRY_TAG + keySuffix)) 
             {
-                return PlayerPreferencesWriter.GetLong (GOLD_JACKPOT_ENTRY_TAG + machineTagModified);
+                return PlayerPreferencesWriter.GetLong (GOLD_JACKPOT_ENTRY_TAG + keySuffix);
             }
 
             return initialGoldJackpots [machineTag];
@@ -129,22 +129,22 @@ namespace MelriRia
 
         public void saveBronzeJackpot(string machineTag, long newJackpotValue)
         {
-            string machineTagModified = "_" + machineTag;
-            PlayerPreferencesWriter.SetLong(BRONZE_JACKPOT_ENTRY_TAG + machineTagModified, newJackpotValue);
+            string keySuffix = "_" + machineTag;
+            PlayerPreferencesWriter.SetLong(BRONZE_JACKPOT_ENTRY_TAG + keySuffix, newJackpotValue);
             isDirty = true;
         }
 
         public void saveSilverJackpot(string machineTag, long newJackpotValue)
         {
-            string machineTagModified = "_" + machineTag;
-            PlayerPreferencesWriter.SetLong(SILVER_JACKPOT_ENTRY_TAG + machineTagModified, newJackpotValue);
+            string keySuffix = "_" + machineTag;
+            PlayerPreferencesWriter.SetLong(SILVER_JACKPOT_ENTRY_TAG + keySuffix, newJackpotValue);
             isDirty = true;
         }
 
         public void saveGoldJackpot(string machineTag, long newJackpotValue)
         {
-            string machineTagModified = "_" + machineTag;
-            PlayerPreferencesWriter.SetLong(GOLD_JACKPOT_ENTRY_TAG + machineTagModified, newJackpotValue);
+            string keySuffix = "_" + machineTag;
+            PlayerPreferencesWriter.SetLong(GOLD_JACKPOT_ENTRY_TAG + keySuffix, newJackpotValue);
             isDirty = true;
         }
     }

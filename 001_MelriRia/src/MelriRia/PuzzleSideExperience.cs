@@ -138,16 +138,16 @@ namespace MelriRia
 
 		private string getRandomAtlas()
 		{
-			List<string> tempList = new List<string>(this.availablePuzzleAtlases);
+			List<string> candidateAtlases = new List<string>(this.availablePuzzleAtlases);
 			// Drops the current atlas so a new puzzle always changes picture, unless it is the
 			// only one. With a single atlas it is kept, so the same picture repeats.
-			int indexOfCurrentAtlas = tempList.IndexOf(this.currentPuzzleAtlas);
-			if (indexOfCurrentAtlas != -1 && tempList.Count > 1)
+			int indexOfCurrentAtlas = candidateAtlases.IndexOf(this.currentPuzzleAtlas);
+			if (indexOfCurrentAtlas != -1 && candidateAtlases.Count > 1)
 			{
-				tempList.RemoveAt(indexOfCurrentAtlas);
+				candidateAtlases.RemoveAt(indexOfCurrentAtlas);
 			}
-			int randomAtlasIndex = Random.Range(0, tempList.Count);
-			return tempList[randomAtlasIndex];
+			int randomAtlasIndex = Random.Range(0, candidateAtlases.Count);
+			return candidateAtlases[randomAtlasIndex];
 		}
 
 		private void resetAvailablePieces()
@@ -187,15 +187,15 @@ namespace MelriRia
 			if (Random.Range(0, this.odds.chanceToGetPiece) == 0) 
 			{
 				List<ResultSymbolData> availableSymbols = symbolArray.getResultSymbolsListWithinDimensions();
-				List<ResultSymbolData> normalSymbolsIndexes = availableSymbols.FindAll((ResultSymbolData symbolData) => {
+				List<ResultSymbolData> normalSymbols = availableSymbols.FindAll((ResultSymbolData symbolData) => {
 					return this.availableSymbolsToPlacePeice.Contains(symbolData.itemIdentifier);
 				});
 				// When no eligible symbol is on screen the drop is lost, but the completion check
 				// below still runs.
-				if (normalSymbolsIndexes.Count > 0)
+				if (normalSymbols.Count > 0)
 				{
-					int randomNormalIndex = Random.Range(0, normalSymbolsIndexes.Count);
-					ResultSymbolData symbolDataWithPuzzlePiece = normalSymbolsIndexes[randomNormalIndex];
+					int randomNormalIndex = Random.Range(0, normalSymbols.Count);
+					ResultSymbolData symbolDataWithPuzzlePiece = normalSymbols[randomNormalIndex];
 					// With every piece already placed the count is 0, so this would index an empty
 					// list; Reset must run after completion, before another drop.
 					int randomCurrentAvailablePieceIndex = Random.Range(0, this.currentAvailablePieces.Count);
