@@ -320,9 +320,9 @@ namespace MelriRia
                     var raccoonhoodData = (RaccoonHoodSideExperienceSymbolData)item;
                     if (raccoonhoodData.RaccoonExperienceDataType == RaccoonExperienceType.LuckyArrows)
                     {
-                        var luckySwordData = (RaccoonHoodSideExperienceSymbolData.LuckyArrowsSymbolResultData)raccoonhoodData.Data;
-                        luckySwordData.SymbolData.itemIdentifier = luckySwordData.OrigItemId;
-                        luckySwordData.SymbolData.symbolIdentifier = luckySwordData.OrigSymbolId;
+                        var luckyArrowsData = (RaccoonHoodSideExperienceSymbolData.LuckyArrowsSymbolResultData)raccoonhoodData.Data;
+                        luckyArrowsData.SymbolData.itemIdentifier = luckyArrowsData.OrigItemId;
+                        luckyArrowsData.SymbolData.symbolIdentifier = luckyArrowsData.OrigSymbolId;
                     }
                     if(!reportAnalytics)
                     {

@@ -1018,7 +1018,7 @@ namespace MelriRia
                 if (isRaceLeaderboardVisibleOnLobby)
                 {
                     isRaceLeaderboardVisibleOnLobby = false;
-                    GameObject raceEndLobbyNotification = (GameObject)Instantiate(noConnectionPrefab);
+                    GameObject noConnectionNotification = (GameObject)Instantiate(noConnectionPrefab);
                     onFullyCloseLobbyButton();
                 }
             }
@@ -1048,7 +1048,7 @@ namespace MelriRia
 
         private void onDisconnectedClick()
         {
-            GameObject raceEndLobbyNotification = (GameObject)Instantiate(noConnectionPrefab);
+            GameObject noConnectionNotification = (GameObject)Instantiate(noConnectionPrefab);
         }
 
         /// <summary>

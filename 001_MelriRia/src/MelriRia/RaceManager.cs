@@ -171,11 +171,11 @@ namespace MelriRia
             request.sendRequest("PandaRace.php", responseJSON =>
             {
                 LogManager.sharedManager.Log("pandaRaceRequest:" + responseJSON.text);
-                var N = new JSONObject(responseJSON.text);
+                var response = new JSONObject(responseJSON.text);
 
                 // An explicit no-race answer counts as a good connection, so the failure counter
                 // is reset and the state becomes connected with no race rather than no connection.
-                if (N.hasFieldOfType("couldNotFindRace", JSONObject.Type.BOOL) && N.GetField("couldNotFindRace").b)
+                if (response.hasFieldOfType("couldNotFindRace", JSONObject.Type.BOOL) && response.GetField("couldNotFindRace").b)
                 {
                     isRaceEnabled = false;
                     isRaceConnected = true;
@@ -188,9 +188,9 @@ namespace MelriRia
                 }
                 else
                 {
-                    if (N.hasFieldOfType("racePrizes", JSONObject.Type.ARRAY))
+                    if (response.hasFieldOfType("racePrizes", JSONObject.Type.ARRAY))
                     {
-                        var racePrizes = N.GetField("racePrizes");
+                        var racePrizes = response.GetField("racePrizes");
                         prizesArray = new long[racePrizes.Count];
                         for (int i = 0; i < racePrizes.Count; i++)
                         {
@@ -208,48 +208,48 @@ namespace MelriRia
                         parsedSuccessfully = false;
                     }
 
-                    if (N.hasFieldOfType("timeLeftInSeconds", JSONObject.Type.NUMBER))
+                    if (response.hasFieldOfType("timeLeftInSeconds", JSONObject.Type.NUMBER))
                     {
-                        timeInSecondsUntilRaceIsOver = N.GetField("timeLeftInSeconds").n;
+                        timeInSecondsUntilRaceIsOver = response.GetField("timeLeftInSeconds").n;
                     }
                     else
                     {
                         parsedSuccessfully = false;
                     }
 
-                    if (N.hasFieldOfType("raceType", JSONObject.Type.STRING))
+                    if (response.hasFieldOfType("raceType", JSONObject.Type.STRING))
                     {
-                        raceType = N.GetField("raceType").str;
+                        raceType = response.GetField("raceType").str;
                     }
                     else
                     {
                         parsedSuccessfully = false;
                     }
 
-                    if (N.hasFieldOfType("raceDescription", JSONObject.Type.STRING))
+                    if (response.hasFieldOfType("raceDescription", JSONObject.Type.STRING))
                     {
-                        raceDescription = N.GetField("raceDescription").str;
+                        raceDescription = response.GetField("raceDescription").str;
                     }
                     else
                     {
                         parsedSuccessfully = false;
                     }
 
-                    if (N.hasFieldOfType("infoPollInterval", JSONObject.Type.NUMBER))
+                    if (response.hasFieldOfType("infoPollInterval", JSONObject.Type.NUMBER))
                     {
-                        timeIntervalToPollInfoInSeconds = (int)N.GetField("infoPollInterval").n;
+                        timeIntervalToPollInfoInSeconds = (int)response.GetField("infoPollInterval").n;
                     }
                     else
                     {
                         parsedSuccessfully = false;
                     }
 
-                    if (N.hasFieldOfType("raceMachines", JSONObject.Type.STRING))
+                    if (response.hasFieldOfType("raceMachines", JSONObject.Type.STRING))
                     {
                         // Machine names are joined with '-', so a name containing '-' would be
                         // split. Names without stage requirements in GameConfig are then removed,
                         // and if none remain the poll counts as failed.
-                        raceMachines = new List<string>(N.GetField("raceMachines").str.Split(new char[] { '-' }));
+                        raceMachines = new List<string>(response.GetField("raceMachines").str.Split(new char[] { '-' }));
                         List<string> machinesToRemove = new List<string>();
                         // Collected first and removed afterwards because a List cannot be changed
                         // while foreach is walking it.
@@ -274,9 +274,9 @@ namespace MelriRia
                         parsedSuccessfully = false;
                     }
 
-                    if (N.hasFieldOfType("maxRaceBet", JSONObject.Type.NUMBER))
+                    if (response.hasFieldOfType("maxRaceBet", JSONObject.Type.NUMBER))
                     {
-                        maximalRaceBet = (long)N.GetField("maxRaceBet").n;
+                        maximalRaceBet = (long)response.GetField("maxRaceBet").n;
 
                         // With the tier system on, the server limits are replaced by fixed bounds
                         // of 1 and 50000000000000.
@@ -288,9 +288,9 @@ namespace MelriRia
                         parsedSuccessfully = false;
                     }
 
-                    if (N.hasFieldOfType("minRaceBet", JSONObject.Type.NUMBER))
+                    if (response.hasFieldOfType("minRaceBet", JSONObject.Type.NUMBER))
                     {
-                        minimalRaceBet = (long)N.GetField("minRaceBet").n;
+                        minimalRaceBet = (long)response.GetField("minRaceBet").n;
 
                         if (isTierSystemActive)
                             minimalRaceBet = 1L;
@@ -300,18 +300,18 @@ namespace MelriRia
                         parsedSuccessfully = false;
                     }
 
-                    if (N.hasFieldOfType("raceTitle", JSONObject.Type.STRING))
+                    if (response.hasFieldOfType("raceTitle", JSONObject.Type.STRING))
                     {
-                        raceTitle = N.GetField("raceTitle").str;
+                        raceTitle = response.GetField("raceTitle").str;
                     }
                     else
                     {
                         parsedSuccessfully = false;
                     }
 
-                    if (N.hasFieldOfType("raceID", JSONObject.Type.STRING))
+                    if (response.hasFieldOfType("raceID", JSONObject.Type.STRING))
                     {
-                        string currentRaceID = N.GetField("raceID").str;
+                        string currentRaceID = response.GetField("raceID").str;
                         // A new race ID clears the local totals before the max-merge below runs,
                         // so numbers from the old race never carry over. The first poll also
                         // resets them, because raceID starts as null.
@@ -319,73 +319,73 @@ namespace MelriRia
                         {
                             ResetRaceData();
                         }
-                        raceID = N.GetField("raceID").str;
+                        raceID = response.GetField("raceID").str;
                     }
                     else
                     {
                         parsedSuccessfully = false;
                     }
 
-                    if (N.hasFieldOfType("playerGroupDetails", JSONObject.Type.ARRAY))
+                    if (response.hasFieldOfType("playerGroupDetails", JSONObject.Type.ARRAY))
                     {
-                        var players = N.GetField("playerGroupDetails");
+                        var players = response.GetField("playerGroupDetails");
                         // The list is rebuilt on every poll, so references to an earlier
                         // leaderboard list keep showing stale data.
                         playersDataList = new List<PlayerInLeaderBoard>();
                         for (int i = 0; i < players.Count; i++)
                         {
-                            // This local hides the player field; leaderboard entries are read
-                            // here, while the manager's own IPlayer stays in the field.
-                            var player = players[i];
+                            // The leaderboard entry's JSON; the manager's own IPlayer stays in
+                            // the player field.
+                            var playerJson = players[i];
                             var playerObject = new PlayerInLeaderBoard();
-                            if (player.hasFieldOfType("race_score", JSONObject.Type.STRING))
+                            if (playerJson.hasFieldOfType("race_score", JSONObject.Type.STRING))
                             {
-                                playerObject.playerScore = long.Parse(player.GetField("race_score").str);
+                                playerObject.playerScore = long.Parse(playerJson.GetField("race_score").str);
                             }
                             else
                             {
                                 parsedSuccessfully = false;
                             }
 
-                            if (player.hasFieldOfType("player_name", JSONObject.Type.STRING))
+                            if (playerJson.hasFieldOfType("player_name", JSONObject.Type.STRING))
                             {
-                                playerObject.playerName = player.GetField("player_name").str;
+                                playerObject.playerName = playerJson.GetField("player_name").str;
                             }
                             else
                             {
                                 parsedSuccessfully = false;
                             }
 
-                            if (player.hasFieldOfType("player_image", JSONObject.Type.STRING))
+                            if (playerJson.hasFieldOfType("player_image", JSONObject.Type.STRING))
                             {
-                                playerObject.playerImageLink = player.GetField("player_image").str;
+                                playerObject.playerImageLink = playerJson.GetField("player_image").str;
                             }
                             else
                             {
                                 parsedSuccessfully = false;
                             }
 
-                            if (player.hasFieldOfType("is_player_me", JSONObject.Type.BOOL))
+                            if (playerJson.hasFieldOfType("is_player_me", JSONObject.Type.BOOL))
                             {
-                                playerObject.isThisTheActualPlayer = player.GetField("is_player_me").b;
+                                playerObject.isThisTheActualPlayer = playerJson.GetField("is_player_me").b;
                             }
                             else
                             {
                                 parsedSuccessfully = false;
                             }
 
-                            if (player.hasFieldOfType("player_id", JSONObject.Type.NUMBER))
+                            if (playerJson.hasFieldOfType("player_id", JSONObject.Type.NUMBER))
                             {
-                                playerObject.playerID = (int)player.GetField("player_id").n;
+                                playerObject.playerID = (int)playerJson.GetField("player_id").n;
                             }
                             else
                             {
                                 parsedSuccessfully = false;
                             }
 
-                            if (player.hasFieldOfType("country_link", JSONObject.Type.STRING))
+                            if (playerJson.hasFieldOfType("country_link", JSONObject.Type.STRING))
                             {
-                                playerObject.playerCountryFlagLink = player.GetField("country_link").str;
+                                playerObject.playerCountryFlagLink = playerJson.GetField("country_link").str;
                             }
                             else
                             {
@@ -423,9 +423,9 @@ namespace MelriRia
                                     currentScore = playerObject.playerScore;
                                 }
 
-                                if (player.hasFieldOfType("total_bet", JSONObject.Type.STRING))
+                                if (playerJson.hasFieldOfType("total_bet", JSONObject.Type.STRING))
                                 {
-                                    long receivedTotalBet = long.Parse(player.GetField("total_bet").str);
+                                    long receivedTotalBet = long.Parse(playerJson.GetField("total_bet").str);
                                     if (receivedTotalBet > totalBet)
                                     {
                                         totalBet = receivedTotalBet;
@@ -435,9 +435,9 @@ namespace MelriRia
                                 {
                                     parsedSuccessfully = false;
                                 }
-                                if (player.hasFieldOfType("total_wins", JSONObject.Type.STRING))
+                                if (playerJson.hasFieldOfType("total_wins", JSONObject.Type.STRING))
                                 {
-                                    long receivedTotalWins = long.Parse(player.GetField("total_wins").str);
+                                    long receivedTotalWins = long.Parse(playerJson.GetField("total_wins").str);
                                     if (receivedTotalWins > totalWins)
                                     {
                                         totalWins = receivedTotalWins;
@@ -695,12 +695,12 @@ namespace MelriRia
             request.sendRequest("PandaRace.php", responseJSON =>
             {
                 LogManager.sharedManager.Log("pandaRaceRequest:" + responseJSON.text);
-                var N = new JSONObject(responseJSON.text);
+                var response = new JSONObject(responseJSON.text);
 
                 bool updateSuccessStatus = false;
-                if (N.hasFieldOfType("updateSuccess", JSONObject.Type.BOOL))
+                if (response.hasFieldOfType("updateSuccess", JSONObject.Type.BOOL))
                 {
-                    updateSuccessStatus = N.GetField("updateSuccess").b;
+                    updateSuccessStatus = response.GetField("updateSuccess").b;
                 }
                 if (!updateSuccessStatus)
                 {
@@ -840,13 +840,13 @@ namespace MelriRia
             request.sendRequest("PandaRace.php", (responseJSON) =>
             {
                 LogManager.sharedManager.Log("pandaRaceRequest:" + responseJSON.text);
-                JSONObject N = new JSONObject(responseJSON.text);
+                JSONObject response = new JSONObject(responseJSON.text);
 
                 // JSONObject's bool conversion is false for a failed parse, so a response that is
                 // not JSON is ignored without an error.
-                if (N)
+                if (response)
                 {
-                    var rewardType = N.GetField("reward_type");
+                    var rewardType = response.GetField("reward_type");
                     if (rewardType.IsNumber)
                     {
                         // Only reward type 0 (coins) is handled; any other type is silently
@@ -856,12 +856,12 @@ namespace MelriRia
                         {
                             case WIN_TYPE_COINS:
                                 {
-                                    var amount = N.GetField("amount");
-                                    var text = N.GetField("text");
+                                    var amount = response.GetField("amount");
+                                    var text = response.GetField("text");
 
                                     string raceId = "N/A";
-                                    if (N.hasFieldOfType("race_id", JSONObject.Type.STRING))
-                                        raceId = N.GetField("race_id").str;
+                                    if (response.hasFieldOfType("race_id", JSONObject.Type.STRING))
+                                        raceId = response.GetField("race_id").str;
                                     if (amount && text)
                                     {
                                         long conversedAmount = 0;

@@ -27,11 +27,11 @@ namespace MelriRia
         /// </summary>
         public void HandleResultSymbol(Symbol symbol, ResultSymbolData symbolData)
         {
-            foreach(var sed in symbolData.sideExperiences)
+            foreach(var sideExperienceData in symbolData.sideExperiences)
             {
-                if (sed.type == SideExperienceDataType.GOLDEN_REELS_DATA)
+                if (sideExperienceData.type == SideExperienceDataType.GOLDEN_REELS_DATA)
                 {
-                    GoldenReelsSymbolData goldenReelsSymbolData = (GoldenReelsSymbolData)sed;
+                    GoldenReelsSymbolData goldenReelsSymbolData = (GoldenReelsSymbolData)sideExperienceData;
 
                     goldenReelsSymbolData.symbol = symbol;
                     goldenReelsSymbolData.reel = this.m_Reel;

@@ -23,8 +23,8 @@ namespace MelriRia
 		{
 
             GameObject retriggerPrefab = ResourceManager.sharedManager.LoadPrefab("RetriggerAnimationScreen", machineTag);
-            GameObject gameObject = (GameObject)GameObject.Instantiate(retriggerPrefab);
-			RetriggerAnimationScreen retriggerAnimationScreen = gameObject.GetComponent<RetriggerAnimationScreen>();
+            GameObject screenObject = (GameObject)GameObject.Instantiate(retriggerPrefab);
+			RetriggerAnimationScreen retriggerAnimationScreen = screenObject.GetComponent<RetriggerAnimationScreen>();
 			// Create runs before the null check, so a prefab without this component fails here.
 			retriggerAnimationScreen.Create(parent);
 			
@@ -67,8 +67,8 @@ namespace MelriRia
 
 			// The text fade runs separately over FADE_OUT_DURATION, while the object is destroyed
 			// when the move tween ends after ANIMATION_DURATION.
-			GoTween moveUpTween = GoKitExtensions.Fade(m_FreeSpins, FADE_OUT_DURATION, 0.0f);
-			moveUpTween.easeType = GoEaseType.ExpoIn;
+			GoTween fadeOutTween = GoKitExtensions.Fade(m_FreeSpins, FADE_OUT_DURATION, 0.0f);
+			fadeOutTween.easeType = GoEaseType.ExpoIn;
 
 			GoTweenConfig config = new GoTweenConfig();
 			config.addTweenProperty(moveUp);
@@ -76,7 +76,7 @@ namespace MelriRia
 			GoTween moveTween = new GoTween(transform, ANIMATION_DURATION, config);
 
 			Go.addTween(moveTween);
-			Go.addTween(moveUpTween);
+			Go.addTween(fadeOutTween);
 
 			moveTween.setOnCompleteHandler((tween2) =>
    	        {
@@ -96,13 +96,13 @@ namespace MelriRia
 				
 				transform.localScale = Vector3.zero;
 				
-				GoTween moveUpTween = m_spriteRenderer.transform.scaleTo(ANIMATION_DURATION, MAX_SCALE);
-				moveUpTween.easeType = GoEaseType.ExpoOut;
+				GoTween scaleInTween = m_spriteRenderer.transform.scaleTo(ANIMATION_DURATION, MAX_SCALE);
+				scaleInTween.easeType = GoEaseType.ExpoOut;
 				
-				tweenChain.append(moveUpTween);
+				tweenChain.append(scaleInTween);
 				
-				GoTween moveTween = GoKitExtensions.Fade(m_spriteRenderer, FADE_OUT_DURATION, 0.0f);
-				tweenChain.append(moveTween);
+				GoTween fadeOutTween = GoKitExtensions.Fade(m_spriteRenderer, FADE_OUT_DURATION, 0.0f);
+				tweenChain.append(fadeOutTween);
 				
 				tweenChain.setOnCompleteHandler((tween2) =>
 				{

@@ -115,10 +115,10 @@ namespace MelriRia
 			
 			ResizeSpriteToFitScreen (theSprite, theCamera, fitToScreenWidth, fitToScreenHeight);
 			
-			float _tmp_scale;
+			float largerScale;
 			
-			_tmp_scale = Mathf.Max(theSprite.transform.localScale.x, theSprite.transform.localScale.y);
-			theSprite.transform.localScale = new Vector2 (_tmp_scale, _tmp_scale);
+			largerScale = Mathf.Max(theSprite.transform.localScale.x, theSprite.transform.localScale.y);
+			theSprite.transform.localScale = new Vector2 (largerScale, largerScale);
 			
 		}
 		

@@ -192,16 +192,16 @@ namespace MelriRia
 
             Symbol currentSymbol = symbolData.symbol;
 
-            GameObject g = (GameObject)Instantiate (collectiblePrefab);
-            g.transform.parent = currentSymbol.transform.parent;
-            g.transform.position = new Vector3 (currentSymbol.transform.position.x, currentSymbol.transform.position.y, -9.2f);
+            GameObject collectible = (GameObject)Instantiate (collectiblePrefab);
+            collectible.transform.parent = currentSymbol.transform.parent;
+            collectible.transform.position = new Vector3 (currentSymbol.transform.position.x, currentSymbol.transform.position.y, -9.2f);
 
-            shootItem (g, bar, targetPosition, ANIMATION_DURATION/2f);
+            shootItem (collectible, bar, targetPosition, ANIMATION_DURATION/2f);
 
 
             GameObject glow = (GameObject)Instantiate (effectOnSymbolPrefab);
-            glow.transform.parent = g.transform;
-            glow.transform.position = g.transform.position + new Vector3 (0, 0, -0.5f);
+            glow.transform.parent = collectible.transform;
+            glow.transform.position = collectible.transform.position + new Vector3 (0, 0, -0.5f);
             Destroy (glow, 1);
 
             SoundManager.sharedManager().playEffectFromClip(m_diamondFlightSound);
@@ -256,7 +256,7 @@ namespace MelriRia
                 List<string> symbolSpriteName = _machineSettings.SYMBOL_SPRITES_DEFINITIONS.GetSymbolSpriteNames(OddsData.SYMBOLS.WILD);
                 // The symbol is given the wild sprite while it is hidden, so resetAnimations shows
                 // it as a wild once the animation ends.
-                symbolData.symbol.setSymbol(10, symbolSpriteName, _machineSettings.HEIGHT_CONFIGURATION);
+                symbolData.symbol.setSymbol((int)OddsData.SYMBOLS.WILD, symbolSpriteName, _machineSettings.HEIGHT_CONFIGURATION);
                 symbolData.symbol.gameObject.SetActive(false);
                 m_WildSymbolsToRecreate.Add(symbolData.symbol);
 

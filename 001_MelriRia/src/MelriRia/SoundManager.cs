@@ -276,9 +276,9 @@ public class SoundManager : MonoBehaviour
 	{
 		if (soundEffect != null)
 		{
-			AudioSource testeSource = playEffectFromClip(soundEffect, pitch);
+			AudioSource effectSource = playEffectFromClip(soundEffect, pitch);
 			// The added source is removed after 1 second, so longer clips are cut off.
-			Destroy(testeSource, 1f);
+			Destroy(effectSource, 1f);
 		}
 		else
 		{

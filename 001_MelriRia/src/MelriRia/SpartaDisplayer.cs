@@ -284,8 +284,8 @@ namespace MelriRia
 
         public void onChallengeComplete(TimedChallengeResultData challengeData, System.Action onWinScreenClose)
         {
-            GameObject go = Instantiate(m_WinScreenPrefab);
-            Screen challengeWinScreen = go.GetComponent<Screen>();
+            GameObject winScreenObject = Instantiate(m_WinScreenPrefab);
+            Screen challengeWinScreen = winScreenObject.GetComponent<Screen>();
             challengeWinScreen.GetComponent<MermaidsTaleChallengeWinScreen>().runWinAnimation(challengeData);
             SoundManager.sharedManager().playEffect(m_BarCompleteSound);
             // The caller's callback runs only when the win screen closes, not when this method

@@ -42,12 +42,12 @@ namespace MelriRia{
 		public void ModifyResultSetAfterCalculation(ResultSet resultSet, long spentTotalBet, bool stickyWilds, long winAmount, long totalBet, long totalBetWithFeatureTax) {
 			currentSpinAddedPremium=0;
 			if(!isFreeSpinThisSpin){
-				long CASH_BET_WITHOUT_FEATURE_TAX;
-				CASH_BET_WITHOUT_FEATURE_TAX=spentTotalBet;
+				long betForPremium;
+				betForPremium=spentTotalBet;
 				// When the machine has a feature tax above zero, the taxed total bet is used in
 				// place of the spent bet.
 				if (m_MachineSettings.FEATURE_TAX_PERCENTAGE > 0){
-					CASH_BET_WITHOUT_FEATURE_TAX=totalBetWithFeatureTax;
+					betForPremium=totalBetWithFeatureTax;
 				}
 
 				// The amount is only worked out when a listener is attached; without one,
@@ -55,13 +55,13 @@ namespace MelriRia{
 				if(this.onSpinServiceBalanceTierComponentChange!=null){
 					// Example: a bet of 1000 at a premium percentage of 0.05 gives 50 coins, and
 					// with a premium coin value of 25 coins that is 2 premium coins.
-					float _pAddedPremiumBalance=CASH_BET_WITHOUT_FEATURE_TAX*this.m_PremiumPercentage;
-					float _pPremiumCoinValue=m_MachineSettings.data.premiumCoinConfigurations.PremiumCoinValueInCoins;
+					float addedPremiumBalance=betForPremium*this.m_PremiumPercentage;
+					float premiumCoinValue=m_MachineSettings.data.premiumCoinConfigurations.PremiumCoinValueInCoins;
 					// A premium coin value of 0 makes this division produce infinity or NaN rather
 					// than throw.
-					float _pAddedPremiumBalanceInPremiumCoins=_pAddedPremiumBalance/_pPremiumCoinValue;
-					this.currentSpinAddedPremium=_pAddedPremiumBalanceInPremiumCoins;
-					this.onSpinServiceBalanceTierComponentChange(_pAddedPremiumBalanceInPremiumCoins);
+					float addedPremiumCoins=addedPremiumBalance/premiumCoinValue;
+					this.currentSpinAddedPremium=addedPremiumCoins;
+					this.onSpinServiceBalanceTierComponentChange(addedPremiumCoins);
 				}
 				this.isFreeSpinThisSpin=false;
 			}

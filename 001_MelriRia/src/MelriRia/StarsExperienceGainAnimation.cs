@@ -61,36 +61,36 @@ namespace MelriRia
                 GameObject star = GameObject.Instantiate(StarObject);
                 ExperienceGainStar experienceGainStar = star.GetComponent<ExperienceGainStar>();
 
-                Color colorr1 = experienceGainStar.starSprite.color;
-                experienceGainStar.starSprite.color = new Color(colorr1.r, colorr1.g, colorr1.b, 0f);
+                Color starColor = experienceGainStar.starSprite.color;
+                experienceGainStar.starSprite.color = new Color(starColor.r, starColor.g, starColor.b, 0f);
 
-                var tween1 = experienceGainStar.starSprite.Fade(0.2f, 1f);
+                var fadeInTween = experienceGainStar.starSprite.Fade(0.2f, 1f);
 
 
                 experienceGainStar.starSprite.transform.localScale = Vector3.one;
 
-                var tween2 = experienceGainStar.starSprite.transform.scaleTo(1.6f, Vector3.one * 0.2f);
+                var shrinkTween = experienceGainStar.starSprite.transform.scaleTo(1.6f, Vector3.one * 0.2f);
 
 
 
-                var tween3 = experienceGainStar.starSprite.Fade(0.2f, 0f);
+                var fadeOutTween = experienceGainStar.starSprite.Fade(0.2f, 0f);
 
 
-                var tween4 = experienceGainStar.starSprite.transform.localEulerAnglesTo(1.6f, new Vector3(0, 0, 560));
+                var spinTween = experienceGainStar.starSprite.transform.localEulerAnglesTo(1.6f, new Vector3(0, 0, 560));
 
-                var tween5 = star.transform.FollowPath(1.8f, spline);
+                var pathTween = star.transform.FollowPath(1.8f, spline);
 
 
                 // Each star starts 0.2 s after the previous one; all tweens share the same start
                 // so fade-in, shrink, spin and path run together.
-                flow.insert(DELAY * i, tween4);
-                flow.insert(DELAY * i, tween5);
-                flow.insert(DELAY * i, tween1);
-                flow.insert(DELAY * i, tween2);
+                flow.insert(DELAY * i, spinTween);
+                flow.insert(DELAY * i, pathTween);
+                flow.insert(DELAY * i, fadeInTween);
+                flow.insert(DELAY * i, shrinkTween);
 
                 // The fade-out begins at 1.6 s, just before the 1.8 s path ends, so the star
                 // vanishes near the target.
-                flow.insert((DELAY * i + 1.6f), tween3);
+                flow.insert((DELAY * i + 1.6f), fadeOutTween);
                 starObjects.Add(experienceGainStar);
             }
             flow.setOnCompleteHandler((tween) =>

@@ -13,7 +13,7 @@ namespace MelriRia
         protected override void RegisterPorts()
         {
             var sound = AddValueInput<AudioSource>("Audio Source");
-            var o	= AddFlowOutput("Out");
+            var outFlow	= AddFlowOutput("Out");
 			
 			AddFlowInput("In", (f) => {
                 // A null source is skipped, so this node can be wired in even when no sound was
@@ -23,7 +23,7 @@ namespace MelriRia
                     SoundManager.sharedManager().StopEffect ( sound.value );
                 }
                 
-                o.Call (f);
+                outFlow.Call (f);
             });
         }
     }

@@ -12,12 +12,12 @@ namespace MelriRia
  
         protected override void RegisterPorts()
         {
-            var o	= AddFlowOutput("Out");
+            var outFlow	= AddFlowOutput("Out");
 			
 			// Stops only the spin sound kept by the sound manager; flow always continues to "Out".
 			AddFlowInput("In", (f) => {
                 SoundManager.sharedManager().stopSpinSound();
-                o.Call (f);
+                outFlow.Call (f);
             });
         }
     }

@@ -269,7 +269,7 @@ namespace MelriRia
 			// lies below the three blocked rows.
 			if (symbolInQuestion.symbolIdentifier == 8 && !fairySymbols.Contains (winSymbol))
 			{
-				if (yIndex < 3 && !blockedSymbols [xIndex, yIndex] || yIndex >= 3)
+				if (yIndex < BLOCKED_AREA_HEIGHT && !blockedSymbols [xIndex, yIndex] || yIndex >= BLOCKED_AREA_HEIGHT)
 				{
 					return true;
 				}	

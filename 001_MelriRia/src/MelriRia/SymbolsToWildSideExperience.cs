@@ -118,7 +118,7 @@ namespace MelriRia
                     // The previous symbol identifier is kept on the symbol so the presentation can
                     // show what it was before the swap.
                     symbolData.preSymbolType = resultSymbolData.symbolIdentifier;
-                    resultSymbolData.symbolIdentifier = 10;
+                    resultSymbolData.symbolIdentifier = (int)OddsData.SYMBOLS.WILD;
                     resultSymbolData.itemIdentifier = config.swapToIdentifier;
                     resultSymbolData.AddSideExperienceData(symbolData);
                 }

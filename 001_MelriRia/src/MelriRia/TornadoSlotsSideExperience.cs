@@ -210,7 +210,7 @@ namespace MelriRia {
 			string previousItem = resultSet.actualSymbols [2] [2].itemIdentifier;
 			int previousIdentifier = resultSet.actualSymbols [2] [2].symbolIdentifier;
 			resultSet.actualSymbols [2] [2].itemIdentifier = "WILD";
-			resultSet.actualSymbols [2] [2].symbolIdentifier = 10;
+			resultSet.actualSymbols [2] [2].symbolIdentifier = (int)OddsData.SYMBOLS.WILD;
 			resultSet.actualSymbols [2] [2].AddSideExperienceData (new TornadoSlotsMiddleSymbolData (previousIdentifier, previousItem, false));
 			
 		}
@@ -224,7 +224,7 @@ namespace MelriRia {
 			string previousItem = resultSet.actualSymbols [2] [2].itemIdentifier;
 			int previousIdentifier = resultSet.actualSymbols [2] [2].symbolIdentifier;
 			resultSet.actualSymbols [2] [2].itemIdentifier = "WILD_SCATTER";
-			resultSet.actualSymbols [2] [2].symbolIdentifier = 10;
+			resultSet.actualSymbols [2] [2].symbolIdentifier = (int)OddsData.SYMBOLS.WILD;
 			resultSet.actualSymbols [2] [2]._secondarySymbols.Add (OddsData.SYMBOLS.SCATTER);
 			resultSet.actualSymbols [2] [2].AddSideExperienceData (new TornadoSlotsMiddleSymbolData (previousIdentifier, previousItem, true));
 

@@ -234,16 +234,16 @@ namespace MelriRia
         /// <param name="excludedValues">Excluded values.</param>
         private List<int> excludeValuesFromArray(List<int> fromArray, List<int> excludedValues)
         {
-            List<int> array = new List<int>();
+            List<int> remainingValues = new List<int>();
             for (int i = 0; i < fromArray.Count; i++)
             {
                 int item = fromArray[i];
                 if (!excludedValues.Contains(item))
                 {
-                    array.Add(fromArray[i]);
+                    remainingValues.Add(fromArray[i]);
                 }
             }
-            return array;
+            return remainingValues;
         }
         /// <summary>
         /// (Debug method) Prints the result value to log.

@@ -183,15 +183,15 @@ namespace MelriRia
 			
 			if (this.VegasSlotsMachineButtonsHost.transform.localPosition.x > this.initialXValueOfContainer) 
 			{
-				newButtonsHostPosition = new Vector3(this.VegasSlotsMachineButtonsHost.transform.localPosition.x - 880, 0, 0);
-				newButtonsWrapperPosition = new Vector3(this.buttonsWrapper.transform.localPosition.x + 880, 
+				newButtonsHostPosition = new Vector3(this.VegasSlotsMachineButtonsHost.transform.localPosition.x - PAGE_LENGTH, 0, 0);
+				newButtonsWrapperPosition = new Vector3(this.buttonsWrapper.transform.localPosition.x + PAGE_LENGTH, 
 				                                                        this.buttonsWrapper.transform.localPosition.y, 
 				                                                        this.buttonsWrapper.transform.localPosition.z);
 			} 
 			else if (this.VegasSlotsMachineButtonsHost.transform.localPosition.x < this.initialXValueOfContainer)
 			{
-				newButtonsHostPosition = new Vector3(this.VegasSlotsMachineButtonsHost.transform.localPosition.x + 880, 0, 0);
-				newButtonsWrapperPosition = new Vector3(this.buttonsWrapper.transform.localPosition.x - 880,
+				newButtonsHostPosition = new Vector3(this.VegasSlotsMachineButtonsHost.transform.localPosition.x + PAGE_LENGTH, 0, 0);
+				newButtonsWrapperPosition = new Vector3(this.buttonsWrapper.transform.localPosition.x - PAGE_LENGTH,
 				                                        this.buttonsWrapper.transform.localPosition.y,
 				                                        this.buttonsWrapper.transform.localPosition.z);
 			} 
@@ -221,7 +221,7 @@ namespace MelriRia
 					GameObject pagePrefab = m_Pages[instanceIdx];
 					GameObject pageInstance = GameObject.Instantiate(pagePrefab);
 					pageInstance.transform.parent = buttonsWrapper.transform;
-					pageInstance.transform.localPosition = new Vector3((i * 880) - newButtonsWrapperPosition.x, 0, 0);
+					pageInstance.transform.localPosition = new Vector3((i * PAGE_LENGTH) - newButtonsWrapperPosition.x, 0, 0);
 					
 					m_PageInstances[instanceIdx] = pageInstance;
 
@@ -326,12 +326,12 @@ namespace MelriRia
 
 		private void UpdateFeatureMachineButton(GameObject pageInstance)
 		{
-			var VegasSlotsFeaturedMachine = pageInstance.transform.Find("Featured");
-			if (VegasSlotsFeaturedMachine != null) 
+			var featuredArea = pageInstance.transform.Find("Featured");
+			if (featuredArea != null) 
 			{
-				m_featuredMachineButton = VegasSlotsFeaturedMachine.Find("ThemeButton").GetComponent<VegasSlotsMachineButton>();
+				m_featuredMachineButton = featuredArea.Find("ThemeButton").GetComponent<VegasSlotsMachineButton>();
 				
-				m_featuredSprite = VegasSlotsFeaturedMachine.Find("ThemeButton").Find("ButtonGraphic").GetComponent<tk2dSprite>();
+				m_featuredSprite = featuredArea.Find("ThemeButton").Find("ButtonGraphic").GetComponent<tk2dSprite>();
 				m_featuredMachineButton.machineName = _persistentData.featuredMachine;
 				
 				themeCollection =  m_featuredSprite.Collection;
@@ -1013,14 +1013,14 @@ namespace MelriRia
 				m_isAnimated = true;
 				Vector3 next;
 				
-				float xPosition = Mathf.Abs(VegasSlotsMachineButtonsHost.transform.localPosition.x % 880);
+				float xPosition = Mathf.Abs(VegasSlotsMachineButtonsHost.transform.localPosition.x % PAGE_LENGTH);
 				if(xPosition <= 440)
 				{
-					next = new Vector3(xPosition-880, 0, 0);
+					next = new Vector3(xPosition-PAGE_LENGTH, 0, 0);
 				}
 				else
 				{
-					next = new Vector3(-(880-xPosition)-880, 0, 0);
+					next = new Vector3(-(PAGE_LENGTH-xPosition)-PAGE_LENGTH, 0, 0);
 				}
 
 				float duration = next.magnitude / speed;
@@ -1067,15 +1067,15 @@ namespace MelriRia
 				m_isAnimated = true;
 				Vector3 next;
 				
-				float xPosition = Mathf.Abs(VegasSlotsMachineButtonsHost.transform.localPosition.x%880);
+				float xPosition = Mathf.Abs(VegasSlotsMachineButtonsHost.transform.localPosition.x%PAGE_LENGTH);
 				
 				if(xPosition <= 440)
 				{
-					next = new Vector3(xPosition + 880, 0, 0);
+					next = new Vector3(xPosition + PAGE_LENGTH, 0, 0);
 				}
 				else
 				{
-					next = new Vector3(-(880-xPosition)+880, 0, 0);
+					next = new Vector3(-(PAGE_LENGTH-xPosition)+PAGE_LENGTH, 0, 0);
 				}
 
 				float duration = next.magnitude / speed;
@@ -1194,8 +1194,8 @@ namespace MelriRia
 				if(m_PageInstances[i] != null)
 				{
 					Vector3 pageLocalPosition = m_PageInstances[i].transform.position;
-					if (Mathf.Abs((pageLocalPosition.x + 512) - centerOfScreenPoint.transform.position.x ) 
-					    < Mathf.Abs((m_PageInstances[m_CurrentPage].transform.position.x + 512) - centerOfScreenPoint.transform.position.x)) 
+					if (Mathf.Abs((pageLocalPosition.x + HALF_SCREEN_IN_UNITS) - centerOfScreenPoint.transform.position.x ) 
+					    < Mathf.Abs((m_PageInstances[m_CurrentPage].transform.position.x + HALF_SCREEN_IN_UNITS) - centerOfScreenPoint.transform.position.x)) 
 					{
 						m_CurrentPage = i;
 					}
@@ -1213,11 +1213,11 @@ namespace MelriRia
 					VegasSlotsMachineButton[] vegasMachineButtons = m_PageInstances[i].GetComponentsInChildren<VegasSlotsMachineButton> ();
 
 					foreach (var machineButton in vegasMachineButtons) {
-						float differenceFromCenterOfScreen = Mathf.Abs (centerOfScreenPoint.transform.position.x - (m_PageInstances [i].transform.position.x + 512));
-						if (differenceFromCenterOfScreen > 880) {
+						float differenceFromCenterOfScreen = Mathf.Abs (centerOfScreenPoint.transform.position.x - (m_PageInstances [i].transform.position.x + HALF_SCREEN_IN_UNITS));
+						if (differenceFromCenterOfScreen > PAGE_LENGTH) {
 							machineButton.adjustBannerAlpha (0.2f);
 						} else {
-							float alpha = (1.0f - (differenceFromCenterOfScreen / 880));
+							float alpha = (1.0f - (differenceFromCenterOfScreen / PAGE_LENGTH));
 
 							if (alpha < 0.2f || alpha > 1) {
 								machineButton.adjustBannerAlpha 	 (0.2f);
@@ -1265,14 +1265,14 @@ namespace MelriRia
 			{
 				Vector3 next;
 				
-				float xPosition = Mathf.Abs(VegasSlotsMachineButtonsHost.transform.localPosition.x%880);
+				float xPosition = Mathf.Abs(VegasSlotsMachineButtonsHost.transform.localPosition.x%PAGE_LENGTH);
 				if(xPosition <= 440)
 				{
 					next = new Vector3(xPosition, 0, 0);
 				}
 				else
 				{
-					next = new Vector3(-(880-xPosition), 0, 0);
+					next = new Vector3(-(PAGE_LENGTH-xPosition), 0, 0);
 				}
 
 				float duration = next.magnitude / distanceForStopeAnimationForUnityUnit;
@@ -1324,12 +1324,12 @@ namespace MelriRia
 
 		public void onNoFriendsPermissionGranted(Action onSuccess)
 		{
-			GameObject screenNoConnectionPrefab = ResourceManager.sharedManager.LoadPrefab("PermissionScreen", LobbyTag);
+			GameObject permissionScreenPrefab = ResourceManager.sharedManager.LoadPrefab("PermissionScreen", LobbyTag);
 			
-			GameObject screenNoConnection = GameObject.Instantiate(screenNoConnectionPrefab) as GameObject;
-			screenNoConnection.transform.parent = transform;
+			GameObject permissionScreenObject = GameObject.Instantiate(permissionScreenPrefab) as GameObject;
+			permissionScreenObject.transform.parent = transform;
 			
-			var noFriendsPermissionScreen = screenNoConnection.GetComponent<FBGiftsNoPermissonScreen>();
+			var noFriendsPermissionScreen = permissionScreenObject.GetComponent<FBGiftsNoPermissonScreen>();
 			noFriendsPermissionScreen.OnSuccess = onSuccess;
 		}
 

@@ -247,11 +247,11 @@ namespace MelriRia
 			numSuitTypes = numSuitTypes + numOfWilds;
 
 			// 0 = no, 1 = straight, 2 = royal
-			int isStraight = calcIsStraight(foundCardsBetween, numOfWilds);
+			int straightType = calcIsStraight(foundCardsBetween, numOfWilds);
 			
 			// Straights with three or more wilds are ignored here because four of a kind already
 			// scores higher in that case.
-			if (isStraight > 0 && numOfWilds < 3)
+			if (straightType > 0 && numOfWilds < 3)
 			{
 				result = ePokerResult.POKER_RESULT_STRAIGHT;
 			}
@@ -268,13 +268,13 @@ namespace MelriRia
 				}
 				
 				// Straight Flush
-				if (isStraight == 1)
+				if (straightType == 1)
 				{
 					result = ePokerResult.POKER_RESULT_STRAIGHTFLUSH;
 				}
 				
 				// Royal Flush
-				if (isStraight == 2)
+				if (straightType == 2)
 				{
 					if (numOfWilds > 0)
 					{

@@ -205,13 +205,13 @@ namespace MelriRia
                                             );
             
             
-            GoTweenChain tweenOnSthChain = new GoTweenChain();
+            GoTweenChain starScaleChain = new GoTweenChain();
             
-            tweenOnSthChain.append(scaleDown);
-            tweenOnSthChain.append(star.transform.scaleTo(baseTweenDuration, new Vector3(1, 1, 1)));
+            starScaleChain.append(scaleDown);
+            starScaleChain.append(star.transform.scaleTo(baseTweenDuration, new Vector3(1, 1, 1)));
             
             GoTweenFlow tweenFlow = new GoTweenFlow();
-            tweenFlow.insert(0, tweenOnSthChain);
+            tweenFlow.insert(0, starScaleChain);
 			
             if(m_levelUpSound != null)
             {

@@ -151,8 +151,8 @@ namespace MelriRia {
                 case State.Buildup:
                     // Range(0f, 1f) can return both ends, so odds of 0 never trigger and odds of 1
                     // always trigger.
-                    float rand0 = UnityEngine.Random.Range(0f, 1f);
-                    bool valid = rand0 < displayOdds;
+                    float roll = UnityEngine.Random.Range(0f, 1f);
+                    bool valid = roll < displayOdds;
                     if (valid) {
                         // The state changes before symbols are replaced, so the analytics phase
                         // below always reports Completed.
@@ -189,7 +189,7 @@ namespace MelriRia {
                         int oldIdentifier = symbols[i][j].symbolIdentifier;
 
                         symbols[i][j].itemIdentifier = "WILD";
-                        symbols[i][j].symbolIdentifier = 10;
+                        symbols[i][j].symbolIdentifier = (int)OddsData.SYMBOLS.WILD;
 
                         displayCount++;
 
@@ -215,8 +215,8 @@ namespace MelriRia {
             }
 
             if (_currState == State.Buildup) {
-                float rand0 = UnityEngine.Random.Range(0f, 1f);
-                if (rand0 < odds.BuildupDisplayOdds) {
+                float roll = UnityEngine.Random.Range(0f, 1f);
+                if (roll < odds.BuildupDisplayOdds) {
 
                     ResultSymbolData[][] symbols;
 

@@ -29,7 +29,7 @@ namespace MelriRia {
 
         private bool m_UseSharedMultiplier;
     
-        private int m_TargetSymbolIdentifier = 10; /* SymbolLibrary.ENUM_SYMBOL.WILD */
+        private int m_TargetSymbolIdentifier = (int)OddsData.SYMBOLS.WILD;
    
         public WildMultiplierSideExperience(MachineSettings settings)
         {

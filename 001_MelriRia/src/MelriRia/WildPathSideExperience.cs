@@ -113,7 +113,7 @@ namespace MelriRia
                         resultSymbolData = resultSymbols[i][j];
                         resultSymbolData.AddSideExperienceData(new WildPathSideExperienceSymbolData(resultSymbolData.symbolIdentifier, false , i,j));
                         resultSymbolData.itemIdentifier = OddsData.SYMBOLS.WILD.ToString();
-                        resultSymbolData.symbolIdentifier = 10;
+                        resultSymbolData.symbolIdentifier = (int)OddsData.SYMBOLS.WILD;
                     }
                 }
             }

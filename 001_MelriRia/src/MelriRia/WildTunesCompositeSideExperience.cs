@@ -240,7 +240,7 @@ namespace MelriRia
 			numberOfFills++;
 			shouldPreventReIterating = false;
 			bool hadRandomBonus = false;
-			if (numberOfFills == 3)
+			if (numberOfFills == REQUIRED_NUMBER_OF_FILLS)
 			{
 
 				innerMachineResultDataPAck.numberOfFills = numberOfFills;
@@ -335,17 +335,17 @@ namespace MelriRia
 			// division.
 			long averageSpinBet = this.betSum / this.numberOfSpinsPreformed;
 			int baseScore = 0;
-			int tempBonus = 1;
+			int multiplier = 1;
 			BonusScoreGenerator bonusScoreGenerator;
 			if (hasMultiplier)
 			{
 				// Weights for indexes 0 and 1 are zero, so the multiplier is 2 to 6 and the
 				// divisions below cannot divide by zero.
-				tempBonus = Tools.getRandomIndexFromWeightsArray(new int[] { 0, 0, 30, 25, 20, 15, 10 });
+				multiplier = Tools.getRandomIndexFromWeightsArray(new int[] { 0, 0, 30, 25, 20, 15, 10 });
 				// The score range is divided by the multiplier so that score times multiplier
 				// stays in about the same range as the regular bonus; for example a multiplier of
 				// 3 gives a range of 40 to 200.
-				bonusScoreGenerator = new BonusScoreGenerator(10 , 120 / (tempBonus) , 600 / (tempBonus));
+				bonusScoreGenerator = new BonusScoreGenerator(10 , 120 / (multiplier) , 600 / (multiplier));
 				baseScore = bonusScoreGenerator.GenerateBonusScore();
 			}
             else
@@ -361,7 +361,7 @@ namespace MelriRia
 				// Gives 2 to 5 pick entries here and 2 to 6 for the regular bonus, since the
 				// maximum is exclusive.
 				resultArrayLength = UnityEngine.Random.Range(2, 6);
-				spinReward = baseScore * tempBonus * averageSpinBet;
+				spinReward = baseScore * multiplier * averageSpinBet;
 			}
             else
             {
@@ -380,7 +380,7 @@ namespace MelriRia
 			// Entries are sorted ascending before being sent to the display.
 			resultList.Sort();
 			resultDataPack.pickingBonusResults = resultList;
-			resultDataPack.bonusMultiplier = tempBonus;
+			resultDataPack.bonusMultiplier = multiplier;
 		}
 
 		private void loadPreviousData()

@@ -184,18 +184,18 @@ namespace MelriRia
 
             this.toolTipChain = new GoTweenChain();
 
-            GoTweenFlow flowA = new GoTweenFlow();
-            GoTween tweenA = GoKitExtensions.Fade(this.tooltip, 0.3f, 1);
+            GoTweenFlow fadeInFlow = new GoTweenFlow();
+            GoTween fadeInTween = GoKitExtensions.Fade(this.tooltip, 0.3f, 1);
 
-            GoTweenFlow flowB = new GoTweenFlow();
-            GoTween tweenB = GoKitExtensions.Fade(this.tooltip, 0.3f, 0);
+            GoTweenFlow fadeOutFlow = new GoTweenFlow();
+            GoTween fadeOutTween = GoKitExtensions.Fade(this.tooltip, 0.3f, 0);
 
-            flowA.insert(0, tweenA);
-            flowB.insert(0, tweenB);
+            fadeInFlow.insert(0, fadeInTween);
+            fadeOutFlow.insert(0, fadeOutTween);
             
             // Fades in over 0.3 s, holds for 7 s, then fades out over 0.3 s, which is 7.6 s in
             // total.
-            this.toolTipChain.append(flowA).appendDelay(7).append(flowB);
+            this.toolTipChain.append(fadeInFlow).appendDelay(7).append(fadeOutFlow);
             this.toolTipChain.play();
         }
 
@@ -845,11 +845,11 @@ namespace MelriRia
 
                     if (data.barCurrentFill > 16)
                     {
-                        float amt = this.pathPosD.transform.position.x - this.pathPosC.transform.position.x;
+                        float segmentWidth = this.pathPosD.transform.position.x - this.pathPosC.transform.position.x;
                         // Overshoot past 16 is placed within the C to D segment. For example, a
                         // fill of 20 with D - C = 160 gives (20 - 16) * 160 / 16 = 40 units past
                         // C.
-                        additionalDistanceToMoveLara = ((data.barCurrentFill - 16) * (amt / 16f));
+                        additionalDistanceToMoveLara = ((data.barCurrentFill - 16) * (segmentWidth / 16f));
                     }
 
                     // Lara walks to B, lights torch one 0.3 s into the animation, then walks on to
@@ -877,14 +877,14 @@ namespace MelriRia
 
                 else
                 {
-                    float amt = 0;
+                    float xOffset = 0;
 
-                    amt = (this.pathPosB.transform.position.x - this.pathPosA.transform.position.x);
+                    xOffset = (this.pathPosB.transform.position.x - this.pathPosA.transform.position.x);
                     // Linear within the first segment. For example, a fill of 8 with B - A = 320
                     // gives 8 * 320 / 16 = 160 units past A.
-                    amt = (data.barCurrentFill * (amt / 16f));
+                    xOffset = (data.barCurrentFill * (xOffset / 16f));
 
-                    Go.addTween(GoKitTweenExtensions.positionTo(this.Lara.transform, 1f, this.pathPosA.transform.position + new Vector3(amt, 0, 0)));
+                    Go.addTween(GoKitTweenExtensions.positionTo(this.Lara.transform, 1f, this.pathPosA.transform.position + new Vector3(xOffset, 0, 0)));
                     this.laraAnimator.Play("walk");
                 }
             }
@@ -901,14 +901,14 @@ namespace MelriRia
                         // overshoot is scaled by E to Final.
                         if (data.numberOfFills == 2)
                         {
-                            float amt = this.pathPosFinal.transform.position.x - this.pathPosE.transform.position.x;
-                            additionalDistanceToMoveLara = ((data.barCurrentFill - 32) * (amt / 16f));
+                            float segmentWidth = this.pathPosFinal.transform.position.x - this.pathPosE.transform.position.x;
+                            additionalDistanceToMoveLara = ((data.barCurrentFill - 32) * (segmentWidth / 16f));
                         }
 
                         else
                         {
-                            float amt = this.pathPosF.transform.position.x - this.pathPosE.transform.position.x;
-                            additionalDistanceToMoveLara = ((data.barCurrentFill - 32) * (amt / 16f));
+                            float segmentWidth = this.pathPosF.transform.position.x - this.pathPosE.transform.position.x;
+                            additionalDistanceToMoveLara = ((data.barCurrentFill - 32) * (segmentWidth / 16f));
                         }
                     }
                     
@@ -935,12 +935,12 @@ namespace MelriRia
 
                 else
                 {
-                    float amt = 0;
+                    float xOffset = 0;
                     
-                    amt = (this.pathPosD.transform.position.x - this.pathPosC.transform.position.x);
-                    amt = (((float)data.barCurrentFill - 16) * (amt / 16f));
+                    xOffset = (this.pathPosD.transform.position.x - this.pathPosC.transform.position.x);
+                    xOffset = (((float)data.barCurrentFill - 16) * (xOffset / 16f));
 
-                    Go.addTween(GoKitTweenExtensions.positionTo(this.Lara.transform, 1f, this.pathPosC.transform.position + new Vector3(amt, 0, 0)));
+                    Go.addTween(GoKitTweenExtensions.positionTo(this.Lara.transform, 1f, this.pathPosC.transform.position + new Vector3(xOffset, 0, 0)));
                     this.laraAnimator.Play("walk");
                 }
             }
@@ -966,21 +966,21 @@ namespace MelriRia
 
                 else
                 {
-                    float amt = 0;
+                    float xOffset = 0;
 
                     if (data.numberOfFills == 2)
                     {
-                        amt = (this.pathPosFinal.transform.position.x - this.pathPosE.transform.position.x);
-                        amt = ((data.barCurrentFill - 32) * (amt / 16f));
+                        xOffset = (this.pathPosFinal.transform.position.x - this.pathPosE.transform.position.x);
+                        xOffset = ((data.barCurrentFill - 32) * (xOffset / 16f));
                     }
 
                     else
                     {
-                        amt = (this.pathPosF.transform.position.x - this.pathPosE.transform.position.x);
-                        amt = ((data.barCurrentFill - 32) * (amt / 16f));
+                        xOffset = (this.pathPosF.transform.position.x - this.pathPosE.transform.position.x);
+                        xOffset = ((data.barCurrentFill - 32) * (xOffset / 16f));
                     }
 
-                    Go.addTween(GoKitTweenExtensions.positionTo(this.Lara.transform, 1f, this.pathPosE.transform.position + new Vector3(amt, 0, 0)));
+                    Go.addTween(GoKitTweenExtensions.positionTo(this.Lara.transform, 1f, this.pathPosE.transform.position + new Vector3(xOffset, 0, 0)));
                     this.laraAnimator.Play("walk");
                 }
             }
@@ -1106,15 +1106,15 @@ namespace MelriRia
                     // instantly and relights the torches already earned.
                     if (data.barCurrentFill < 16)
                     {
-                        float amt = (this.pathPosB.transform.position.x - this.pathPosA.transform.position.x);
-                        this.Lara.transform.position = new Vector3(this.pathPosA.transform.position.x + ((amt / 16f) * data.barCurrentFill), this.Lara.transform.position.y, this.Lara.transform.position.z);
+                        float segmentWidth = (this.pathPosB.transform.position.x - this.pathPosA.transform.position.x);
+                        this.Lara.transform.position = new Vector3(this.pathPosA.transform.position.x + ((segmentWidth / 16f) * data.barCurrentFill), this.Lara.transform.position.y, this.Lara.transform.position.z);
                     }
 
                     else if (data.barCurrentFill >= 16 && data.barCurrentFill < 32)
                     {
                         this.torchOne.Play();
-                        float amt = (this.pathPosD.transform.position.x - this.pathPosC.transform.position.x);
-                        this.Lara.transform.position = new Vector3(this.pathPosC.transform.position.x + ((amt / 16f) * (data.barCurrentFill - 16)), this.Lara.transform.position.y, this.Lara.transform.position.z);
+                        float segmentWidth = (this.pathPosD.transform.position.x - this.pathPosC.transform.position.x);
+                        this.Lara.transform.position = new Vector3(this.pathPosC.transform.position.x + ((segmentWidth / 16f) * (data.barCurrentFill - 16)), this.Lara.transform.position.y, this.Lara.transform.position.z);
                     }
 
                     else if (data.barCurrentFill >= 32 && data.barCurrentFill < 48)
@@ -1125,14 +1125,14 @@ namespace MelriRia
                         // by E to Final instead of E to F.
                         if (data.numberOfFills == 2)
                         {
-                            float amt = (this.pathPosFinal.transform.position.x - this.pathPosE.transform.position.x);
-                            this.Lara.transform.position = new Vector3(this.pathPosE.transform.position.x + ((amt / 16f) * (data.barCurrentFill - 32)), this.Lara.transform.position.y, this.Lara.transform.position.z);
+                            float segmentWidth = (this.pathPosFinal.transform.position.x - this.pathPosE.transform.position.x);
+                            this.Lara.transform.position = new Vector3(this.pathPosE.transform.position.x + ((segmentWidth / 16f) * (data.barCurrentFill - 32)), this.Lara.transform.position.y, this.Lara.transform.position.z);
                         }
 
                         else
                         {
-                            float amt = (this.pathPosF.transform.position.x - this.pathPosE.transform.position.x);
-                            this.Lara.transform.position = new Vector3(this.pathPosE.transform.position.x + ((amt / 16f) * (data.barCurrentFill - 32)), this.Lara.transform.position.y, this.Lara.transform.position.z);
+                            float segmentWidth = (this.pathPosF.transform.position.x - this.pathPosE.transform.position.x);
+                            this.Lara.transform.position = new Vector3(this.pathPosE.transform.position.x + ((segmentWidth / 16f) * (data.barCurrentFill - 32)), this.Lara.transform.position.y, this.Lara.transform.position.z);
                         }
 
                         this.laraAnimator.Play("idle");

@@ -248,14 +248,14 @@ namespace MelriRia
         */
         private void ShootParticleFromSymbol(Symbol symbol, Vector3 target)
         {
-            GameObject particle1 = Instantiate(particleToShootPrefab);
-            shootItem(symbol.transform, particle1, target, shootToBarDuration);
+            GameObject shotParticle = Instantiate(particleToShootPrefab);
+            shootItem(symbol.transform, shotParticle, target, shootToBarDuration);
 
-            GameObject particle2 = Instantiate(effectOnSymbolPrefab);
-            particle2.transform.position = symbol.transform.position + new Vector3(0, 0, -0.5f);
-            particle2.transform.parent = symbol.transform;
+            GameObject symbolEffect = Instantiate(effectOnSymbolPrefab);
+            symbolEffect.transform.position = symbol.transform.position + new Vector3(0, 0, -0.5f);
+            symbolEffect.transform.parent = symbol.transform;
 
-            Destroy(particle2, effectOnSymbolPrefabDestroyDelay);
+            Destroy(symbolEffect, effectOnSymbolPrefabDestroyDelay);
         }
 
         /**

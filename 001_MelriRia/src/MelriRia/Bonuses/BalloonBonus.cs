@@ -99,32 +99,32 @@ namespace MelriRia.Bonuses
 					var newPrize = GameObject.Instantiate (this.PrizePrefab) as GameObject;
 					newPrize.SetActive (true);
 					Prize addedPrize = newPrize.GetComponent<Prize> ();
-					int RandomPrize = 0;
+					int prizeIndex = 0;
 					if (balloon.BalloonColor == BalloonColorType.Bonus) {
 						addedPrize.SetColorType (PrizeColorType.Diamond);
                         SoundManager.sharedManager().playEffect(prizeDiamond);
 
-                        int[] ArrayInOrder = SmallScores.ToArray ();
-						Array.Sort (ArrayInOrder);
-						Array.Reverse (ArrayInOrder);
+                        int[] scoresDescending = SmallScores.ToArray ();
+						Array.Sort (scoresDescending);
+						Array.Reverse (scoresDescending);
 						// A bonus balloon takes the largest remaining part. With [5, 40, 10],
 						// sorted descending gives 40, which is at index 1.
-						RandomPrize = SmallScores.IndexOf (ArrayInOrder [0]);
+						prizeIndex = SmallScores.IndexOf (scoresDescending [0]);
 					} else {
 						addedPrize.SetColorType (PrizeColorType.Coin);
                         SoundManager.sharedManager().playEffect(prizeCoin);
                         // Int Range upper bound is exclusive, so the index stays valid for any
                         // non-empty list.
-                        RandomPrize = UnityEngine.Random.Range (0, SmallScores.Count);
+                        prizeIndex = UnityEngine.Random.Range (0, SmallScores.Count);
 					}
 
 					newPrize.transform.parent = this.BalloonLayer.transform;
 					newPrize.transform.position = balloon.transform.position;
 					// The prize is read before RemoveAt, because removing first would shift the
 					// index.
-					this.addToScore (SmallScores [RandomPrize]);
-					addedPrize.ShowWin (SmallScores [RandomPrize], ScoreBar.gameObject.transform.position);
-					SmallScores.RemoveAt (RandomPrize);
+					this.addToScore (SmallScores [prizeIndex]);
+					addedPrize.ShowWin (SmallScores [prizeIndex], ScoreBar.gameObject.transform.position);
+					SmallScores.RemoveAt (prizeIndex);
 					Balloons.Remove (balloon);
 					balloon.Pop ();
 					SoundManager.sharedManager().playEffect(collectBalloon);

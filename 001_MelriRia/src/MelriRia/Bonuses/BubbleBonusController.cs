@@ -97,7 +97,7 @@ namespace MelriRia.Bonuses
 		/// </summary>
 		public void updateComboData(BUBBLE_TYPE bubbleType) {
 
-			bool tmpCombo = false;
+			bool comboCompleted = false;
 			string comboTextValue = null;
 			string comboWinTextValue = null;
 			switch (bubbleType) {
@@ -107,7 +107,7 @@ namespace MelriRia.Bonuses
 					bombCounter = 0;
 					comboTextValue = "BOMB MASTER";
 					comboWinTextValue = "+" + BOMB_COMBO_WIN.ToString();
-					tmpCombo = true;
+					comboCompleted = true;
 					updateScore(BOMB_COMBO_WIN);
 				}
 				break;
@@ -117,7 +117,7 @@ namespace MelriRia.Bonuses
 					timeCounter = 0;
 					comboTextValue = "TIME WIZARD";
 					comboWinTextValue = "+" + TIME_STOPPER_COMBO_WIN.ToString();
-					tmpCombo = true;
+					comboCompleted = true;
 					updateScore(TIME_STOPPER_COMBO_WIN);
 				}
 				break;
@@ -127,7 +127,7 @@ namespace MelriRia.Bonuses
 					gemCounter = 0;
 					comboTextValue = "GEM HUNTER";
 					comboWinTextValue = "+" + GEM_COMBO_WIN.ToString();
-					tmpCombo = true;
+					comboCompleted = true;
 					updateScore(GEM_COMBO_WIN);
 				}
 				break;
@@ -137,7 +137,7 @@ namespace MelriRia.Bonuses
 
 			// comboCount counts overlapping combos; each one starts its own two-second removal,
 			// and only the last to expire fades the label.
-			if (tmpCombo) {
+			if (comboCompleted) {
 				// Stopping before Play restarts the fountain when a second combo lands while the
 				// first is still showing.
 				coinFountainParticle.Stop();

@@ -62,10 +62,10 @@ namespace MelriRia.Bonuses
 		}
 		
 		public void CreateRandomBubble() {
-			float bubbleSf = bubbleSizeIncrease;
+			float sizeIncrease = bubbleSizeIncrease;
 			// Picks x 20 units inside the bounds; the cast and divide by 70 then multiply snaps it
 			// to a multiple of 70 (e.g. 250 becomes 210).
-			this.posX = (int) Random.Range(20f + this.boundLeft.transform.position.x, this.boundRight.transform.position.x - 20f) / 70 * 70;
+			this.posX = (int) Random.Range(wallDelimiter + this.boundLeft.transform.position.x, this.boundRight.transform.position.x - wallDelimiter) / 70 * 70;
 			GameObject bubblePref = null;
 
 			int selection = generateBiasedChoice();
@@ -94,27 +94,27 @@ namespace MelriRia.Bonuses
 				bubblePref = this.prefList[4];
 				// Smaller kinds get half or a quarter of the usual size increase added to their
 				// scale.
-				bubbleSf /= 2;
+				sizeIncrease /= 2;
 			break;
 		case 2:
 			bubblePref = this.prefList[5];
-			bubbleSf /= 4;
+			sizeIncrease /= 4;
 			break;
 		default:
 			break;
 		}
 		GameObject bubble = (GameObject) Instantiate(bubblePref, new Vector3(posX, spawnPoint.transform.position.y, this.gameObject.transform.position.z), Quaternion.identity);
-			bubble.transform.localScale = bubble.transform.localScale + new Vector3(bubbleSf, bubbleSf, 0);
+			bubble.transform.localScale = bubble.transform.localScale + new Vector3(sizeIncrease, sizeIncrease, 0);
 			bubble.transform.parent = this.transform;
 			
-			BubbleHandler bubHandleScript = bubble.GetComponent<BubbleHandler>();
-			BubbleBonusController.instance.bubbleList.Add(bubHandleScript);
-			bubHandleScript.setActionTimePause(this.actionTimePause);
-			bubHandleScript.setActionTimeResume(this.actionTimeResume);
-			bubHandleScript.setActionControllerPopBubble(this.actionControllerPopBubble);
+			BubbleHandler bubbleHandler = bubble.GetComponent<BubbleHandler>();
+			BubbleBonusController.instance.bubbleList.Add(bubbleHandler);
+			bubbleHandler.setActionTimePause(this.actionTimePause);
+			bubbleHandler.setActionTimeResume(this.actionTimeResume);
+			bubbleHandler.setActionControllerPopBubble(this.actionControllerPopBubble);
 
 			if(actionOnBubbleCreated!=null){
-				this.actionOnBubbleCreated(bubHandleScript);
+				this.actionOnBubbleCreated(bubbleHandler);
 			}
 
 		}

@@ -137,17 +137,17 @@ namespace MelriRia.Bonuses
                     resultText = treasureData.winAmount.ToString();
                 }
 
-                WinSound displayResult = WinSound.NONE;
+                WinSound winSound = WinSound.NONE;
                 // End plays no sound; every type other than again and end counts as a win.
                 if (treasureData.type == TreasureType.AGAIN)
                 {
-                    displayResult = WinSound.SPARK;
+                    winSound = WinSound.SPARK;
                 }
                 else if (treasureData.type != TreasureType.END)
                 {
-                    displayResult = WinSound.WIN;
+                    winSound = WinSound.WIN;
                 }
-                StartCoroutine(DisplayRoutine(resultText, sprite, displayResult));
+                StartCoroutine(DisplayRoutine(resultText, sprite, winSound));
             }
         }
 

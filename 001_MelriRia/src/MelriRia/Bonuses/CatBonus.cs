@@ -170,11 +170,11 @@ namespace MelriRia.Bonuses
           	// Kills the running count-up first, so overlapping picks don't fight over
           	// displayedScoreProp. The new tween starts from whatever value is shown.
           	Go.killAllTweensWithTarget(this);
-            GoTweenConfig scoreTween = new GoTweenConfig();
-            scoreTween.setEaseType(GoEaseType.ExpoInOut);
+            GoTweenConfig scoreTweenConfig = new GoTweenConfig();
+            scoreTweenConfig.setEaseType(GoEaseType.ExpoInOut);
             IntTweenProperty prop = new IntTweenProperty("displayedScoreProp", this.score);
-            scoreTween.addTweenProperty(prop);
-            GoTween tween = new GoTween(this, 1f, scoreTween, (AbstractGoTween onComplete) => {
+            scoreTweenConfig.addTweenProperty(prop);
+            GoTween tween = new GoTween(this, 1f, scoreTweenConfig, (AbstractGoTween completedTween) => {
                 // This sets the field directly, so the text keeps the last value the tween wrote.
                 displayedScore = (int)this.score;
             });

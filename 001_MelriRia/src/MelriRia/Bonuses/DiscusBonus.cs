@@ -41,7 +41,7 @@ namespace MelriRia.Bonuses
         public TMPro.TextMeshPro scoreTextObject;
 
         private float finalWinAmount;
-        private float _finalWinAmount;
+        private float displayedFinalWinAmount;
         public GameObject finalScore;
         public TMPro.TextMeshPro finalScoreTextObject;
         public GameObject finalScoreAmount;
@@ -64,12 +64,12 @@ namespace MelriRia.Bonuses
         {
             get
             {
-                return _finalWinAmount;
+                return displayedFinalWinAmount;
             }
             set
             {
-                _finalWinAmount = value;
-                finalScoreTextObject.text = Tools.getNumericFormatString(_finalWinAmount);
+                displayedFinalWinAmount = value;
+                finalScoreTextObject.text = Tools.getNumericFormatString(displayedFinalWinAmount);
             }
         }
 

@@ -76,18 +76,18 @@ namespace MelriRia.Bonuses
         private void lowerDoor(Action animationEnd)
         {
             AudioSource effectSource = SoundManager.sharedManager().playEffectFromClip(coffinOpenSound);
-            GoTweenConfig upConfig = new GoTweenConfig();
-            upConfig.setEaseType(GoEaseType.ExpoInOut);
-            upConfig.delay = 0.5f;
+            GoTweenConfig downConfig = new GoTweenConfig();
+            downConfig.setEaseType(GoEaseType.ExpoInOut);
+            downConfig.delay = 0.5f;
 
             // Relative move of -300, the reverse of the +300 in liftDoor; changing one alone
             // leaves the lid off its place.
-            PositionTweenProperty up = new PositionTweenProperty(new Vector3(0, -300, 0), true, true);
-            upConfig.addTweenProperty(up);
+            PositionTweenProperty down = new PositionTweenProperty(new Vector3(0, -300, 0), true, true);
+            downConfig.addTweenProperty(down);
 
-            upConfig.setEaseType(GoEaseType.SineIn);
+            downConfig.setEaseType(GoEaseType.SineIn);
 
-            GoTween throwCradOut = new GoTween(doorSprite.transform, 1f, upConfig, (tween) =>
+            GoTween lowerDoorTween = new GoTween(doorSprite.transform, 1f, downConfig, (tween) =>
                {
                    againParticles.gameObject.SetActive(false);
                    // The opening clip is cut short so only the close sound plays as the lid lands.
@@ -96,7 +96,7 @@ namespace MelriRia.Bonuses
                    hitParticles.Play();
                    animationEnd();
                });
-            Go.addTween(throwCradOut);
+            Go.addTween(lowerDoorTween);
         }
 
         private IEnumerator shakeDoorRoutine()
@@ -140,12 +140,12 @@ namespace MelriRia.Bonuses
 
             // The 3 s lift with a 0.2 s delay runs beside the 2.5 s shake, so the shake ends
             // before the lift does.
-            GoTween throwCradOut = new GoTween(doorSprite.transform, 3f, upConfig, (tween) =>
+            GoTween liftDoorTween = new GoTween(doorSprite.transform, 3f, upConfig, (tween) =>
                {
                    SoundManager.sharedManager().StopEffect(effectSource);
                    animationEnd();
                });
-            Go.addTween(throwCradOut);
+            Go.addTween(liftDoorTween);
 
             // The shake offsets the same transform as the tween, which is why displayReset
             // restores the start position after lowering.
@@ -169,7 +169,7 @@ namespace MelriRia.Bonuses
                 cardButton.enabled = false;
 
                 string resultText = string.Empty;
-                DisplaySound displayResult = DisplaySound.NONE;
+                DisplaySound resultSound = DisplaySound.NONE;
                 // Cleared first so the glow from an earlier again result does not show on a prize.
                 againParticles.gameObject.SetActive(false);
                 // A positive amount is checked before the type, so any card with an amount plays
@@ -177,15 +177,15 @@ namespace MelriRia.Bonuses
                 if (0 < treasureData.winAmount)
                 {
                     resultText = treasureData.winAmount.ToString();
-                    displayResult = DisplaySound.WIN;
+                    resultSound = DisplaySound.WIN;
                 }
                 else if (treasureData.type == TreasureType.AGAIN)
                 {
-                    displayResult = DisplaySound.AGAIN;
+                    resultSound = DisplaySound.AGAIN;
                     againParticles.gameObject.SetActive(true);
                 }
 
-                StartCoroutine(DisplayRoutine(resultText, sprite, displayResult));
+                StartCoroutine(DisplayRoutine(resultText, sprite, resultSound));
             }
         }
 

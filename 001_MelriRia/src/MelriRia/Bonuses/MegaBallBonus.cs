@@ -165,10 +165,10 @@ namespace MelriRia.Bonuses
 				m_Ball.SetActive (true);
 				// Fires along the barrel, from the cannon pivot to the spawn anchor, scaled by
 				// ten.
-				Vector3 vect = m_BallSpawnAnchorObject.transform.position-m_CanonObject.transform.position;
+				Vector3 fireDirection = m_BallSpawnAnchorObject.transform.position-m_CanonObject.transform.position;
 				
 				m_Ball.transform.position = m_BallSpawnAnchorObject.transform.position;
-				m_Ball.GetComponent<Rigidbody2D>().velocity = new Vector2(vect.x*10,vect.y*10);
+				m_Ball.GetComponent<Rigidbody2D>().velocity = new Vector2(fireDirection.x*10,fireDirection.y*10);
 				
 				m_GameStage = MegaBallStage.BALL_DROP;
 				SoundManager.sharedManager().playEffectFromClip(m_CanonShot);

@@ -74,7 +74,7 @@ namespace MelriRia.Bonuses
         //Dynamic vars.
         private eLevel e_CurrentLevel;                              //Holds enum value of Current level running.
         private int n_numberOfWinningRounds;                        //Holds the value of the number of rounds that are winning ones.
-        private bool[] o_WinningRounds = new bool [4];              //Holds the array of which round will be a winning one.
+        private bool[] o_WinningRounds = new bool [k_NumberOfLevels];              //Holds the array of which round will be a winning one.
         List<BonusResultEntry> o_WinResult = new List<BonusResultEntry>();
         private List<GameObject> o_CoinGameObjects = new List<GameObject>();
         private bool f_isMegaWinWillBeReached;                      //Is the mega win will be reached.
@@ -191,7 +191,7 @@ namespace MelriRia.Bonuses
 
             n_numberOfWinningRounds = o_WinResult.Count;
             // The mega stage is entered only when all four rounds have results.
-            f_isMegaWinWillBeReached = (n_numberOfWinningRounds == 4 );
+            f_isMegaWinWillBeReached = (n_numberOfWinningRounds == k_NumberOfLevels );
 
             moveStaticElementsToProperPosition();
         }
@@ -248,9 +248,9 @@ namespace MelriRia.Bonuses
         {
             // All four rounds are won only when there are exactly four result entries. The mega
             // jar is only reached in that same case, through f_isMegaWinWillBeReached.
-            if (n_NumberOfWinningStages == 4)
+            if (n_NumberOfWinningStages == k_NumberOfLevels)
             {
-                for (int currentRoundindex = 0; currentRoundindex < 4; ++currentRoundindex)
+                for (int currentRoundindex = 0; currentRoundindex < k_NumberOfLevels; ++currentRoundindex)
                 {
                     o_WinningRounds[currentRoundindex] = true;
                 }
@@ -260,7 +260,7 @@ namespace MelriRia.Bonuses
                 // The winning round is picked only among the first three, so index 3 (mega) stays
                 // false.
                 int winStageIndex = (o_random.Next() % 3);
-                for (int currentWinIndex = 0; currentWinIndex < 4; ++currentWinIndex)
+                for (int currentWinIndex = 0; currentWinIndex < k_NumberOfLevels; ++currentWinIndex)
                 {
                     if (currentWinIndex == winStageIndex)
                     {
@@ -397,14 +397,14 @@ namespace MelriRia.Bonuses
         */
         private List<int> generateButtonResultsFromActualCoinAmount(int numberOfCoins)
         {
-            List<int> generatedResults = new List<int>(3);
+            List<int> generatedResults = new List<int>(k_NumberOfSelectionButtons);
 
             // The choices span 75% to 125% of the real count, truncated. Example: 80 coins gives
             // 60 to 100.
             int minRange = (int)(numberOfCoins * 0.75f);
             int maxRange = (int)(numberOfCoins * 1.25f);
 
-            for( int currentResult = 0; currentResult < 3; ++currentResult)
+            for( int currentResult = 0; currentResult < k_NumberOfSelectionButtons; ++currentResult)
             {
                 bool f_IsResultHasBeenFound = false;
                 // The loop needs at least three distinct values in the range, or it never ends.
@@ -1093,34 +1093,34 @@ namespace MelriRia.Bonuses
             List<eGem> gems = new List<eGem>();
             for (int i = 0; i < amountOfGoldToSpit; ++i)
             {
-                eGem typeOfCoin;
+                eGem typeOfGem;
                 switch (o_random.Next() % 5)
                 {
                     case 0:
-                         typeOfCoin = eGem.Ruby;
+                         typeOfGem = eGem.Ruby;
                         break;
 
                     case 1:
-                        typeOfCoin = eGem.Saphir;
+                        typeOfGem = eGem.Saphir;
                         break;
                     
                     case 2:
-                        typeOfCoin = eGem.Emerald;
+                        typeOfGem = eGem.Emerald;
                         break;   
 
                     case 3:
-                        typeOfCoin = eGem.Amethyst;
+                        typeOfGem = eGem.Amethyst;
                         break;
                     
                     case 4:
-                        typeOfCoin = eGem.Diamond;
+                        typeOfGem = eGem.Diamond;
                         break;
 
                     default:
-                        typeOfCoin = eGem.Diamond;
+                        typeOfGem = eGem.Diamond;
                         break;
                 }
-                gems.Add(typeOfCoin);
+                gems.Add(typeOfGem);
             }
             return gems;
         }

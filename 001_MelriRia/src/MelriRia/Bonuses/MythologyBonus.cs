@@ -85,7 +85,7 @@ namespace MelriRia.Bonuses {
         /// </summary>
         public override void StartBonus(int scoreAmount, Action<int> onBonusEnd) {
             this.finalWinAmount = scoreAmount;
-            this.winResults = new LimitedLengthBonusResultsGeneratorWithCompletionReward().GenerateBonusResults(scoreAmount, 4, LOWEST_BONUS_DENOMINATOR);
+            this.winResults = new LimitedLengthBonusResultsGeneratorWithCompletionReward().GenerateBonusResults(scoreAmount, NUMBER_OF_CLOUD_ROWS, LOWEST_BONUS_DENOMINATOR);
             this.OnBonusEnd = onBonusEnd;
         }
 
@@ -359,13 +359,13 @@ namespace MelriRia.Bonuses {
                 cloudRows[m_cloudRowIndex].Disable();
                 f_isCloudRowAnimationEnded = false;
 
-                BonusResultEntry bres = winResults[0];
+                BonusResultEntry winResult = winResults[0];
                 winResults.RemoveAt(0);
 
                 // The entry is removed before it is shown and scored, so each value is paid only
                 // once.
-                cloudRow.Display((int)bres.EntryValue);
-                addToScore((int)bres.EntryValue);
+                cloudRow.Display((int)winResult.EntryValue);
+                addToScore((int)winResult.EntryValue);
                 animateCloudSelection( cloudRow, true, () => {
                     MoveToNextCloudRow();
                 });
@@ -441,12 +441,12 @@ namespace MelriRia.Bonuses {
         }
 
         private void moveScoreToCenter () {
-            Vector3 topCenterPosition = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, 0));
+            Vector3 screenCenter = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, 0));
             float lightningHeight = m_zeusObject.lightning1.GetBounds().extents.y * 2;
             float zeusHeight = m_zeusObject.zeusSprite.GetBounds().extents.y;
             // The score bar ends one lightning height plus half of Zeus's height below Zeus's
             // resting point.
-            Vector3 finalPosition = new Vector3(topCenterPosition.x, zeusFinalDestination.y - lightningHeight - zeusHeight, scoreBar.transform.position.z);
+            Vector3 finalPosition = new Vector3(screenCenter.x, zeusFinalDestination.y - lightningHeight - zeusHeight, scoreBar.transform.position.z);
             GoTweenConfig tweenConfig = new GoTweenConfig();
             tweenConfig.setEaseType(GoEaseType.Linear);
             PositionTweenProperty property = new PositionTweenProperty(finalPosition);
@@ -490,18 +490,18 @@ namespace MelriRia.Bonuses {
         /// 9 gives 3, 3 and 3. The parts always add up to score.
         /// </summary>
         private List<int> devideScoreTo(int numberOfParts, int score) {
-            int newScore = score/numberOfParts;
+            int partSize = score/numberOfParts;
             List<int> returnList = new List<int>();
             if (score % numberOfParts == 0) {
                 for(int i = 0; i < numberOfParts; i++) {
-                    returnList.Add(newScore);
+                    returnList.Add(partSize);
                 }
             }else {
                 for (int i = 0; i < numberOfParts; i++) {
                     if (i == numberOfParts - 1) {
-                        returnList.Add(score - i*newScore);
+                        returnList.Add(score - i*partSize);
                     }else {
-                        returnList.Add(newScore);
+                        returnList.Add(partSize);
                     }
                 }
             }

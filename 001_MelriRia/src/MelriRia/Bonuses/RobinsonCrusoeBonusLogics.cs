@@ -229,8 +229,8 @@ namespace MelriRia.Bonuses
             );
 
             GoTweenConfig config = new GoTweenConfig();
-            IntTweenProperty stateProp = new IntTweenProperty("stateProp", state);
-            config.addTweenProperty(stateProp);
+            IntTweenProperty stateProperty = new IntTweenProperty("stateProp", state);
+            config.addTweenProperty(stateProperty);
             this.stickMoveTween = new GoTween(this, duration / 3.0f, config,delegate(AbstractGoTween tween)
                 {
                     updateParticles();
@@ -383,25 +383,25 @@ namespace MelriRia.Bonuses
         private void setEnableLeft(bool enable)
         {
             this.leftButton.enabled = enable;
-            float a = 1.0f;
+            float alpha = 1.0f;
             if (!enable)
-                a = 0.25f;
+                alpha = 0.25f;
 
-            tk2dSprite tempS = leftButton.gameObject.GetComponent<tk2dSprite>();
+            tk2dSprite buttonSprite = leftButton.gameObject.GetComponent<tk2dSprite>();
 
-            tempS.color = new Color(tempS.color.r, tempS.color.g, tempS.color.b, a);
+            buttonSprite.color = new Color(buttonSprite.color.r, buttonSprite.color.g, buttonSprite.color.b, alpha);
         }
 
         private void setEnableRight(bool enable)
         {
             this.rightButton.enabled = enable;
-            float a = 1.0f;
+            float alpha = 1.0f;
             if (!enable)
-                a = 0.25f;
+                alpha = 0.25f;
 
-            tk2dSprite tempS = rightButton.gameObject.GetComponent<tk2dSprite>();
+            tk2dSprite buttonSprite = rightButton.gameObject.GetComponent<tk2dSprite>();
 
-            tempS.color = new Color(tempS.color.r, tempS.color.g, tempS.color.b, a);
+            buttonSprite.color = new Color(buttonSprite.color.r, buttonSprite.color.g, buttonSprite.color.b, alpha);
         }
     }
 

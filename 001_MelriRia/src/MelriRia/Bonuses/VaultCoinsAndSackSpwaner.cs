@@ -46,12 +46,12 @@ namespace MelriRia.Bonuses
                 for (int i = 0; i < rand; i++)
                 {
                     spawnPosition = new Vector3(UnityEngine.Random.Range(leftBound.transform.position.x, rightBound.transform.position.x), UnityEngine.Random.Range(yBound.transform.position.y, gameObject.transform.position.y), gameObject.transform.position.z);
-                    GameObject obj = GameObject.Instantiate(coin, spawnPosition, Quaternion.identity) as GameObject;
-                    VaultCoinController vaultController = obj.GetComponent<VaultCoinController>();
+                    GameObject spawnedObject = GameObject.Instantiate(coin, spawnPosition, Quaternion.identity) as GameObject;
+                    VaultCoinController coinController = spawnedObject.GetComponent<VaultCoinController>();
                     int choice = generateBiasedChoice();
                     // With scores 1, 2, 5, 10, 25 only the 25 case reaches SetScore's sack branch;
                     // the rest are coins.
-                    vaultController.SetScore(coinsScores[choice]);
+                    coinController.SetScore(coinsScores[choice]);
                 }
                 yield return new WaitForSeconds(0.5f);
             }
