@@ -506,10 +506,7 @@ public class OddService : IOddsService
                     DefaultOddsData.getOddsByIdentifier(this.machineSettings, symbolOddsTable.symbolOddsIdentifier);
                 if (oddsTypeData != null && !_additioanlOddTypesDictionary.ContainsKey(symbolOddsTable.symbolOddsIdentifier))
                 {
-                    _additioanlOddTypesDictionary.Add(
-                        symbolOddsTable.symbolOddsIdentifier,
-                        DefaultOddsData.getOddsByIdentifier(this.machineSettings, symbolOddsTable.symbolOddsIdentifier)
-                    );
+                    _additioanlOddTypesDictionary.Add(symbolOddsTable.symbolOddsIdentifier, oddsTypeData);
                 }
             }
         }
