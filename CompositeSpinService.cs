@@ -20,8 +20,9 @@ public class CompositeSpinService : AbstractSpinService, ISpinService
     /// </summary>
     private int[] activeMachinesIDs = new int[1];
     /// <summary>
-    /// Snapshot of the active set taken at the start of spin, so LastWinAmount still sums the
-    /// machines that actually spun even if a side experience changed activeMachinesIDs afterwards.
+    /// Snapshot of the active set taken in spin once the side experiences' before-calculation
+    /// hooks have set it, so LastWinAmount still sums the machines that actually spun even if a
+    /// side experience changes activeMachinesIDs after the spin.
     /// </summary>
     private int[] lastSpinActiveMachinesIDs = new int[1];
     /// <summary>
@@ -309,9 +310,6 @@ public class CompositeSpinService : AbstractSpinService, ISpinService
 
         bool experinceShouldBeAddedToPlayer = true;
 
-        // Captured before side experiences can change the active set below.
-        lastSpinActiveMachinesIDs = activeMachinesIDs;
-
         spinServiceToResultDict.Clear();
 
         foreach( ISideExperience sideExp in sideExperiences )
@@ -326,6 +324,9 @@ public class CompositeSpinService : AbstractSpinService, ISpinService
                 spinservice.setCompositeActiveMachines( activeMachinesIDs );
             }
         }
+
+        // Captured once the side experiences have set the machines that spin this round.
+        lastSpinActiveMachinesIDs = activeMachinesIDs;
         
         updateActiveMachinesForView();
 

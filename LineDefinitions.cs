@@ -2585,7 +2585,7 @@ public class LineDefinitions
         //Line 9     
         currentLineNumber = 9;
         reelIndexes = new List<int> ();
-        reelIndexes.Add (2);
+        reelIndexes.Add (0);
         reelIndexes.Add (2);
         reelIndexes.Add (1);
         reelIndexes.Add (0);
@@ -6312,9 +6312,9 @@ public class LineDefinitions
         currentLineNumber = 19;
         reelIndexes = new List<int> ();
         reelIndexes.Add (1);
-        reelIndexes.Add (2);
+        reelIndexes.Add (0);
         reelIndexes.Add (3);
-        reelIndexes.Add (2);
+        reelIndexes.Add (0);
         reelIndexes.Add (1);
 
         this.setLine (currentLineNumber, reelIndexes);

@@ -48,9 +48,9 @@ namespace MelriRia
                 }
             }
 
-            // A win is built when either part is present. The symbol list may be empty, or
-            // resultData may be null.
-            if (symbolsSideExperienceData.Count > 0 || resultData != null)
+            // A win is built whenever there is result data; the symbol list may be empty. The
+            // displayer reads the game state from resultData.
+            if (resultData != null)
             {
                 return new CluedoSideExperienceWin(symbolsSideExperienceData, resultData);
             }

@@ -69,8 +69,9 @@ namespace MelriRia
             {
                 addLevelUp = true;
                 // With elementsAmount at least m_LevelItemsAmount this range puts LEVEL_UP so that
-                // no more than m_LevelItemsAmount-1 values follow it; upper bound is exclusive.
-                levelUpIndex = UnityEngine.Random.Range(elementsAmount - m_LevelItemsAmount + 1, m_LevelItemsAmount - 1);
+                // no more than m_LevelItemsAmount-1 values follow it; upper bound is exclusive. From
+                // 2 * m_LevelItemsAmount - 2 values on the range is empty and the lowest index is used.
+                levelUpIndex = UnityEngine.Random.Range(elementsAmount - m_LevelItemsAmount + 1, Mathf.Max(m_LevelItemsAmount - 1, elementsAmount - m_LevelItemsAmount + 1));
             }else if (UnityEngine.Random.Range(0, 2) == 0)
             {
                 addLevelUp = true;

@@ -80,18 +80,19 @@ namespace MelriRia
 		}
 
 		/// <summary>
-		/// Maps 1 to index 0, 2 to index 1 and any other value, including 3 or more, to index 2.
+		/// Maps 1 to index 2 (x1), 2 to index 1 (x2) and any other value, including 3 or more, to
+		/// index 0 (x3), following the sprite order set in Awake.
 		/// </summary>
 		int wildReelIndexForMultiplier(long multiplier)
 		{
 			switch(multiplier)
 			{
 				case 1:
-				return 0;
+				return 2;
 				case 2:
 				return 1;
 				default:
-				return 2;
+				return 0;
 			}
 		}
 

@@ -216,6 +216,7 @@ namespace MelriRia
             clonedResultSet.sideExperiencesResultData = new List<ISideExperienceResultData>(sideExperiencesResultData);
             clonedResultSet.setRespinForResultSet(numberOfRespins);
             clonedResultSet.hasBonus = this.hasBonus;
+            clonedResultSet.BonusResult = this.BonusResult;
             clonedResultSet.hasScatter = this.hasScatter;
             return clonedResultSet;
         }

@@ -116,15 +116,14 @@ namespace MelriRia
 
         void rotateCarousel(float rotation, bool relative = true)
         {
-            // Saves the angle from before this change, so the stored value always lags one call
-            // behind.
-            m_PersistentData.rotation = m_Rotation;
             m_LastRotation = m_Rotation;
             if (relative)
                 m_Rotation += rotation;
             else
                 m_Rotation = rotation;
             m_Rotation = Mathf.Clamp(m_Rotation, 0, MAX_ROTATION);
+            // Saves the angle after this change, so a carousel created again restores it.
+            m_PersistentData.rotation = m_Rotation;
             m_CarouselObject.transform.localRotation = Quaternion.AngleAxis(m_Rotation , Vector3.up);
         }
     }

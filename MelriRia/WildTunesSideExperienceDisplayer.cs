@@ -610,9 +610,10 @@ namespace MelriRia
 
             chain.play();
 
-            // Choices are awaited only after the 0.4 s pop-in has finished.
-            yield return new WaitForSeconds(0.4f);
+            // Set before the 0.4 s pop-in, so a choice made during it is kept; the reveal starts
+            // once the pop-in has finished.
             this.waitingChoice = true;
+            yield return new WaitForSeconds(0.4f);
 
             while (this.waitingChoice)
             {

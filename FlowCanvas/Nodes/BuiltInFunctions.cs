@@ -123,6 +123,7 @@ namespace FlowCanvas.Nodes
             {
                 ops = new List<char>();
                 vals = new List<object>();
+                bool negateNext = false;
                 for (int i = 0; i < expression.Length; i++)
                 {
                     var c = expression[i];
@@ -153,6 +154,12 @@ namespace FlowCanvas.Nodes
                         // Moves past the closing bracket. The loop's i++ then resumes on the
                         // character after it.
                         i = closePars;
+                    }
+                    else if (c.Equals('-') && vals.Count == ops.Count)
+                    {
+                        // A minus with no operand before it (at the start or after another
+                        // operator) is a sign: it negates the operand that follows.
+                        negateNext = !negateNext;
                     }
                     else if (c.Equals('+') || c.Equals('-') || c.Equals('*') || c.Equals('/') || c.Equals('%'))
                     {
@@ -204,14 +211,28 @@ namespace FlowCanvas.Nodes
                                 }
                             }
 
-                            // Uses the invariant culture. A leading '-' is recorded as an operator,
-                            // not as the sign of a number.
+                            // Uses the invariant culture. A leading '-' is handled above as a sign.
                             vals.Add(double.Parse(expression.Substring(start, end - start), CultureInfo.InvariantCulture));
 
                             i = end - 1;
                         }
                     }
+
+                    if (negateNext && vals.Count > ops.Count)
+                    {
+                        vals[vals.Count - 1] = new DoubleExpression(vals[vals.Count - 1]);
+                        negateNext = false;
+                    }
                 }
+            }
+
+            /// <summary>
+            /// The negation of one operand, worked out as 0 - operand.
+            /// </summary>
+            DoubleExpression(object negatedOperand)
+            {
+                ops = new List<char> { '-' };
+                vals = new List<object> { 0d, negatedOperand };
             }
 
             /// <summary>

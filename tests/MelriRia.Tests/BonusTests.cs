@@ -120,6 +120,20 @@ namespace MelriRia.Tests
             Assert.True(lastNotBiggest > 0);
         }
 
+        // However long the strip, no more than m_LevelItemsAmount - 1 (5) values follow the LEVEL_UP.
+        [Fact]
+        public void LevelsStripOfAnyLengthLeavesAtMostFiveValuesAfterTheLevelUp()
+        {
+            var generator = (LimitedLengthWithLevelsBonusResultsGenerator)BonusResultsGeneratorFactory.GetResultsGenerator(
+                BonusResultsGeneratorFactory.BonusResultsGeneratorType.LimitedLengthWithLevels);
+            for (int i = 0; i < 300; i++)
+            {
+                List<BonusResultEntry> strip = generator.GenerateBonusResults(5000, 20, 25);
+                int levelUp = strip.FindIndex(e => e.EntryType == BonusEntryType.EnumValue);
+                Assert.True(levelUp < 0 || strip.Count - levelUp - 1 <= 5, string.Join(",", strip.Select(e => e.EntryValue)));
+            }
+        }
+
         // The levels generator trims rounded-up shares one denominator at a time until the values
         // sum to the win, so a fortune-cookie bonus shows as its score the win it pays.
         [Fact]

@@ -267,6 +267,64 @@ namespace MelriRia.Tests
             Assert.Equal(before - Bet * Lines + result.winAmount, player.getBalance());
         }
 
+        /// <summary>The composite machine as the machine builds it, with a queued grid for each of its machines.</summary>
+        class QueuedGridCompositeSpinService : CompositeSpinService
+        {
+            public readonly List<QueuedGridSpinService> Machines = new List<QueuedGridSpinService>();
+
+            public QueuedGridCompositeSpinService(MachineSettings settings, IMachineData machineData) : base(settings, machineData) { }
+
+            public override ISpinService getSpinService(MachineSettings settings, IMachineData data)
+            {
+                var machine = new QueuedGridSpinService(settings, data);
+                Machines.Add(machine);
+                return machine;
+            }
+        }
+
+        [Fact]
+        public void ACompositeMachinesLastWinIsTheWinOfTheMachinesThatSpunInItsBonus()
+        {
+            var machines = new List<MachineSettings>();
+            for (int i = 0; i < 5; i++) machines.Add(LoadSettings());
+            MachineSettings composite = LoadSettings(s =>
+            {
+                s.data.machineType = MachineType.COMPOSITE;
+                s.data.multipleMachineSettings = machines;
+                s.data.sideExperiencesConfiguration.hasWildTunesSideExperience = true;
+            });
+            // Two bar fills saved and one NORMAL_4 short of the third, which starts the two-machine bonus.
+            PlayerPreferencesWriter.SetInt("WildTunesCollectAmount", 47, Tag);
+            PlayerPreferencesWriter.SetInt("WildTunesNumberOfFills", 2, Tag);
+            var service = new QueuedGridCompositeSpinService(composite, new MachineData(Tag));
+            service.setPlayer(player);
+
+            service.Machines[0].Grids.Enqueue(Grid("NORMAL_4 NORMAL_5 NORMAL_6 NORMAL_7 NORMAL_8", "NORMAL_5 NORMAL_4 NORMAL_3 NORMAL_2 NORMAL_6", "NORMAL_6 NORMAL_7 NORMAL_8 NORMAL_3 NORMAL_2"));
+            service.spin(Bet, Lines, new SpinOptions());
+            service.Machines[1].Grids.Enqueue(AllOf("NORMAL_1"));
+            service.Machines[3].Grids.Enqueue(AllOf("NORMAL_1"));
+            var bonus = (CompositeSpinResult)service.spin(Bet, Lines, new SpinOptions());
+
+            Assert.Equal(new[] { 1, 3 }, bonus.serviceToResultDict.Keys);
+            Assert.True(bonus.serviceToResultDict[1].winAmount > 0);
+            // The gamble offer reads this: the win of the machines that spun in the bonus.
+            Assert.Equal(bonus.serviceToResultDict[1].winAmount + bonus.serviceToResultDict[3].winAmount, service.LastWinAmount);
+        }
+
+        /// <summary>No table type pays one path twice: each of its lines is a different path.</summary>
+        [Fact]
+        public void EveryTableTypesLinesAreDistinctPaths()
+        {
+            foreach (MachineTableType tableType in System.Enum.GetValues(typeof(MachineTableType)))
+            {
+                var paths = new HashSet<string>();
+                foreach (Vector2[] line in new LineDefinitions(tableType).lines)
+                {
+                    Assert.True(paths.Add(string.Join(" ", System.Array.ConvertAll(line, cell => cell.y))), tableType + ": " + paths.Count);
+                }
+            }
+        }
+
         [Fact]
         public void AQuickHitPoolGrowsWithTheBetsPaysWhenWonAndIsKept()
         {

@@ -122,6 +122,17 @@ namespace MelriRia.Tests
             Assert.Equal(50, shown.log[shown.log.Count - 1]);
         }
 
+        /// <summary>A Math Expression reads a minus at the start or after another operator as a sign, left to right as ever.</summary>
+        [Fact]
+        public void AMathExpressionReadsAMinusWithNoOperandBeforeItAsASign()
+        {
+            var graph = new FlowScript();
+            var math = graph.AddNode(new MathExpression { expression = "-a+3*-2" });
+            Set(math, "a", 5d);
+
+            Assert.Equal(4d, ((ValueOutput)math.GetOutputPort("Value")).GetValue());
+        }
+
         /// <summary>Break stops a running Wait: Out is not called; In starts it again.</summary>
         [Fact]
         public void BreakStopsAWaitWithoutCallingOut()

@@ -519,6 +519,26 @@ namespace MelriRia.Tests
 			public void onBackButtonPress() { presses++; }
 		}
 
+		/// <summary>The retro lobby's carousel opens again at the angle it was left at, however often it is opened.</summary>
+		[Fact]
+		public void RetroCarouselOpensAgainAtTheAngleItWasLeftAt()
+		{
+			new GameObject("RetroLobbyMachineCaraouselData").AddComponent<RetroLobbyMachineCaraouselData>().rotation = 40f;
+			GameObject machines = null;
+			for (int opening = 0; opening < 2; opening++)
+			{
+				var carousel = new GameObject("carousel");
+				carousel.SetActive(false);
+				machines = new GameObject("machines");
+				typeof(RetroMachineCarousel).GetField("m_CarouselObject", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(carousel.AddComponent<RetroMachineCarousel>(), machines);
+				carousel.SetActive(true);
+				EngineLoop.Step();
+				UnityEngine.Object.Destroy(carousel);
+				EngineLoop.Step();
+			}
+			Assert.Equal(40f, machines.transform.localRotation.eulerAngles.y, 3);
+		}
+
 		[Fact]
 		public void ScreensStackAndTheBackButtonReachesTheTopScreen()
 		{

@@ -742,5 +742,71 @@ namespace MelriRia.Tests
                 Assert.Equal("NORMAL_2_wildAnimation(Clone)", reel[row].transform.GetChild(reel[row].transform.childCount - 1).name);
             }
         }
+
+        /// <summary>Red Riding Hood's multiplier reel comes to rest on the sprite of the multiplier the spin won.</summary>
+        [Fact]
+        public void TheWildMultiplierReelStopsOnTheSpriteOfTheWonMultiplier()
+        {
+            new GameObject("SoundManager").AddComponent<AudioSource>().gameObject.AddComponent<SoundManager>();
+            foreach (long won in new long[] { 1, 3 })
+            {
+                var reel = new GameObject("multiplier reel");
+                reel.SetActive(false);
+                var controller = reel.AddComponent<RedRidingHoodWildMultiplierAnimationController>();
+                var sprites = new Dictionary<long, tk2dSprite>();
+                foreach (long multiplier in new long[] { 1, 2, 3 })
+                {
+                    sprites[multiplier] = Child<tk2dSprite>(reel, "x" + multiplier);
+                    SetSerialized(controller, "m_ReelWildSpriteX" + multiplier, sprites[multiplier]);
+                }
+                SpritesHolder highlight = Child<SpritesHolder>(reel, "highlight");
+                highlight.sprites = new[] { Child<tk2dSprite>(reel, "glow"), Child<tk2dSprite>(reel, "twinkle") };
+                highlight.particles = new[] { Child<ParticleSystem>(reel, "particles") };
+                SetSerialized(controller, "m_ReelStopHighLigtPrefab", highlight);
+                reel.SetActive(true);
+
+                controller.OnSpinStartEvent();
+                EngineLoop.Run(20);
+                bool done = false;
+                controller.OnSpinEndEvent(new WildMultiplierSideExperienceWin(won, 0, new List<WildMultiplierSideExperienceSymbolData>()), () => done = true);
+                for (int frame = 0; frame < 200 && !done; frame++) EngineLoop.Step();
+
+                Assert.True(done);
+                // The sprite the reel rests on is the one held large.
+                Assert.Equal(1.2f, sprites[won].transform.localScale.x, 3);
+            }
+        }
+
+        /// <summary>
+        /// Wild Tunes' random bonus: a door picked while the choice screen still pops in is kept, and the
+        /// pick is revealed and the screen closed once the pop-in has ended.
+        /// </summary>
+        [Fact]
+        public void AWildTunesDoorPickedDuringThePopInIsRevealed()
+        {
+            var machine = new GameObject("wild tunes");
+            machine.SetActive(false);
+            var displayer = machine.AddComponent<WildTunesSideExperienceDisplayer>();
+            GameObject screen = Child<Transform>(machine, "random choice").gameObject;
+            SetSerialized(displayer, "randomChoiceScreen", screen);
+            SetSerialized(displayer, "barObject", Child<Transform>(machine, "bar").gameObject);
+            SetSerialized(displayer, "barButton", Child<tk2dUIItem>(machine, "bar button"));
+            var doors = new[] { Child<tk2dUIItem>(screen, "door0"), Child<tk2dUIItem>(screen, "door1"), Child<tk2dUIItem>(screen, "door2") };
+            SetSerialized(displayer, "buttons", doors);
+            SetSerialized(displayer, "buttonsSprites", Array.ConvertAll(doors, door => door.gameObject.AddComponent<SpriteRenderer>()));
+            SetSerialized(displayer, "bonusesSprites", Array.ConvertAll(doors, door => Child<SpriteRenderer>(door.gameObject, "bonus")));
+            machine.SetActive(true);
+
+            var choice = (System.Collections.IEnumerator)typeof(WildTunesSideExperienceDisplayer).GetMethod("runChoiceRoutine", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(displayer, new object[] { WildTunesSideExperienceDisplayer.eWildTunesDoorStates.TWO_MACHINES });
+            displayer.StartCoroutine(choice);
+            EngineLoop.Run(6); // 0.1 s into the 0.4 s pop-in
+            doors[1].SimulateClick();
+            EngineLoop.Run(300);
+
+            Assert.False(doors[0].enabled);
+            // The routine ran to its end: the screen is folded away for the next pick.
+            Assert.Equal(0f, screen.transform.localScale.x);
+        }
     }
 }
